@@ -1,0 +1,481 @@
+using Cards;
+using Grand;
+using liaopai;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.IO.Pipes;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DrawShape;
+
+namespace Etable
+{
+	public partial class DgvGJ : Dgv
+	{
+		// Token: 0x06000A57 RID: 2647 RVA: 0x00048AB0 File Offset: 0x00046CB0
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void tongjibianjingtaotong()
+		{
+            List<StatisticsExplain> list = (from ss in Table.setup.lisTJSM
+                                            orderby ss.Jietou
+                                            select ss).ToList<StatisticsExplain>();
+			int num = list.Count - 1;
+			while (true)
+			{
+				int num2 = num;
+				int num3 = 0;
+				if (num2 <= num3)
+				{
+					break;
+				}
+				if (list[num].Jietou == list[num - 1].Jietou)
+				{
+					list[num - 1].Count += list[num].Count;
+					list.RemoveAt(num);
+				}
+				num--;
+			}
+			Table.setup.NotAlikeDiamBushing = new List<string[]>();
+			for (int i = 0; i < list.Count; i += 4)
+			{
+				string[] array = new string[] { "", "", "", "" };
+				for (int j = 0; j < 4; j++)
+				{
+					if (i + j > list.Count - 1)
+					{
+						break;
+					}
+					array[j] = list[i + j].Jietou + Pub.t(38378) + list[i + j].Count.ToString() + Pub.t(38384);
+				}
+				Table.setup.NotAlikeDiamBushing.Add(array);
+			}
+		}
+
+		// Token: 0x06000A58 RID: 2648 RVA: 0x00048BFC File Offset: 0x00046DFC
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static DataGridView GetCoverTable(DgvGJ dgvGJ)
+		{
+			Table.setup.lisTJSM = new List<StatisticsExplain>();
+			DataTable dataTable = dgvGJ.WeightStatistics("", dgvGJ.DgvGJToDataTable(), (dgvGJ.Name == Pub.t(38390)) ? Pub.t(38416) : Pub.t(38406));
+			DataGridView dataGridView = new DataGridView();
+			dataGridView.ColumnHeadersDefaultCellStyle.Font = new Font(Pub.t(38426), 12f);
+			dgvGJ.ToCover(dataTable, dataGridView, (dgvGJ.Name == Pub.t(38438)) ? Pub.t(38464) : Pub.t(38454));
+			if (dgvGJ.Name == Pub.t(38474) && Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
+			{
+				dgvGJ.tongjibianjingtaotong();
+			}
+			else if (Table.setup.NotAlikeDiamBushing != null)
+			{
+				Table.setup.NotAlikeDiamBushing = null;
+			}
+			if (dataGridView.RowCount <= 0)
+			{
+				return null;
+			}
+			return dataGridView;
+		}
+
+		// Token: 0x06000A59 RID: 2649 RVA: 0x00048CE0 File Offset: 0x00046EE0
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AddTable(string fileTree, string componentClassify)
+		{
+			if (base.RowCount > 1)
+			{
+				base.Rows.Clear();
+			}
+			this.e_Table = new E_Table();
+			this.e_Table.FileTree = fileTree.Replace(Pub.t(38490), Pub.t(38496));
+			if (Table.setup.IsComponentClassify)
+			{
+				this.e_Table.ComponentClassify = componentClassify;//构件分类
+			}
+			this.e_Table.TableOrderID = this.GetTableOrderID(fileTree);
+			E_Table.Save("", this.e_Table, this, "");
+			this.r8pJJDlQKK(Pub.t(38502));
+		}
+
+        //获取TableOrderID
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		private string GetTableOrderID(string a)
+		{
+			string result = "";
+
+            //获取当前所有文件信息，读取表头编号信息
+            List<string> list = new List<string>();
+			Dgv.FindFiles(Application.StartupPath + Pub.t(38510) + a.Split(new char[]
+			{
+				'\\'
+			})[0], Pub.t(38524), list);
+			if (list.Count > 0)
+			{
+				DataTable dataTable = new DataTable();
+				dataTable.Columns.Add(Pub.t(38536), typeof(string));
+				dataTable.Columns.Add(Pub.t(38546), typeof(string));
+				dataTable.Columns.Add(Pub.t(38554), typeof(int));
+				dataTable.Columns.Add(Pub.t(38562), typeof(string));
+				dataTable.Columns.Add(Pub.t(38570), typeof(string));
+				dataTable.Columns.Add(Pub.t(38578), typeof(string));
+				int num = 0;
+				for (int i = 0; i < list.Count; i++)
+				{
+					//读文件内容
+					E_Table e_Table = E_Table.Read(list[i], Pub.t(38592), null);
+					if (e_Table.TableOrderID.Length > 1)
+					{
+						string[] array = this.GetTableOrderIDInformation(e_Table.TableOrderID);
+						if (array[1] != "")
+						{
+							DataRow dataRow = dataTable.NewRow();
+							dataRow[Pub.t(38604)] = e_Table.TableOrderID;   //TableOrderID
+							dataRow[Pub.t(38614)] = array[0];
+							dataRow[Pub.t(38622)] = array[1];
+							dataRow[Pub.t(38630)] = array[2];
+							dataRow[Pub.t(38638)] = array[3];   //TableOrderID数字格式串
+							int num2 = list[i].IndexOf(Pub.t(38646));
+							dataRow[Pub.t(38656)] = list[i].Substring(num2 + 4);   //文件名称
+							dataTable.Rows.Add(dataRow);
+						}
+					}
+					num++;
+					if (num > 3 && dataTable.Rows.Count < 1)
+					{
+						return "";
+					}
+				}
+				if (dataTable.Rows.Count > 0)
+				{
+					//如果TableOrderID还是多个
+                    if (dataTable.Rows.Count > 1)
+					{
+						dataTable.DefaultView.Sort = Pub.t(38670);
+						DataTable dataTable2 = dataTable.DefaultView.ToTable();
+						for (int j = 1; j < dataTable2.Rows.Count; j++)  //第一个不做比较
+						{
+							if (dataTable2.Rows[j][Pub.t(38688)].ToString() == dataTable2.Rows[j - 1][Pub.t(38698)].ToString())
+							{
+								MessageBox.Show(dataTable2.Rows[j][Pub.t(38708)].ToString() + Pub.t(38722) + dataTable2.Rows[j][Pub.t(38732)].ToString() + Pub.t(38742) + dataTable2.Rows[j - 1][Pub.t(38752)].ToString() + Pub.t(38766), Pub.t(38790), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+								return "";
+							}
+						}
+					}
+					dataTable.DefaultView.Sort = Pub.t(38798);
+					DataTable dataTable3 = dataTable.DefaultView.ToTable();
+					int num3 = Dgv.TextToInt(dataTable3.Rows[0][Pub.t(38816)].ToString()) + 1;
+					result = dataTable3.Rows[0][Pub.t(38824)].ToString() + num3.ToString(dataTable3.Rows[0][Pub.t(38832)].ToString()) + dataTable3.Rows[0][Pub.t(38840)].ToString();
+				}
+			}
+			return result;
+		}
+
+		// Token: 0x06000A5C RID: 2652 RVA: 0x000490D8 File Offset: 0x000472D8
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private string[] GetTableOrderIDInformation(string a)
+		{
+			string[] array = new string[]
+			{
+				"",
+				"",
+				"",
+				""
+			};
+			if (Regex.IsMatch(a, Pub.t(38848)))
+			{
+				string[] array2 = a.Split(new string[]
+				{
+					Pub.t(38878)
+				}, StringSplitOptions.RemoveEmptyEntries);
+				string text = "";
+				for (int i = 0; i < array2[1].Length; i++)
+				{
+					text += Pub.t(38884);
+				}
+				array[0] = array2[0] + Pub.t(38890);
+				array[1] = Dgv.TextToInt(array2[1]).ToString();
+				array[2] = "";
+				array[3] = text;
+			}
+			else
+			{
+				Match match = Regex.Match(a, Pub.t(38896));
+				string text2 = match.Groups[Pub.t(39068)].Value;
+				string text3 = match.Groups[Pub.t(39074)].Value;
+				if (text2 == "" && text3.Length > 9)
+				{
+					text2 = a.Substring(0, 4);
+					text3 = a.Substring(4);
+				}
+				string text4 = "";
+				for (int j = 0; j < text3.Length; j++)
+				{
+					text4 += Pub.t(39080);
+				}
+				array[0] = text2;
+				array[1] = text3;
+				array[2] = match.Groups[Pub.t(39086)].Value + match.Groups[Pub.t(39092)].Value;
+				array[3] = text4;
+			}
+			return array;
+		}
+
+		// Token: 0x06000A5D RID: 2653 RVA: 0x00049350 File Offset: 0x00047550
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Open(string fileTree)
+		{
+            this.isUpdate = false;
+			this.e_Table.FileTree = Pub.t(39098);
+			string path = DgvGJ.dgvPath + fileTree;
+			if (base.RowCount > 1)
+			{
+				base.Rows.Clear();
+			}
+			if (File.Exists(path + Pub.t(39112)))
+			{
+				try
+				{
+					this.UpTable(fileTree);
+                    this.checkBox1.Hide();
+					this.e_Table = E_Table.Read(path + Pub.t(39124), Pub.t(39136), this);
+					if (base.RowCount > 1)
+					{
+						base.FirstDisplayedScrollingRowIndex = Math.Min(base.RowCount - 1, this.e_Table.FirstRow);
+						this.UpdateIndex();
+						this.SetRowHeight(0, base.RowCount - 2);
+						if (File.Exists(path + Pub.t(39146)))
+						{
+							File.Delete(path + Pub.t(39158));
+						}
+						File.Copy(path + Pub.t(39170), path + Pub.t(39182));
+					}
+					if (this.e_Table.FileTree != Pub.t(39194))
+					{
+						this.e_Table.FileTree = fileTree.Replace(Pub.t(39208), Pub.t(39214));
+						if (Start.set.ProgramName == Pub.t(39220) || Start.set.ProgramName == Pub.t(39236))
+						{
+							this.r8pJJDlQKK(Pub.t(39254));
+						}
+					}
+					if (Table.setup.LengthUnit != this.e_Table.LengthUnit || Table.setup.XLCD_Round1 != this.e_Table.XLCD_Round || Table.setup.ElongationSubtract != this.e_Table.ElongationSubtract)
+					{
+						if (!Table.setup.UpSetup)  //两个提示
+						{
+							if (Table.setup.LengthUnit != this.e_Table.LengthUnit)
+							{
+								MessageBox.Show(Pub.t(39266), Pub.t(39386), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+							}
+							if (Table.setup.ElongationSubtract != this.e_Table.ElongationSubtract)
+							{
+								MessageBox.Show(Pub.t(39394), Pub.t(39500), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+							}
+						}
+						if (Table.setup.UpSetup)
+						{
+							Table.setup.LengthUnit = this.e_Table.LengthUnit;
+							Table.setup.JTCD_Round = this.e_Table.JTCD_Round;
+							Table.setup.XLCD_Round1 = this.e_Table.XLCD_Round;
+							Table.setup.ElongationSubtract = this.e_Table.ElongationSubtract;
+							if (this.e_Table.WeightTable != "")
+							{
+								Table.setup.WeightStr = this.e_Table.WeightTable;
+								Table.StringToWeightTable(Table.setup.WeightStr);
+							}
+						}
+						Dgv.Coefficient(Table.setup.LengthUnit);
+						base.Columns[Pub.t(39508)].HeaderText = Regex.Replace(base.Columns[Pub.t(39520)].HeaderText, Pub.t(39532), Pub.t(39550) + Table.setup.LengthUnit + Pub.t(39556));
+						JTU.SetDW(Table.setup.LengthUnit, Table.setup.JTCD_Round);
+						this.Length_WeightCompute(0, base.RowCount - 2, false);
+					}
+				}
+				catch (Exception ex)
+				{
+					if (base.RowCount > 5)
+					{
+						this.e_Table.FileTree = fileTree.Replace(Pub.t(39562), Pub.t(39568));
+					}
+					MessageBox.Show(ex.Message + Pub.t(39574) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39580) + MethodBase.GetCurrentMethod().Name);
+				}
+			}
+			this.r8pJJDlQKK(Pub.t(39586));
+			this.isUpdate = true;
+		}
+
+		// Token: 0x06000A5E RID: 2654 RVA: 0x00049728 File Offset: 0x00047928
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public DgvGJ Open_(string filePath)
+		{
+			this.isUpdate = false;
+			if (base.RowCount > 1)
+			{
+				base.Rows.Clear();
+			}
+			if (File.Exists(filePath))
+			{
+				try
+				{
+					this.e_Table = E_Table.Read(filePath, Pub.t(39594), this);
+					if (base.RowCount > 1)
+					{
+						this.UpdateIndex();
+						for (int i = 0; i < base.RowCount - 1; i++)
+						{
+							string text;
+							text = ((base[Pub.t(39604), i].Value == null) ? "" : base[Pub.t(39604), i].Value.ToString());
+							if (text.Length > 1)
+							{
+								base[Pub.t(39616), i].Tag = base[Pub.t(39628), i].Value;
+								JTU jtu = JTU.ReadData(base[Pub.t(39640), i].Value, 0f, 0f, 190f, 45f, 1f);
+								base.Rows[i].Height = Dgv.Round(Math.Max((float)Table.setup.RowHeight, Math.Max((float)jtu.GetJTHeight(), (float)(base[Pub.t(39652), i].Value.ToString().Split(new char[]
+								{
+									'\n'
+								}).Length * 20))) * Dgv.fZoom, 1);
+								base.SetRowStyle(i, Pub.t(39664), null);
+							}
+						}
+						return this;
+					}
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message + Pub.t(39672) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39678) + MethodBase.GetCurrentMethod().Name);
+				}
+			}
+			return null;
+		}
+
+		// Token: 0x06000A5F RID: 2655 RVA: 0x00049B84 File Offset: 0x00047D84
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ArrayListToDgvGJ(ArrayList arrL)
+		{
+			if (arrL.Count > 0)
+			{
+				DgvGJ.inout_arrL = arrL;
+				this.Receive();
+			}
+		}
+
+		// Token: 0x06000A60 RID: 2656 RVA: 0x00049BB8 File Offset: 0x00047DB8
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void StartPipeServer()
+		{
+			while (true)
+			{
+				try
+				{
+					using (NamedPipeServerStream namedPipeServerStream = new NamedPipeServerStream(CommonSetup.p3, PipeDirection.In, 3))
+					{
+						namedPipeServerStream.WaitForConnection();
+						BinaryFormatter binaryFormatter = new BinaryFormatter();
+						DgvGJ.inout_arrL = (IList)binaryFormatter.Deserialize(namedPipeServerStream);
+					}
+					this.Invoke(new MethodInvoker(this.Receive));
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message + Pub.t(39684) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39690) + MethodBase.GetCurrentMethod().Name);
+				}
+			}
+		}
+
+		// Token: 0x06000A61 RID: 2657 RVA: 0x0001E5B6 File Offset: 0x0001C7B6
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Receive()
+		{
+			if (DgvGJ.inout_arrL != null && DgvGJ.inout_arrL.Count > 0)
+			{
+				try
+				{
+					if (!this.CheckTableState())
+					{
+						return;
+					}
+					if (Start.set.testing.Length != 9)
+					{
+						if (!this.PmhJo9jpoU.jcsfcs())
+						{
+							return;
+						}
+					}
+					int num = -1;
+					if (DgvGJ.inout_arrL[0] is string)
+					{
+						if (DgvGJ.inout_arrL.Count < 2)
+						{
+							return;
+						}
+						string text = (string)DgvGJ.inout_arrL[0];
+						if (text == Pub.t(39696) || text == Pub.t(39714))
+						{
+							string[] array = this.e_Table.FileTree.Split('》');
+							string text2 = Pub.t(39732) + array[0] + Pub.t(39746) + array[1] + Pub.t(39752);
+							if (Table.setup.SetupPath.Length > 10 && Table.setup.SetupPath != text2)
+							{
+								this.r8pJJDlQKK(Pub.t(39764));
+								DialogResult dialogResult = MessageBox.Show(Pub.t(39776), "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+								if (dialogResult == DialogResult.No)
+								{
+									return;
+								}
+								CommonSetup.CopySetup(Table.setup.SetupPath, text2);
+							}
+						}
+						DgvGJ.inout_arrL.RemoveAt(0);
+						if (text == Pub.t(39828))
+						{
+							Hashtable hashtable = (Hashtable)DgvGJ.inout_arrL[0];
+							string text3 = (string)hashtable[Pub.t(39846)];
+							if (text3 != null && text3 != "")
+							{
+								num = this.GPqJQD1r0p(DgvGJ.inout_arrL.Count, text3);
+								if (num > -1)
+								{
+									this.ArrayListToDetailTable(DgvGJ.inout_arrL, num, "");
+								}
+								else if (num == -2)
+								{
+									return;
+								}
+							}
+						}
+					}
+					if (num == -1)
+					{
+						this.ArrayListToDetailTable(DgvGJ.inout_arrL, -1, "");
+					}
+					E_Table.Save("", this.e_Table, this, "");
+					DgvGJ.inout_arrL.Clear();
+                    this.r8pJJDlQKK(Pub.t(39856));
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(Pub.t(39868) + ex.Message + Pub.t(39894) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39900) + MethodBase.GetCurrentMethod().Name);
+				}
+			}
+		}
+
+		// Token: 0x06000A62 RID: 2658 RVA: 0x0004A248 File Offset: 0x00048448
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool CheckTableState()
+		{
+			bool result = true;
+			string path = DgvGJ.dgvPath + this.e_Table.FileTree.Replace(Pub.t(39906), Pub.t(39912));
+            if (base.RowCount == 0 || this.e_Table.FileTree == Pub.t(39918) || !File.Exists(path + Pub.t(39932)))
+			{
+				MessageBox.Show(Pub.t(39944), Pub.t(40004), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				result = false;
+			}
+			else if (this.e_Table.Locks)
+			{
+				MessageBox.Show(Pub.t(40016), Pub.t(40044), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				result = false;
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Data;
+using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
+using System.Text.RegularExpressions;
+using System.Collections;
+
+namespace Etable
+{
+    /// <summary>
+    /// 长度模型 ,利润，优先采用，剩余数量
+    /// </summary>
+    public class CaiLiaoModel
+    {
+        public CaiLiaoModel() {}
+        public string JBZJ { get; set; }
+
+        public int Len { get; set; }
+
+        public int Count { get; set; }
+
+        public string IsCalc
+        {
+            get
+            {
+                // A value of -1 is shown as a check mark.
+                if (YouXian == -1) return "√";
+                return "";
+            }
+        }
+
+        internal int YouXian;//优先采用
+
+        internal CaiLiaoModel Copy()
+        {
+            var model = new CaiLiaoModel() { JBZJ = JBZJ, Count = Count, YouXian = YouXian,Len=Len };
+            // The source is marked 1 while the copy keeps the old value, so Clone puts the saved
+            // value back on the copy.
+            YouXian = 1;
+            return model;
+        }
+    }
+    public class CaiLiaoArray : List<CaiLiaoModel>
+    {
+        public CaiLiaoArray()
+        {
+        }
+        public void Add(DataRow dr)
+        {
+            var model = new CaiLiaoModel();
+            // Column 0 is the grade, column 1 the length and column 2 the quantity. Rows with a
+            // blank length are skipped.
+            if (string.IsNullOrEmpty(dr[1].ToString()))
+                return;
+            model.YouXian = 0;
+            model.JBZJ = dr[0].ToString();
+            model.Len = int.Parse(dr[1].ToString());
+            model.Count = int.Parse(dr[2].ToString());
+            base.Add(model);
+        }
+        internal void SetAllCalc()
+        {
+            ForEach((CaiLiaoModel F) => { F.YouXian = -1; });
+        }
+        internal void ResetUsable(YuanCaiModel a)
+        {
+            // Pieces of this grade that fit the longest stock bar are marked usable again with the
+            // value 0.
+            var cailiaos = this.Where((CaiLiaoModel F) => { return F.JBZJ == a.JBZJ && F.Len <= a.GetMaxLen(); }).ToList();//是否大于原料
+            if (cailiaos.Count == 0)
+                return;
+            cailiaos.ForEach((CaiLiaoModel F) => { F.YouXian = 0; });
+        }
+        internal List<CaiLiaoModel> GetByJBZJ(string JBZJ)
+        {
+            // An empty grade returns every entry.
+            if (string.IsNullOrEmpty(JBZJ))
+                return this.ToList();
+            return this.Where((CaiLiaoModel F) => { return F.JBZJ == JBZJ; }).ToList();
+        }
+        /// <summary>
+        /// 返回大类组合
+        /// </summary>
+        /// <returns></returns>
+        internal List<string> GetGroups()
+        {
+            var group = this.GroupBy((CaiLiaoModel F) => { return F.JBZJ; });
+            return group.Select((IGrouping<string, CaiLiaoModel> F) => { return F.Key; }).ToList();
+        }
+        internal CaiLiaoArray Clone()
+        {
+            var list = new CaiLiaoArray();
+            foreach (var item in this)
+            {
+                var hal = item.YouXian;
+                var newitem = item.Copy();
+                newitem.YouXian = hal;
+                list.Add(newitem);
+            }
+            return list;
+        }
+        /// <summary>
+        /// 利润计算模型
+        /// </summary>
+        /// <returns></returns>
+        internal JieGuoClass TakeSameLength(int len)
+        {
+            // A piece whose length equals the stock length takes a whole bar, so its full quantity
+            // is taken at once and its entry is removed.
+            var group = this.Where((CaiLiaoModel F) => { return F.Len == len && F.Count != 0; }).ToList();//长度相同 利润最高
+            if (group.Count == 0) return null;
+            var model = new JieGuoClass();
+            model.Datas.Add(len);
+            model.Count = group[0].Count;
+            model.Len = len;
+            model.JBZJ = group[0].JBZJ;
+            Remove(group[0]);
+            return model;
+        }
+        internal List<JieGuoClass> Calculate(YuanCaiModel yuanliao)
+        {
+            // Only one pattern is chosen per call when there are two stock lengths, but a single
+            // stock length is planned until every count reaches zero.
+            if (!yuanliao.IsDouble())
+                return CalculateSingle(yuanliao.GetMaxLen());
+            // The grade is taken from the first entry, so this list should hold one grade only.
+            var model1 = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMinLen() };
+            var model2 = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMaxLen() };
+            var list = new List<JieGuoClass>();
+            var list1 = GetCombinations(model1);
+            var list2 = GetCombinations(model2);
+            // Patterns are ordered by offcut, so index 0 is the one that wastes the least.
+            if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+            if (list2 != null && list2.Count > 1) list2.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+            if ((list1 == null || list1.Count == 0) && (list2 == null || list2.Count == 0)) return list;
+            var nowmodel = ((list1 != null && list1.Count > 0) ? list1[0] : list2[0]);
+            if (list2 != null && list2.Count > 0)
+            {
+                // The comparison is strict, so when both offcuts are equal the pattern for the
+                // shorter bar is kept.
+                if (list2[0].YuLiao < nowmodel.YuLiao)
+                {
+                    nowmodel = list2[0];
+                }
+            }
+            var stt = GetUsage(nowmodel);
+            if (stt.Count == 0) return list;
+            nowmodel.Count = stt[0].Item2;
+            foreach (var item in stt)
+            {
+                // Each piece length is reduced by the number of bars times how many of that length
+                // one bar holds.
+                item.Item1.Count -= nowmodel.Count * item.Item3;
+            }
+            list.Add(nowmodel);
+            return list;
+        }
+        internal List<JieGuoClass> CalculateSingle(int len)
+        {
+            var list = new List<JieGuoClass>();
+            while (true)
+            {
+                var model = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = len };
+                var list1 = GetCombinations(model);
+                if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+                var model1 = list1[0];
+                var bb = GetUsage(model1);
+                model1.Count = bb[0].Item2;
+                foreach (var item in bb)
+                {
+                    item.Item1.Count -= model1.Count * item.Item3;
+                }
+                list.Add(model1);
+                // The loop ends only once every required count is zero.
+                if (this.Count(F => F.Count != 0) == 0)//如果有条件为零 停止
+                {
+                    break;
+                }
+            }
+            return list;
+        }
+
+        private List<Tuple<CaiLiaoModel, int, int>> GetUsage(JieGuoClass map)
+        {
+            var value = int.MinValue;
+            var list1 = new List<Tuple<CaiLiaoModel, int, int>>();
+            // Equal lengths sit next to each other in Datas, so only the first of each run is
+            // counted. For example, Datas 3000,1500,1500 with a stock of 7 pieces of 1500 gives
+            // 7/2 = 3 bars.
+            foreach (var len in map.Datas)
+            {
+                if (value != int.MinValue && value == len) continue;
+                value = len;
+                var aa = this.Where(F => F.Len == len).ToList()[0];
+                var count = map.Datas.Count(F => F == len);
+                list1.Add(new Tuple<CaiLiaoModel, int, int>(aa, aa.Count / count, count));
+            }
+            // Ascending order puts first the piece that allows the fewest bars, and the callers
+            // use that entry as the number of bars to cut.
+            if (list1.Count > 1)
+                list1.Sort((Tuple<CaiLiaoModel, int, int> a, Tuple<CaiLiaoModel, int, int> b) => { return (a.Item2.CompareTo(b.Item2)); });
+            return list1;
+        }
+
+        private List<JieGuoClass> GetCombinations(JieGuoClass map)
+        {
+            // A null return means nothing more fits, either because the bar has no offcut left or
+            // because no stocked piece is short enough.
+            if (map.YuLiao == 0) return null;
+            var list = new List<JieGuoClass>();
+
+            var yuliao = map.YuLiao;
+            var Prelen = yuliao;
+            if (map.Datas.Count > 0)
+                Prelen = map.Datas.Last();
+            else list.Add(map);
+            // Only lengths strictly below the last one added are offered here; repeats of that
+            // length come from the loop below instead, so no pattern is produced twice in a
+            // different order.
+            var cailiaos = this.Where(F => F.Count > 0 && F.Len <= yuliao && F.Len < Prelen).ToList();//R 是否大于原料
+            if (cailiaos.Count == 0)
+                return null;
+            // Sorting longest first makes each level take the longest piece that still fits, so
+            // every pattern lists its lengths in non-increasing order, which GetUsage relies on.
+            // For example, with 6000 left and a longest piece of 2500 in stock 5, the loop below
+            // tries one and then two of them.
+            if (cailiaos.Count > 1) cailiaos.Sort((CaiLiaoModel F, CaiLiaoModel N) => { return N.Len.CompareTo(F.Len); });
+
+            var coutn = yuliao / cailiaos[0].Len;
+            if (coutn > cailiaos[0].Count) coutn = cailiaos[0].Count;
+            // The copy is taken before the first pass adds to map, so the later passes start again
+            // from the pattern as it was on entry.
+            var modelqq = map.Copy();
+            for (int i = 0; i < coutn; i++)
+            {
+                if (i == 0)
+                {
+                    map.Add(cailiaos[0].Len);
+                    var list1 = GetCombinations(map);
+                    if (list1 != null && list1.Count > 0)
+                        list.AddRange(list1);
+                    continue;
+                }
+                var model = modelqq.Copy();
+                for (int x = 0; x < i + 1; x++)
+                    model.Add(cailiaos[0].Len);
+                // A negative offcut means the repeats no longer fit, and more repeats would only
+                // make it worse, so the loop stops.
+                if (model.YuLiao < 0)
+                {
+                    break;
+                }
+                list.Add(model);
+                var list2 = GetCombinations(model);
+                if (list2 != null && list2.Count > 0)
+                    list.AddRange(list2);
+            }
+            return list;
+        }
+    }
+    /// <summary>
+    /// 原材料模型
+    /// </summary>
+    public struct YuanCaiModel
+    {
+        int maxLen;
+        int minLen;
+        internal int GetMaxLen()
+        {
+            return maxLen;
+        }
+        internal int GetMinLen()
+        {
+            return minLen;
+        }
+        internal bool IsDouble()
+        {
+            return maxLen > 0 && minLen > 0;
+        }
+        public string JBZJ { get; set; }
+        public string YCString
+        {
+            get
+            {
+                if (maxLen > 0 && minLen > 0)
+                    return maxLen.ToString() + "*" + minLen.ToString();
+                return maxLen.ToString() ?? "";
+            }
+            set
+            {
+                var a = 0;
+                var a2 = 0;
+                var regStr = @"[0-9]+[0-9]?";
+                var regex = new Regex(regStr);
+                while (true)
+                {
+                    Match m = regex.Match(value); //字符串开始匹配
+                    if (!m.Success)
+                    {
+                        break;
+                    }
+                    if (a == 0) a = int.Parse(m.Value);
+                    else a2 = int.Parse(m.Value);
+                    // Each match is removed from the string so that the next Match finds the
+                    // following number. Every number after the first overwrites the minimum
+                    // length.
+                    value = regex.Replace(value, "", 1);//移除这段
+                }
+                // Two equal lengths count as one stock length. When the second is longer they are
+                // swapped through their sum. For example, "6000*9000" gives b = 15000, so max is
+                // 9000 and min is 6000.
+                if (a == a2)
+                    a2 = 0;
+                else if (a2 > a)
+                {
+                    var b = a + a2;
+                    a2 = (b - a2);
+                    a = (b - a2);
+                }
+                maxLen = a;
+                minLen = a2;
+            }
+        }
+        public int YuLiao { get; set; }
+        internal static List<YuanCaiModel> FromHashtable(Hashtable ty)
+        {
+            var list = new List<YuanCaiModel>();
+            foreach (DictionaryEntry item in ty)
+            {
+                list.Add(new YuanCaiModel(){JBZJ=item.Key.ToString(),YCString=item.Value.ToString()});
+            }
+            return list;
+        }
+    }
+}

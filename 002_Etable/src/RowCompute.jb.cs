@@ -1,0 +1,664 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using System.Timers;
+using System.Media;
+using System.Management;
+using System.Net.Sockets;
+using DrawShape;
+using Grand;
+using System.Collections.Concurrent;
+using System.Speech.Synthesis;
+using System.Web;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using System.IO.Ports;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+using System.Reflection.Emit;
+using Microsoft.VisualBasic.CompilerServices;
+using Microsoft.VisualBasic;
+using Microsoft.Win32;
+using NPOI.HSSF.Record;
+using NPOI.SS.Formula.Functions;
+using NPOI.SS.Formula.PTG;
+using NPOI.SS.Util;
+using NPOI.XSSF.Util;
+using NPOI.XSSF.UserModel;
+using Cards;
+using NPOI.SS.Formula.Eval;
+
+namespace Etable
+{
+    /// <summary>
+    /// 行计算
+    /// </summary>
+    public class RowCompute
+    {
+        private string length = "";
+        private int count = 0;
+        private double weigh = 0.0;
+        private int incremental = 0;
+        private string explain = "";
+        private int height = 0;
+        private bool isStaggered = false;
+        private int rootCount = 0;
+        private double diameter = 0.0;
+
+        public string Length
+        {
+            get { return length; }
+            set { length = value; }
+        }
+
+        public int Count
+        {
+            get { return count; }
+            set { count = value; }
+        }
+
+        public double Weigh
+        {
+            get { return weigh; }
+            set { weigh = value; }
+        }
+
+        public int Incremental
+        {
+            get { return incremental; }
+            set { incremental = value; }
+        }
+
+        public string Explain
+        {
+            get { return explain; }
+            set { explain = value; }
+        }
+
+        public int Height
+        {
+            get { return height; }
+            set { height = value; }
+        }
+
+        /// <summary>
+        /// 算尺扣减
+        /// </summary>
+        /// <param name="bjjg">半加工结果</param>
+        /// <param name="gg">规格</param>
+        /// <param name="gsjs">钢筋计数</param>
+        public RowCompute(string bjjg, string gg, string gsjs = "")
+        {
+            // Length goes first because it also sets Explain and the bar diameter, and
+            // BuildJointExplain below reads the diameter.
+            double v = ComputeLength(bjjg, gg);
+            if (!bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41842)) && Regex.IsMatch(bjjg, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41850)))
+            {
+                BuildJointExplain(bjjg);
+            }
+
+            if (gsjs.Length > 0)
+            {
+                ParseCount(gsjs, gg);
+
+                // Spreads the total length variation over the gaps between bars, so it is a
+                // per-bar step. For example, 300 over 4 bars gives 300 / 3 = 100. It needs more
+                // than two bars; with two or fewer the total is kept.
+                if (Incremental > 1 && rootCount > 2)
+                    Incremental /= rootCount - 1;
+
+                double Num3 = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41886));
+                // Length times pieces times the unit weight from the table, divided by 1000,
+                // rounded to 2 places. For example, 2500 × 10 × 0.888 / 1000 = 22.2.
+                Weigh = Math.Round(v * Count * Num3 / (double)1000, 2);
+            }
+        }
+
+        /// <summary>
+        /// 换加工
+        /// </summary>
+        /// <param name="dwxs">单位系数</param>
+        /// <param name="xlcd">线材长度</param>
+        /// <param name="gg">规格</param>
+        /// <param name="gsjs">钢筋计数</param>
+        public RowCompute(int dwxs, string xlcd, string gg, string gsjs)
+        {
+            // This runs before the early return, so Count and the bar diameter are set even when
+            // the length text is not accepted.
+            ParseCount(gsjs, gg);
+
+            if (!Regex.IsMatch(xlcd, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41894)))
+                return;
+
+            // Slot 0 is one end length, or the total. Slot 1 is the other end of a tapered bar; it
+            // stays 0 when the bar is not tapered.
+            double[] array = new double[2];
+            double num;
+
+            if (Regex.IsMatch(xlcd, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41920)))
+            {
+                array[0] = Dgv.TextToNum(xlcd, 0);
+            }
+            else
+            {
+                if (xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41950)))
+                    xlcd = xlcd.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41958), "");
+
+                bool tl_163 = xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41964));
+                // Each line is one length entry, added up. The three forms are a single number, a
+                // length*count product, or a from~to range for the two ends.
+                string[] array2 = xlcd.Split(new char[] { '\n' });
+
+                for (int i = 0; i < array2.Length; i++)
+                {
+                    if (Regex.IsMatch(array2[i], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41970)))
+                    {
+                        double num2 = Dgv.TextToNum(array2[i], 0);
+                        array[0] += num2;
+                        // With the flag set, a plain entry adds to both ends, so only the range
+                        // entries make the ends differ.
+                        if (tl_163)
+                            array[1] += num2;
+                    }
+                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
+                    {
+                        string[] array3 = array2[i].Split(new char[] { '*' });
+                        double num2 = Dgv.TextToNum(array3[0], 0) * Dgv.TextToNum(array3[1], 0);
+                        array[0] += num2;
+                        if (tl_163)
+                            array[1] += num2;
+                    }
+                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
+                    {
+                        string[] array4 = array2[i].Split(new char[] { '~' });
+                        array[0] += Dgv.TextToNum(array4[0], 0);
+                        array[1] += Dgv.TextToNum(array4[1], 0);
+                    }
+                }
+            }
+
+            // A non-zero second end marks a tapered bar: its weight uses the mean of both ends.
+            if (array[1] > 0.0)
+            {
+                if (rootCount > 2)
+                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1) * (double)dwxs), 1);
+
+                // From here on, slot 0 holds the mean length. For example, (1000 + 1300) / 2 =
+                // 1150.
+                array[0] = (array[0] + array[1]) / 2.0;
+            }
+
+            num = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42012));
+
+            // This puts the table weight in the same unit as the length. It is divided by 1000
+            // when dwxs is 1 and by 100 when dwxs is 10; any other dwxs leaves it unscaled.
+            if (dwxs == 1)
+                num /= (double)1000;
+            else if (dwxs == 10)
+                num /= (double)100;
+
+            Weigh = Math.Round(array[0] * (double)Count * num, 2);
+        }
+
+        /// <summary>
+        /// Count is the number of bars times the multiplier from the third field, when that field
+        /// is present. For example, 6 bars × 4 sets gives 24. rootCount keeps the bare bar count
+        /// for the step calculations.
+        /// </summary>
+        private void ParseCount(string gsjs, string gg)
+        {
+            string[] array = Dgv.gsjs(gsjs);
+            rootCount = Dgv.TextToInt(array[0]);
+            Count = rootCount;
+
+            if (array[2].Length > 0)
+                Count *= Dgv.TextToInt(array[2]);
+
+            // gg is a grade letter followed by the diameter. The first character is skipped here.
+            diameter = float.Parse(gg.Substring(1));
+        }
+
+        /// <summary>
+        /// Builds the joint summary text from the segment list: each segment is "length,joint"
+        /// separated by ';'.
+        /// </summary>
+        private void BuildJointExplain(string bjjg)
+        {
+            string[] array = bjjg.Split(new char[] { ';' });
+            int num = array.Length;
+            if (Regex.IsMatch(array[num - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42020)))
+                array[num - 1] = array[num - 1].Split(new char[] { ',' })[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42058);
+
+            string[] array2 = new string[num];
+            string[] array3 = new string[num];
+
+            for (int i = 0; i < num; i++)
+            {
+                string[] array4 = array[i].Split(new char[] { ',' });
+                array2[i] = array4[0];
+                array3[i] = array4[1];
+            }
+
+            List<StatisticsExplain> list = new List<StatisticsExplain>();
+
+            for (int j = 0; j < num; j++)
+            {
+                if (Regex.IsMatch(array3[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42066)))
+                {
+                    System.Text.RegularExpressions.Match match = Regex.Match(array3[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42102));
+                    int num2 = 1;
+
+                    // The count of a joint comes from a "*n" suffix on the next segment's length.
+                    // It defaults to 1.
+                    if (j < num - 1 && Regex.IsMatch(array2[j + 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42144)))
+                        num2 = Dgv.TextToInt(array2[j + 1].Split(new char[] { '*' })[1]);
+
+                    StatisticsExplain statisticsExplain = new StatisticsExplain();
+                    statisticsExplain.Jietou = match.Value;
+                    statisticsExplain.Count = num2;
+
+                    // Drops the diameter from the joint label when it equals this bar's diameter,
+                    // so matching joints group under one name.
+                    if (Regex.IsMatch(statisticsExplain.Jietou, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42168)) && diameter == Dgv.TextToNum(statisticsExplain.Jietou, 0))
+                        statisticsExplain.Jietou = statisticsExplain.Jietou.Replace(diameter.ToString(), "");
+
+                    list.Add(statisticsExplain);
+
+                    if (Regex.IsMatch(statisticsExplain.Jietou, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42190)))
+                    {
+                        // A joint that sits between two segments serves both sides, so its count
+                        // is doubled. That applies to the middle segments, and to the first one
+                        // only when its length text is longer than two characters.
+                        if (array.Length > 1 && ((j == 0 && array2[j].Length > 2) || (j != 0 && j < num - 1)))
+                            num2 *= 2;
+
+                        StatisticsExplain statisticsExplain2 = new StatisticsExplain();
+                        statisticsExplain2.Jietou = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42220);
+                        statisticsExplain2.Count = num2;
+                        list.Add(statisticsExplain2);
+                    }
+                }
+            }
+
+            if (list.Count == 0)
+                return;
+
+            if (list.Count > 1)
+            {
+                // Sorting brings equal joint names next to each other, so one pass can merge them.
+                list.Sort((StatisticsExplain a, StatisticsExplain b) => a.Jietou.CompareTo(b.Jietou));
+
+                // The loop walks backwards, so RemoveAt does not shift the items still to be
+                // visited. Each merge adds the later count into the earlier entry.
+                for (int k = list.Count - 1; k > 0; k--)
+                {
+
+                    if (list[k].Jietou == list[k - 1].Jietou)
+                    {
+                        list[k - 1].Count += list[k].Count;
+                        list.RemoveAt(k);
+                    }
+                }
+            }
+
+            // Explain becomes name+count pairs in sorted name order, joined by the separator.
+            Explain = list[0].Jietou + list[0].Count;
+
+            for (int l = 1; l < list.Count; l++)
+            {
+                Explain = Explain + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42226) + list[l].Jietou + list[l].Count;
+            }
+        }
+
+        /// <summary>
+        /// Returns the length used for weight. The text shown to the user builds up in Length as a
+        /// side effect.
+        /// </summary>
+        private double ComputeLength(string bjjg, string gg)
+        {
+            double num = 0.0;
+            int num2 = bjjg.IndexOf('&');
+
+            // Options follow the first '&', which must sit at index 2 or later. An earlier '&' is
+            // left in the formula text.
+            if (num2 > 1)
+            {
+                string text = bjjg.Substring(num2 + 1);
+                bjjg = bjjg.Substring(0, num2);
+
+                if (text.Length > 0)
+                {
+                    // 'F' marks a formula row. Its placeholders are filled with pi, the diameter
+                    // and table values, and then it is evaluated to plain numbers before parsing.
+                    if (text[0] == 'F')
+                    {
+                        if (text.Length > 1)
+                            Explain = text.Substring(1);
+
+                        string text2 = gg.Substring(1);
+
+                        if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42232)))
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42240), 3.1415926535897931.ToString());
+
+                        if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42248)))
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + text2);
+
+                        if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42266)))
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42274), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42282) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42288)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42300));
+                        else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42308)))
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42316), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42324) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42332)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42344));
+                        else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42358)))
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42366), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42374) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42382)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42392));
+
+                        // With several comma parts, each part is evaluated on its own and joined
+                        // again, then parsed below like a normal row. Without them, the whole is
+                        // evaluated once and returned at once.
+                        if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42410)))
+                        {
+                            string[] array = bjjg.Split(new char[] { ',' });
+
+                            for (int i = 0; i < array.Length; i++)
+                            {
+                                array[i] = Dgv.Eval(array[i], -1) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42416);
+                            }
+
+                            bjjg = string.Join(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42424), array);
+                        }
+                        else
+                        {
+                            bjjg = Dgv.Eval(bjjg, -1);
+                            return AppendLength(ParseFormula(bjjg + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42430), gg));
+                        }
+                    }
+                    else
+                    {
+                        if (text[0] == 'D')
+                            text = text.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42438), "");
+
+                        Explain = text;
+                    }
+                }
+            }
+
+            // Staggered rows hold several bar variants. Each group is parsed and appended to
+            // Length as its own line, and the lengths add up.
+            if (Regex.IsMatch(bjjg, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42444)))
+            {
+                isStaggered = true;
+                string[] array2 = bjjg.Split(new char[] { ';' });
+                List<string> list = new List<string>();
+                list.Add(array2[0]);
+
+                for (int j = 1; j < array2.Length; j++)
+                {
+                    // A segment joins the previous group until the previous segment matches the
+                    // group-end pattern. Only then does a new group start.
+                    if (!Regex.IsMatch(array2[j - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42540)))
+                    {
+                        list[list.Count - 1] = list[list.Count - 1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42590) + array2[j];
+                    }
+                    else
+                        list.Add(array2[j]);
+                }
+
+                for (int k = 0; k < list.Count; k++)
+                {
+                    num += AppendLength(ParseFormula(list[k], gg));
+                }
+
+                // Gives the row more height when more than two length lines are shown, 20 per
+                // line. For example, 3 lines give 60.
+                if (Length.Split(new char[] { '\n' }).Length > 2)
+                    Height = 20 * Length.Split(new char[] { '\n' }).Length;
+            }
+            else
+            {
+                num = AppendLength(ParseFormula(bjjg, gg));
+            }
+
+            return num;
+        }
+
+        /// <summary>
+        /// The result is a 3-slot array: slot 0 is one end length, slot 1 is the other end for
+        /// tapered bars, and slot 2 is a multiplier. Each segment is "length,angle" with an
+        /// optional R suffix, which is dropped.
+        /// </summary>
+        private double[] ParseFormula(string 加工算式, string 规格)
+        {
+            double[] array = new double[3];
+            bool tl_163 = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
+            string[] array2 = 加工算式.Split(new char[] { ';' });
+            int num = array2.Length;
+            string[] array3 = new string[num];
+            string[] array4 = new string[num];
+
+            for (int i = 0; i < num; i++)
+            {
+                string[] array5 = array2[i].Split(new char[] { ',' });
+                array3[i] = array5[0].Split(new char[] { 'R' })[0];
+                array4[i] = array5[1];
+            }
+
+            // Resets the diameter from the spec text, replacing the value ParseCount set.
+            diameter = Dgv.TextToNum(规格, 0);
+
+            for (int j = 0; j < num; j++)
+            {
+                if (array3[j].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42602)))
+                {
+                    if ((array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42608) || array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42618)) || array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42626))
+                    {
+                        // The hook segments named here take their length from the table as a
+                        // factor × diameter, rounded to 1 place. The factor is scaled by Lgtzxs
+                        // only for the Explain value tested here.
+                        if (Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42634) && Table.setup.Lgtzxs != 1.0)
+                            array3[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42640) + array3[j]) * diameter * Table.setup.Lgtzxs, 1).ToString();
+                        else
+                            array3[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42646) + array3[j]) * diameter, 1).ToString();
+                    }
+                    else
+                        array3[j] = Dgv.Eval(array3[j].Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42652), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42658) + diameter.ToString()), -1);
+                }
+            }
+
+            double num2 = 0;
+
+            for (int k = 0; k < num; k++)
+            {
+                // Each bend angle adds its deduction: diameter × deduction for that angle × the
+                // coefficient for the grade × a table factor.
+                if (array4[k].Length > 1 && !Regex.IsMatch(array4[k], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42664)))
+                {
+                    // When ElongationSubtract is on, angles of 90 degrees or less add nothing,
+                    // unless Explain names one of the two values tested.
+                    if ((!(Table.setup.ElongationSubtract && Math.Abs(Dgv.TextToInt(array4[k])) <= 90 && !(Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42698))) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42704)))
+                        num2 += diameter * Dgv.GetKoujian(Math.Abs(Dgv.TextToInt(array4[k]))) * Table.setup.Yslxs[Math.Min(规格[0] - 65, 5)] * DgvGJ.GetWeightTableData(diameter.ToString(), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42710));
+                }
+            }
+
+            // For tapered formulas, a from~to segment feeds the two ends separately. A plain
+            // segment adds to both.
+            if (tl_163)
+            {
+                for (int l = 0; l < num; l++)
+                {
+                    if (array3[l].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42724)))
+                    {
+                        string[] array6 = array3[l].Split(new char[] { '~' });
+                        array[0] += Dgv.TextToInt(array6[0]);
+                        array[1] += Dgv.TextToInt(array6[1]);
+                    }
+                    else
+                    {
+                        int num3 = Dgv.TextToInt(array3[l]);
+                        array[0] += num3;
+                        array[1] += num3;
+                    }
+                }
+            }
+            else if (Regex.IsMatch(加工算式, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42730)))
+            {
+                for (int m = 0; m < num; m++)
+                {
+                    if (array3[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42754)))
+                    {
+                        // A "length*n" segment sets the multiplier in slot 2 rather than
+                        // lengthening the bar.
+                        string[] array7 = array3[m].Split(new char[] { '*' });
+                        array[0] += Dgv.TextToInt(array7[0]);
+                        array[2] += Dgv.TextToInt(array7[1]);
+                    }
+                    else if (array3[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42760)))
+                    {
+                        array[0] += Dgv.TextToInt(array3[m].Split(new char[] { 'R' })[0]);
+                    }
+                    else
+                    {
+                        array[0] += Dgv.TextToInt(array3[m]);
+                    }
+                }
+            }
+            else
+            {
+                for (int n = 0; n < num; n++)
+                {
+                    if (Regex.IsMatch(array3[n], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42766)))
+                    {
+                        array[0] += Dgv.TextToInt(array3[n]);
+                    }
+                }
+            }
+
+            // The deduction is rounded once for the whole bar, not per bend.
+            array[0] += Dgv.Round(num2, 1);
+
+            if (tl_163)
+            {
+                array[1] += Dgv.Round(num2, 1);
+                // For tapered bars the result is the difference between the ends. The constructor
+                // later divides it per bar, and tapered lengths skip the cut rounding below.
+                Incremental = Dgv.Round(Math.Abs(array[0] - array[1]), 1);
+            }
+            else
+            {
+                // Thin bars, and the two Explain cases, use the second rounding step; others use
+                // the first. Adding a sixth of the step before rounding moves the point at which a
+                // length rounds up to the next step.
+                if ((diameter <= Table.setup.WireRodMaxDiam || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42784)) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42790))
+                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round2 / 6, Table.setup.XLCD_Round2);
+                else
+                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round1 / 6, Table.setup.XLCD_Round1);
+            }
+
+            return array;
+        }
+
+        /// <summary>
+        /// Adds this bar's text as a new line of Length and returns the length that counts for
+        /// weight. A zero or negative length adds no text and returns unchanged.
+        /// </summary>
+        private double AppendLength(double[] val)
+        {
+            double num = val[0];
+
+            if (num > 0.0)
+            {
+                string text = "";
+
+                // A Coefficient above 1 shows the length in larger units. The format used when it
+                // is 1000 differs from the other cases.
+                if (Table.setup.Coefficient > 1)
+                {
+                    text = (val[0] / (double)Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
+                }
+                else
+                    text = val[0].ToString();
+
+                // Tapered bars show both ends, and their mean counts for weight. For example, 1000
+                // and 1300 give 1150. The separator differs for staggered rows.
+                if (val[1] > 0.0)
+                {
+                    if (isStaggered)
+                    {
+                        num = (val[0] + val[1]) / 2.0;
+                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42814);
+                    }
+                    else
+                    {
+                        num = (val[0] + val[1]) / 2.0;
+                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42820);
+                    }
+
+                    if (Table.setup.Coefficient > 1)
+                        text += (val[1] / (double)Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
+                    else
+                        text += val[1];
+                }
+                else if (val[2] > 1.0)
+                {
+                    text = text + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42846) + val[2];
+                    num *= val[2];
+                }
+
+                if (Length.Length > 0)
+                    Length = Length + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42852) + text;
+                else
+                    Length = text;
+            }
+
+            return num;
+        }
+        
+        /// <summary>
+        /// Fills a shape formula's placeholders with pi, values from the table for diameter zj, the
+        /// coefficient for grade jb, and the entered side lengths. Before the side lengths, the
+        /// text is still a formula.
+        /// </summary>
+        public static string BianLiangTiHuan(string gjsj, string jb, string zj, string[] len)
+        {
+            // jb must be a single character, or char.Parse throws. Its offset from 'A' picks the
+            // coefficient, and letters from 'F' on share index 5.
+            double num = Table.setup.Yslxs[Math.Min(char.Parse(jb) - 65, 5)];
+            string[] array;
+
+            if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42858)))
+            {
+                double num2 = DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42864)) / 2.0 * num;
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42872), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42878) + zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42884) + num2);
+            }
+
+            if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42890)))
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42898), 3.1415926535897931.ToString());
+
+            if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42906)))
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42914), zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42922) + DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42928)));
+            else if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42936)))
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42944), zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42952) + DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42958)));
+
+            if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42966)))
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42974), zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42982) + DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42988)));
+
+            array = new string[] { VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42996), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43002), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43008), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43014), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43020), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43026), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43032), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43038), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43044), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43050), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43056), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43062), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43068) };
+
+            // Each entered length fills the placeholder at the same position. Only the text before
+            // the first space is used, so trailing notes after a space are dropped.
+            for (int i = 0; i < len.Length; i++)
+                gjsj = gjsj.Replace(array[i], len[i].Trim().Split(new char[] { ' ' })[0]);
+
+            // When the pattern matches, the two sizeyunsuan passes run in this order on the filled
+            // text.
+            if (Regex.IsMatch(gjsj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43074)))
+            {
+                gjsj = Dgv.sizeyunsuan(gjsj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43098));
+                gjsj = Dgv.sizeyunsuan(gjsj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43106));
+            }
+
+            return gjsj;
+        }
+    }
+}
