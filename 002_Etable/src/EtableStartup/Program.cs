@@ -5,7 +5,7 @@ using Grand;
 namespace EtableStartup
 {
     /// <summary>
-    /// Entry point; it only sets up visual styles and GDI+ text rendering and starts no form.
+    /// Entry point: the assembly resolver first, then the main window.
     /// </summary>
     internal static class Program
     {
@@ -16,8 +16,10 @@ namespace EtableStartup
         [STAThread]
         static void Main()
         {
+            AssemblyResolution.AssemblyResolver.Initialize();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Etable.Form_zh());
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace Grand.File
+{
+    public class XmlWriteNode
+    {
+    }
+
+    public class XmlReadNode
+    {
+    }
+}

@@ -1,0 +1,40 @@
+#!/bin/bash
+# ./run.sh test    builds the program and its tests, then runs the tests under Mono and Xvfb
+# ./run.sh start   builds the program and starts its main window
+set -e
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+
+# cupsd running, with the PDF queue of printer-driver-cups-pdf as the default printer
+printer() {
+    if ! lpstat -r 2>/dev/null | grep -q "is running"; then
+        cupsd
+        for i in $(seq 20); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.5; done
+    fi
+    lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd
+    lpadmin -d PDF
+}
+
+# under xvfb-run when there is no display
+display() {
+    if [ -n "$DISPLAY" ]; then "$@"; else xvfb-run -a -s "-screen 0 1280x1024x24" "$@"; fi
+}
+
+case "$1" in
+    test)
+        printer
+        dotnet build tests/Etable.Tests/Etable.Tests.csproj
+        display mono "$RUNNER" tests/Etable.Tests/bin/Debug/net48/Etable.Tests.dll -noshadow
+        ;;
+    start)
+        printer
+        dotnet build Etable.csproj
+        cd bin/Debug/net48
+        display mono Etable.exe
+        ;;
+    *)
+        echo "usage: $0 test|start" >&2
+        exit 2
+        ;;
+esac
