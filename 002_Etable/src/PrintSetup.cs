@@ -14,7 +14,7 @@ using liaopai;
 
 namespace Etable
 {
-    public class PrintSetup
+    public partial class PrintSetup
     {
         /// <summary>
         /// These four are public fields, not properties. GetProperties does not return them, so
