@@ -73,7 +73,7 @@ namespace DrawShape
                     return t;
                 double v = double.Parse(t, CultureInfo.InvariantCulture);
                 if (Round > 1)
-                    v = Math.Round(v / Round) * Round;
+                    v = Math.Round(v / Round, MidpointRounding.AwayFromZero) * Round;
                 return (v * UnitFactor).ToString("0.###", CultureInfo.InvariantCulture);
             }
         }
@@ -86,7 +86,7 @@ namespace DrawShape
             string t = (input ?? "").Trim();
             if (!huansuan || !number.IsMatch(t) || UnitFactor == 1)
                 return t;
-            return Math.Round(double.Parse(t, CultureInfo.InvariantCulture) / UnitFactor).ToString(CultureInfo.InvariantCulture);
+            return Math.Round(double.Parse(t, CultureInfo.InvariantCulture) / UnitFactor, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

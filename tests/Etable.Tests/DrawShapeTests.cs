@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Etable.Tests
 {
+    [Collection("DrawShape")]
     public class DrawShapeTests
     {
         private static Vertex V(int x, int y, int bulge, string text)
