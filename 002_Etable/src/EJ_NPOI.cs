@@ -12,8 +12,8 @@ using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using static Dgv;
-using static DgvGJ;
+using static Etable.Dgv;
+using static Etable.DgvGJ;
 
 namespace Etable
 {

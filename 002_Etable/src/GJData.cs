@@ -4,7 +4,7 @@ namespace Etable {
     /// <summary>
     /// One bar record. The two integer keys computed in the constructor are used for ordering.
     /// </summary>
-    public class GJData {
+    public partial class GJData {
         #region 成员变量
 
         private string _GJMC = "";

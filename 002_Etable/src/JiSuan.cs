@@ -27,7 +27,7 @@ namespace Etable
             GangJin = new CaiLiaoArray();
             foreach (DataRow dr in gjData.Rows)
                 GangJin.Add(dr);
-            YuanCai = YuanCaiModel.GetFromHashtable(yuanCai);
+            YuanCai = YuanCaiModel.FromHashtable(yuanCai);
             JieGuo = new List<JieGuoClass>();
         }
         /// <summary>按构件获取数据，无参数返回全部，有参数根据编号获取</summary>
@@ -51,9 +51,9 @@ namespace Etable
             foreach (var model in GangJin)
             {
                 #region Step 1 检查是否需要计算
-                // A nonzero ReCount marks bars that are left out, or that were already handled
+                // A nonzero YouXian marks bars that are left out, or that were already handled
                 // through an earlier bar with the same JBZJ.
-                if (model.ReCount != 0) { continue; }//无需计算
+                if (model.YouXian != 0) { continue; }//无需计算
                 #endregion
 
                 List<JieGuoClass> 计算结果 = new List<JieGuoClass>();
@@ -61,7 +61,7 @@ namespace Etable
                 CaiLiaoArray array = new CaiLiaoArray();
                 // Work is done on copies, so reducing counts during the run never changes GangJin
                 // itself.
-                array.AddRange(GangJin.Where(F => F.ReCount == 0 && F.JBZJ == model.JBZJ)
+                array.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
                     .Select(F => F.Copy()).ToList());
                 // Sorted from longest to shortest, so array[0] is always the longest piece still
                 // left.
@@ -72,18 +72,18 @@ namespace Etable
                 var ycModel = YuanCai.Where(F => F.JBZJ == array[0].JBZJ).ToList()[0];
                 #endregion
                 #region Step 4 处理正/负长度
-                JieGuoClass jgClass = array.Get定尺长度(ycModel.GetZhengC());
+                JieGuoClass jgClass = array.TakeSameLength(ycModel.GetMaxLen());
                 if (jgClass != null) { 计算结果.Add(jgClass); }
-                if (ycModel.HasFuC())
+                if (ycModel.IsDouble())
                 {
-                    jgClass = array.Get定尺长度(ycModel.GetFuC());
+                    jgClass = array.TakeSameLength(ycModel.GetMinLen());
                     if (jgClass != null) { 计算结果.Add(jgClass); }
                 }
                 #endregion
                 #region Step 5 开始计算
                 while (array.Count > 0)
                 {
-                    计算结果.AddRange(array.开始计算(ycModel));
+                    计算结果.AddRange(array.Calculate(ycModel));
                     // Lengths with nothing left are removed, so the loop ends once every piece has
                     // been placed.
                     array.RemoveAll(F => F.Count == 0);
@@ -104,13 +104,13 @@ namespace Etable
             foreach (var model in GangJin)
             {
                 #region Step 1 检查是否需要计算
-                if (model.ReCount != 0) { continue; }//无需计算
+                if (model.YouXian != 0) { continue; }//无需计算
                 #endregion
 
                 List<JieGuoClass> 计算结果 = new List<JieGuoClass>();
                 #region Step 2 获取钢筋列表
                 CaiLiaoArray array = new CaiLiaoArray();
-                array.AddRange(GangJin.Where(F => F.ReCount == 0 && F.JBZJ == model.JBZJ)
+                array.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
                     .Select(F => F.Copy()).ToList());
                 array.Sort((a, b) => b.Len.CompareTo(a.Len));
                 #endregion
@@ -123,13 +123,13 @@ namespace Etable
                 #region Step 5 剩余钢筋计算
                 while (array.Count > 0)
                 {
-                    if (ycModel.HasFuC())
+                    if (ycModel.IsDouble())
                     {
                         //分别按正、负定尺试排，取余料较少的方案
-                        var jieguomax = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetZhengC() };
+                        var jieguomax = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetMaxLen() };
                         jieguomax.Add(array[0].Len);
                         优化计算(array, jieguomax);
-                        var jieguomin = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetFuC() };
+                        var jieguomin = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetMinLen() };
                         jieguomin.Add(array[0].Len);
                         优化计算(array, jieguomin);
                         // The negative-length pattern wins only if it leaves less offcut and its
@@ -152,7 +152,7 @@ namespace Etable
                     }
                     else
                     {
-                        计算结果.AddRange(替代方法(array, ycModel.GetZhengC()));
+                        计算结果.AddRange(替代方法(array, ycModel.GetMaxLen()));
                     }
                     array.RemoveAll(F => F.Count == 0);
                 }
@@ -264,10 +264,10 @@ namespace Etable
             };
             // The negative stock length is cut first, so the shorter stock takes its exact-fit
             // pieces before the positive length is tried.
-            if (ycModel.GetFuC() > 0)//负定尺有长度计算
-                QieGe(ycModel.GetFuC());
-            if (ycModel.GetZhengC() > 0)//正定尺有长度计算
-                QieGe(ycModel.GetZhengC());
+            if (ycModel.GetMinLen() > 0)//负定尺有长度计算
+                QieGe(ycModel.GetMinLen());
+            if (ycModel.GetMaxLen() > 0)//正定尺有长度计算
+                QieGe(ycModel.GetMaxLen());
         }
         /// <summary>查找最合适的长度搭配</summary>
         public List<int> FindCombination(List<int> lens, int value)
@@ -334,11 +334,11 @@ namespace Etable
         /// <summary>重置计算设置</summary>
         private void CZJS()
         {
-            // Resets GangJin and then reapplies each stock setting, so ReCount is worked out again
+            // Resets GangJin and then reapplies each stock setting, so YouXian is worked out again
             // before every run.
-            GangJin.ChongZhi();
+            GangJin.SetAllCalc();
             foreach (var yc in YuanCai)
-                GangJin.SheZhi(yc);
+                GangJin.ResetUsable(yc);
         }
     }
 }

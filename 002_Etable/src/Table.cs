@@ -16,7 +16,7 @@ using Microsoft.VisualBasic;
 
 namespace Etable
 {
-    public class Table
+    public partial class Table
     {
         public static TableSetup setup;
         static Type setupType;
@@ -128,7 +128,7 @@ namespace Etable
                 // The values are applied only when there are exactly 7 comma-separated parts.
                 // Otherwise Ysltzz keeps its current contents.
                 if (arr.Length == 7) { for (int i = 0; i < arr.Length; i++) setup.Ysltzz[i] = Dgv.TextToNum(arr[i], 0); }
-                arr = setup.ElongationCoefficient.Split(',');
+                arr = setup.ElongationGroups.Split(' ');
                 // The same rule applies here with exactly 6 parts for Yslxs.
                 if (arr.Length == 6) { for (int i = 0; i < arr.Length; i++) setup.Yslxs[i] = Dgv.TextToNum(arr[i], 0); }
                 StringToRebarLength(setup.RebarLengthStr);

@@ -183,7 +183,7 @@ namespace Etable
 				// Values are read back only when the grid has exactly 7 rows; an empty or
 				// non-numeric cell becomes 0.
 				for ( int i = 0; i < 7; i++ )Table.setup.Ysltzz[ i ] = Dgv.TextToNum( dgvElongation[ 1, i ].Value, 0 );
-				Table.setup.ElongationAdjVal = System.String.Join( " ", Table.setup.Ysltzz );
+				Table.setup.ElongationAdjVal = System.String.Join( ",", Table.setup.Ysltzz );
 			}
 			if ( isModified )UpdateDgvStyle();
 			//  车间简化编号记录列名切换

@@ -14,6 +14,7 @@ using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using NPOI.XSSF.Util;
+using PaperSize = System.Drawing.Printing.PaperSize;
 
 namespace Etable
 {

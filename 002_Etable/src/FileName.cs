@@ -1,0 +1,10 @@
+namespace Etable
+{
+    public static class FileName
+    {
+        /// <summary>
+        /// 简易计算窗口图标, beside the program (SimpleCompute.cs:20)
+        /// </summary>
+        public static string DataBaseName = "SimpleCompute.ico";
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the hidden-string accessor Pub.t (DgvGJ.5.cs). The strings are hidden in the
+// first commit and are not decoded or replaced: each id comes back as "#" + id.
+namespace Etable
+{
+    public static class Pub
+    {
+        public static string t(int n)
+        {
+            return "#" + n;
+        }
+    }
+}
