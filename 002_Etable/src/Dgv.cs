@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -43,7 +44,7 @@ namespace Etable
 
         /// <summary>缩放比例 1.0-1.5, shared by all grids</summary>
         public static float fZoom = 1f;
-        /// <summary>复制的行 (DataGridViewRow copies), shared so rows paste from one grid into another</summary>
+        /// <summary>复制的行 (DataGridViewRow copies with cell values and tags), shared so rows paste from one grid into another</summary>
         public static IList lisCopyRows = new List<DataGridViewRow>();
 
         public Dgv()
@@ -96,7 +97,11 @@ namespace Etable
         void CopyValues(DataGridViewRow from, int row)
         {
             int n = Math.Min(ColumnCount, from.Cells.Count);
-            for (int j = 0; j < n; j++) this[j, row].Value = from.Cells[j].Value;
+            for (int j = 0; j < n; j++)
+            {
+                this[j, row].Value = from.Cells[j].Value;
+                this[j, row].Tag = from.Cells[j].Tag;
+            }
         }
 
         #region 行操作
@@ -109,7 +114,11 @@ namespace Etable
             foreach (int i in rows)
             {
                 DataGridViewRow r = (DataGridViewRow)Rows[i].Clone();
-                for (int j = 0; j < ColumnCount; j++) r.Cells[j].Value = Rows[i].Cells[j].Value;
+                for (int j = 0; j < ColumnCount; j++)
+                {
+                    r.Cells[j].Value = Rows[i].Cells[j].Value;
+                    r.Cells[j].Tag = Rows[i].Cells[j].Tag;
+                }
                 r.Height = Rows[i].Height;
                 lisCopyRows.Add(r);
             }
@@ -281,12 +290,12 @@ namespace Etable
             if (cells.Count > 1 && cells.All(c => c.RowIndex == cells[0].RowIndex))
             {
                 int col = cells.Max(c => c.ColumnIndex) + 1;
-                if (col < ColumnCount) this[col, cells[0].RowIndex].Value = cells.Sum(c => TextToNum(c.Value, 0)).ToString();
+                if (col < ColumnCount) this[col, cells[0].RowIndex].Value = cells.Sum(c => TextToNum(c.Value, 0)).ToString(CultureInfo.InvariantCulture);
                 return;
             }
             int row = cells.Max(c => c.RowIndex) + 1;
             foreach (IGrouping<int, DataGridViewCell> g in cells.GroupBy(c => c.ColumnIndex))
-                this[g.Key, EnsureRow(row)].Value = g.Sum(c => TextToNum(c.Value, 0)).ToString();
+                this[g.Key, EnsureRow(row)].Value = g.Sum(c => TextToNum(c.Value, 0)).ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>合计列: the total of the clicked column, in a row added at the end.</summary>
@@ -295,7 +304,7 @@ namespace Etable
             if (intCurrentColumn < 0 || intCurrentColumn >= ColumnCount) return;
             double sum = 0;
             for (int i = 0; i < DataRowCount; i++) sum += TextToNum(this[intCurrentColumn, i].Value, 0);
-            this[intCurrentColumn, EnsureRow(DataRowCount)].Value = sum.ToString();
+            this[intCurrentColumn, EnsureRow(DataRowCount)].Value = sum.ToString(CultureInfo.InvariantCulture);
         }
         #endregion
     }
