@@ -123,15 +123,11 @@ namespace Etable
         }
 
         /// <summary>
-        /// Text in the layout before version 11: Int32 count of UTF-16 code units, then each unit
-        /// as UInt16.
+        /// Text in the older layout, the same as the shapes' legacy text.
         /// </summary>
         public static string ReadText(FStream fs)
         {
-            int n = fs.ReadInt32();
-            StringBuilder sb = new StringBuilder(n);
-            for (int i = 0; i < n; i++) sb.Append((char)fs.ReadUInt16());
-            return sb.ToString();
+            return GeometryHelper.Tools.ReadLegacyText(fs);
         }
 
         static DataTable GridToTable(DataGridView grid)

@@ -191,8 +191,7 @@ namespace Etable.Tests
 
         static void WriteOldText(FStream fs, string s)
         {
-            fs.WriteInt32(s.Length);
-            foreach (char c in s) fs.WriteUInt16(c);
+            fs.WriteText(s, Encoding.GetEncoding(936));
         }
 
         [Fact]
