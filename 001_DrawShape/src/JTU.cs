@@ -358,6 +358,18 @@ namespace DrawShape
             float s = Math.Min(zoom, rect.Width / extent.Width);
             return (int)Math.Ceiling(extent.Height * s);
         }
+
+        /// <summary>
+        /// 图形放进单元格后的大小(DrawJT所画)
+        /// </summary>
+        public SizeF GetJTSize()
+        {
+            if (shape.mVertexs.Length < 2)
+                return SizeF.Empty;
+            RectangleF extent;
+            using (Matrix m = Fit(out extent))
+                return new SizeF(extent.Width * m.Elements[0], extent.Height * m.Elements[3]);
+        }
         #endregion
 
         #region 单元格内编辑

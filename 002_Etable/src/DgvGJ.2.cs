@@ -21,13 +21,13 @@ namespace Etable
                 // The text needs more than two characters, and a leading marker means the rest is
                 // treated as an expression and replaced by its evaluated result before anything
                 // else runs.
-                if (CiZJfHWRjf.Text.Length > 2 && CiZJfHWRjf.Text.Substring(0, 1) == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30232))
+                if (tex.Text.Length > 2 && tex.Text.Substring(0, 1) == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30232))
                 {
-                    CiZJfHWRjf.Text = Eval(CiZJfHWRjf.Text.Substring(1), -1);
+                    tex.Text = Eval(tex.Text.Substring(1), -1);
                 }
-                if (Regex.IsMatch(CiZJfHWRjf.Text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30238)))
+                if (Regex.IsMatch(tex.Text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30238)))
                 {
-                    CiZJfHWRjf.Text = CiZJfHWRjf.Text.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30274), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30280));
+                    tex.Text = tex.Text.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30274), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30280));
                     str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30286);
                 }
                 else if (Etable.Table.setup.ConnectModels.Length > 4)
@@ -38,11 +38,11 @@ namespace Etable
                     string str2 = GetModelByValue((double)TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), RRvJY7gr98].Value, 0), Etable.Table.setup.ConnectModels);
                     str =  str2 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30306) ? str2 : str2.Substring(0,1);
                 }
-                if (CVRJ8uaktJ != null)
+                if (jTU != null)
                 {
                     // The delegate is created once and reused for later validations.
                     if (DelToTable1 == null) DelToTable1 = new DelToTable(ToDgv);
-                    CVRJ8uaktJ.editBox_Validated(CiZJfHWRjf, DelToTable1, str);
+                    jTU.editBox_Validated(tex, DelToTable1, str);
                 }
             }
             else
@@ -53,8 +53,8 @@ namespace Etable
                 {
                     // The stored text is capped: input of 100 characters or more is cut to its
                     // first 99. Trimming is skipped for text of length 0 or 1.
-                    if (CiZJfHWRjf.TextLength < 100) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30334), RRvJY7gr98].Value = CiZJfHWRjf.TextLength > 1 ? CiZJfHWRjf.Text.Trim() : CiZJfHWRjf.Text;
-                    else this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30346), RRvJY7gr98].Value = CiZJfHWRjf.Text.Substring(0, 99); 
+                    if (tex.TextLength < 100) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30334), RRvJY7gr98].Value = tex.TextLength > 1 ? tex.Text.Trim() : tex.Text;
+                    else this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30346), RRvJY7gr98].Value = tex.Text.Substring(0, 99); 
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace Etable
         }
         public void textBox1_TextChanged(object sender, EventArgs e)
         {
-            if (this.CVRJ8uaktJ != null) CVRJ8uaktJ.TextChanged(CiZJfHWRjf);
+            if (this.jTU != null) jTU.TextChanged(tex);
         }
         public void ToDgv(DrawShape.JTU jtu,int n)
         {
@@ -119,7 +119,7 @@ namespace Etable
             // previous cell never stays over the newly clicked one.
             isUpdate = true;
             this.comboBox1.Hide();
-            this.CiZJfHWRjf.Visible = false;
+            this.tex.Visible = false;
             this.intCurrentRow = b.RowIndex;
             this.intCurrentColumn = b.ColumnIndex;
             // A right click only builds and shows the menu, then returns without opening any
@@ -227,7 +227,7 @@ namespace Etable
                         rowProp = RowProp.Read((byte[])this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31124), this.intCurrentRow].Value, this.Rows[this.intCurrentRow].HeaderCell.Value);
                     else
                         rowProp = null;
-                    this.CiZJfHWRjf.Multiline = false;
+                    this.tex.Multiline = false;
                     // The top of the clicked cell is stored here because both the merged-row
                     // editor and the sketch editor below position themselves from it.
                     this.TSfJ28Dii4 = this.GetCellDisplayRectangle(this.intCurrentColumn, this.intCurrentRow, true).Top;
@@ -262,33 +262,33 @@ namespace Etable
                             // marker at position 0 does not switch on multi-line mode.
                             if (text.IndexOf(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31146)) > 0)
                             {
-                                this.CiZJfHWRjf.Multiline = true;
+                                this.tex.Multiline = true;
                                 // Each line gets 20 px. For example, 2 separators give 20 * (2 +
                                 // 1) = 60 px.
-                                this.CiZJfHWRjf.Height = 20 * (Regex.Matches(text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31152)).Count + 1);
+                                this.tex.Height = 20 * (Regex.Matches(text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31152)).Count + 1);
                             }
-                            this.CiZJfHWRjf.Text = text;
-                            this.CiZJfHWRjf.BackColor = Color.White;
+                            this.tex.Text = text;
+                            this.tex.BackColor = Color.White;
                             // The font size is multiplied by the grid zoom so the edit box matches
                             // the scaled drawing of the row.
-                            this.CiZJfHWRjf.Font = new Font(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31158), (float)rowProp.FontSize * Dgv.fZoom);
+                            this.tex.Font = new Font(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31158), (float)rowProp.FontSize * Dgv.fZoom);
                             if (rowProp.FontAlign == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31166))
                             {
-                                this.CiZJfHWRjf.TextAlign = HorizontalAlignment.Left;
+                                this.tex.TextAlign = HorizontalAlignment.Left;
                                 // The left-aligned and centred cases use different offsets from
                                 // the first column's left edge (33 px and 19 px) to line up with
                                 // where the row text is painted.
-                                this.CiZJfHWRjf.Left = this.Qm5J0tjp6r + 33;
+                                this.tex.Left = this.Qm5J0tjp6r + 33;
                             }
                             else
                             {
-                                this.CiZJfHWRjf.TextAlign = HorizontalAlignment.Center;
-                                this.CiZJfHWRjf.Left = this.Qm5J0tjp6r + 19;
+                                this.tex.TextAlign = HorizontalAlignment.Center;
+                                this.tex.Left = this.Qm5J0tjp6r + 19;
                             }
-                            this.CiZJfHWRjf.Top = this.TSfJ28Dii4 + 10;
-                            this.CiZJfHWRjf.Width = this.swGJNQ3aWT - 80;
-                            this.CiZJfHWRjf.Visible = true;
-                            this.CiZJfHWRjf.Focus();
+                            this.tex.Top = this.TSfJ28Dii4 + 10;
+                            this.tex.Width = this.TableWidth - 80;
+                            this.tex.Visible = true;
+                            this.tex.Focus();
                         }
                     }
                     else if (Columns[this.intCurrentColumn].Name == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31172) && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31184), this.intCurrentRow].Value is byte[])
@@ -302,9 +302,9 @@ namespace Etable
                             // The sketch editor object is rebuilt on every click from the stored
                             // bytes and the current cell geometry, scaled by the zoom. Validating
                             // and TextChanged then act on this same instance.
-                            this.CVRJ8uaktJ = JTU.ReadData(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31196), this.intCurrentRow].Value, this.Qm5J0tjp6r, this.TSfJ28Dii4, this.Columns[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31208)].Width, this.Rows[this.intCurrentRow].Height, Dgv.fZoom);
+                            this.jTU = JTU.ReadData(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31196), this.intCurrentRow].Value, this.Qm5J0tjp6r, this.TSfJ28Dii4, this.Columns[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31208)].Width, this.Rows[this.intCurrentRow].Height, Dgv.fZoom);
 
-                            this.CVRJ8uaktJ.MouseDown(b.Location, CiZJfHWRjf);
+                            this.jTU.MouseDown(b.Location, tex);
                         }
                         catch (Exception ie)
                         {
@@ -315,7 +315,7 @@ namespace Etable
                     {
                         // For this column, the cell's current text is kept so later handling can
                         // compare against the value before editing.
-                        Pg0JuyuUvi = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31240), this.intCurrentRow].Value?.ToString() ?? "";
+                        flgD = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31240), this.intCurrentRow].Value?.ToString() ?? "";
                     }
                 }
             }

@@ -321,7 +321,7 @@ namespace Etable
 			string value;
 			// A merged row skips field editing: Enter jumps straight to the next row's 切号, clamped
 			// to the last row so the index stays in range.
-			if (CVRJ8uaktJ == null && Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])//是中断
+			if (jTU == null && Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])//是中断
 			{
 				rowProp = RowProp.Read((byte[])Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, Rows[intCurrentRow].HeaderCell.Value);
 				if (rowProp.Merge)//合并行
@@ -337,7 +337,7 @@ namespace Etable
 			{
 				if (Columns[Form_zh.zh["全称"]].Visible) CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["全称"]];
 				else CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["名称"]];
-				Pg0JuyuUvi = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
+				flgD = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
 				return;
 			}
 			if (colname == Form_zh.zh["全称"])//全称
@@ -345,7 +345,7 @@ namespace Etable
 				CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["双线"]];
 				return;
 			}
-			if (colname == Form_zh.zh["双线"] || (colname == Form_zh.zh["配点"] && !CiZJfHWRjf.Visible))//双线
+			if (colname == Form_zh.zh["双线"] || (colname == Form_zh.zh["配点"] && !tex.Visible))//双线
 			{
 				CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["配点"]];
 				value = Rows[intCurrentRow].Cells[Form_zh.zh["配点"]].Value?.ToString() ?? "";
@@ -369,7 +369,7 @@ namespace Etable
 					while (!Rows[row].Visible) row++;
 					if (Columns[Form_zh.zh["全称"]].Visible) CurrentCell = Rows[row].Cells[Form_zh.zh["全称"]];
 					else CurrentCell = Rows[row].Cells[Form_zh.zh["切号"]];
-					Pg0JuyuUvi = Rows[row].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
+					flgD = Rows[row].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
 				}
 			}
 			else if (colname == "配点")//配点
@@ -409,13 +409,13 @@ namespace Etable
 			{
 				Qm5J0tjp6r = GetCellDisplayRectangle(1, intCurrentRow, true).Left;
 				TSfJ28Dii4 = GetCellDisplayRectangle(1, intCurrentRow, true).Top;
-				CiZJfHWRjf.Tag = null;
-				CVRJ8uaktJ = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, Qm5J0tjp6r, TSfJ28Dii4, Columns[Form_zh.zh["单线幅宽"]].Width, Rows[intCurrentRow].Height, fZoom);
+				tex.Tag = null;
+				jTU = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, Qm5J0tjp6r, TSfJ28Dii4, Columns[Form_zh.zh["字段2"]].Width, Rows[intCurrentRow].Height, fZoom);
 				int[] 双线伸长 = Wait_Lw(Rows[intCurrentRow].Cells[Form_zh.zh["双线"]].Value?.ToString() ?? "");
 				if (双线伸长[0] > 0 || 双线伸长[1] > 0)
 				{
 					bool up = false;
-					string[] cd = CVRJ8uaktJ.GetCD();
+					string[] cd = jTU.GetCD();
 					// An extended side's length is replaced with 15 times the 配点 value; for
 					// example, 配点 4 gives "60".
 					string ptz = (15 * Dgv.TextToInt(Rows[intCurrentRow].Cells[Form_zh.zh["配点"]].Value)).ToString();
@@ -433,13 +433,13 @@ namespace Etable
 					}
 					if (up)
 					{
-						CVRJ8uaktJ.SetCD(cd);
-						Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value = DrawShape.JTU.WriteData(CVRJ8uaktJ);
+						jTU.SetCD(cd);
+						Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value = DrawShape.JTU.WriteData(jTU);
 						this.Length_WeightCompute(intCurrentRow, 0, true);
 					}
 				}
 				//显示输入框
-				CVRJ8uaktJ.KeyDown(CiZJfHWRjf);
+				jTU.KeyDown(tex);
 			}
 			RRvJY7gr98 = intCurrentRow;
 		}
@@ -460,12 +460,12 @@ namespace Etable
 				// An unchanged 5-character code is checked against the number stored in the
 				// drawing; if they differ, the stored number becomes the baseline, so the
 				// comparison below sees a change and the shape is looked up again.
-				if (value.Length == 5 && string.Equals(Pg0JuyuUvi, value))
+				if (value.Length == 5 && string.Equals(flgD, value))
 				{
 					DrawShape.JTU jtu = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, 0, 0, 190, 45, 1f);
-					if (jtu.Bianhao.Length == 5 && !string.Equals(Pg0JuyuUvi, jtu.Bianhao)) Pg0JuyuUvi = jtu.Bianhao;
+					if (jtu.Bianhao.Length == 5 && !string.Equals(flgD, jtu.Bianhao)) flgD = jtu.Bianhao;
 				}
-				if (!string.Equals(Pg0JuyuUvi, value))//切号有改变
+				if (!string.Equals(flgD, value))//切号有改变
 				{
 
 					if (value.Length == 5)//2.0规格切号查找匹配图形
@@ -519,7 +519,7 @@ namespace Etable
 								// Spacings are carried over only while the old values match the
 								// "--" pattern; the first one that does not stops the copy, and
 								// the new shape keeps its own spacings from there on.
-								jtu3.SetCD(ChangDuPiPei(Pg0JuyuUvi, value, jfs, jtu3.GetCD()));    //间距匹配
+								jtu3.SetCD(ChangDuPiPei(flgD, value, jfs, jtu3.GetCD()));    //间距匹配
 							}
 							jtu0 = DrawShape.JTU.WriteData(jtu3);
 						}

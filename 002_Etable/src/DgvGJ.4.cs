@@ -68,8 +68,8 @@ namespace Etable
 		public DataTable DgvGJToDataTable(int sRow, int eRow,string xx)
 		{
 			DataTable DT=CreateDataTable();
-			DT.Columns.Add("标注", typeof(int));
-			DT.Columns.Add("修饰", typeof(List<string[]>));
+			DT.Columns.Add("筋原图", typeof(string));
+			DT.Columns.Add("画生箍", typeof(string));
 			string GJ_TZ="N1";
 			int number=0;
 			// eRow is exclusive. Only visible rows with a nonzero number are taken, and only
@@ -86,9 +86,9 @@ namespace Etable
 
 					// The parsed annotation is cached in the cell Tag, so each row is parsed only
 					// once.
-					if(base[(int)列名.标注,i].Tag==null&&base[(int)列名.标注,i].Value!=null)
+					if(base[(int)列名.标注,i].Tag==null&&base[(int)列名.筋简图,i].Value!=null)
 					{
-						JTU jtu=JTU.ReadData(base[(int)列名.标注,i].Value,0,0, 190, 45, 1.0f);
+						JTU jtu=JTU.ReadData(base[(int)列名.筋简图,i].Value,0,0, 190, 45, 1.0f);
 						base[(int)列名.标注,i].Tag=jtu.GetBJJG();
 					}
 					DR[DT.Columns.Count-2]=base[(int)列名.标注,i].Tag;//标注
@@ -216,10 +216,10 @@ namespace Etable
 						if(x.Brackets!=0)
 						{
 							x.Brackets=0;
-						base[(int)列名.筋到位置,H].Value=x.Save();
+						this[DefaultColumns[3],H].Value=x.Save();
 						}
 						else
-							base[(int)列名.筋到位置,H].Value=gJs[i].HSX;
+							this[DefaultColumns[3],H].Value=gJs[i].HSX;
 					}
 					// Count, weight and increment are recomputed from the merged formula set.
 					if(gJs[i].GJJT!=null||gJs[i].GSJS.Length>0)
@@ -250,10 +250,10 @@ namespace Etable
 			List<GJData> gJDatas=new List<GJData>();
 			for(int i=0;i<dt.Rows.Count;i++)
 			{
-				gJDatas.Add(new GJData(xx.Length==0?dt.Rows[i]["构件ID"]:dt.Rows[i]["筋到位置"],
-					dt.Rows[i]["筋简图"],dt.Rows[i]["筋名"],dt.Rows[i]["标注"],
-					dt.Rows[i]["半径"],dt.Rows[i]["计算值"],
-					dt.Rows[i]["傤率"],dt.Rows[i]["公式集"],
+				gJDatas.Add(new GJData(xx.Length==0?dt.Rows[i][(int)列名.构件ID]:dt.Rows[i][(int)列名.筋到位置],
+					dt.Rows[i][(int)列名.筋简图],dt.Rows[i][(int)列名.半径],dt.Rows[i][(int)列名.计算值],
+					dt.Rows[i][(int)列名.傤率],dt.Rows[i][(int)列名.公式集],
+					dt.Rows[i][(int)列名.标注],dt.Rows[i][(int)列名.筋到位置],
 					dt.Rows[i]["修饰"],dt.Rows[i]["筋原图"],
 					dt.Rows[i]["画生箍"]));
 			}
@@ -280,11 +280,11 @@ namespace Etable
 				// match is a substring test against "EH,ES,EI".
 				for(int i=dt.Rows.Count-1;i>=0;i--)
 				{
-					if((dt.Rows[i]["构件ID"]?.ToString()??"")!=""&&"EH,ES,EI".Contains(dt.Rows[i]["构件ID"]?.ToString()??""))
+					if((dt.Rows[i][(int)列名.构件ID]?.ToString()??"")!=""&&"EH,ES,EI".Contains(dt.Rows[i][(int)列名.构件ID]?.ToString()??""))
 					{
-						Gs.Add(new GJData(null,dt.Rows[i]["构件ID"], dt.Rows[i]["筋简图"],dt.Rows[i]["筋名"],dt.Rows[i]["标注"],
-							dt.Rows[i]["半径"],dt.Rows[i]["计算值"],
-							dt.Rows[i]["傤率"],dt.Rows[i]["公式集"],
+						Gs.Add(new GJData(null,dt.Rows[i][(int)列名.构件ID], dt.Rows[i][(int)列名.筋简图],dt.Rows[i][(int)列名.半径],dt.Rows[i][(int)列名.计算值],
+							dt.Rows[i][(int)列名.傤率],dt.Rows[i][(int)列名.公式集],
+							dt.Rows[i][(int)列名.标注],dt.Rows[i][(int)列名.筋到位置],
 							dt.Rows[i]["修饰"],dt.Rows[i]["筋原图"],
 							dt.Rows[i]["画生箍"]));
 						dt.Rows.RemoveAt(i);
@@ -306,7 +306,7 @@ namespace Etable
 				for(int i=0; i<dt.Rows.Count; i++) {
 					
 
-					if(dt.Rows[i]["构件ID"].ToString()!=GJH)
+					if(dt.Rows[i][(int)列名.构件ID].ToString()!=GJH)
 					{
 						if(Gs.Count>0)
 						{
@@ -317,7 +317,7 @@ namespace Etable
 							result.Add(nGs);
 							Gs=new List<GJData>();
 						}
-						GJH=dt.Rows[i]["构件ID"].ToString();
+						GJH=dt.Rows[i][(int)列名.构件ID].ToString();
 						// For IDs without digits, the text after the first "*" in 修饰 is appended
 						// to the group name.
 						if(dt.Rows[i]["修饰"].ToString().Contains("*")&&!Regex.IsMatch(GJH,@"\d+"))
@@ -326,9 +326,9 @@ namespace Etable
 							QJ="";
 					}
 
-							Gs.Add(new GJData("",dt.Rows[i]["构件ID"], dt.Rows[i]["筋简图"],dt.Rows[i]["筋名"],dt.Rows[i]["标注"],
-								dt.Rows[i]["半径"],dt.Rows[i]["计算值"],
-								dt.Rows[i]["傤率"],dt.Rows[i]["公式集"],
+							Gs.Add(new GJData("",dt.Rows[i][(int)列名.构件ID], dt.Rows[i][(int)列名.筋简图],dt.Rows[i][(int)列名.半径],dt.Rows[i][(int)列名.计算值],
+								dt.Rows[i][(int)列名.傤率],dt.Rows[i][(int)列名.公式集],
+								dt.Rows[i][(int)列名.标注],dt.Rows[i][(int)列名.筋到位置],
 								dt.Rows[i]["修饰"],dt.Rows[i]["筋原图"],
 								dt.Rows[i]["画生箍"]));
 

@@ -99,7 +99,7 @@ namespace Etable
 			}
 			this.e_Table.TableOrderID = this.GetTableOrderID(fileTree);
 			E_Table.Save("", this.e_Table, this, "");
-			this.r8pJJDlQKK(Pub.t(38502));
+			this.SetCommand(Pub.t(38502));
 		}
 
         //获取TableOrderID
@@ -259,7 +259,7 @@ namespace Etable
 						this.e_Table.FileTree = fileTree.Replace(Pub.t(39208), Pub.t(39214));
 						if (Start.set.ProgramName == Pub.t(39220) || Start.set.ProgramName == Pub.t(39236))
 						{
-							this.r8pJJDlQKK(Pub.t(39254));
+							this.SetCommand(Pub.t(39254));
 						}
 					}
 					if (Table.setup.LengthUnit != this.e_Table.LengthUnit || Table.setup.XLCD_Round1 != this.e_Table.XLCD_Round || Table.setup.ElongationSubtract != this.e_Table.ElongationSubtract)
@@ -302,7 +302,7 @@ namespace Etable
 					MessageBox.Show(ex.Message + Pub.t(39574) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39580) + MethodBase.GetCurrentMethod().Name);
 				}
 			}
-			this.r8pJJDlQKK(Pub.t(39586));
+			this.SetCommand(Pub.t(39586));
 			this.isUpdate = true;
 		}
 
@@ -397,7 +397,7 @@ namespace Etable
 					}
 					if (Start.set.testing.Length != 9)
 					{
-						if (!this.PmhJo9jpoU.jcsfcs())
+						if (!this.hiMet.jcsfcs())
 						{
 							return;
 						}
@@ -416,7 +416,7 @@ namespace Etable
 							string text2 = Pub.t(39732) + array[0] + Pub.t(39746) + array[1] + Pub.t(39752);
 							if (Table.setup.SetupPath.Length > 10 && Table.setup.SetupPath != text2)
 							{
-								this.r8pJJDlQKK(Pub.t(39764));
+								this.SetCommand(Pub.t(39764));
 								DialogResult dialogResult = MessageBox.Show(Pub.t(39776), "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 								if (dialogResult == DialogResult.No)
 								{
@@ -432,7 +432,7 @@ namespace Etable
 							string text3 = (string)hashtable[Pub.t(39846)];
 							if (text3 != null && text3 != "")
 							{
-								num = this.GPqJQD1r0p(DgvGJ.inout_arrL.Count, text3);
+								num = this.替换重复区块(DgvGJ.inout_arrL.Count, text3);
 								if (num > -1)
 								{
 									this.ArrayListToDetailTable(DgvGJ.inout_arrL, num, "");
@@ -450,7 +450,7 @@ namespace Etable
 					}
 					E_Table.Save("", this.e_Table, this, "");
 					DgvGJ.inout_arrL.Clear();
-                    this.r8pJJDlQKK(Pub.t(39856));
+                    this.SetCommand(Pub.t(39856));
 				}
 				catch (Exception ex)
 				{

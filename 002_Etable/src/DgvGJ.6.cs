@@ -71,7 +71,7 @@ namespace Etable
 						text = yenOQmmt25JpWW1w8Q.C2euxADYtV(40178) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40188), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40194);
 					}
 				}
-				this.r8pJJDlQKK(yenOQmmt25JpWW1w8Q.C2euxADYtV(40224));
+				this.SetCommand(yenOQmmt25JpWW1w8Q.C2euxADYtV(40224));
 				// Scrolls to the matched row so it is visible while the dialog is open.
 				this.FirstDisplayedScrollingRowIndex = num;
 				DialogResult dialogResult = MessageBox.Show(text, yenOQmmt25JpWW1w8Q.C2euxADYtV(40236), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);

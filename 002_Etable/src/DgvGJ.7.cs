@@ -49,7 +49,7 @@ namespace Etable
 				{
 					if (arrL[num2] is Bitmap)
 					{
-						ajcJk5l3xy(rowIndex, (Bitmap)arrL[num2]);
+						DrawPictureToList(rowIndex, (Bitmap)arrL[num2]);
 						continue;
 					}
 					if (arrL[num2] is string)
@@ -77,7 +77,7 @@ namespace Etable
 					}
 					if (rowData.Tu != null)
 					{
-						ajcJk5l3xy(rowIndex, (Bitmap)rowData.Tu);
+						DrawPictureToList(rowIndex, (Bitmap)rowData.Tu);
 						continue;
 					}
 					if (rowData.Tu1 != null)
@@ -247,7 +247,7 @@ namespace Etable
 							{
 								if (rowData.BH.Length == 0 && rowData.CD.Length == 1)
 								{
-									ArrayList arrayList = eImJ6deuTj(rowData.ZD, rowData.YD, rowData.CD);
+									ArrayList arrayList = Steelreinforcementchaifeng(rowData.ZD, rowData.YD, rowData.CD);
 									if (arrayList != null)
 									{
 										rowData.BH = (string)arrayList[0];
@@ -289,7 +289,7 @@ namespace Etable
 									}
 									else if (num7 < 5 && num3 < 5)
 									{
-										rowData.BH = puDJPkyLTR(num7) + puDJPkyLTR(num3);
+										rowData.BH = GetPX(num7) + GetPX(num3);
 									}
 								}
 							}
@@ -470,7 +470,7 @@ namespace Etable
 								}
 								else if (rowData.CD.Length == 1 && CanUseAngleShape(rowData.ZD, rowData.YD, rowData.JT, ZD_Angle, YD_Angle))
 								{
-									jtuTable = TableSetup.jiantu0.Select(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41002) + ZD_Angle.ToString(nvXJ5WFmXk) + YD_Angle.ToString(zxDJyLKaQM) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41036));
+									jtuTable = TableSetup.jiantu0.Select(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41002) + ZD_Angle.ToString(nvstagehole) + YD_Angle.ToString(zxstagehole) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41036));
 								}
 							}
 							// The angles of 90 or more are used in the lookup above and are only
@@ -634,11 +634,11 @@ namespace Etable
 										rowData.JT = ((list3.Count <= 0) ? null : list3.ToArray());
 									}
 									// Only shapes with more than three segments are passed to
-									// kjiJL9lxNu. Its result replaces CD and JT only when it
+									// ModifySteelreinforcement. Its result replaces CD and JT only when it
 									// returns exactly two arrays.
 									if (rowData.CD.Length > 3)
 									{
-										List<string[]> list4 = kjiJL9lxNu(rowData.CD, rowData.JT);
+										List<string[]> list4 = ModifySteelreinforcement(rowData.CD, rowData.JT);
 										if (list4.Count == 2)
 										{
 											rowData.CD = list4[0];
@@ -664,13 +664,13 @@ namespace Etable
 									// The leading digit counts the extra end pieces plus one,
 									// capped at 7, followed by both angles formatted with the two
 									// stored formats.
-									rowData.BH = Math.Min(((ZD_Angle > 0) ? rowData.ZD.Length - 1 : 0) + ((YD_Angle > 0) ? rowData.YD.Length - 1 : 0) + 1, 7) + ZD_Angle.ToString(nvXJ5WFmXk) + YD_Angle.ToString(zxDJyLKaQM);
+									rowData.BH = Math.Min(((ZD_Angle > 0) ? rowData.ZD.Length - 1 : 0) + ((YD_Angle > 0) ? rowData.YD.Length - 1 : 0) + 1, 7) + ZD_Angle.ToString(nvstagehole) + YD_Angle.ToString(zxstagehole);
 								}
 							}
 						}
 						if (Table.setup.GJFHChange)
 						{
-							rowData.JBZJ = y5GJsfLxSD(rowData.JBZJ);
+							rowData.JBZJ = ChangeA(rowData.JBZJ);
 						}
 						base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41138), rowIndex].Value = rowData.GJM;
 						base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41150), rowIndex].Value = rowData.BH != "" ? rowData.BH : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41158);
@@ -730,7 +730,7 @@ namespace Etable
 			if (arrL.Count > 0 && (Start.set.ProgramName == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41292) || Start.set.ProgramName == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41308)))
 			{
 				E_Table.Save("", e_Table, this, "");
-				r8pJJDlQKK(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41326));
+				SetCommand(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41326));
 			}
 			// If the first written row has nothing in the first checked column but has a value in
 			// the second, scrolling starts one row lower so a data row is shown first.

@@ -55,13 +55,13 @@ namespace Etable {
             // Each list's first entry is read as a grade number only when it matches the pattern,
             // otherwise -1. A null list counts as 0, so both lists may be null and the method
             // still returns a result.
-            jgg = dwlb == null ? 0 : Regex.IsMatch(dwlb[0], @"\HPB|HRB|R") ? TextToInt(dwlb[0]) : -1;
-            ags = dwps == null ? 0 : Regex.IsMatch(dwps[0], @"\HPB|HRB|R") ? TextToInt(dwps[0]) : -1;
+            jgg = dwlb == null ? 0 : Regex.IsMatch(dwlb[0], @"HPB|HRB|R") ? TextToInt(dwlb[0]) : -1;
+            ags = dwps == null ? 0 : Regex.IsMatch(dwps[0], @"HPB|HRB|R") ? TextToInt(dwps[0]) : -1;
 
             // Any -1 means a first entry that is not a grade, and the method returns null.
             if (jgg >= 0 && ags >= 0) {
                 ArrayList ALZhong = new ArrayList();
-                ALZhong.Add(jgg.ToString("HRB") + ags.ToString("#0"));
+                ALZhong.Add(jgg.ToString("HRB0") + ags.ToString("#0"));
                 List<string> ListZhong = new List<string>();
                 if (dwlb != null) {
                     if (dwlb.Length > 1)

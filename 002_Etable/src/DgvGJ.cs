@@ -135,9 +135,9 @@ namespace Etable
             RowHeightChanged += Dh_RowHeightChanged;
 
             ColumnWidthChanged += Dh_ColumnWidthChanged;
-            CellMouseDown += Dh_CellMouseDown;
+            CellMouseDown += DgvGJ_CellMouseDown;
             KeyDown += Dh_KeyDown;
-            Ctm1.ItemClicked += menu_ItemClicked;
+            Ctm1.ItemClicked += ContextMenu_click;
             #endregion
             DelToTable1 = new DelToTable(ToDgv);
         }
@@ -174,8 +174,8 @@ namespace Etable
             ColumnHeadersHeight = 45;//表头高度可调整
             ColumnHeadersDefaultCellStyle.Font = new Font("ＭＳ ゴシック", 10.5f, FontStyle.Regular);
             Columns["Buzzhu"].DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(250, 255, 180);
-            Columns["Code"].DefaultCellStyle.ForeColor = System.Drawing.Color.FromArgb(250, 250, 250);
-            Columns["Count"].DefaultCellStyle.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
+            Columns[Form_zh.zh["切号"]].DefaultCellStyle.ForeColor = System.Drawing.Color.FromArgb(250, 250, 250);
+            Columns[Form_zh.zh["根数"]].DefaultCellStyle.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             Columns["Weight"].DefaultCellStyle.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             Columns["Length"].HeaderText = Regex.Replace(Columns["Length"].HeaderText, @"Ｍ", (Table.setup.LengthUnit) + "長");
             // Zoom is applied only above 1; at 1 or below the columns keep their saved sizes.
@@ -234,7 +234,7 @@ namespace Etable
         /// </summary>
         /// <param name="row">当前行</param>
         /// <param name="xuanxiang">选项：颜色，括弧，行高，合并，重置，隐藏，显示</param>
-        public void SetRowStyle(int row, string xuanxiang, object value)
+        public override void SetRowStyle(int row, string xuanxiang, object value)
         {
             rowProp = new RowProp();
             // An existing blob is read first, so each option changes one field and keeps the rest
@@ -248,7 +248,7 @@ namespace Etable
                 if (Rows[row].DefaultCellStyle.BackColor == BackgroundColor) rowProp.Color = "";
                 else rowProp.Color = ColorTranslator.ToHtml(Rows[row].DefaultCellStyle.BackColor);
             }
-            else if (xuanxiang == "括弧")
+            else if (xuanxiang == "括弧" || xuanxiang.StartsWith(Form_zh.zh["批量"]))
             {
                 // This toggles: any positive bracket value is cleared, otherwise the value given
                 // is stored.
@@ -344,17 +344,17 @@ namespace Etable
                     string count_z = this[DefaultColumns[2], r].Value?.ToString() ?? "";
                     if (count_z.Length > 0)
                     {
-                        if ((this[DefaultColumns[3], r].Value?.ToString() ?? "").Length > 0)//属性不为空
+                        if ((this[DefaultColumns[4], r].Value?.ToString() ?? "").Length > 0)//规格不为空
                         {
                             //超长标记
                             if (Table.setup.OverlengthMarkColor)
                             {
-                                if ((this[DefaultColumns[3], r].Value?.ToString() ?? "") != "why")
+                                if ((this[DefaultColumns[4], r].Value?.ToString() ?? "") != "why")
                                 {
                                     int maxLength = MaxLength(count_z);
                                     // Substring(1) throws on an empty string, but the enclosing
-                                    // check guarantees that the property text is not empty.
-                                    int[] LengthRange = GetLengthRange((this[DefaultColumns[3], r].Value?.ToString() ?? "").Substring(1));
+                                    // check guarantees that the size text is not empty.
+                                    int[] LengthRange = GetLengthRange((this[DefaultColumns[4], r].Value?.ToString() ?? "").Substring(1));
                                     // The row is flagged when the longest length exceeds the
                                     // larger end of the range by more than 80. With a range of
                                     // 1000 to 1200, 1281 is flagged and 1280 is not.
@@ -416,9 +416,9 @@ namespace Etable
                 if (!Rows[r].Visible) continue;
                 try
                 {
-                    int diam = TextToInt(this[DefaultColumns[2], r].Value);
-                    int cntnumbr = TextToInt(this[DefaultColumns[3], r].Value);
-                    double lengthclasify = TextToNum(this[DefaultColumns[4], r].Value, 0);
+                    int diam = TextToInt(this[DefaultColumns[4], r].Value);
+                    int cntnumbr = TextToInt(this[DefaultColumns[5], r].Value);
+                    double lengthclasify = TextToNum(this[DefaultColumns[2], r].Value, 0);
                     // A row is checked only when its diameter and length are positive and its
                     // count is non-zero; other rows pass silently.
                     if (diam > 0 && cntnumbr != 0 && lengthclasify > 0)
@@ -545,8 +545,8 @@ namespace Etable
         public static void SetLR()
         {
             string s = "杉京";
-            nvstagehole = s.Substring(1, 2);
-            zxstagehole = s.Substring(4, 2);
+            nvstagehole = s.Substring(0, 1);
+            zxstagehole = s.Substring(1, 1);
         }
     }
 }

@@ -133,11 +133,10 @@ namespace Etable
 		public void GetRowData(ArrayList arrL)
 		{
 			GetRowData((string[])arrL[0], "G");
+			if (BH == "DL") LX = "500";
 			if (BH == "C1" || BH == "C2" || BH == "C3" ||
 				BH == "C4")
 			{
-				// BH is one of C1 to C4 here, so this test never succeeds and LX stays unchanged.
-				if (BH == "DL") LX = "500";
 				BH = "RZ";
 				// Expects arrL[1] as int[] and arrL[2], arrL[3] as string[]; other types throw
 				// InvalidCastException.

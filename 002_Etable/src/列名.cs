@@ -1,20 +1,21 @@
 namespace Etable
 {
     /// <summary>
-    /// 构件表列序号：the column order of the DgvGJ grid and of DgvGJ.CreateDataTable().
+    /// 构件表列序号：the column order of the DgvGJ grid and of DgvGJ.CreateDataTable()
+    /// (Form_zh.DgvGJColumns names them); the row-property column 修饰 follows as the last one.
     /// </summary>
     public enum 列名
     {
         构件ID,
         筋简图,
         _编号,
-        筋名,
-        半径,
         计算值,
-        傤率,
-        公式集,
-        标注,
-        筋到位置,
+        半径,
         到位置,
+        公式集,
+        傤率,
+        标注,
+        筋名,
+        筋到位置,
     }
 }
