@@ -1,0 +1,117 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace Etable
+{
+    /// <summary>
+    /// A print job over printDocument: ExtractData gathers what is printed, DocumentPrintPage draws one page.
+    /// Page coordinates are hundredths of an inch from the paper's corner. A preview draws from that corner,
+    /// a printer from the edge of its printable area, so once a pass has ended (isPrint) the pages are shifted
+    /// back by the hard margins that SetHardMargin keeps.
+    /// </summary>
+    public abstract class Print_Base
+    {
+        /// <summary>
+        /// 当前打印的表格
+        /// </summary>
+        public static DgvGJ dgv1;
+        /// <summary>
+        /// 打印类别（"" = 普通）
+        /// </summary>
+        public static string category = "";
+
+        public PrintDocument printDocument;
+        /// <summary>
+        /// 预览之后为 true：此后的打印要扣除硬边距
+        /// </summary>
+        public bool isPrint = false;
+        public int moveLeft_ = 0;
+        public int moveTop_ = 0;
+        /// <summary>
+        /// 纸张与页边距。paperBottom 为正文的下界，intBottom 为页脚行的位置，都从纸张下边量起
+        /// </summary>
+        public int paperLeft, paperTop, paperRight, paperBottom, paperWidth, paperHeigh;
+        public int intBottom;
+        public StringFormat strFormat = new StringFormat();
+        public SolidBrush solidBrush = new SolidBrush(Color.Black);
+        public string documentName = "";
+        /// <summary>
+        /// 打印时间
+        /// </summary>
+        public string time;
+
+        /// <summary>
+        /// 页脚行的高度（签名图片高 40，自页脚行上 10 起）
+        /// </summary>
+        const int footHeight = 30;
+
+        protected Print_Base()
+        {
+            printDocument = new PrintDocument();
+            // A printer that is no longer installed is left out, so the default printer prints.
+            foreach (string name in PrinterSettings.InstalledPrinters)
+            {
+                if (name == PrintSetup.PrinterName) printDocument.PrinterSettings.PrinterName = name;
+            }
+            // A paper of its own size (Custom) lets the jobs change its width and height.
+            printDocument.DefaultPageSettings.PaperSize = new PaperSize(PrintSetup.PaperName, PrintSetup.PaperWidth, PrintSetup.PaperHeight);
+            paperWidth = PrintSetup.PaperWidth;
+            paperHeigh = PrintSetup.PaperHeight;
+            // The margins are set in millimetres.
+            paperLeft = Hundredths(PrintSetup.PaperLeft);
+            paperTop = Hundredths(PrintSetup.PaperTop);
+            paperRight = Hundredths(PrintSetup.PaperRight);
+            intBottom = Hundredths(PrintSetup.PaperBottom) + footHeight;
+            paperBottom = intBottom + 10;
+
+            strFormat.Alignment = StringAlignment.Center;
+            strFormat.LineAlignment = StringAlignment.Center;
+            time = " " + DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+        }
+
+        static int Hundredths(int mm)
+        {
+            return Dgv.Round(mm * 100 / 25.4, 1);
+        }
+
+        ///<summary>
+        ///提取打印数据
+        ///</summary>
+        public abstract void ExtractData();
+
+        ///<summary>
+        ///逐页打印内容
+        ///</summary>
+        public abstract void DocumentPrintPage(object sender, PrintPageEventArgs e);
+
+        /// <summary>
+        /// 打印预览，可在预览中打印
+        /// </summary>
+        public void PrintDialog()
+        {
+            isPrint = false;
+            ExtractData();
+            printDocument.DocumentName = documentName;
+            printDocument.PrintPage -= DocumentPrintPage;
+            printDocument.PrintPage += DocumentPrintPage;
+            using (PrintPreviewDialog preview = new PrintPreviewDialog())
+            {
+                preview.Document = printDocument;
+                preview.UseAntiAlias = true;
+                preview.WindowState = FormWindowState.Maximized;
+                preview.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// 取打印机的硬边距
+        /// </summary>
+        public void SetHardMargin()
+        {
+            moveLeft_ = (int)printDocument.DefaultPageSettings.HardMarginX;
+            moveTop_ = (int)printDocument.DefaultPageSettings.HardMarginY;
+        }
+    }
+}
