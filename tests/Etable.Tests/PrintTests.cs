@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Etable.Tests
+{
+    [Collection("Print")]
+    public class PrintTests
+    {
+        /// <summary>
+        /// The job's pages as the program makes them (ExtractData first where given, then PrintPage →
+        /// DocumentPrintPage), drawn into a preview instead of a printer.
+        /// </summary>
+        internal static Bitmap[] Pages(Print_Base job, bool extract = true)
+        {
+            if (extract) job.ExtractData();
+            job.printDocument.PrintPage -= job.DocumentPrintPage;
+            job.printDocument.PrintPage += job.DocumentPrintPage;
+            PreviewPrintController preview = new PreviewPrintController();
+            job.printDocument.PrintController = preview;
+            job.printDocument.Print();
+            return preview.GetPreviewPageInfo().Select(p => Rasterize(p)).ToArray();
+        }
+
+        static Bitmap Rasterize(PreviewPageInfo p)
+        {
+            Bitmap bm = new Bitmap(p.PhysicalSize.Width, p.PhysicalSize.Height);
+            using (Graphics g = Graphics.FromImage(bm))
+            {
+                g.Clear(Color.White);
+                g.DrawImage(p.Image, 0, 0, bm.Width, bm.Height);
+            }
+            return bm;
+        }
+
+        /// <summary>
+        /// Whether anything is drawn (not near white) inside the rectangle (page units, hundredths of an inch).
+        /// </summary>
+        internal static bool Ink(Bitmap page, int x, int y, int w, int h)
+        {
+            for (int i = Math.Max(0, x); i < Math.Min(page.Width, x + w); i++)
+                for (int j = Math.Max(0, y); j < Math.Min(page.Height, y + h); j++)
+                    {
+                        Color c = page.GetPixel(i, j);
+                        if (c.R + c.G + c.B < 600) return true;
+                    }
+            return false;
+        }
+
+        [Fact]
+        public void GridLongerThanOnePagePrintsOnTwo()
+        {
+            DataGridView dgv = new DataGridView();
+            dgv.Columns.Add("a", "编号");
+            dgv.Columns.Add("b", "名称");
+            for (int i = 0; i < 60; i++) dgv.Rows.Add(i.ToString(), "第" + i + "行");
+            Print_Dgv job = new Print_Dgv { dgv = dgv, BiaoTi = "优化结果" };
+            Print_Base.category = "";
+
+            Bitmap[] pages = Pages(job);
+            Assert.Equal(2, pages.Length);
+            // Both pages carry the grid's left border; the next run starts again at the first row.
+            Assert.All(pages, p => Assert.True(Ink(p, job.paperLeft - 1, 200, 3, 100)));
+            Assert.Equal(2, Pages(job, false).Length);
+        }
+
+        [Fact]
+        public void IndexFillsTwoColumnsAPageThenGoesOn()
+        {
+            Print_Index job = new Print_Index();
+            Print_GJ.list1 = Enumerable.Range(1, 80).Select(i => "检测项目 " + i).ToList();
+            Print_GJ.list2 = Enumerable.Range(1, 80).Select(i => i % 10 == 0 ? "合格" : "").ToList();
+            try
+            {
+                // ExtractData reads only the title of the grid; the pages come from the lists.
+                Bitmap[] pages = Pages(job, false);
+                Assert.Equal(2, pages.Length);
+                int right = job.paperLeft + (827 - job.paperLeft - job.paperRight) / 2 + 10;
+                Assert.True(Ink(pages[0], right, 100, 300, 900));
+                Assert.True(Ink(pages[1], job.paperLeft, 100, 300, 200));
+                Assert.False(Ink(pages[1], right, 100, 300, 900));
+                Assert.Equal(2, Pages(job, false).Length);
+            }
+            finally
+            {
+                Print_GJ.list1 = new List<string>();
+                Print_GJ.list2 = new List<string>();
+            }
+        }
+
+        [Fact]
+        public void PicturesStackUntilThePageIsFullAndTheRunEndsReadyToPrint()
+        {
+            Print_ColumnPictures job = new Print_ColumnPictures();
+            Bitmap picture = new Bitmap(300, 400);
+            using (Graphics g = Graphics.FromImage(picture)) g.Clear(Color.DarkBlue);
+            Print_GJ.list1 = Enumerable.Repeat(Dgv.BitmapToBase64(picture), 3).ToList();
+            Print_GJ.list2 = new List<string> { "图一", "图二", "图三" };
+            Print_GJ.list3 = new List<int> { 400, 400, 400 };
+            try
+            {
+                Assert.False(job.isPrint);
+                Bitmap[] pages = Pages(job, false);
+                // A block takes the picture and its caption plus 60; the third picture no longer fits.
+                Assert.Equal(2, pages.Length);
+                int x = (job.paperWidth - 300) / 2 + 150;
+                Assert.True(Ink(pages[0], x, job.paperTop + 460 + 100, 5, 5));
+                Assert.False(Ink(pages[1], x, job.paperTop + 460 + 100, 5, 5));
+                Assert.True(job.isPrint);
+            }
+            finally
+            {
+                Print_GJ.list1 = new List<string>();
+                Print_GJ.list2 = new List<string>();
+                Print_GJ.list3 = new List<int>();
+            }
+        }
+    }
+}
