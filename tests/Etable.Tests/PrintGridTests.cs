@@ -9,9 +9,10 @@ using Xunit;
 namespace Etable.Tests
 {
     /// <summary>
-    /// Prints that run over the component grid (DgvGJ), through the pages the program makes.
+    /// Prints that run over the component grid (DgvGJ), through the pages the program makes. They set
+    /// DgvGJ.columnProps, which the settings tests share.
     /// </summary>
-    [Collection("Print")]
+    [Collection("Table.setup")]
     public class PrintGridTests : IDisposable
     {
         readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent;
