@@ -4,7 +4,8 @@
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48
+TESTS=tests/Etable.Tests/bin/Debug/net48
 
 # cupsd running, with the PDF queue of printer-driver-cups-pdf as the default printer
 printer() {
@@ -25,7 +26,9 @@ case "$1" in
     test)
         printer
         dotnet build tests/Etable.Tests/Etable.Tests.csproj
-        display mono "$RUNNER" tests/Etable.Tests/bin/Debug/net48/Etable.Tests.dll -noshadow
+        # the runner beside the tests, so that Application.StartupPath is the folder with the program's files
+        cp "$RUNNER"/xunit.console.exe* "$RUNNER"/*.dll "$TESTS"
+        display mono "$TESTS"/xunit.console.exe "$TESTS"/Etable.Tests.dll -noshadow
         ;;
     start)
         printer
