@@ -44,7 +44,7 @@ namespace Etable.Tests
 
         static Dgv Grid(int rows)
         {
-            Dgv g = new Dgv();
+            Dgv g = new DgvTY();
             g.Columns.Add("a", "a");
             g.Columns.Add("b", "b");
             for (int i = 0; i < rows; i++) g.Rows.Add("a" + i, i.ToString());
