@@ -26,7 +26,7 @@ namespace Etable
 					CopyRows();
 					// A copy of more than 20 rows from a table whose ID starts with '^' turns on
 					// teaching mode; any other row copy turns it off.
-					if (e_Table.UniqueID[0] == '^' && SelectedRows.Count > 20) Table.setup.IsTeaching = true;
+					if (e_Table.UniqueID.StartsWith("^") && SelectedRows.Count > 20) Table.setup.IsTeaching = true;
 					else Table.setup.IsTeaching = false;
 				}
 				else if (dd == Form_zh.zh["剪切"])  //Ctrl+X一行或多行
@@ -77,7 +77,7 @@ namespace Etable
 					}
 					// In teaching mode, a paste into a table whose ID does not start with '^'
 					// marks the table as temporary by prefixing its ID.
-					if (Table.setup.IsTeaching && !(e_Table.UniqueID[0] == '^'))
+					if (Table.setup.IsTeaching && !e_Table.UniqueID.StartsWith("^"))
 					{
 						e_Table.UniqueID = Form_zh.zh["临时"] + e_Table.UniqueID;
 					}

@@ -10,14 +10,16 @@ namespace Etable
         /// <summary>
         /// 钢筋直径 from JBZJ (second sort key, descending)
         /// </summary>
-        public int GJWS { get; set; } = 0;
+        public int GJWS
+        {
+            get { return Dgv.TextToInt(JBZJ); }
+        }
 
         public GJData(object GJLX, object GJMC, object GJJT, object BH, object JBZJ, object XLCD, object GSJS, object BZ, object TJSM, object HSX, object BJJG, object GJM)
             : this(GJMC, GJJT, BH, JBZJ, XLCD, GSJS, BZ, TJSM, HSX, BJJG, GJM)
         {
             if (GJLX != null)
                 this.GJLX = GJLX.ToString();
-            this.GJWS = Dgv.TextToInt(this.JBZJ);
         }
     }
 }

@@ -276,7 +276,7 @@ namespace Etable
 			//画logo
 			Font font1 = new Font("宋体", 22, FontStyle.Bold);
 			string logo = Application.StartupPath + @"\ico\EGIrisloGo.Jpg";
-			if (File.Exists(logo)) e.Graphics.DrawImage(new Bitmap(logo), x1 - 140, outTop + 5, 40, 40);
+			if (File.Exists(logo)) e.Graphics.DrawImage(new Bitmap(new MemoryStream(File.ReadAllBytes(logo))), x1 - 140, outTop + 5, 40, 40);
 			e.Graphics.DrawString(_bt, font1, solidBrush, new PointF(x1 + 30, outTop + 30), strFormat);
 
 			font1 = new Font("宋体", 12, FontStyle.Regular);
