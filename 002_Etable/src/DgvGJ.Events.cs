@@ -23,7 +23,8 @@ namespace Etable
             if (p != null && p.Merge)
             {
                 bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-                using (SolidBrush back = new SolidBrush(selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor))
+                Color rowBack = Rows[e.RowIndex].DefaultCellStyle.BackColor;
+                using (SolidBrush back = new SolidBrush(selected ? e.CellStyle.SelectionBackColor : rowBack.IsEmpty ? DefaultCellStyle.BackColor : rowBack))
                     e.Graphics.FillRectangle(back, e.CellBounds);
                 using (Pen line = new Pen(GridColor))
                     e.Graphics.DrawLine(line, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
@@ -37,7 +38,7 @@ namespace Etable
                     if (!Enum.TryParse(p.FontAlign, out align)) align = ContentAlignment.BottomLeft;
                     using (Font font = new Font(e.CellStyle.Font.FontFamily, Math.Max(1, p.FontSize * fZoom)))
                     using (StringFormat sf = new StringFormat())
-                    using (SolidBrush fore = new SolidBrush(selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor))
+                    using (SolidBrush fore = new SolidBrush(selected ? e.CellStyle.SelectionForeColor : DefaultCellStyle.ForeColor))
                     {
                         // ContentAlignment is one bit each, three a line: Top…, Middle…, Bottom….
                         int a = (int)Math.Log((int)align, 2);

@@ -14,6 +14,15 @@ namespace Etable.Tests
     /// <summary>
     /// The component grid (DgvGJ) on the columns the host gives it (Form_zh.DgvGJColumns).
     /// </summary>
+    /// <summary>
+    /// Print jobs (PrintTests, and PrintGridTests in Table.setup) make PrintDocuments, whose printer
+    /// list Mono loads into a shared table without a lock: the Print collection runs on its own.
+    /// </summary>
+    [CollectionDefinition("Print", DisableParallelization = true)]
+    public class PrintCollection
+    {
+    }
+
     [Collection("Table.setup")]
     public class DgvGJTests : IDisposable
     {
@@ -202,6 +211,30 @@ namespace Etable.Tests
             }
             // A caption goes under the shape and counts in the height.
             Assert.True(DgvGJ.Draw(null, data, 0, 0, 0, "图一", "", 60)[1] > size[1]);
+        }
+
+        [Fact]
+        public void TheGridPaintsItsSketchesAndMergedRows()
+        {
+            DgvGJ g = Grid(new[] { "KL1", "1", "C12", "31203", "4", "" }, new[] { "说明说明说明说明说明", "", "", "", "", "" });
+            g[Shape, 1].Value = null;
+            g.SetRowStyle(1, "重置", 14);
+            using (Form f = new Form { ClientSize = new System.Drawing.Size(1000, 300) })
+            {
+                g.Dock = DockStyle.Fill;
+                f.Controls.Add(g);
+                f.Show();
+                using (Bitmap bm = new Bitmap(f.ClientSize.Width, f.ClientSize.Height))
+                {
+                    g.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
+                    Rectangle sketch = g.GetCellDisplayRectangle(g.Columns[Shape].Index, 0, false);
+                    Assert.True(PrintTests.Ink(bm, sketch.X + 4, sketch.Y + 4, sketch.Width - 8, sketch.Height - 8));
+                    // The note row's text runs on past its first column.
+                    Rectangle first = g.GetCellDisplayRectangle(0, 1, false);
+                    Assert.True(PrintTests.Ink(bm, first.Right + 2, first.Y + 2, 60, first.Height - 4));
+                    Assert.False(PrintTests.Ink(bm, first.Right + 2, first.Y + 2, 60, 10));
+                }
+            }
         }
 
         [Fact]
