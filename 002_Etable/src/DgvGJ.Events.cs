@@ -66,7 +66,7 @@ namespace Etable
             }
         }
 
-        /// <summary>修改后重算: a typed 规格, 根数 or 图号 recomputes the row's length and weight</summary>
+        /// <summary>修改后重算: a typed 规格 or 根数, or a new sketch, recomputes the row's length and weight</summary>
         void Dh_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             if (!isUpdate || e.RowIndex < 0 || e.ColumnIndex < 0) return;
