@@ -21,7 +21,7 @@ namespace Etable
 
         private ContextMenuStrip MY_REF_TVWMENUSTRIP = new ContextMenuStrip();       //Treeview右键菜单
 
-        private string sBookstructure = Application.StartupPath + @"\set\BOOKSTRUCTURE";  //结构文件
+        private string sBookstructure = Application.StartupPath + @"\set\BOOKSTRUCTURE\";  //结构文件
         private string sFileTree = Application.StartupPath + @"\set\FileTree";  //清单文件
         private string[] sCopy = new string[] { "", "", "", "" };    //被复制的树项
         private bool httshow = false;   //钢筋求和表是否显示
@@ -100,14 +100,12 @@ namespace Etable
             {
                 TreeNode tvn = new TreeNode();
                 tvn.Text = item.Name;
-                // The node key is the path relative to the structure root, so it starts with '\'.
+                // The node key is the path relative to the structure root.
                 tvn.Name = item.FullName.Replace(sBookstructure, "");
                 tvn.ToolTipText = item.Name;
                 tvn.ImageIndex = 0;
                 tvn.SelectedImageIndex = 1;
                 this.Nodes.Add(tvn);
-                // The child path is built from the root and the node text with no separator, so
-                // this relies on sBookstructure ending where a path separator is expected.
                 TvwTreeviewScan(tvn, sBookstructure + tvn.Text);
             }
         }
@@ -180,9 +178,7 @@ namespace Etable
             int clickX = MousePosition.X;
             int clickY = MousePosition.Y;
             SelectedNode = e.Node;
-            // Only component-unit nodes have ".UNIDB" in their key, so folder clicks skip the open
-            // and save step.
-            if (e.Node.Name.Contains(".UNIDB"))     //用这个区分点击的是否是数据文件，文件夹下的结构文件UNIDB.UNIDATA也在其中
+            if (e.Node.Name.Contains(".UNIDATA"))     //用这个区分点击的是否是数据文件，文件夹下的结构文件UNIDB.UNIDATA也在其中
             {
                 // FileTree uses "_" between parts while the tree path uses '\', so both are
                 // brought to the same form before comparing.
@@ -217,7 +213,7 @@ namespace Etable
                 if (e.Node.Level == 0) sItems = new string[] { "复制名称", "新增顺序", "新增分组", "新增栋号", "新增楼层", "粘贴节点", "删除节点", "打开文件夹", "重命名", "定位构件", "集合工程数量", "装饰处理" };
                 else if (e.Node.Level == 1) sItems = new string[] { "复制名称", "新增顺序", "新增分组", "新增楼层", "打印预览", "打印选项", "打印构造图", "粘贴节点", "删除节点", "打开文件夹", "重命名", "集合顺序表", "顺序表转化", "剪切板编辑", "定位构件" };
                 else if (e.Node.Level == 2)
-                    if (e.Node.Name.Contains(".UNIDB")) sItems = new string[] { "复制节点", "新增分组", "打印预览", "打印选项", "打印构造图", "粘贴节点", "删除节点", "打开文件夹", "重命名", "ToExcel", "插入张拉伸长值" };
+                    if (e.Node.Name.Contains(".UNIDATA")) sItems = new string[] { "复制节点", "新增分组", "打印预览", "打印选项", "打印构造图", "粘贴节点", "删除节点", "打开文件夹", "重命名", "ToExcel", "插入张拉伸长值" };
                     else sItems = new string[] { "复制节点", "新增分组", "粘贴节点", "删除节点", "打开文件夹", "重命名" };
                 else if (e.Node.Level == 3) sItems = new string[] { "复制节点", "重命名", "删除节点", "ToExcel", "插入张拉伸长值" };
 
@@ -283,7 +279,7 @@ namespace Etable
                     GetParentPath(this, e.Node);
                     // s2 is the new name in the same parent folder; sRoot0 already ends with '\'.
                     string s2 = sBookstructure + sRoot0 + e.Label;
-                    if (e.Node.Name.Contains(".UNIDB") == false)
+                    if (e.Node.Name.Contains(".UNIDATA") == false)
                     {
                         if (!Directory.Exists(s2))
                         {
@@ -406,6 +402,14 @@ namespace Etable
                 {
                     DifferenceStatistics(SelectedNode.Level);
                 }
+                else if (e.ClickedItem.Text == "打印预览")
+                {
+                    new Print_GJTable().PrintDialog();
+                }
+                else if (e.ClickedItem.Text == "顺序表转化")
+                {
+                    TreeViewToExcel();
+                }
                 else if (e.ClickedItem.Text == "钢筋求和")        //钢筋求和
                 {
                     Table.setup.lisTJSM = new List<StatisticsExplain>();
@@ -434,7 +438,7 @@ namespace Etable
             string str = "";
             if (SelectedNode != null)
             {
-                if (SelectedNode.Name.Contains(".UNIDB")) SelectedNode = SelectedNode.Parent;
+                if (SelectedNode.Name.Contains(".UNIDATA")) SelectedNode = SelectedNode.Parent;
                 sRoot = "";
                 GetNodePath(this, SelectedNode);
                 str = sBookstructure + sRoot;
@@ -458,7 +462,7 @@ namespace Etable
                 GetNodePath(this, SelectedNode);
                 // An empty path would point the recycle-bin delete at the whole structure root.
                 if (sRoot.Length == 0) return;
-                if (SelectedNode.Name.Contains(".UNIDB"))
+                if (SelectedNode.Name.Contains(".UNIDATA"))
                 {
                     FileSystem.DeleteFile(sBookstructure + sRoot + ".UNIDATA", UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
                 }
@@ -580,12 +584,11 @@ namespace Etable
                     if (rtn0 == DialogResult.Yes) E_Table.Save(sBookstructure + dgv1.e_Table.FileTree.Replace("_", "\\") + ".UNIDATA", dgv1.e_Table, dgv1, "");
                 }
                 // A click on a unit node adds the new unit beside it, under the parent folder.
-                if (SelectedNode.Name.Contains(".UNIDB")) SelectedNode = SelectedNode.Parent;
+                if (SelectedNode.Name.Contains(".UNIDATA")) SelectedNode = SelectedNode.Parent;
                 GetNodePath(this, SelectedNode);
                 string root = sRoot + @"\";     //加入文件夹名称
-                // The next free unit number after "》0"; for example, with "》01.UNIDATA" present,
-                // this returns 2.
-                string sPath0 = "》" + GetFileIndex(sBookstructure + root + "》0").ToString();
+                // The next free unit number; for example, with "》1.UNIDATA" present, this returns 2.
+                string sPath0 = "》" + GetFileIndex(sBookstructure + root + "》").ToString();
                 AddUnitNode(SelectedNode, root, sPath0, "", true);        //仅有一个构件单元
             }
         }
@@ -732,9 +735,13 @@ namespace Etable
             {
                 if (iLevel == 2) SelectedNode = SelectedNode.Parent;
                 GetNodePath(this, SelectedNode);     //获取节点的文件夹路径
-                // The group folder name is the parent path plus "_" plus the default name.
-                str0 = str0 + sRoot + "_";     //加入工程路径
+                str0 = str0 + sRoot + @"\";     //加入工程路径
                 imgint = 4;
+            }
+            else
+            {
+                GetNodePath(this, SelectedNode);
+                str0 = str0 + sRoot + @"\";
             }
             AddNewNode(SelectedNode, itemText, str0, imgint);
         }
@@ -769,8 +776,7 @@ namespace Etable
             int iLevel = SelectedNode.Level;
             // An empty sCopy[0] is read as level 0.
             int ilevelSave = Dgv.TextToInt(sCopy[0]);        //sCopy没有赋值,sCopy[0]=""，可在复制中解决
-            // A wrong level is only reported; the paste goes on.
-            if (ilevelSave < iLevel || ilevelSave > iLevel + 1) MessageBox.Show("级别不对");
+            if (ilevelSave < iLevel || ilevelSave > iLevel + 1) { MessageBox.Show("级别不对"); return; }
             string sName1 = "";                  //新名称
             string sToPath = "";                 //粘贴目标路径
             sRoot = "";
@@ -792,7 +798,7 @@ namespace Etable
             else                               //复制的sCopy[3]不是空，为.UNIDATA文件(构件单元)
             {
                 if (iLevel < 1) return;        //不可粘贴到层级0，level=1为楼层或分区，0为工程
-                if (SelectedNode.Name.Contains(".UNIDB"))
+                if (SelectedNode.Name.Contains(".UNIDATA"))
                 {
                     SelectedNode = SelectedNode.Parent;
                 }
@@ -891,9 +897,7 @@ namespace Etable
                 if (item.Name.ToLower().EndsWith(".unidata"))
                 {
                     TreeNode node = new TreeNode();
-                    // Cutting 4 characters from a name ending in ".UNIDATA" leaves "xx.UNI" as the
-                    // text.
-                    node.Text = item.Name.Substring(0, item.Name.Length - 4);
+                    node.Text = item.Name.Substring(0, item.Name.Length - 8);
                     node.Name = item.FullName.Replace(sBookstructure, "");
                     node.ToolTipText = node.Text;
                     node.Expand();
@@ -940,9 +944,7 @@ namespace Etable
                     else if (i == 1 && aint[0] > -1)
                     {
                         aint[i] = -1;
-                        // GetNodeCount(true) counts all descendants, so j can run past Nodes.Count
-                        // and throw; the empty catch hides that.
-                        for (int j = 0; j < Nodes[aint[0]].GetNodeCount(true); j++)     //能包含下级节点的树个数
+                        for (int j = 0; j < Nodes[aint[0]].Nodes.Count; j++)     //能包含下级节点的树个数
                         {
                             if (Nodes[aint[0]].Nodes[j].Text == ary1[i])
                             {
@@ -976,7 +978,7 @@ namespace Etable
                 }
                 else if (i == 1 && bint[0] > -1)
                 {
-                    for (int j = 0; j < Nodes[bint[0]].GetNodeCount(true); j++)
+                    for (int j = 0; j < Nodes[bint[0]].Nodes.Count; j++)
                     {
                         if (Nodes[bint[0]].Nodes[j].Text == ary2[i])
                         {
@@ -1042,9 +1044,9 @@ namespace Etable
             List<ColumnProp> dc = DgvGJ.columnProps.OrderBy(f => f.DisplayIndex).ToList();   //DisplayIndex:获取或设置DataGridViewColumn所显示的顺序
             foreach (ColumnProp col in dc)
             {
-                // Only columns with Visible 1 or 3, plus BH, are exported, in display order; two
-                // note columns are added after WGSX.
-                if (col.Visible == 1 || col.Visible == 3 || col.Name == "BH")
+                // Only columns with Visible 1 or 3, plus the bar number, are exported, in display
+                // order; two note columns are added after WGSX.
+                if (col.Visible == 1 || col.Visible == 3 || col.Name == "Buzzhu")
                 {
                     colName.Add(col.Name);
                     colHeadName.Add(dgv1.Columns[col.Name].HeaderText);
@@ -1105,7 +1107,7 @@ namespace Etable
             {
                 if (!Table.setup.Checks || Node0.Nodes[i].Checked)   //Checks 是否 生成单元可勾选
                 {
-                    if (Node0.Nodes[i].Name.Contains(".UNIDB"))
+                    if (Node0.Nodes[i].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
                         GetNodePath(this, Node0.Nodes[i]);
@@ -1174,7 +1176,7 @@ namespace Etable
                     string sFilePath = Application.StartupPath + @"\cache\";       //生成文件默认路径
                     if (!Directory.Exists(sFilePath)) Directory.CreateDirectory(sFilePath);    //默认路径不存在，新建路径
                     string sFilePathName = Node0.Text;
-                    string initialDirectory = sFilePath + sFilePathName + " " + DateTime.Now.ToString("yyyy-MM-dd") + ".xlsx";    //文件路径规定
+                    string initialDirectory = sFilePath + sFilePathName + " " + DateTime.Now.ToString("yyyy-MM-dd") + ".xls";    //文件路径规定
                     string[] colName = { "SNO", "Unit", "Strength", "Member", "DrawGroups", "Remind", "PrintCount", "BH", "Remark" };
                     int[] colWidth = { 45, 120, 120, 80, 70, 80, 90, 80, 70 };
                     EJ_NPOI ej0 = new EJ_NPOI();
@@ -1191,7 +1193,7 @@ namespace Etable
         {
             for (int i = 0; i < Node0.Nodes.Count; i++)
             {
-                if (Node0.Nodes[i].Name.Contains(".UNIDB"))
+                if (Node0.Nodes[i].Name.Contains(".UNIDATA"))
                 {
                     sRoot = "";
                     GetNodePath(this, Node0.Nodes[i]);
@@ -1256,10 +1258,10 @@ namespace Etable
                         double sGJ = 0.0d;  //总数量
                         for (int i = 0; i < l; i++)
                         {
-                            // Only rows with both JFA1 and JFA2 add their JFA1 count to the total.
-                            if ((ET1.dt.Rows[i]["JFA1"]?.ToString() ?? "") != "" && (ET1.dt.Rows[i]["JFA2"]?.ToString() ?? "") != "")
+                            // Only rows with both a count and a weight add their count to the total.
+                            if ((ET1.dt.Rows[i][Form_zh.zh["根数"]]?.ToString() ?? "") != "" && (ET1.dt.Rows[i]["Weight"]?.ToString() ?? "") != "")
                             {
-                                sGJ += Dgv.TextToNum(ET1.dt.Rows[i]["JFA1"], 0);
+                                sGJ += Dgv.TextToNum(ET1.dt.Rows[i][Form_zh.zh["根数"]], 0);
                             }
                         }
                         S4[0] += (S4[0] != "" ? "，" : "") + l + "种钢筋";
@@ -1317,7 +1319,7 @@ namespace Etable
             {
                 if (!Table.setup.Checks || s[k].Checked)
                 {
-                    if (s[k].Name.Contains(".UNIDB"))
+                    if (s[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
                         GetNodePath(this, s[k]);
@@ -1364,8 +1366,8 @@ namespace Etable
         /// <param name="sPg"></param>
         private void AddBlockColumns(DataTable dt, string sPg)
         {
-            dt.Columns.Add("图块信息", Type.GetType("System.String"));
-            dt.Columns.Add("BH", Type.GetType("System.String"));  //临时记录BH
+            dt.Columns.Add("筋原图", Type.GetType("System.String"));
+            dt.Columns.Add("画生箍", Type.GetType("System.String"));  //临时记录BH
             string sBm = "未设置";
             int k = 0;
             int gjH = 0;
@@ -1373,22 +1375,22 @@ namespace Etable
             {
                 // Rows without a count or a shape blob are removed, and i steps back to revisit
                 // the shifted row.
-                if (Dgv.TextToInt(dt.Rows[i]["JFA1"]) != 0 && dt.Rows[i]["TPVAL"] is byte[])
+                if (Dgv.TextToInt(dt.Rows[i][Form_zh.zh["根数"]]) != 0 && dt.Rows[i][Form_zh.zh["字段2"]] is byte[])
                 {
-                    DrawShape.JTU jtu = DrawShape.JTU.ReadData(dt.Rows[i]["TPVAL"], 0, 0, 190, 45, 1.0f);
-                    dt.Rows[i]["图块信息"] = jtu.GetBJJG();
+                    DrawShape.JTU jtu = DrawShape.JTU.ReadData(dt.Rows[i][Form_zh.zh["字段2"]], 0, 0, 190, 45, 1.0f);
+                    dt.Rows[i]["筋原图"] = jtu.GetBJJG();
                     gjH++;
-                    dt.Rows[i]["BH"] = gjH;
-                    // A WGSX label carries down to the unlabelled rows below it; k skips a new
-                    // label on the row right after the last one taken.
-                    if (dt.Rows[i]["WGSX"].ToString().Length > 1 && k != 1)
+                    dt.Rows[i]["画生箍"] = gjH;
+                    // A member name carries down to the unnamed rows below it; k skips a new
+                    // name on the row right after the last one taken.
+                    if (dt.Rows[i][Form_zh.zh["名称"]].ToString().Length > 1 && k != 1)
                     {
-                        sBm = dt.Rows[i]["WGSX"].ToString();
+                        sBm = dt.Rows[i][Form_zh.zh["名称"]].ToString();
                         k = 0;
                     }
                     k++;
-                    dt.Rows[i]["WGSX"] = sBm;
-                    dt.Rows[i]["PATH"] = sPg;
+                    dt.Rows[i][Form_zh.zh["名称"]] = sBm;
+                    dt.Rows[i][Form_zh.zh["全称"]] = sPg;
                 }
                 else
                 {
@@ -1418,11 +1420,11 @@ namespace Etable
             for (int i = 0; i < dt0.Rows.Count; i++)
             {
                 DataRow rw = dt1.NewRow();
-                rw["WGSX"] = dt0.Rows[i]["WGSX"];
-                rw["B1"] = dt0.Rows[i]["B1"];
-                rw["JFA0"] = dt0.Rows[i]["JFA0"];
+                rw["WGSX"] = dt0.Rows[i][Form_zh.zh["名称"]];
+                rw["B1"] = dt0.Rows[i][Form_zh.zh["配点"]];
+                rw["JFA0"] = dt0.Rows[i]["Length"];
                 // The bar count is multiplied by the number of identical components.
-                rw["JFA1"] = Dgv.TextToInt(dt0.Rows[i]["JFA1"]?.ToString() ?? "") * rowNO;
+                rw["JFA1"] = Dgv.TextToInt(dt0.Rows[i][Form_zh.zh["根数"]]?.ToString() ?? "") * rowNO;
                 dt1.Rows.Add(rw);
             }
             return dt1;
@@ -1449,9 +1451,9 @@ namespace Etable
                 dt1.Columns.Add("JFA0", typeof(string));
                 for (int i = 0; i < dt0.Rows.Count; i++)
                 {
-                    // Only rows with a sequence label longer than one character are kept.
-                    if (dt0.Rows[i]["WGSX"].ToString().Length > 1)          //脱节行没有顺序信息
-                        dt1.Rows.Add(new object[] { dt0.Rows[i]["B1"], Dgv.TextToInt(dt0.Rows[i]["JFA1"]?.ToString() ?? "") * rowNO, Dgv.TextToNum(dt0.Rows[i]["JFA2"]?.ToString() ?? "", 0) * rowNO, dt0.Rows[i]["JFA0"] });
+                    // Only rows with a name longer than one character are kept.
+                    if (dt0.Rows[i][Form_zh.zh["名称"]].ToString().Length > 1)          //脱节行没有顺序信息
+                        dt1.Rows.Add(new object[] { dt0.Rows[i][Form_zh.zh["配点"]], Dgv.TextToInt(dt0.Rows[i][Form_zh.zh["根数"]]?.ToString() ?? "") * rowNO, Dgv.TextToNum(dt0.Rows[i]["Weight"]?.ToString() ?? "", 0) * rowNO, dt0.Rows[i]["Length"] });
                 }
                 if (s0 == "按顺序统计")       //添加空行
                 {
@@ -1481,7 +1483,7 @@ namespace Etable
             {
                 if (!Table.setup.Checks || s.Nodes[k].Checked)
                 {
-                    if (s.Nodes[k].Name.Contains(".UNIDB"))
+                    if (s.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
                         GetNodePath(this, s.Nodes[k]);
@@ -1669,7 +1671,7 @@ namespace Etable
             {
                 if (!Table.setup.Checks || a.Nodes[k].Checked)
                 {
-                    if (a.Nodes[k].Name.Contains(".UNIDB"))
+                    if (a.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
                         GetNodePath(this, a.Nodes[k]);
@@ -1917,7 +1919,7 @@ namespace Etable
         private void RebarOptimize(DataTable dt)
         {
             // Sorting by name and size lets the loop merge equal neighbours.
-            dt.DefaultView.Sort = "NAME asc,GUIGE asc";  //排序     NAME文件目录  GUIGE钢筋类目
+            dt.DefaultView.Sort = "WGSX asc,B1 asc";  //排序     NAME文件目录  GUIGE钢筋类目
             DataTable s = dt.DefaultView.ToTable();
             for (int i = s.Rows.Count - 1; i >= 0; i--)       //删除行
             {
@@ -2034,10 +2036,7 @@ namespace Etable
                                 string strPath01 = "";
                                 string strPath2 = s1[i].Substring(s1[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
-                                // The check looks at the last four characters, while ".UNIDB" is
-                                // six characters long, so this branch only runs if the node name
-                                // ends in exactly those four characters.
-                                if (clickedNode.Name.Substring(clickedNode.Name.Length - 4) == ".UNIDB")
+                                if (clickedNode.Name.EndsWith(".UNIDATA"))
                                 {
                                     strPath01 = clickedNode.Parent.Name + strPath2;
                                     isNewLou = true;      //在已有节点上拖动,是
@@ -2347,10 +2346,8 @@ namespace Etable
                             if (line != "")
                             {
                                 DataRow dr = dtT1.NewRow();
-                                string[] mz = line.Split(new char[] { '&' });
-                                // Only the first four '&' fields are kept; the trailing '&' that
-                                // NodeToTxt writes after file names adds an empty fifth field,
-                                // which is dropped here.
+                                // A trailing '&' marks a unit, whose file name ends in ".UNIDATA".
+                                string[] mz = (line.EndsWith("&") ? line.TrimEnd('&') + ".UNIDATA" : line).Split(new char[] { '&' });
                                 for (int i = 0; i < Math.Min(mz.Length, 4); i++) dr[i] = mz[i];   //数组最大为4
                                 dtT1.Rows.Add(dr);
                             }
@@ -2386,10 +2383,10 @@ namespace Etable
                             }
                         }
                     }
-                    // Rows that matched a saved line get that line's index in column "aa"
+                    // Rows that matched a saved line get that line's index in column "44"
                     // (dr1[4]), so sorting on it restores the saved order; rows that matched
-                    // nothing keep an empty "aa" and sort ahead of the matched rows.
-                    dtDirs.DefaultView.Sort = "aa asc";
+                    // nothing keep an empty "44" and sort ahead of the matched rows.
+                    dtDirs.DefaultView.Sort = "44 asc";
                 }
                 DataTable dtsx = dtDirs.DefaultView.ToTable();
                 for (int j = dtsx.Rows.Count - 1; j >= 0; j--)
@@ -2480,7 +2477,7 @@ namespace Etable
             dt.Columns.Add("11", Type.GetType("System.String"));
             dt.Columns.Add("22", Type.GetType("System.String"));
             dt.Columns.Add("33", Type.GetType("System.String"));
-            dt.Columns.Add("44", Type.GetType("System.String"));
+            dt.Columns.Add("44", Type.GetType("System.Int32"));
             GetDirs(ref dt, di, -1);
             return dt;
         }
