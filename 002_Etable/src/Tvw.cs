@@ -470,8 +470,7 @@ namespace Etable
                 {
                     FileSystem.DeleteDirectory(sBookstructure + sRoot, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
                 }
-                // Only top-level nodes can be removed through Nodes.Remove.
-                Nodes.Remove(SelectedNode);
+                SelectedNode.Remove();
             }
         }
         /// <summary>
@@ -817,7 +816,7 @@ namespace Etable
             node1.SelectedImageIndex = iCol * 2 + 1;
             // Single '&' evaluates both sides; when a folder is pasted at the same level, the tree
             // parent is used so that the node matches the folder it was copied into.
-            if (sCopy[0] != "" & sCopy[3] == "") SelectedNode = SelectedNode.Level == 0 ? SelectedNode : SelectedNode.Parent;  //文件操作且不是复制的顶层级；粘贴到树父级
+            if (sCopy[0] != "" & sCopy[3] == "" & ilevelSave == iLevel) SelectedNode = SelectedNode.Level == 0 ? SelectedNode : SelectedNode.Parent;  //文件操作且不是复制的顶层级；粘贴到树父级
             if (sCopy[0] == "0") Nodes.Add(node1);     //先加到顶层级
             else SelectedNode.Nodes.Add(node1);       //加入父tree
             if (sCopy[3] == "")                    //不是末端构件，向下級別扫描
