@@ -1214,9 +1214,9 @@ namespace Etable
                     nrow[3] = s1[0] ?? "";
                     if (s1[1] != "" && s1[1] != "0")
                     {
-                        if (s1[1].Contains("("))
+                        if (s1[1].Contains("＊"))
                         {
-                            string[] St = s1[1].Split(new char[] { '*' });
+                            string[] St = s1[1].Split(new char[] { '＊' });
                             // Counts are divided by 1000 and shown with three decimals; the 0.0001
                             // pushes exact halves upward, for example 2500 gives "2.500" and 1234
                             // gives "1.234".

@@ -436,5 +436,56 @@ namespace Etable.Tests
             Assert.Equal(new[] { "1|F1\\KL1|重量|F1\\KL1|100|200|0.3", "2|F1\\KL1|根数|F1\\KL1|10|5|15", "3|F1\\L2|重量|F1\\L2|50||0.05", "4|F1\\L2|根数|F1\\L2|4||4",
                 "||||||", "|重量约计|||150|200|0.35", "|根数约计|||14|5|19" }, rows);
         }
+
+        [Fact]
+        public void DifferenceStatisticsMergeTheCheckedUnitsIntoTheStatisticsGrid()
+        {
+            Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" }, new[] { "", "C16", "2", "2000", "6.3" });
+            Unit(@"P1\S1\》1", "1", new[] { "KL2", "C12", "4", "3000", "10.6" });
+            Unit(@"P1\S1\》2", "1", new[] { "KL3", "C20", "1", "5000", "12.3" });
+            tvw.RefreshTreeView();
+            tvw.CheckBoxes = Table.setup.Checks = true;
+            Node("P1", "S1", "》0").Checked = true;
+            Node("P1", "S1", "》1").Checked = true;
+            tvw.SelectedNode = Node("P1", "S1", "》0");
+
+            Menu("ToExcel");
+
+            Assert.Empty(boxes);
+            Assert.Equal("ToExcel", commands.Last());
+            Assert.Equal("2", dgv2.e_Table.SameCount);
+            List<string> rows = Enumerable.Range(0, dgv2.RowCount - 1).Select(r => dgv2[Name, r].Value + " " + dgv2[Size, r].Value + " " + dgv2[Count, r].Value).ToList();
+            Assert.Equal(new[] { "KL1 C16 2", "KL1,KL2 C12 8" }, rows);
+        }
+
+        [Fact]
+        public void TheSequenceTableGoesToAnExcelFileInTheCacheFolder()
+        {
+            Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" }, new[] { "KL1", "C16", "2", "2000", "6.3" });
+            Unit(@"P1\S1\G1\》0", "2", new[] { "L1", "C12", "1", "3000", "2.7" });
+            Unit(@"P1\S2\》0", "1");
+            File.WriteAllLines(Set + @"\FileTree", new[] { "P1", "P1&S1", "P1&S1&》0&", "P1&S1&G1", "P1&S1&G1&》0&", "P1&S2", "P1&S2&》0&" });
+            tvw.RefreshTreeView();
+            string file = Application.StartupPath + @"\cache\P1 " + DateTime.Now.ToString("yyyy-MM-dd") + ".xls";
+            try
+            {
+                tvw.SelectedNode = Node("P1", "S1");
+                Menu("顺序表转化");
+                // Mono opens no folder (Process.Start of a folder): the menu shows that error last.
+                Assert.StartsWith("Cannot find the specified file", boxes.Single());
+
+                HSSFWorkbook book = new HSSFWorkbook(File.OpenRead(file));
+                NPOI.SS.UserModel.ISheet sheet = book.GetSheetAt(0);
+                List<string> rows = Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r))
+                    .Select(r => r == null ? "" : string.Join("|", r.Cells.Select(c => c.ToString()))).ToList();
+                // Per unit: sequence (with the group), unit, table number and kinds of bars, pieces
+                // in thousands with the set count.
+                Assert.Equal(new[] { "1|S1|》0|2种钢筋|0.006||||", "2|S1.G1|》0|1种钢筋|0.001(2||||", "3|S2|》0||||||" }, rows.Skip(3).Take(3));
+            }
+            finally
+            {
+                if (File.Exists(file)) File.Delete(file);
+            }
+        }
     }
 }
