@@ -1115,13 +1115,13 @@ namespace Etable
                         {
                             // A UniqueID starting with '^' comes from an emptied grid; the export
                             // stops at the first one and keeps the units gathered so far.
-                            if (ET1.UniqueID[0] == '^')
+                            if (ET1.UniqueID.StartsWith("^"))
                             {
                                 MessageBox.Show("该构件有数据删除错误,请重新选择构件单元", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 return;
                             }
                             boTableOut.Add(ET1.dt);
-                            boPathOut.Add(sRoot);
+                            boPathOut.Add(sRoot.Replace("\\", "》"));
                             string str1 = @"构件名称: " + ET1.UniqueID;
                             str1 = str1 + @"　　图集号: " + ET1.TableOrderID;
                             str1 = str1 + @"　　同类构件数量: " + ET1.SameCount;
