@@ -284,9 +284,7 @@ namespace Etable
                 CoverForm.HasExampleData.Add("复核单位__ReviewerCompany", ss[1]);
                 CoverForm.HasExampleData.Add("所属区域__InArea", s);
             }
-            // This guard tests the key "原价估算", but the keys added inside use other names. When
-            // those entries already exist, Hashtable.Add throws on the duplicate key.
-            if (xx == "原价预算" && CoverForm.HasExampleData["原价估算"] == null)
+            if (xx == "原价预算" && CoverForm.HasExampleData["审核__Checker"] == null)
             {
                 CoverForm.HasExampleData.Add("审核__Checker", "审核人");
                 // The date is fixed when the entry is first added, as "yyyy-MM-dd", for example
@@ -294,9 +292,7 @@ namespace Etable
                 CoverForm.HasExampleData.Add("编制日期__BuildDate", DateTime.Now.ToString("yyyy-MM-dd"));
                 CoverForm.HasExampleData.Add("备注__Note", Print_Base.dgv1.e_Table.Remind);
             }
-            // The same applies here. The guard key "工程概算" is not one of the keys added in this
-            // block.
-            if (xx == "工程结算" && CoverForm.HasExampleData["工程概算"] == null)
+            if (xx == "工程结算" && CoverForm.HasExampleData["单项工程量__ProjectSubtotal"] == null)
             {
                 CoverForm.HasExampleData.Add("单项工程量__ProjectSubtotal", "888888.88");
                 CoverForm.HasExampleData.Add("预留金__SpareMoney", "888888.88");
@@ -323,10 +319,9 @@ namespace Etable
             StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8);
             // Every public property is written as a "Name=value" line, because GetProperties
             // returns only public properties. The instance-bound env is passed but ignored for
-            // these static properties. Strings containing line breaks, such as QR_CodeContent and
-            // CompanyInfo, spill onto extra lines. When the file is read back, only the part up to
-            // the first break is restored.
-            foreach (PropertyInfo pi in type.GetProperties()) sw.WriteLine(pi.Name + "=" + pi.GetValue(env, null)?.ToString());
+            // these static properties. Line breaks, as in QR_CodeContent and CompanyInfo, are
+            // written as \r\n so the value stays on its line.
+            foreach (PropertyInfo pi in type.GetProperties()) sw.WriteLine(pi.Name + "=" + pi.GetValue(env, null)?.ToString().Replace("\r\n", "\\r\\n"));
             sw.Close();
         }
         /// <summary>
@@ -373,7 +368,7 @@ namespace Etable
                                 // Convert.ChangeType parses bools and ints from the stored text. A
                                 // value that cannot be parsed, for example "abc" for PaperWidth,
                                 // throws, and every property after it keeps its current value.
-                                pi.SetValue(env, Convert.ChangeType(item.Substring(ii + 1), pi.PropertyType), null);
+                                pi.SetValue(env, Convert.ChangeType(item.Substring(ii + 1).Replace("\\r\\n", "\r\n"), pi.PropertyType), null);
                                 break;
                             }
                         }

@@ -120,10 +120,7 @@ namespace Etable
                             {
                                 if (!PrintSetup.SelectionRows || Print_Base.dgv1.Rows[i].Selected) //设置标签列打印
                                 {
-                                    // Substring(0, 4) needs CardStyle to be at least four
-                                    // characters long. A shorter style throws, and the outer catch
-                                    // reports it.
-                                    if (PrintSetup.CardStyle.Substring(0, 4) != "按工艺卡片" || (PrintSetup.CardStyle.Substring(0, 4) == "按工艺卡片" && (Print_Base.dgv1[PrintSetup.userCol, i].Value?.ToString() ?? "").Length > 1))
+                                    if (!PrintSetup.CardStyle.StartsWith("按工艺卡片") || (PrintSetup.CardStyle.StartsWith("按工艺卡片") && (Print_Base.dgv1[PrintSetup.userCol, i].Value?.ToString() ?? "").Length > 1))
                                     {
                                         PrintData pd = new PrintData
                                         {
@@ -413,7 +410,7 @@ namespace Etable
                     {
                         if (!PrintSetup.SelectionRows || Print_Base.dgv1.Rows[row].Selected)
                         {
-                            if (PrintSetup.CardStyle.Substring(0, 4) != "按工艺卡片" || (PrintSetup.CardStyle.Substring(0, 4) == "按工艺卡片" && (Print_Base.dgv1[PrintSetup.userName, row].Value?.ToString() ?? "").Length > 1))
+                            if (!PrintSetup.CardStyle.StartsWith("按工艺卡片") || (PrintSetup.CardStyle.StartsWith("按工艺卡片") && (Print_Base.dgv1[PrintSetup.userName, row].Value?.ToString() ?? "").Length > 1))
                             {
                                 pd.Row.Add(row);
                                 numRow++;
@@ -730,10 +727,10 @@ namespace Etable
         /// </summary>
         public string zifubianliangjiexi(string str, int row)
         {
-            if (str.Contains("##订单号##"))
-                str = str.Replace("##订单号##", B_xmmc);
             if (str.Contains("<##订单号##>") || str.Contains("{##订单号##}"))
                 str = str.Replace("##订单号##", B_dh).Replace("{##订单号##}", B_dh);
+            if (str.Contains("##订单号##"))
+                str = str.Replace("##订单号##", B_xmmc);
 
             if (str.Contains("<##联次信息##>") || str == "##联次信息##")
                 str = str.Replace("##联次信息##", B_lc).Replace("{##联次信息##}", B_lc);

@@ -114,10 +114,10 @@ namespace Etable
 						int row = rows[ij];
 						// Row heights are rescaled by the zoom factor through ControlHeight so
 						// they match the heights SetPagingBound used to split the pages.
-						int heigh = ControlHeight(dgv1.Rows[row].Height, dgv1["XTUx", row].Value?.ToString() ?? "", dgv1["SJUx", row].Value?.ToString() ?? "");
+						int heigh = ControlHeight(dgv1.Rows[row].Height, dgv1[Form_zh.zh["字段2"], row].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], row].Value?.ToString() ?? "");
 						int tem_left = intLeft;
-						if (dgv1["PropertiesList", row].Value is byte[])
-							rowProp = RowProp.Read((byte[])dgv1["PropertiesList", row].Value, dgv1.Rows[row].HeaderCell.Value);
+						if (dgv1[DgvGJ.DefaultColumns[3], row].Value is byte[])
+							rowProp = RowProp.Read((byte[])dgv1[DgvGJ.DefaultColumns[3], row].Value, dgv1.Rows[row].HeaderCell.Value);
 						else rowProp = null;
 
 						if (!isStamp && rowProp != null && rowProp.Color.Length > 1)
@@ -126,10 +126,10 @@ namespace Etable
 							e.Graphics.FillRectangle(new SolidBrush(ColorTranslator.FromHtml(rowProp.Color)), rect);
 						}
 
-						string yulan = dgv1["YULAN", row].Value?.ToString() ?? "";
+						string yulan = dgv1[Form_zh.zh["名称"], row].Value?.ToString() ?? "";
 						// A row is drawn as one merged band, not as cells, when this column holds
 						// under two characters and the row is flagged to merge or has YULAN text.
-						if ((dgv1["전투표", row].Value?.ToString() ?? "").Length < 2 && ((rowProp != null && rowProp.Merge) || yulan.Length > 1))
+						if ((dgv1[Form_zh.zh["字段2"], row].Value?.ToString() ?? "").Length < 2 && ((rowProp != null && rowProp.Merge) || yulan.Length > 1))
 						{
 							if (rowProp == null) rowProp = new RowProp();
 
@@ -139,7 +139,7 @@ namespace Etable
 							{
 								// Substring(0, 7) is safe here because the length is already known
 								// to be over 100.
-								if (yulan.Substring(0, 7) == "디틀X컨:")
+								if (yulan.Substring(0, 7) == "Chart1ˇ")
 								{
 									DgvGJ.Draw(e.Graphics, Convert.FromBase64String(yulan.Substring(7)), paperWidth, 0, y_temp + 2, "", "", heigh);
 								}
@@ -177,14 +177,14 @@ namespace Etable
 								string txt = dgv1[icp[ci].Name, row].Value?.ToString() ?? "";
 								if (txt.Length > 0)
 								{
-									if (icp[ci].Name == "使用期宋")
+									if (icp[ci].Name == Form_zh.zh["字段2"])
 									{
 										try
 										{
-											// This cell draws a curve from pointsData in place of
+											// This cell draws the sketch from its bytes in place of
 											// its text; a failure shows a message box and printing
 											// goes on.
-											JTU.ReadData(dgv1["pointsData", row].Value, tem_left, y_temp, jtuW, heigh).DrawJT(e.Graphics);
+											JTU.ReadData(dgv1[Form_zh.zh["字段2"], row].Value, tem_left, y_temp, jtuW, heigh).DrawJT(e.Graphics);
 											if (rowProp != null && rowProp.Brackets > 0)
 											{
 												Point p0 = new Point(tem_left + 4, y_temp);
@@ -214,11 +214,11 @@ namespace Etable
 								// Cell top borders are drawn by default; for the special column
 								// they are drawn only when the cell text holds one of the
 								// separator pieces.
-								if (icp[ci].Name != "使用期宋" || B_lb.Contains("扯艹校对单> ") || PrintSetup.Separator.Length < 2)
+								if (icp[ci].Name != Form_zh.zh["字段2"] || B_lb.Contains("扯艹校对单> ") || PrintSetup.Separator.Length < 2)
 								{
 									e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left + icp[ci].Width, y_temp);
 								}
-								else if (icp[ci].Name == "园).Zg表" && txt.Length > 0)
+								else if (txt.Length > 0)
 								{
 									for (int i = 0; i < rght.Length; i++)
 									{
@@ -378,7 +378,7 @@ namespace Etable
 				// This loop has no bounds check and relies on a visible row existing further down
 				// the grid.
 				while (!dgv1.Rows[i].Visible) { i++; }
-				int heigh = ControlHeight(dgv1.Rows[i].Height, dgv1["XTUx", i].Value?.ToString() ?? "", dgv1["SJUx", i].Value?.ToString() ?? "");//表格编辑行高度必须为15
+				int heigh = ControlHeight(dgv1.Rows[i].Height, dgv1[Form_zh.zh["字段2"], i].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], i].Value?.ToString() ?? "");//表格编辑行高度必须为15
 				while (outTop + heigh <= paperHeigh - paperBottom && i < dgv1.RowCount - 1)
 				{
 					if (dgv1.Rows[i].Visible)
@@ -391,7 +391,7 @@ namespace Etable
 					}
 					i++;
 					while (!dgv1.Rows[i].Visible) { i++; }
-					heigh = ControlHeight(dgv1.Rows[i].Height, dgv1["XTUx", i].Value?.ToString() ?? "", dgv1["SJUx", i].Value?.ToString() ?? "");//表格编辑行高度必须为15
+					heigh = ControlHeight(dgv1.Rows[i].Height, dgv1[Form_zh.zh["字段2"], i].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], i].Value?.ToString() ?? "");//表格编辑行高度必须为15
 					// Starts a new page early when the curve block at row i would not fit in the
 					// space left.
 					if (IsNeedPage(i, outTop)) break;
@@ -420,14 +420,14 @@ namespace Etable
 				// up to the next curve are kept together as one block.
 				if ((dgv1[6, row].Value?.ToString() ?? "").Length > 100)//如果当前行是曲线
 				{
-					int heigh = ControlHeight(dgv1.Rows[row].Height, dgv1["XTUx", row].Value?.ToString() ?? "", dgv1["SJUx", row].Value?.ToString() ?? "");
+					int heigh = ControlHeight(dgv1.Rows[row].Height, dgv1[Form_zh.zh["字段2"], row].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], row].Value?.ToString() ?? "");
 					for (int i = row + 1; i < dgv1.RowCount - 1; i++)
 					{
 						if ((dgv1[6, i].Value?.ToString() ?? "").Length > 100)
 						{
 							break;//不是原来的曲线，形成链接关系。
 						}
-						heigh += ControlHeight(dgv1.Rows[i].Height, dgv1["XTUx", i].Value?.ToString() ?? "", dgv1["SJUx", i].Value?.ToString() ?? "");
+						heigh += ControlHeight(dgv1.Rows[i].Height, dgv1[Form_zh.zh["字段2"], i].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], i].Value?.ToString() ?? "");
 					}
 					if (ho + heigh > paperHeigh - paperBottom) need = true;
 				}

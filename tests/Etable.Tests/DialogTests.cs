@@ -74,5 +74,33 @@ namespace Etable.Tests
                 else File.WriteAllBytes(file, before);
             }
         }
+
+        [Fact]
+        public void RowSetupFormSetsTheHeightOfTheSelectedRows()
+        {
+            Table.setup = new TableSetup();
+            DgvGJ.columnProps = Form_zh.DgvGJColumns();
+            DgvGJ g = new DgvGJ();
+            g.CreateTable();
+            for (int i = 0; i < 3; i++) g[DgvGJ.DefaultColumns[1], g.Rows.Add()].Value = (i + 1).ToString();
+            g.SetRowHeight(0, g.RowCount - 2);
+            g.Rows[0].Selected = true;
+            g.Rows[2].Selected = true;
+            g.intCurrentRow = 2;
+
+            // As the menu 批量 opens it.
+            RowSetupForm form = new RowSetupForm { dgv = g };
+            form.Show();
+            Find<NumericUpDown>(form, "numHeight").Value = 80;
+            Find<Button>(form, "btnOK").PerformClick();
+
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal(new[] { 80, 45, 80 }, Enumerable.Range(0, 3).Select(r => g.Rows[r].Height));
+            Assert.Equal(80, RowProp.Read((byte[])g[DgvGJ.DefaultColumns[3], 2].Value, 2).RowH);
+            Assert.Null(g[DgvGJ.DefaultColumns[3], 1].Value);
+            // The old heights were kept for undo first.
+            g.Undo();
+            Assert.Equal(45, g.Rows[2].Height);
+        }
     }
 }

@@ -4,19 +4,29 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DrawShape;
 using Xunit;
 
 namespace Etable.Tests
 {
     /// <summary>
-    /// Prints that run over the component grid (DgvGJ), through the pages the program makes. They set
-    /// DgvGJ.columnProps, which the settings tests share.
+    /// Prints that run over the component grid (DgvGJ) on the columns the host gives it, through the pages
+    /// the program makes. They set DgvGJ.columnProps and Table.setup, which the settings tests share.
     /// </summary>
     [Collection("Table.setup")]
     public class PrintGridTests : IDisposable
     {
         readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent;
         readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
+        static readonly string Name = Form_zh.zh["名称"], Shape = Form_zh.zh["字段2"], Size = Form_zh.zh["配点"],
+            Code = Form_zh.zh["切号"], Count = Form_zh.zh["根数"], Place = Form_zh.zh["全称"];
+
+        public PrintGridTests()
+        {
+            DgvGJ.columnProps = Form_zh.DgvGJColumns();
+            Table.setup = new TableSetup();
+            Table.ReadSetup(Path.Combine(Path.GetTempPath(), "etable-none-" + Guid.NewGuid().ToString("N") + ".txt"));
+        }
 
         public void Dispose()
         {
@@ -24,102 +34,120 @@ namespace Etable.Tests
             PrintSetup.CardStyle = cardStyle;
             PrintSetup.QR_CodeContent = qrContent;
             DgvGJ.columnProps = columnProps;
+            Table.setup = new TableSetup();
             Print_Base.dgv1 = null;
         }
 
-        static DgvGJ Grid(string[] columns, object[][] rows)
+        /// <summary>
+        /// A unit table as the program opens it: a note row (重置) naming the member, then three bars with
+        /// their sketches; row numbers and heights set as DgvGJ.Open sets them.
+        /// </summary>
+        static DgvGJ Grid()
         {
-            DgvGJ grid = new DgvGJ();
-            foreach (string c in columns) grid.Columns.Add(c, c);
-            foreach (object[] r in rows) grid.Rows.Add(r);
-            grid.e_Table.FileTree = "示例工程》1号楼》KL1 框架梁";
-            grid.e_Table.TableOrderID = "D-001";
-            return grid;
+            DgvGJ g = new DgvGJ();
+            g.CreateTable();
+            g.e_Table.FileTree = "示例工程》1号楼》KL1 框架梁";
+            g.e_Table.TableOrderID = "D-001";
+            g.Rows.Add();
+            g[Name, 0].Value = "KL1(2) 框架梁";
+            g.SetRowStyle(0, "重置", 14);
+            string[][] bars = { new[] { "上部通长筋", "1", "C25", "6000", "4" }, new[] { "下部筋", "2", "C20", "4500", "6" }, new[] { "侧面筋", "3", "C12", "3000", "8" } };
+            foreach (string[] b in bars)
+            {
+                int i = g.Rows.Add();
+                g[Name, i].Value = b[0];
+                g["Buzzhu", i].Value = b[1];
+                g[Size, i].Value = b[2];
+                g[Code, i].Value = "10100";
+                g["Length", i].Value = b[3];
+                g[Count, i].Value = b[4];
+                g[Count, i].Tag = b[4];
+                g[Place, i].Value = "1轴/A-B";
+                g[Shape, i].Value = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { b[3] }, null, null));
+            }
+            g.UpdateIndex();
+            g.SetRowHeight(0, g.RowCount - 2);
+            return g;
+        }
+
+        /// <summary>Left edge of each printed column on the page, by name, in the order the table prints them.</summary>
+        static Dictionary<string, int> ColumnLefts(int left)
+        {
+            Dictionary<string, int> x = new Dictionary<string, int>();
+            foreach (ColumnProp cp in DgvGJ.columnProps.OrderBy(p => p.DisplayIndex).Where(p => p.Visible == 1 || p.Visible == 3))
+            {
+                x[cp.Name] = left;
+                left += cp.Width;
+            }
+            return x;
         }
 
         [Fact]
-        public void RebarTableOfThreeBarsPrintsItsRowsOnOnePage()
+        public void RebarTableOfThreeBarsPrintsTheirCellsSketchesAndTheNoteRow()
         {
-            string[] print = { "Code", "Name", "Length", "Count" };
-            DgvGJ.columnProps = print.Select((n, i) => new ColumnProp
-            {
-                Name = n, Text = n, Text1 = n, Text2 = n, font = new Font("宋体", 10.5f), Width = 120, DisplayIndex = i, Visible = 1
-            }).ToList();
-            DgvGJ grid = Grid(print.Concat(new[] { "XTUx", "SJUx", "PropertiesList", "YULAN", "전투표", "pointsData" }).ToArray(), new[]
-            {
-                new object[] { "1", "C25", "6000", "4" },
-                new object[] { "2", "C20", "4500", "6" },
-                new object[] { "3", "A8", "1600", "30" },
-            });
-            for (int i = 0; i < 3; i++) grid.Rows[i].HeaderCell.Value = (i + 1).ToString();
+            DgvGJ grid = Grid();
             Print_Base.dgv1 = grid;
-
             Print_GJTable job = new Print_GJTable();
             Bitmap[] pages = PrintTests.Pages(job);
             Assert.Single(pages);
             Assert.Equal(1, job.pageCount);
             Assert.Equal(-1, job.currentPage);
-
-            // Title (60 + 25) and header row (45), then each bar at its row's height, nothing after the third.
-            int top = job.paperTop + 60 + 25 + 45;
-            int nameLeft = job.intLeft + 120;
-            for (int i = 0; i < 3; i++)
-            {
-                int h = grid.Rows[i].Height;
-                Assert.True(PrintTests.Ink(pages[0], nameLeft + 10, top + 3, 100, h - 6), "row " + i);
-                top += h;
-            }
-            Assert.False(PrintTests.Ink(pages[0], nameLeft + 10, top + 3, 100, 40));
-            // The order number from the table goes into the title line.
             Assert.Equal("D-001", job.B_dh);
             Assert.Equal("KL1 框架梁", job.B_lb);
+
+            // Title (60 + 25) and header row (45), then each row at its height, nothing after the last.
+            Dictionary<string, int> x = ColumnLefts(job.intLeft);
+            int top = job.paperTop + 60 + 25 + 45;
+            int h = grid.Rows[0].Height;
+            // The note row is one band: its text runs on, no cell borders inside it.
+            Assert.True(PrintTests.Ink(pages[0], job.intLeft + 30, top + 5, 100, h - 10));
+            Assert.False(PrintTests.Ink(pages[0], x[Count] - 2, top + 3, 5, h - 6));
+            top += h;
+            for (int i = 1; i <= 3; i++)
+            {
+                h = grid.Rows[i].Height;
+                Assert.True(PrintTests.Ink(pages[0], x[Count] - 2, top + 3, 5, h - 6), "border " + i);
+                Assert.True(PrintTests.Ink(pages[0], x[Size] + 3, top + 3, 40, h - 6), "size " + i);
+                // The sketch's bar line runs across the cell, where a text would not reach.
+                Assert.True(PrintTests.Ink(pages[0], x[Shape] + 10, top + 3, 30, h - 6), "sketch " + i);
+                top += h;
+            }
+            Assert.False(PrintTests.Ink(pages[0], job.intLeft + 10, top + 3, 500, 40));
         }
 
         [Fact]
         public void CardQrCodeReadsBackAsTheCardsText()
         {
-            // The card template is read from beside the program, where the test puts a copy.
-            string style = "测试卡片" + Guid.NewGuid().ToString("N");
-            string dir = Path.Combine(Application.StartupPath, "PrintGJ");
-            bool madeDir = !Directory.Exists(dir);
-            Directory.CreateDirectory(dir);
-            string template = Path.Combine(dir, style + ".lpt");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintGJ", "蓝色太空工程表.lpt"), template);
-            try
-            {
-                Print_Base.dgv1 = Grid(new[] { "userID", "userName", "Count", "pointsData" }, new[] { new object[] { "P-001", "3", "12", null } });
-                PrintSetup.PaperName = "质检卡片";
-                PrintSetup.CardStyle = style;
-                PrintSetup.QR_CodeContent = "##会计代号##";
+            Print_Base.dgv1 = Grid();
+            PrintSetup.PaperName = "质检卡片";
+            PrintSetup.CardStyle = "蓝色太空工程表";
+            PrintSetup.QR_CodeContent = "##会计代号##\r\n##流水明细##";
 
-                Print_GJCard job = new Print_GJCard();
-                Bitmap[] pages = PrintTests.Pages(job);
-                Assert.Single(pages);
-                Assert.Equal(new Size(380, 240), pages[0].Size);
+            Print_GJCard job = new Print_GJCard();
+            Bitmap[] pages = PrintTests.Pages(job);
+            // One card for each numbered bar, of the template's size.
+            Assert.Equal(3, pages.Length);
+            Assert.Equal(new System.Drawing.Size(380, 240), pages[0].Size);
 
-                // The page's card drawn four times as large, so each module of the code is whole pixels; the
-                // ##二维码## field of the template is 100 × 100 at (270, 70).
-                Bitmap card = new Bitmap(380 * 4, 240 * 4);
-                using (Graphics g = Graphics.FromImage(card))
-                {
-                    g.Clear(Color.White);
-                    g.ScaleTransform(4, 4);
-                    g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
-                    job.DrawCard(g, 0, 0, 0);
-                }
-                Bitmap code = card.Clone(new Rectangle(260 * 4, 60 * 4, 120 * 4, 120 * 4), card.PixelFormat);
-                ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
-                reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.QR_CODE };
-                reader.Options.TryHarder = true;
-                ZXing.Result result = reader.Decode(code);
-                Assert.NotNull(result);
-                Assert.Equal("\n【订号】D-001\n【联次】1号楼\n【编号】KL1 框架梁", result.Text);
-            }
-            finally
+            // The second bar's card drawn four times as large, so each module of the code is whole pixels;
+            // the ##二维码## field of the template is 100 × 100 at (270, 70).
+            Bitmap card = new Bitmap(380 * 4, 240 * 4);
+            using (Graphics g = Graphics.FromImage(card))
             {
-                File.Delete(template);
-                if (madeDir) Directory.Delete(dir);
+                g.Clear(Color.White);
+                g.ScaleTransform(4, 4);
+                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+                job.DrawCard(g, 0, 0, 2);
             }
+            Bitmap code = card.Clone(new Rectangle(260 * 4, 60 * 4, 120 * 4, 120 * 4), card.PixelFormat);
+            ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
+            reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.QR_CODE };
+            reader.Options.TryHarder = true;
+            ZXing.Result result = reader.Decode(code);
+            Assert.NotNull(result);
+            Assert.Equal("\n【订号】D-001\n【联次】1号楼\n【编号】KL1 框架梁\n【流水】下部筋\n【地址】1轴/A-B\n", result.Text);
+            // The bar's sketch is drawn in the ##统计## field (10, 150, 180 × 45).
+            Assert.True(PrintTests.Ink(pages[1], 10, 150, 180, 45));
         }
     }
 }

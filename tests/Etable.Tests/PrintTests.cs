@@ -119,5 +119,32 @@ namespace Etable.Tests
                 Print_GJ.list3 = new List<int>();
             }
         }
+
+        [Fact]
+        public void PrintSettingsOfSeveralLinesComeBackWhole()
+        {
+            string file = System.IO.Path.Combine(Application.StartupPath, ".printsetup");
+            byte[] before = System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : null;
+            string company = PrintSetup.CompanyInfo;
+            bool time = PrintSetup.PrintTime;
+            try
+            {
+                PrintSetup.CompanyInfo = "示例公司\r\n电话: 1300";
+                PrintSetup.PrintTime = false;
+                PrintSetup.SaveSetup();
+                PrintSetup.CompanyInfo = "";
+                PrintSetup.PrintTime = true;
+                PrintSetup.ReadSetup();
+                Assert.Equal("示例公司\r\n电话: 1300", PrintSetup.CompanyInfo);
+                Assert.False(PrintSetup.PrintTime);
+            }
+            finally
+            {
+                PrintSetup.CompanyInfo = company;
+                PrintSetup.PrintTime = time;
+                if (before == null) System.IO.File.Delete(file);
+                else System.IO.File.WriteAllBytes(file, before);
+            }
+        }
     }
 }
