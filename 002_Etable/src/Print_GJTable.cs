@@ -416,14 +416,14 @@ namespace Etable
 			bool need = false;
 			if (PrintSetup.PagingPrint)
 			{
-				// Column 6 holding over 100 characters marks a curve row; its height plus the rows
+				// A name of over 100 characters marks a curve row; its height plus the rows
 				// up to the next curve are kept together as one block.
-				if ((dgv1[6, row].Value?.ToString() ?? "").Length > 100)//如果当前行是曲线
+				if ((dgv1[Form_zh.zh["名称"], row].Value?.ToString() ?? "").Length > 100)//如果当前行是曲线
 				{
 					int heigh = ControlHeight(dgv1.Rows[row].Height, dgv1[Form_zh.zh["字段2"], row].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], row].Value?.ToString() ?? "");
 					for (int i = row + 1; i < dgv1.RowCount - 1; i++)
 					{
-						if ((dgv1[6, i].Value?.ToString() ?? "").Length > 100)
+						if ((dgv1[Form_zh.zh["名称"], i].Value?.ToString() ?? "").Length > 100)
 						{
 							break;//不是原来的曲线，形成链接关系。
 						}

@@ -39,8 +39,8 @@ namespace Etable.Tests
         }
 
         /// <summary>
-        /// A unit table as the program opens it: a note row (重置) naming the member, then three bars with
-        /// their sketches; row numbers and heights set as DgvGJ.Open sets them.
+        /// A unit table as the program opens it: a note row (重置) naming the member, three bars with their
+        /// sketches, a merged row with a sketch; row numbers and heights set as DgvGJ.Open sets them.
         /// </summary>
         static DgvGJ Grid()
         {
@@ -65,6 +65,11 @@ namespace Etable.Tests
                 g[Place, i].Value = "1轴/A-B";
                 g[Shape, i].Value = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { b[3] }, null, null));
             }
+            // A merged row that holds a sketch as text (JTU.GetStr), shown large.
+            int c = g.Rows.Add();
+            g[Name, c].Value = JTU.ReadData(JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "3000", "1200" }, null, null)), 0, 0, 190, 45).GetStr();
+            g.Rows[c].Height = 150;
+            g.SetRowStyle(c, "合并", null);
             g.UpdateIndex();
             g.SetRowHeight(0, g.RowCount - 2);
             return g;
@@ -83,7 +88,7 @@ namespace Etable.Tests
         }
 
         [Fact]
-        public void RebarTableOfThreeBarsPrintsTheirCellsSketchesAndTheNoteRow()
+        public void RebarTableOfThreeBarsPrintsTheirCellsSketchesAndMergedRows()
         {
             DgvGJ grid = Grid();
             Print_Base.dgv1 = grid;
@@ -112,6 +117,10 @@ namespace Etable.Tests
                 Assert.True(PrintTests.Ink(pages[0], x[Shape] + 10, top + 3, 30, h - 6), "sketch " + i);
                 top += h;
             }
+            h = grid.Rows[4].Height;
+            Assert.Equal(150, h);
+            Assert.True(PrintTests.Ink(pages[0], job.intLeft + 10, top + 5, job.intRight - job.intLeft - 20, h - 10));
+            top += h;
             Assert.False(PrintTests.Ink(pages[0], job.intLeft + 10, top + 3, 500, 40));
         }
 
@@ -122,6 +131,8 @@ namespace Etable.Tests
             PrintSetup.PaperName = "质检卡片";
             PrintSetup.CardStyle = "蓝色太空工程表";
             PrintSetup.QR_CodeContent = "##会计代号##\r\n##流水明细##";
+            // The member's name from the row above the bars goes on each card as its remark.
+            Table.setup.SeparateStatistics = true;
 
             Print_GJCard job = new Print_GJCard();
             Bitmap[] pages = PrintTests.Pages(job);
@@ -146,8 +157,9 @@ namespace Etable.Tests
             ZXing.Result result = reader.Decode(code);
             Assert.NotNull(result);
             Assert.Equal("\n【订号】D-001\n【联次】1号楼\n【编号】KL1 框架梁\n【流水】下部筋\n【地址】1轴/A-B\n", result.Text);
-            // The bar's sketch is drawn in the ##统计## field (10, 150, 180 × 45).
+            // The bar's sketch is drawn in the ##统计## field (10, 150, 180 × 45), the remark from (12, 210).
             Assert.True(PrintTests.Ink(pages[1], 10, 150, 180, 45));
+            Assert.True(PrintTests.Ink(pages[1], 12, 208, 100, 25));
         }
     }
 }

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using com.google.zxing;
-using com.google.zxing.common;
 using liaopai;
 using Xunit;
 
@@ -67,28 +65,6 @@ namespace Etable.Tests
                 Assert.Equal(list.Cast<object>().Select(o => o.GetType()), back.Cast<object>().Select(o => o.GetType()));
             }
             finally { File.Delete(path); }
-        }
-
-        [Fact]
-        public void QrCodeFromTheZxingStandInReadsBackAsItsText()
-        {
-            string text = "\n【订号】D-001\n【联次】第1联\n【编号】KL1 梁\n【流水】3\n【地址】1号楼\n";
-            ByteMatrix mat = new MultiFormatWriter().encode(text, BarcodeFormat.QR_CODE, 60, 60);
-            Assert.True(mat.Width >= 60 && mat.Height >= 60);
-
-            // As Print_GJCard.ConvertTo renders it: any value but -1 is black.
-            Bitmap map = new Bitmap(mat.Width, mat.Height, PixelFormat.Format32bppArgb);
-            for (int x = 0; x < mat.Width; x++)
-                for (int y = 0; y < mat.Height; y++)
-                    map.SetPixel(x, y, mat.get_Renamed(x, y) != -1 ? Color.Black : Color.White);
-
-            ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
-            reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.QR_CODE };
-            // One pixel a module, as ConvertTo makes it: read as a plain code image.
-            reader.Options.PureBarcode = true;
-            ZXing.Result result = reader.Decode(map);
-            Assert.NotNull(result);
-            Assert.Equal(text, result.Text);
         }
     }
 }
