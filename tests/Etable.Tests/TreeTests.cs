@@ -16,8 +16,8 @@ namespace Etable.Tests
     /// <summary>
     /// The project tree (Tvw) joined as the main window joins it: the two grids, DgvGJ.dgvPath at
     /// set\BOOKSTRUCTURE\ under the start folder, the grids' commands subscribed, RefreshTreeView.
-    /// Message boxes are answered from a timer (answers queue; any other box is cancelled and
-    /// recorded in boxes).
+    /// Modal boxes and dialogs are closed from a timer with the next of answers (else Cancel); the
+    /// text of each (a dialog: its type name) is kept in boxes.
     /// </summary>
     [Collection("Table.setup")]
     public class TreeTests : IDisposable
@@ -140,7 +140,7 @@ namespace Etable.Tests
         }
 
         [Fact]
-        public void TheTreeIsBuiltFromTheFoldersThenInTheSavedOrder()
+        public void TheTreeIsBuiltFromTheFolders()
         {
             Unit(@"P1\S1\》0", "1");
             Unit(@"P1\S1\》1", "1");
