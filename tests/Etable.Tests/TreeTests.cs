@@ -485,6 +485,7 @@ namespace Etable.Tests
             finally
             {
                 if (File.Exists(file)) File.Delete(file);
+                if (!Directory.EnumerateFileSystemEntries(Path.GetDirectoryName(file)).Any()) Directory.Delete(Path.GetDirectoryName(file));
             }
         }
 
