@@ -168,7 +168,7 @@ namespace Etable
                     // Paste entries are offered only after rows have been copied; otherwise they
                     // stay empty strings and are skipped below.
                     if (lisCopyRows.Count > 0)
-                    { s1 = "粘贴行"; s2 = "插入剪切行"; }
+                    { s1 = "粘贴行"; s2 = "插入行"; }
                     S1 = new string[] { "复制行", s1, "剪切行", "删除行", s2, "清除样式", "记录选中多行", "修改复制行高度", "打开样式文件" };
                 }
                 else if (intCurrentRow < RowCount)

@@ -58,7 +58,7 @@ namespace Etable
                 }
             }
             // Seed the search box with the current cell's text, except in the Number column.
-            if (dataGridView.CurrentCell.Value != null && dataGridView.Columns[dataGridView.CurrentCell.ColumnIndex].Name != "Number") cboSeek.Text = dataGridView.CurrentCell.Value.ToString();
+            if (dataGridView.CurrentCell.Value != null && dataGridView.Columns[dataGridView.CurrentCell.ColumnIndex].Name != "Buzzhu") cboSeek.Text = dataGridView.CurrentCell.Value.ToString();
 
             if (Table.setup.Replace.Length > 0)
             {
@@ -73,9 +73,6 @@ namespace Etable
             if (dataGridView.Name.Contains("dgvGJ"))
             {
                 dgvGJ = (DgvGJ)dataGridView;
-                // Mark appended to every dimension string in mm mode. It is empty otherwise, so
-                // values are compared as typed.
-                if (Table.setup.LengthUnit == "mm") lengthMark = "22";   // 檐圖記號
             }
 
             if (Table.setup.FanTi)
@@ -158,7 +155,7 @@ namespace Etable
             // Shape cells hold serialized drawings, not text, so matching goes by label or
             // dimension inside the drawing; a Shape cell whose value is not a byte array never
             // matches.
-            if (dataGridView.Columns[a].Name == "Shape")
+            if (dataGridView.Columns[a].Name == Form_zh.zh["字段2"])
             {
                 if (dataGridView[a, b].Value is byte[])
                 {
@@ -178,8 +175,6 @@ namespace Etable
                         string[] lengths = shape.GetCD();
                         for (int n = 0; n < lengths.Length; n++)
                         {
-                            // Stored dimensions carry lengthMark as a suffix, so with mm units a
-                            // search for "250" is compared against "25022".
                             if (lengths[n] == e + lengthMark) return true;
                         }
                     }
@@ -233,7 +228,7 @@ namespace Etable
         private bool DoReplace(int a, int b, string e, string f)
         {
             bool replaced = false;
-            if (dataGridView.Columns[a].Name == "Shape")
+            if (dataGridView.Columns[a].Name == Form_zh.zh["字段2"])
             {
                 if (dataGridView[a, b].Value is byte[])
                 {

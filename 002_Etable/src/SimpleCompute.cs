@@ -293,10 +293,10 @@ public class SimpleCompute : Form
     {
       //现在这行的索引
       int p = dgvGJ1.CurrentRow.Index;
-      // For unequal connection, the length is looked up from the current row's file name with the
+      // For unequal connection, the length is looked up from the current row's 规格 with the
       // chosen coefficient.
-      if (dgvGJ1["h_文件名", p].Value != null)
-        txtConnectLength.Text = Dgv.GetLae_Lie(cboSteelLevel.Text, cboConcrete.Text, dgvGJ1["h_文件名", p].Value?.ToString()??"", (float)Dgv.TextToNum(cboConnectCoefficient.Text, 0)) + "";   //连接长度
+      if (dgvGJ1[Form_zh.zh["配点"], p].Value != null)
+        txtConnectLength.Text = Dgv.GetLae_Lie(cboSteelLevel.Text, cboConcrete.Text, dgvGJ1[Form_zh.zh["配点"], p].Value?.ToString()??"", (float)Dgv.TextToNum(cboConnectCoefficient.Text, 0)) + "";   //连接长度
     }
   }
 
@@ -323,16 +323,16 @@ public class SimpleCompute : Form
     {
       int maxlen_up = int.Parse(cboMiddleLength.Text);    //理论最大计算长度 
       int p1 = dgvGJ1.CurrentRow.Index;
-      // Only rows whose h_组焊件JT3 cell holds a byte array are split. Any other row is skipped by
+      // Only rows whose sketch cell holds a byte array are split. Any other row is skipped by
       // moving to the next row.
-      if (!(dgvGJ1["h_组焊件JT3", p1].Value is byte[]))
+      if (!(dgvGJ1[Form_zh.zh["字段2"], p1].Value is byte[]))
       {
         MoveToNextRow(p1, 1);
         return;
       }
       // 当前角钢的长度.
-      string cjd = dgvGJ1["h_文件名", p1].Value?.ToString()??"";
-      bool is_dj = Regex.IsMatch(dgvGJ1["h_文件名", p1].Value?.ToString() ?? "", "@dj");
+      string cjd = dgvGJ1["Length", p1].Value?.ToString()??"";
+      bool is_dj = Regex.IsMatch(dgvGJ1["Length", p1].Value?.ToString() ?? "", "@dj");
       if (chkReplaceRule.Checked && cjd.Contains("~") && is_dj)
       {
 
@@ -365,14 +365,14 @@ public class SimpleCompute : Form
         return;
       }
       //判断这行拆分件数是否为0
-      if (Dgv.TextToInt(dgvGJ1["h_件数", p1].Value) < 1)
+      if (Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], p1].Value) < 1)
       {
         lblTip.Text = "标记名【" + dgvGJ1.Rows[p1].HeaderCell.Value?.ToString() + "】件数为空了，该行不能拆分";
         MoveToNextRow(p1, 1);
         return;
       }
 
-      JTU gd = JTU.ReadData(dgvGJ1["h_virtual", p1].Value, 0, 0, 190, 45, 1);
+      JTU gd = JTU.ReadData(dgvGJ1[Form_zh.zh["字段2"], p1].Value, 0, 0, 190, 45, 1);
 
       // Only the first character of the connection style is passed on. A full-width dash is turned
       // into an ASCII '-'.
@@ -380,23 +380,23 @@ public class SimpleCompute : Form
 
       if (bhspl == "—") bhspl = "-";
       int jsl = Dgv.TextToInt(txtConnectLength.Text);
-      // A "p" in the connection length means that length times the row's h_相同数, rounded by
+      // A "p" in the connection length means that length times the row's 根数, rounded by
       // Dgv.Round to 5. For example, 2 × 3 = 6, which rounds to 5.
       if (txtConnectLength.Text.Contains("p"))
-        jsl = Dgv.Round(jsl * Dgv.TextToInt(dgvGJ1["h_相同数", p1].Value), 5);
+        jsl = Dgv.Round(jsl * Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], p1].Value), 5);
       int zcd = Dgv.TextToInt(cboStartLength.Text);   //总长
       int jsc = Dgv.TextToInt(cboMiddleLength.Text);   //计算长度
       DrawShape.common.Compute bb = new DrawShape.common.Compute();
       ArrayList whole_area = bb.JDJS(gd, zcd, jsc, bhspl, jsl, Dgv.TextToInt(dgvGJ1["h_正面角度", p1].Value), Dgv.TextToInt(dgvGJ1["h_反面角度", p1].Value), chkSameAngle.Checked, lblSplitMode.Text == "外拆" ? true : false);
 
-      bool is_xfwlj = dgvGJ1["h_件数", p1].Value.ToString().Contains(DgvGJ.k_sszl);
+      bool is_xfwlj = dgvGJ1[Form_zh.zh["根数"], p1].Value.ToString().Contains(DgvGJ.k_sszl);
       int zhx = 1;    //拆分连接构件行数
       // When JDJS returns no pieces, the row is left unchanged and the cursor still moves on.
       if (whole_area.Count > 0)
       {
         // 计算长度大于最大长度。分段
         dgvGJ1.intCurrentRow = p1;
-        string bzxx = dgvGJ1["h_标准信息", p1].Value?.ToString()??"";
+        string bzxx = dgvGJ1[Form_zh.zh["补棒"], p1].Value?.ToString()??"";
         if (bzxx.Length > 0 && bzxx.Contains("+"))
         {
           // Strips embedded "+number+" segments from the standard info before each piece's own
@@ -409,27 +409,27 @@ public class SimpleCompute : Form
         if (is_xfwlj)
         {
           dgvGJ1.SaveTemp(0);
-          string[] ljcd1 = dgvGJ1["h_文件名", p1].Value.ToString().Split('*');
+          string[] ljcd1 = dgvGJ1["Length", p1].Value.ToString().Split('*');
           string ljcd2 = "";
           if (ljcd1.Length > 1) ljcd2 = "+" + ljcd1[1];
           dgvGJ1.Rows.Insert(p1 + 1, whole_area.Count);
-          dgvGJ1["a_连接构件", p1 + 1].Value = dgvGJ1["a_连接构件", p1].Value;
+          dgvGJ1[Form_zh.zh["名称"], p1 + 1].Value = dgvGJ1[Form_zh.zh["名称"], p1].Value;
           for (int i = 0; i < whole_area.Count; i++)
           {
             object[] vv = (object[])whole_area[i];
             JTU vv1 = vv[0] as JTU;
             int yynumber = int.Parse(vv[2]?.ToString()??"");
             int currpos = p1 + (is_xfwlj ? 1 + i : 0);
-            dgvGJ1["h_virtual", currpos].Value = JTU.WriteData(vv1);
-            dgvGJ1["h_相同数", currpos].Value = dgvGJ1["h_相同数", p1].Value;
-            dgvGJ1["h_件数", currpos].Value = dgvGJ1["h_件数", p1].Value;
-            dgvGJ1["h_文件名", currpos].Value = yynumber + ljcd2;
-            dgvGJ1["h_标准信息", currpos].Value = (vv[1] as string) + "+" + bzxx;
+            dgvGJ1[Form_zh.zh["字段2"], currpos].Value = JTU.WriteData(vv1);
+            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
+            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
+            dgvGJ1["Length", currpos].Value = yynumber + ljcd2;
+            dgvGJ1[Form_zh.zh["补棒"], currpos].Value = (vv[1] as string) + "+" + bzxx;
             dgvGJ1.Length_WeightCompute(currpos, 0, true);
           }
-          dgvGJ1["h_第一面料长度", p1].Value = 0;
-          dgvGJ1["h_第二面料长度", p1].Value = 0;
-          dgvGJ1["h_组焊件JT3", p1].Value = 0;
+          dgvGJ1["Length", p1].Value = 0;
+          dgvGJ1["Weight", p1].Value = 0;
+          dgvGJ1[Form_zh.zh["字段2"], p1].Value = 0;
           dgvGJ1.Rows[p1].DefaultCellStyle.BackColor = Color.MistyRose;
           zhx = whole_area.Count + 1;  //角码连接构件时下移的行数
         }
@@ -440,8 +440,8 @@ public class SimpleCompute : Form
           dgvGJ1.SaveTemp(2);
           object[] vv = (object[])whole_area[0];
           JTU vv1 = vv[0] as JTU;
-          dgvGJ1["h_virtual", p1].Value = JTU.WriteData(vv1);
-          dgvGJ1["h_标准信息", p1].Value = (vv[1] as string) + "+" + bzxx;
+          dgvGJ1[Form_zh.zh["字段2"], p1].Value = JTU.WriteData(vv1);
+          dgvGJ1[Form_zh.zh["补棒"], p1].Value = (vv[1] as string) + "+" + bzxx;
           dgvGJ1.Length_WeightCompute(p1, 0, true);
           dgvGJ1.Rows[p1].DefaultCellStyle.BackColor = dgvGJ1.BackgroundColor;
         }
@@ -462,11 +462,11 @@ public class SimpleCompute : Form
   {
     //现在行索引后移
     int ny = Math.Min(p1 + smzhi, dgvGJ1.RowCount - 1);
-    while (!dgvGJ1["h_件数", ny].Visible)
+    while (!dgvGJ1[Form_zh.zh["根数"], ny].Visible)
     {
       ny = ny + 1;
     }
-    dgvGJ1.CurrentCell = dgvGJ1["h_件数", ny];   //当前单元格  
+    dgvGJ1.CurrentCell = dgvGJ1[Form_zh.zh["根数"], ny];   //当前单元格  
   } 
 
 
@@ -508,7 +508,7 @@ public class SimpleCompute : Form
       lblTip.Text = "";   //安全提示
       //现在这行的索引
       int p = dgvGJ1.CurrentRow.Index;
-      string dandui = dgvGJ1["h_文件名", p].Value?.ToString()??"";
+      string dandui = dgvGJ1["Length", p].Value?.ToString()??"";
       string dandui2 = replaceTable[dandui]?.ToString()??"";
       if (dandui2 == "")
       {
@@ -516,12 +516,12 @@ public class SimpleCompute : Form
         // loop ends with the success tip.
         for (int i = p + 1; i < dgvGJ1.RowCount - 1; i++)
         {
-          if ((replaceTable[dgvGJ1["h_文件名", i].Value?.ToString()??""]?.ToString()??"") != "")
+          if ((replaceTable[dgvGJ1["Length", i].Value?.ToString()??""]?.ToString()??"") != "")
           {
             //当前单元格
             dgvGJ1.CurrentCell = dgvGJ1[0, i];
             p = dgvGJ1.CurrentRow.Index;
-            dandui = dgvGJ1["h_文件名", p].Value?.ToString()??"";
+            dandui = dgvGJ1["Length", p].Value?.ToString()??"";
             dandui2 = replaceTable[dandui]?.ToString()??"";
             break;
           }
@@ -553,17 +553,17 @@ public class SimpleCompute : Form
       }
       dgvGJ1.SaveTemp(0);  //对拆分操作不记录无数据改变
       //保存被拆分那行信息.
-      string[] hh = DgvGJ.SplitNumber(dgvGJ1["h_相同数", p].Value?.ToString() ?? "");
+      string[] hh = DgvGJ.SplitNumber(dgvGJ1[Form_zh.zh["根数"], p].Value?.ToString() ?? "");
       dgvGJ1.CopyRows();  //复制一行
       dgvGJ1.InsertCopyRows();   //插入复制行
       //替换右键行的角钢文件名.上组显示色
-      dgvGJ1["h_文件名", p].Value = dandui;   //替换当前角钢文件名
-      dgvGJ1["h_相同数", p].Value = hh[0];    //计算合并件数
+      dgvGJ1["Length", p].Value = dandui;   //替换当前角钢文件名
+      dgvGJ1[Form_zh.zh["根数"], p].Value = hh[0];    //计算合并件数
       dgvGJ1.WeightCompute(p, false);
       //替换复制行的角钢文件名.
-      dgvGJ1["h_相同数", p + 1].Value = hh[1];
-      dgvGJ1["h_文件名", p + 1].Value = dandui2;   //替换下面行的角钢文件名
-      dgvGJ1["h_标准信息", p + 1].Value = "";
+      dgvGJ1[Form_zh.zh["根数"], p + 1].Value = hh[1];
+      dgvGJ1["Length", p + 1].Value = dandui2;   //替换下面行的角钢文件名
+      dgvGJ1[Form_zh.zh["补棒"], p + 1].Value = "";
       dgvGJ1.WeightCompute(p + 1, false);
       //当前单元格
       dgvGJ1.CurrentCell = dgvGJ1[0, Math.Min(dgvGJ1.RowCount - 2, p + 2)];

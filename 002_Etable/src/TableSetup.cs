@@ -91,6 +91,9 @@ namespace Etable
         public int BigRebarMaxCount { get; set; } = 200;
         public int BigRebarMinDiam { get; set; } = 16;
         public int BigRebarMinLength { get; set; } = 500;
+        /// <summary>吨势图横轴、纵轴最大值 (TableSetupForm)</summary>
+        public int ChartMaxX { get; set; } = 1500;
+        public int ChartMaxY { get; set; } = 60;
         /// <summary>每个长度单位的毫米数 (Dgv.Coefficient)</summary>
         public int Coefficient { get; set; } = 1;
         public int CommonTextColumnWidth0 { get; set; } = 120;
@@ -99,11 +102,17 @@ namespace Etable
         public int CommonTextFormWidth { get; set; } = 800;
         public int FontSize { get; set; } = 14;
         public int JTCD_Round { get; set; } = 1;
+        /// <summary>长度间隔 (TableSetupForm)</summary>
+        public int LengthLimit { get; set; } = 2999;
         public int RowHeight { get; set; } = 45;
         public int SmallRebarMaxCount { get; set; } = 1000;
+        /// <summary>拉伸验算参数 (TableSetupForm)</summary>
+        public int TensileParam { get; set; } = 25;
         public int WireRodMaxDiam { get; set; } = 10;
         public int XLCD_Round1 { get; set; } = 5;
         public int XLCD_Round2 { get; set; } = 5;
+        /// <summary>吨势图纵轴步长 (TableSetupForm)</summary>
+        public int YStep { get; set; } = 13;
         #endregion
 
         #region string
@@ -116,10 +125,14 @@ namespace Etable
         public string ConnectLength { get; set; } = "";
         public string ConnectModels { get; set; } = "";
         public string ConnectStyle { get; set; } = "正角连接";
+        /// <summary>直径序列 (TableSetupForm)</summary>
+        public string Diameters { get; set; } = "12 14 16 18 20 22";
         public string ElongationAdjVal { get; set; } = "0.35,0.5,0.85,2,2.2,2.5,3.25";
         public string ElongationGroups { get; set; } = "8 9.5 11 13.7 15.5 18";
         public string ExcelPath { get; set; } = "";
         public string FontAlign { get; set; } = "BottomLeft";
+        /// <summary>直径标记 (TableSetupForm)</summary>
+        public string GJFH { get; set; } = "";
         public string GJFHChangeStr { get; set; } = "";
         public string GJFHExplain { get; set; } = "";
         public string HoopingPlus { get; set; } = "";
@@ -135,7 +148,7 @@ namespace Etable
         public string Replace { get; set; } = "";
         public string Seek { get; set; } = "";
         public string SetupPath { get; set; } = "";
-        public string SplitChange { get; set; } = "";
+        public string SplitChange { get; set; } = "@36=45/[-50~75]=[-50~56]";
         public string StartLength { get; set; } = "9000";
         public string StatisticsPosition { get; set; } = "";
         public string StatisticsWeigh { get; set; } = "";

@@ -216,16 +216,15 @@ namespace Etable
 		/// <summary> 按新的单位与精度重算 </summary>
 		void Recalculate()
 		{
-			// The weight table must have a row at index 5 with a non-null HoopingPlus cell,
-			// otherwise this throws.
-			Table.setup.HoopingPlus = dgvWeight[ "HoopingPlus", 5 ].Value.ToString();
+			// The weight table must have a row at index 5.
+			Table.setup.HoopingPlus = dgvWeight[ "自定义长度", 5 ].Value.ToString();
 			Dgv.Coefficient( Table.setup.LengthUnit );
 			// Only parenthesised CJK text is replaced. For example, "X(米)" becomes "X(" + unit +
 			// ")". A header already holding ASCII in its parentheses is left unchanged by later
 			// calls.
-			string x = Regex.Replace( dgvGJ1.Columns["XjGzLengths"].HeaderText, "\\([\u4E00-\u9FA5]+\\)", "(" + Table.setup.LengthUnit + ")" );
-			dgvGJ1.Columns["XjGzLengths"].HeaderText = x;
-			dgvGJ2.Columns["XjGzLengths"].HeaderText = x;
+			string x = Regex.Replace( dgvGJ1.Columns["Length"].HeaderText, "\\([\u4E00-\u9FA5]+\\)", "(" + Table.setup.LengthUnit + ")" );
+			dgvGJ1.Columns["Length"].HeaderText = x;
+			dgvGJ2.Columns["Length"].HeaderText = x;
 			// Example: with XLCD_Round1 = 1 and JTCD_Round = 3, JTCD_Round is lowered to 1.
 			if ( Table.setup.JTCD_Round > Table.setup.XLCD_Round1 )
 			{

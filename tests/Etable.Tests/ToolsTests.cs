@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DrawShape;
+using Xunit;
+
+namespace Etable.Tests
+{
+    /// <summary>
+    /// The tool dialogs and the settings dialog, opened on the component grid as the host builds it
+    /// (Form_zh.DgvGJColumns, Table.ReadSetup, CreateTable).
+    /// </summary>
+    [Collection("Table.setup")]
+    public class ToolsTests : IDisposable
+    {
+        internal static readonly string Name0 = Form_zh.zh["名称"], Shape = Form_zh.zh["字段2"], Size = Form_zh.zh["配点"],
+            Code = Form_zh.zh["切号"], Count = Form_zh.zh["根数"], Remark = Form_zh.zh["补棒"];
+        readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
+        readonly string setupFile = Path.Combine(Application.StartupPath, "setup.txt");
+        readonly byte[] setupBefore;
+
+        public ToolsTests()
+        {
+            setupBefore = File.Exists(setupFile) ? File.ReadAllBytes(setupFile) : null;
+            HostSetup();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+            if (setupBefore != null) File.WriteAllBytes(setupFile, setupBefore);
+            else if (File.Exists(setupFile)) File.Delete(setupFile);
+            DgvGJ.columnProps = columnProps;
+            Table.setup = new TableSetup();
+            Dgv.lisCopyRows.Clear();
+            Dgv.fZoom = 1f;
+        }
+
+        /// <summary>The settings as the host reads them at start, here with no setup file.</summary>
+        internal static void HostSetup()
+        {
+            DgvGJ.columnProps = Form_zh.DgvGJColumns();
+            Table.setup = new TableSetup();
+            Table.ReadSetup(Path.Combine(Path.GetTempPath(), "etable-none-" + Guid.NewGuid().ToString("N") + ".txt"));
+            Dgv.lisCopyRows.Clear();
+        }
+
+        internal static byte[] Bar(params string[] lengths)
+        {
+            return JTU.WriteData(CreateJtu.CreateJtu_ZY(new[] { "-180" }, null, lengths, null, null));
+        }
+
+        /// <summary>A component grid named as the host names it; each row is 名称, 规格, 图号, 根数, and a bar of the given lengths.</summary>
+        internal static DgvGJ Grid(string name, params object[][] rows)
+        {
+            DgvGJ g = new DgvGJ { Name = name };
+            g.CreateTable();
+            foreach (object[] r in rows)
+            {
+                int i = g.Rows.Add();
+                g[Name0, i].Value = r[0];
+                g[Size, i].Value = r[1];
+                g[Code, i].Value = r[2];
+                g[Count, i].Value = r[3];
+                g[Shape, i].Value = r.Length > 4 ? r[4] : null;
+            }
+            return g;
+        }
+
+        internal static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Runs act while a timer answers every modal dialog it opens (message boxes, dialogs) with
+        /// answer; returns the captions of the dialogs answered.
+        /// </summary>
+        internal static List<string> Answering(Action act, Func<Form, DialogResult> answer)
+        {
+            List<string> seen = new List<string>();
+            Timer t = new Timer { Interval = 30 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    seen.Add(f.Text);
+                    f.DialogResult = answer(f);
+                }
+            };
+            t.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                t.Stop();
+                t.Dispose();
+            }
+            return seen;
+        }
+
+        static TableSetupForm SetupForm(DgvGJ g1, DgvGJ g2)
+        {
+            TableSetupForm f = new TableSetupForm { dgvGJ1 = g1, dgvGJ2 = g2 };
+            f.Show();
+            return f;
+        }
+
+        [Fact]
+        public void SettingsDialogSavesTheChangedUnitRecomputesAndSwitchesTheHeaders()
+        {
+            DgvGJ g1 = Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("3000") });
+            DgvGJ g2 = Grid("dgvGJ2");
+            TableSetupForm f = SetupForm(g1, g2);
+            Assert.Equal("mm", Find<ComboBox>(f, "cmbLengthUnit").Text);
+            DataGridView elongation = Find<DataGridView>(f, "dgvElongation");
+            Assert.Equal("90", elongation[0, 3].Value);
+
+            Find<ComboBox>(f, "cmbLengthUnit").Text = "cm";
+            elongation[1, 0].Value = "0.4";
+            Find<CheckBox>(f, "checkBox11").Checked = true;
+            Assert.Empty(Answering(() => Find<Button>(f, "btnSave").PerformClick(), d => DialogResult.OK));
+
+            Assert.True(f.IsDisposed);
+            Assert.Equal("cm", Table.setup.LengthUnit);
+            Assert.Equal(10, Table.setup.Coefficient);
+            Assert.Equal("9000", Table.setup.HoopingPlus);
+            Assert.True(g1.isSave);
+            Assert.Equal("Member", g1.Columns[0].HeaderText);
+            Assert.Equal("Shape", g2.Columns[Shape].HeaderText);
+            // The file the host reads at the next start.
+            HostSetup();
+            Table.ReadSetup(setupFile);
+            Assert.Equal("cm", Table.setup.LengthUnit);
+            Assert.Equal(new double[] { 0.4, 0.5, 0.85, 2, 2.2, 2.5, 3.25 }, Table.setup.Ysltzz);
+        }
+
+        [Fact]
+        public void ResetPutsTheDefaultsBackIntoTheDialogTheColumnsAndTheFile()
+        {
+            Table.setup.LengthUnit = "m";
+            DgvGJ.columnProps[1].Width = 300;
+            DgvGJ g1 = Grid("dgvGJ1"), g2 = Grid("dgvGJ2");
+            TableSetupForm f = SetupForm(g1, g2);
+            Assert.Equal("m", Find<ComboBox>(f, "cmbLengthUnit").Text);
+            Assert.Equal(300, g1.Columns[1].Width);
+
+            Find<Button>(f, "btnReset").PerformClick();
+            Assert.Equal("mm", Find<ComboBox>(f, "cmbLengthUnit").Text);
+            Find<Button>(f, "btnSave").PerformClick();
+
+            Assert.Equal("mm", Table.setup.LengthUnit);
+            Assert.Equal(190, DgvGJ.columnProps[1].Width);
+            Assert.Equal(190, g1.Columns[1].Width);
+            Assert.Equal(190, g2.Columns[1].Width);
+            Assert.Contains("LengthUnit=mm", File.ReadAllLines(setupFile));
+        }
+
+        [Fact]
+        public void RecalculateAllRewritesTheSavedTablesOfTheProjectWithTheNewSettings()
+        {
+            string dir = Path.Combine(Application.StartupPath, "day", "重算工程");
+            Directory.CreateDirectory(dir);
+            try
+            {
+                E_Table t = new E_Table { FileTree = "重算工程》1》KL1", dt = DgvGJ.CreateDataTable() };
+                t.dt.Rows.Add("KL1", Bar("3000"), "1", "C25", "31203", null, "4", "0", null, "0", null, null);
+                string file = Path.Combine(dir, "KL1.xls");
+                E_Table.Save(file, t, null, "");
+                DgvGJ g1 = Grid("dgvGJ1");
+                g1.e_Table.FileTree = t.FileTree;
+                TableSetupForm f = SetupForm(g1, Grid("dgvGJ2"));
+                Find<ComboBox>(f, "cmbLengthUnit").Text = "cm";
+
+                List<string> asked = Answering(() => Find<Button>(f, "btnRecalcAll").PerformClick(), d => DialogResult.Yes);
+
+                Assert.Equal(new[] { "说明" }, asked);
+                Assert.True(f.IsDisposed);
+                E_Table back = E_Table.Read(file, "", null);
+                Assert.Equal("cm", back.LengthUnit);
+                Assert.Equal("cm", Table.setup.LengthUnit);
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(Application.StartupPath, "day"), true);
+            }
+        }
+
+        [Fact]
+        public void SettingsDialogOpensTheStandardNoteAndTheAnchorageTable()
+        {
+            TableSetupForm f = SetupForm(Grid("dgvGJ1"), Grid("dgvGJ2"));
+            Find<TabControl>(f, "tabControl1").SelectedIndex = 2;
+            List<string> opened = new List<string>();
+            Answering(() => Find<Button>(f, "btnGJFHExplain").PerformClick(), d => { opened.Add(d.GetType().Name); return DialogResult.Cancel; });
+            Answering(() => Find<Button>(f, "btnLae").PerformClick(), d => { opened.Add(d.GetType().Name); return DialogResult.Cancel; });
+            Assert.Equal(new[] { "GJFHExplainForm", "LaeForm" }, opened);
+        }
+
+        static void ClickMenu(Dgv g, int row, int column, string item)
+        {
+            g.GetType().GetMethod("iDgv_CellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(g, new object[] { g, new DataGridViewCellMouseEventArgs(column, row, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)) });
+            ToolStripItem it = g.Ctm1.Items.Cast<ToolStripItem>().Single(i => i.Text == item);
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(g.Ctm1, new object[] { new ToolStripItemClickedEventArgs(it) });
+        }
+
+        static string[] Column(DataGridView g, int col)
+        {
+            return Enumerable.Range(0, g.RowCount - 1).Select(r => g[col, r].Value?.ToString() ?? "").ToArray();
+        }
+
+        [Fact]
+        public void GenericGridCopiesInsertsCutRowsTotalsAColumnAndForcesTheStatusMark()
+        {
+            DgvTY g = new DgvTY();
+            g.NewTable(new[] { "a", "b", "c" }, new[] { "甲", "乙", "丙" }, new[] { 60, 60, 40 }, 25);
+            Form host = new Form();
+            host.Controls.Add(g);
+            host.Show();
+            foreach (string[] r in new[] { new[] { "1", "10", "" }, new[] { "2", "20", "" }, new[] { "3", "30", "" } }) g.Rows.Add(r);
+
+            ClickMenu(g, 2, -1, "剪切行");
+            Assert.Equal(new[] { "1", "2" }, Column(g, 0));
+            ClickMenu(g, 0, -1, "插入行");
+            Assert.Equal(new[] { "3", "1", "2" }, Column(g, 0));
+            Assert.Contains("粘贴行", g.Ctm1.Items.Cast<ToolStripItem>().Select(i => i.Text));
+
+            ClickMenu(g, 0, 1, "合计列");
+            Assert.Equal("60", g[1, 3].Value);
+
+            typeof(DataGridView).GetMethod("OnDataError", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(g, new object[] { false, new DataGridViewDataErrorEventArgs(new FormatException(), 2, 1, DataGridViewDataErrorContexts.Commit) });
+            Assert.Equal("√", g[2, 1].Value);
+        }
+    }
+}
