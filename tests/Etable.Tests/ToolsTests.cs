@@ -203,6 +203,56 @@ namespace Etable.Tests
             Assert.Equal(new[] { "GJFHExplainForm", "LaeForm" }, opened);
         }
 
+        /// <summary>The grid on a shown window, as in the host, so that it has a current cell.</summary>
+        internal static DgvGJ Shown(DgvGJ g)
+        {
+            Form host = new Form { Width = 900, Height = 400 };
+            g.Dock = DockStyle.Fill;
+            host.Controls.Add(g);
+            host.Show();
+            return g;
+        }
+
+        [Fact]
+        public void FindAndReplaceWorkOnCellTextAndOnTheLengthsOfASketch()
+        {
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("3000") }, new object[] { "KL2", "C20", "31203", "2", Bar("2500") }));
+            g.CurrentCell = g[Size, 0];
+            SeekReplaceForm f = new SeekReplaceForm(g);
+            f.Show(g.FindForm());
+            ComboBox seek = Find<ComboBox>(f, "cboSeek"), replace = Find<ComboBox>(f, "cboReplace");
+            Assert.Equal("C25", seek.Text);
+
+            // The dialog searches the current column unless 本行 is cleared.
+            g.CurrentCell = g[Shape, 0];
+            seek.Text = "2500";
+            Find<Button>(f, "btnSeek").PerformClick();
+            Assert.Equal(new[] { g.Columns[Shape].Index, 1 }, new[] { g.CurrentCell.ColumnIndex, g.CurrentCell.RowIndex });
+
+            // The next search goes on below the last hit; a pass without one starts over from the top.
+            Find<CheckBox>(f, "chkCurrentColumn").Checked = false;
+            seek.Text = "KL2";
+            Find<Button>(f, "btnSeek").PerformClick();
+            Assert.Equal("已搜尋完畢", Find<Label>(f, "label1").Text);
+            Find<Button>(f, "btnSeek").PerformClick();
+            Assert.Equal(new[] { 0, 1 }, new[] { g.CurrentCell.ColumnIndex, g.CurrentCell.RowIndex });
+
+            g.CurrentCell = g[Shape, 0];
+            seek.Text = "3000";
+            replace.Text = "3200";
+            Find<Button>(f, "btnReplaceAll").PerformClick();
+            Assert.Equal("共取代 1 行.", Find<Label>(f, "label1").Text);
+            Assert.Equal(new[] { "3200" }, JTU.ReadData(g[Shape, 0].Value, 0, 0, 190, 45).GetCD());
+            Assert.Equal(new[] { "2500" }, JTU.ReadData(g[Shape, 1].Value, 0, 0, 190, 45).GetCD());
+            Assert.True(g.isSave);
+
+            g.CurrentCell = g[Size, 1];
+            seek.Text = "C20";
+            replace.Text = "C22";
+            Find<Button>(f, "btnReplace").PerformClick();
+            Assert.Equal("C22", g[Size, 1].Value);
+        }
+
         static void ClickMenu(Dgv g, int row, int column, string item)
         {
             g.GetType().GetMethod("iDgv_CellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
