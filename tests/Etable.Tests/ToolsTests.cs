@@ -253,6 +253,69 @@ namespace Etable.Tests
             Assert.Equal("C22", g[Size, 1].Value);
         }
 
+        static SimpleCompute Calculator(DgvGJ g)
+        {
+            SimpleCompute f = new SimpleCompute { dgvGJ1 = g };
+            f.Show(g.FindForm());
+            return f;
+        }
+
+        static void Click(Form f, string tab, string button)
+        {
+            Find<TabControl>(f, "tabMain").SelectedTab = Find<TabPage>(f, tab);
+            Find<Button>(f, button).PerformClick();
+        }
+
+        [Fact]
+        public void CalculatorLooksUpTheLapCountsHolesAndWorksOutTheBoltDistance()
+        {
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("3000") }));
+            g.e_Table.FpyAp = "HRB400/500";
+            g.e_Table.ConcreteStrength = "C30~40";
+            SimpleCompute f = Calculator(g);
+            Assert.Equal("HRB400/500", Find<ComboBox>(f, "cboSteelLevel").Text);
+
+            Find<TabControl>(f, "tabMain").SelectedTab = Find<TabPage>(f, "tabSlope");
+            Find<TextBox>(f, "txtSteelName").Text = "C25";
+            Assert.Equal("1375/55个", Find<TextBox>(f, "txtSlope").Text);
+            Assert.Equal("1375/55个", Find<TextBox>(f, "txtSlopeCoef").Text);
+            Find<ComboBox>(f, "cboConnectCoefficient").SelectedIndex = 2;
+            Assert.Equal("1650/66个", Find<TextBox>(f, "txtSlopeCoef").Text);
+
+            Find<TabControl>(f, "tabMain").SelectedTab = Find<TabPage>(f, "tabDiagonalHole");
+            Find<TextBox>(f, "txtBaseLeg").Text = "100";
+            Assert.Equal("150", Find<TextBox>(f, "txtLeftLeg").Text);
+            Find<TextBox>(f, "txtHoleSection").Text = "1000";
+            Click(f, "tabDiagonalHole", "btnHoleCount");
+            Assert.Equal("7", Find<TextBox>(f, "txtHoleCount").Text);
+            Find<TextBox>(f, "txtLegLength").Text = "100";
+            Click(f, "tabDiagonalHole", "btnHoleCount");
+            Assert.Equal("10", Find<TextBox>(f, "txtHoleCount").Text);
+
+            Click(f, "tabBolt", "btnBoltDistance");
+            Assert.Equal("150", Find<TextBox>(f, "txtBoltDistance").Text);
+
+            f.Close();
+            Assert.Equal("120%", Table.setup.ConnectCoefficient);
+        }
+
+        [Fact]
+        public void CalculatorSplitsTheCountOfARowWhoseLengthIsAKeyOfTheReplacementTable()
+        {
+            Table.setup.SplitChange = "@36=@45";
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "6", null }, new object[] { "KL2", "C20", "31203", "2", null }));
+            g["Length", 0].Value = "@36";
+            g["Length", 1].Value = "3000";
+            g.CurrentCell = g[0, 0];
+            SimpleCompute f = Calculator(g);
+
+            List<string> asked = Answering(() => Click(f, "tabSplit", "btnMergeFind"), d => DialogResult.OK);
+
+            Assert.Equal(new[] { "询问" }, asked);
+            Assert.Equal(new[] { "@36", "@45", "3000" }, Enumerable.Range(0, 3).Select(r => g["Length", r].Value?.ToString()));
+            Assert.Equal(new[] { "3", "3", "2" }, Enumerable.Range(0, 3).Select(r => g[Count, r].Value?.ToString()));
+        }
+
         static void ClickMenu(Dgv g, int row, int column, string item)
         {
             g.GetType().GetMethod("iDgv_CellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
