@@ -54,7 +54,7 @@ namespace Etable
                 for (int i = 0; i <= colMaxAdd; i++)
                 {
                     string colName = list_colName[i];
-                    if (colName == "钢筋单长") colMarkAdd = i; else if (colName == "钢筋根数") rowMark = i;
+                    if (colName == "Length") colMarkAdd = i; else if (colName == Form_zh.zh["补棒"]) rowMark = i;
                     else if (colName == "钢筋净长" || colName == "钢筋总长" || colName == "弯钩长度下"
                         || colName == "弯钩长度上" || colName == "图形编号" || colName == "钢筋级别" || colName == "分批信息F"
                         || colName == "分批信息G")
@@ -79,7 +79,7 @@ namespace Etable
                 //在指定列后 插入 钢筋级别 和 图形编号 两列
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
-                    if (dt.Columns[i].ColumnName == "弯曲级别")
+                    if (dt.Columns[i].ColumnName == Form_zh.zh["切号"])
                     {
                         dt.Columns.Add("钢筋级别").SetOrdinal(i + 1);
                         dt.Columns.Add("图形编号").SetOrdinal(i + 1);
@@ -89,11 +89,11 @@ namespace Etable
                 //插入图片日志 注意:必须先提取图片数据,然后才能生成cell.Value.将图片转成字符串.改写原datatable行
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string st_tjqPT = dt.Rows[i]["钢筋图片"].ToString();
-                    if (st_tjqPT.Length > 1 && dt.Rows[i]["钢筋图片2"] is byte[])
+                    string st_tjqPT = dt.Rows[i][Form_zh.zh["全称"]].ToString();
+                    if (st_tjqPT.Length > 1 && dt.Rows[i][Form_zh.zh["字段2"]] is byte[])
                     {
-                        JTU jtu = JTU.ReadData(dt.Rows[i]["钢筋图片2"], 0, 0, 190, 45, 1f);
-                        dt.Rows[i]["钢筋图片"] = jtu.GetStr();
+                        JTU jtu = JTU.ReadData(dt.Rows[i][Form_zh.zh["字段2"]], 0, 0, 190, 45, 1f);
+                        dt.Rows[i][Form_zh.zh["全称"]] = jtu.GetStr();
                         dt.Rows[i]["图形编号"] = jtu.GetBJJG();
                     }
                 }
@@ -104,11 +104,11 @@ namespace Etable
                 {
                     IRow detailRow = myI.CreateRow(rowI, 33);
                     //获取 数据记录的 合并数据 以及 格式
-                    string st1 = dr["钢筋图片"]?.ToString() ?? "";//注意，不再是钢筋图片
-                    string al1 = dr["钢筋图片2"]?.ToString() + dr["文字备注"]?.ToString();//获取 合并信息以及合并说明
+                    string st1 = dr[Form_zh.zh["名称"]]?.ToString() ?? "";//注意，不再是钢筋图片
+                    string al1 = dr[Form_zh.zh["字段2"]]?.ToString() + dr[Form_zh.zh["补棒"]]?.ToString();//获取 合并信息以及合并说明
                     RowProp row_prop;
-                    if (dr["钢筋图片3"] is byte[])
-                        row_prop = RowProp.Read((byte[])dr["钢筋图片3"], rowIndex);
+                    if (dr["修饰"] is byte[])
+                        row_prop = RowProp.Read((byte[])dr["修饰"], rowIndex);
                     else row_prop = null;
                     if (al1.Length < 2 && ((row_prop != null && row_prop.Merge)
                         || st1.Length > 100))
@@ -160,12 +160,12 @@ namespace Etable
                         {
                             myI.CreateCell(detailRow, j);
                             //输入 表格内容 判断单元格列 是否为图片列
-                            if (list_colName[j] == "钢筋图片")
+                            if (list_colName[j] == Form_zh.zh["字段2"])
                             {
-                                if (dr["钢筋图片2"] is byte[])
+                                if (dr[Form_zh.zh["字段2"]] is byte[])
                                 {
                                     int rowHeight = Math.Max((row_prop != null ? row_prop.RowH : 0), 45);
-                                    Bitmap bm = GetJTBm(dr["钢筋图片2"] as byte[], rowHeight);
+                                    Bitmap bm = GetJTBm(dr[Form_zh.zh["字段2"]] as byte[], rowHeight);
                                     if (!myI.AddPieChart(bm, 0, 0, 0, 0, j, rowI, j + 1, rowI + 1)) return;
                                     detailRow.Height = (short)(rowHeight * 20 / 1.33);//设置行高
                                     print_tjqPT = true;
@@ -200,7 +200,7 @@ namespace Etable
                 //设置 excel列宽                                          
                 for (int i = 0; i < list_colWidth.Count; i++)
                 {
-                    if (list_colName[i] == "钢筋图片")
+                    if (list_colName[i] == Form_zh.zh["字段2"])
                         myI.mySheet.SetColumnWidth(i, list_colWidth[i] * 36);  //设置excel单元格宽度                                        
                     else myI.mySheet.SetColumnWidth(i, (int)(list_colWidth[i] * 32.5));
                 }
@@ -245,7 +245,7 @@ namespace Etable
             }
             else
             {
-                Table.setup.ExcelPath = Application.StartupPath + @"\钢筋明细";//自动保存路径
+                Table.setup.ExcelPath = Application.StartupPath + @"\钢筋明细\";//自动保存路径
                 if (!Directory.Exists(Table.setup.ExcelPath))                           //确保已经创建 自动保存路径
                     Directory.CreateDirectory(Table.setup.ExcelPath);//创建该路径                    
                 fileSave = Table.setup.ExcelPath + fileSave + ".xls";
