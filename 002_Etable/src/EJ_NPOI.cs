@@ -441,6 +441,7 @@ namespace Etable
                 //==========================================从模板中获取表属性======================================
                 DataTable dt = CreateDataTable();
                 string[] title = { "序号", "钢筋图片", "钢筋编号", "构件名称", "钢筋直径", "钢筋长度", "根数", "构件数量", "钢筋总长", "归类名称", "弯钩长度上", "弯钩长度下" };
+                string[] columns = { "Buzzhu", Form_zh.zh["字段2"], "Buzzhu", Form_zh.zh["名称"], Form_zh.zh["配点"], "Length", Form_zh.zh["根数"], null, null };
                 int[] col_index = new int[title.Length];
                 for (int i = 0; i < title.Length - 2; i++)
                     for (int j = 0; j < cellCount; j++)
@@ -481,35 +482,34 @@ namespace Etable
                                 }
                                 else
                                 {
-                                    dr[j] = str;
+                                    if (columns[j] != null) dr[columns[j]] = str;
                                     //支持多行文本打印 钢筋编号(如General Beam System|系统框架梁 W4G-5-1)
                                     if (j == 4) A_height = Math.Max(A_height, str.Split('\n').Length * 20);
                                 }
                             }
-                        }//若行高超出默认值,则将行属性存储在倒数第二列中
+                        }//若行高超出默认值,则将行属性存储在修饰列中
                         if (A_height > 45)
                         {
                             RowProp rp = new RowProp();
                             rp.RowH = A_height + 2;
-                            dr[dt.Columns.Count - 2] = rp.Save();
+                            dr["修饰"] = rp.Save();
                         }
                     }
                     dt.Rows.Add(dr);
                 }
-                //预留一列集成行属性信息;最后一列用于存储 附件图片信息或合并信息
+                //行属性信息存于修饰列;名称列用于存储 附件图片信息或合并信息
                 bool exExcel = false;
-                int lastCol = dt.Columns.Count - 1;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    if ((dt.Rows[i][4]?.ToString() ?? "") == "")
+                    if ((dt.Rows[i][Form_zh.zh["配点"]]?.ToString() ?? "") == "")
                     {
-                        if ((dt.Rows[i][0]?.ToString() ?? "") != "")
+                        if ((dt.Rows[i]["Buzzhu"]?.ToString() ?? "") != "")
                         {
-                            dt.Rows[i][lastCol] = dt.Rows[i][0];//保存附加信息
+                            dt.Rows[i][Form_zh.zh["名称"]] = dt.Rows[i]["Buzzhu"];//保存附加信息
                             RowProp rp = new RowProp();
                             rp.Merge = true; rp.Classify = 2;         //设置为 合并文件
-                            dt.Rows[i][lastCol - 1] = rp.Save();      //保存行属性信息
-                            dt.Rows[i][0] = null;
+                            dt.Rows[i]["修饰"] = rp.Save();      //保存行属性信息
+                            dt.Rows[i]["Buzzhu"] = null;
                         }
                         else { exExcel = true; }//其余数据表示附加图片,需要提取图片信息
                     }
@@ -524,10 +524,10 @@ namespace Etable
                     {
                         int index = list[i].MinRow - 3;
                         Bitmap bm = ToImage(list[i].PictureData);
-                        dt.Rows[index][lastCol] = Dgv.BitmapToBase64(bm);
+                        dt.Rows[index][Form_zh.zh["名称"]] = Dgv.BitmapToBase64(bm);
                         RowProp rp = new RowProp();
                         rp.Merge = true; rp.Classify = 3;        //设置为 合并图片
-                        dt.Rows[index][lastCol - 1] = rp.Save(); //保存行属性信息
+                        dt.Rows[index]["修饰"] = rp.Save(); //保存行属性信息
                     }
                 }
                 //解析 模板数据
@@ -540,7 +540,7 @@ namespace Etable
                 string[] tt = savePath.Split('》');//lsh|》分部|》构件名称|》模型名称
                 et.UniqueID = ht["层ID"]?.ToString() ?? "";
                 et.FileTree = tt[0] + "》" + tt[1] + "》"
-                    + (tt.Length > 3 ? "》" + tt[2] : "") + "》" + sheet.SheetName;
+                    + (tt.Length > 3 ? tt[2] + "》" : "") + sheet.SheetName;
                 et.TableOrderID = ht["排序号"]?.ToString() ?? "";
                 et.SameCount = ht["构件数量"]?.ToString() ?? "";
                 et.Version = "8788788";
@@ -663,6 +663,7 @@ namespace Etable
                 DataTable dt = CreateDataTable();
                 //从第7行开始读取.row0...5是 总标题行,属性行,表头行;row6是数据开始行
                 string[] title = { "行号", "钢筋图片", "钢筋级别及图号(必填)", "钢筋编号(必填)", "根数(根)", "规格/直径(mm)", "钢筋特征", "单根长度(mm)", "钢筋总长(mm)", "重量(kg)", "备注", "弯曲操作等级" };
+                string[] columns = { null, Form_zh.zh["字段2"], Form_zh.zh["切号"], "Buzzhu", Form_zh.zh["根数"], Form_zh.zh["配点"], Form_zh.zh["补棒"], "Length", null, "Weight" };
                 int[] col_index = new int[title.Length];
                 for (int i = 0; i < title.Length - 2; i++)
                     for (int j = 0; j < cellCount; j++)
@@ -697,7 +698,7 @@ namespace Etable
                                             {
                                                 RowProp rp = new RowProp();
                                                 rp.RowH = jtu.GetJTHeight() + 2;
-                                                dr[dt.Columns.Count - 2] = rp.Save();
+                                                dr["修饰"] = rp.Save();
                                             }
                                         }
                                         catch (Exception ex)
@@ -709,7 +710,7 @@ namespace Etable
                                         }
                                     }
                                 }
-                                else dr[j] = str;
+                                else if (columns[j] != null) dr[columns[j]] = str;
                             }
                         }
                         dt.Rows.Add(dr);

@@ -78,7 +78,8 @@ namespace Etable.Tests
 
         /// <summary>
         /// Runs act while a timer answers every modal dialog it opens (message boxes, dialogs) with
-        /// answer; returns the captions of the dialogs answered.
+        /// answer (None: answer leaves the dialog to close itself); returns the captions of the
+        /// dialogs answered.
         /// </summary>
         internal static List<string> Answering(Action act, Func<Form, DialogResult> answer)
         {
@@ -89,7 +90,8 @@ namespace Etable.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                 {
                     seen.Add(f.Text);
-                    f.DialogResult = answer(f);
+                    DialogResult r = answer(f);
+                    if (r != DialogResult.None) f.DialogResult = r;
                 }
             };
             t.Start();
