@@ -54,7 +54,7 @@ namespace Etable
                 for (int i = 0; i <= colMaxAdd; i++)
                 {
                     string colName = list_colName[i];
-                    if (colName == "钢筋单长") colMarkAdd = i; else if (colName == "钢筋根数") rowMark = i;
+                    if (colName == "Length") colMarkAdd = i; else if (colName == Form_zh.zh["补棒"]) rowMark = i;
                     else if (colName == "钢筋净长" || colName == "钢筋总长" || colName == "弯钩长度下"
                         || colName == "弯钩长度上" || colName == "图形编号" || colName == "钢筋级别" || colName == "分批信息F"
                         || colName == "分批信息G")
@@ -79,7 +79,7 @@ namespace Etable
                 //在指定列后 插入 钢筋级别 和 图形编号 两列
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
-                    if (dt.Columns[i].ColumnName == "弯曲级别")
+                    if (dt.Columns[i].ColumnName == Form_zh.zh["切号"])
                     {
                         dt.Columns.Add("钢筋级别").SetOrdinal(i + 1);
                         dt.Columns.Add("图形编号").SetOrdinal(i + 1);
@@ -89,11 +89,11 @@ namespace Etable
                 //插入图片日志 注意:必须先提取图片数据,然后才能生成cell.Value.将图片转成字符串.改写原datatable行
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string st_tjqPT = dt.Rows[i]["钢筋图片"].ToString();
-                    if (st_tjqPT.Length > 1 && dt.Rows[i]["钢筋图片2"] is byte[])
+                    string st_tjqPT = dt.Rows[i][Form_zh.zh["全称"]].ToString();
+                    if (st_tjqPT.Length > 1 && dt.Rows[i][Form_zh.zh["字段2"]] is byte[])
                     {
-                        JTU jtu = JTU.ReadData(dt.Rows[i]["钢筋图片2"], 0, 0, 190, 45, 1f);
-                        dt.Rows[i]["钢筋图片"] = jtu.GetStr();
+                        JTU jtu = JTU.ReadData(dt.Rows[i][Form_zh.zh["字段2"]], 0, 0, 190, 45, 1f);
+                        dt.Rows[i][Form_zh.zh["全称"]] = jtu.GetStr();
                         dt.Rows[i]["图形编号"] = jtu.GetBJJG();
                     }
                 }
@@ -104,11 +104,11 @@ namespace Etable
                 {
                     IRow detailRow = myI.CreateRow(rowI, 33);
                     //获取 数据记录的 合并数据 以及 格式
-                    string st1 = dr["钢筋图片"]?.ToString() ?? "";//注意，不再是钢筋图片
-                    string al1 = dr["钢筋图片2"]?.ToString() + dr["文字备注"]?.ToString();//获取 合并信息以及合并说明
+                    string st1 = dr[Form_zh.zh["名称"]]?.ToString() ?? "";//注意，不再是钢筋图片
+                    string al1 = dr[Form_zh.zh["字段2"]]?.ToString() + dr[Form_zh.zh["补棒"]]?.ToString();//获取 合并信息以及合并说明
                     RowProp row_prop;
-                    if (dr["钢筋图片3"] is byte[])
-                        row_prop = RowProp.Read((byte[])dr["钢筋图片3"], rowIndex);
+                    if (dr["修饰"] is byte[])
+                        row_prop = RowProp.Read((byte[])dr["修饰"], rowIndex);
                     else row_prop = null;
                     if (al1.Length < 2 && ((row_prop != null && row_prop.Merge)
                         || st1.Length > 100))
@@ -160,12 +160,12 @@ namespace Etable
                         {
                             myI.CreateCell(detailRow, j);
                             //输入 表格内容 判断单元格列 是否为图片列
-                            if (list_colName[j] == "钢筋图片")
+                            if (list_colName[j] == Form_zh.zh["字段2"])
                             {
-                                if (dr["钢筋图片2"] is byte[])
+                                if (dr[Form_zh.zh["字段2"]] is byte[])
                                 {
                                     int rowHeight = Math.Max((row_prop != null ? row_prop.RowH : 0), 45);
-                                    Bitmap bm = GetJTBm(dr["钢筋图片2"] as byte[], rowHeight);
+                                    Bitmap bm = GetJTBm(dr[Form_zh.zh["字段2"]] as byte[], rowHeight);
                                     if (!myI.AddPieChart(bm, 0, 0, 0, 0, j, rowI, j + 1, rowI + 1)) return;
                                     detailRow.Height = (short)(rowHeight * 20 / 1.33);//设置行高
                                     print_tjqPT = true;
@@ -200,7 +200,7 @@ namespace Etable
                 //设置 excel列宽                                          
                 for (int i = 0; i < list_colWidth.Count; i++)
                 {
-                    if (list_colName[i] == "钢筋图片")
+                    if (list_colName[i] == Form_zh.zh["字段2"])
                         myI.mySheet.SetColumnWidth(i, list_colWidth[i] * 36);  //设置excel单元格宽度                                        
                     else myI.mySheet.SetColumnWidth(i, (int)(list_colWidth[i] * 32.5));
                 }
@@ -245,7 +245,7 @@ namespace Etable
             }
             else
             {
-                Table.setup.ExcelPath = Application.StartupPath + @"\钢筋明细";//自动保存路径
+                Table.setup.ExcelPath = Application.StartupPath + @"\钢筋明细\";//自动保存路径
                 if (!Directory.Exists(Table.setup.ExcelPath))                           //确保已经创建 自动保存路径
                     Directory.CreateDirectory(Table.setup.ExcelPath);//创建该路径                    
                 fileSave = Table.setup.ExcelPath + fileSave + ".xls";
@@ -441,6 +441,7 @@ namespace Etable
                 //==========================================从模板中获取表属性======================================
                 DataTable dt = CreateDataTable();
                 string[] title = { "序号", "钢筋图片", "钢筋编号", "构件名称", "钢筋直径", "钢筋长度", "根数", "构件数量", "钢筋总长", "归类名称", "弯钩长度上", "弯钩长度下" };
+                string[] columns = { "Buzzhu", Form_zh.zh["字段2"], "Buzzhu", Form_zh.zh["名称"], Form_zh.zh["配点"], "Length", Form_zh.zh["根数"], null, null };
                 int[] col_index = new int[title.Length];
                 for (int i = 0; i < title.Length - 2; i++)
                     for (int j = 0; j < cellCount; j++)
@@ -481,35 +482,34 @@ namespace Etable
                                 }
                                 else
                                 {
-                                    dr[j] = str;
+                                    if (columns[j] != null) dr[columns[j]] = str;
                                     //支持多行文本打印 钢筋编号(如General Beam System|系统框架梁 W4G-5-1)
                                     if (j == 4) A_height = Math.Max(A_height, str.Split('\n').Length * 20);
                                 }
                             }
-                        }//若行高超出默认值,则将行属性存储在倒数第二列中
+                        }//若行高超出默认值,则将行属性存储在修饰列中
                         if (A_height > 45)
                         {
                             RowProp rp = new RowProp();
                             rp.RowH = A_height + 2;
-                            dr[dt.Columns.Count - 2] = rp.Save();
+                            dr["修饰"] = rp.Save();
                         }
                     }
                     dt.Rows.Add(dr);
                 }
-                //预留一列集成行属性信息;最后一列用于存储 附件图片信息或合并信息
+                //行属性信息存于修饰列;名称列用于存储 附件图片信息或合并信息
                 bool exExcel = false;
-                int lastCol = dt.Columns.Count - 1;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    if ((dt.Rows[i][4]?.ToString() ?? "") == "")
+                    if ((dt.Rows[i][Form_zh.zh["配点"]]?.ToString() ?? "") == "")
                     {
-                        if ((dt.Rows[i][0]?.ToString() ?? "") != "")
+                        if ((dt.Rows[i]["Buzzhu"]?.ToString() ?? "") != "")
                         {
-                            dt.Rows[i][lastCol] = dt.Rows[i][0];//保存附加信息
+                            dt.Rows[i][Form_zh.zh["名称"]] = dt.Rows[i]["Buzzhu"];//保存附加信息
                             RowProp rp = new RowProp();
                             rp.Merge = true; rp.Classify = 2;         //设置为 合并文件
-                            dt.Rows[i][lastCol - 1] = rp.Save();      //保存行属性信息
-                            dt.Rows[i][0] = null;
+                            dt.Rows[i]["修饰"] = rp.Save();      //保存行属性信息
+                            dt.Rows[i]["Buzzhu"] = null;
                         }
                         else { exExcel = true; }//其余数据表示附加图片,需要提取图片信息
                     }
@@ -524,10 +524,10 @@ namespace Etable
                     {
                         int index = list[i].MinRow - 3;
                         Bitmap bm = ToImage(list[i].PictureData);
-                        dt.Rows[index][lastCol] = Dgv.BitmapToBase64(bm);
+                        dt.Rows[index][Form_zh.zh["名称"]] = Dgv.BitmapToBase64(bm);
                         RowProp rp = new RowProp();
                         rp.Merge = true; rp.Classify = 3;        //设置为 合并图片
-                        dt.Rows[index][lastCol - 1] = rp.Save(); //保存行属性信息
+                        dt.Rows[index]["修饰"] = rp.Save(); //保存行属性信息
                     }
                 }
                 //解析 模板数据
@@ -540,7 +540,7 @@ namespace Etable
                 string[] tt = savePath.Split('》');//lsh|》分部|》构件名称|》模型名称
                 et.UniqueID = ht["层ID"]?.ToString() ?? "";
                 et.FileTree = tt[0] + "》" + tt[1] + "》"
-                    + (tt.Length > 3 ? "》" + tt[2] : "") + "》" + sheet.SheetName;
+                    + (tt.Length > 3 ? tt[2] + "》" : "") + sheet.SheetName;
                 et.TableOrderID = ht["排序号"]?.ToString() ?? "";
                 et.SameCount = ht["构件数量"]?.ToString() ?? "";
                 et.Version = "8788788";
@@ -663,6 +663,7 @@ namespace Etable
                 DataTable dt = CreateDataTable();
                 //从第7行开始读取.row0...5是 总标题行,属性行,表头行;row6是数据开始行
                 string[] title = { "行号", "钢筋图片", "钢筋级别及图号(必填)", "钢筋编号(必填)", "根数(根)", "规格/直径(mm)", "钢筋特征", "单根长度(mm)", "钢筋总长(mm)", "重量(kg)", "备注", "弯曲操作等级" };
+                string[] columns = { null, Form_zh.zh["字段2"], Form_zh.zh["切号"], "Buzzhu", Form_zh.zh["根数"], Form_zh.zh["配点"], Form_zh.zh["补棒"], "Length", null, "Weight" };
                 int[] col_index = new int[title.Length];
                 for (int i = 0; i < title.Length - 2; i++)
                     for (int j = 0; j < cellCount; j++)
@@ -697,7 +698,7 @@ namespace Etable
                                             {
                                                 RowProp rp = new RowProp();
                                                 rp.RowH = jtu.GetJTHeight() + 2;
-                                                dr[dt.Columns.Count - 2] = rp.Save();
+                                                dr["修饰"] = rp.Save();
                                             }
                                         }
                                         catch (Exception ex)
@@ -709,7 +710,7 @@ namespace Etable
                                         }
                                     }
                                 }
-                                else dr[j] = str;
+                                else if (columns[j] != null) dr[columns[j]] = str;
                             }
                         }
                         dt.Rows.Add(dr);
