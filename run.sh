@@ -26,9 +26,10 @@ case "$1" in
     test)
         printer
         dotnet build tests/Etable.Tests/Etable.Tests.csproj
-        # the runner beside the tests, so that Application.StartupPath is the folder with the program's files
+        # the runner beside the tests, so that Application.StartupPath is the folder with the program's files;
+        # one test at a time: WinForms and the font library under Mono are not safe across threads
         cp "$RUNNER"/xunit.console.exe* "$RUNNER"/*.dll "$TESTS"
-        display mono "$TESTS"/xunit.console.exe "$TESTS"/Etable.Tests.dll -noshadow
+        display mono "$TESTS"/xunit.console.exe "$TESTS"/Etable.Tests.dll -noshadow -parallel none
         ;;
     start)
         printer

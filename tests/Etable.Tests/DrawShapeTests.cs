@@ -12,6 +12,12 @@ namespace Etable.Tests
     [Collection("DrawShape")]
     public class DrawShapeTests
     {
+        // the labels are in mm unless a test sets another unit; other tests may have left one
+        public DrawShapeTests()
+        {
+            JTU.SetDW("mm", 1);
+        }
+
         private static Vertex V(int x, int y, int bulge, string text)
         {
             Vertex v = new Vertex(x, y, bulge, null);

@@ -13,6 +13,12 @@ namespace Etable.Tests
     [Collection("DrawShape")]
     public class JtuTests
     {
+        // the labels are in mm unless a test sets another unit; other tests may have left one
+        public JtuTests()
+        {
+            JTU.SetDW("mm", 1);
+        }
+
         // 起点节头A，第二段为圆弧，终点节头U
         private static JTU Sample()
         {

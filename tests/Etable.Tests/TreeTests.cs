@@ -495,6 +495,7 @@ namespace Etable.Tests
             Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" });
             tvw.RefreshTreeView();
             dgv1.e_Table = E_Table.Read(Root + @"P1\S1\》0.UNIDATA", "", dgv1);
+            dgv1.UpdateIndex();
             Print_Base.dgv1 = dgv1;
             try
             {
