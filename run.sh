@@ -17,6 +17,9 @@ printer() {
     lpadmin -d PDF
 }
 
+# Mono's file dialogs open in the desktop folder and refuse to work when it is missing
+mkdir -p "$HOME/Desktop"
+
 # under xvfb-run when there is no display
 display() {
     if [ -n "$DISPLAY" ]; then "$@"; else xvfb-run -a -s "-screen 0 1280x1024x24" "$@"; fi

@@ -393,7 +393,7 @@ namespace Etable.Tests
             return f;
         }
 
-        [Fact(Skip = "OptimizingForm (tools) is not constructed yet: its InitializeComponent reads Etable.OptimizingForm.resources")]
+        [Fact(Skip = "OptimizingForm's Load opens its icon through a hidden string (OptimizingForm.cs:71); under Mono the failed Load leaves later message boxes unshown")]
         public void ProjectAndFloorStatisticsReachTheCuttingOptimiser()
         {
             Unit(@"P1\S1\》0", "2", new[] { "KL1", "C12", "4", "3000", "10.6" }, new[] { "KL1", "C12", "2", "3000", "5.3" },
