@@ -1,6 +1,8 @@
 #!/bin/bash
 # ./run.sh test    builds the program and its tests, then runs the tests under Mono and Xvfb
 # ./run.sh start   builds the program and starts its main window
+# ./run.sh pipe [名称 图号 长度 规格 根数 [备注]]
+#                  sends one bar to the running window through its pipe (stand-in for the companion program)
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -36,8 +38,13 @@ case "$1" in
         cd bin/Debug/net48
         display mono Etable.exe
         ;;
+    pipe)
+        shift
+        cd bin/Debug/net48
+        mono Etable.exe -pipe "$@"
+        ;;
     *)
-        echo "usage: $0 test|start" >&2
+        echo "usage: $0 test|start|pipe" >&2
         exit 2
         ;;
 esac

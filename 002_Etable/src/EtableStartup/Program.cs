@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Grand;
 
 namespace EtableStartup
 {
     /// <summary>
-    /// Entry point: the assembly resolver first, then the main window.
+    /// Entry point: the assembly resolver first, then the main window (or, with -pipe, the companion program's stand-in).
     /// </summary>
     internal static class Program
     {
@@ -14,12 +15,14 @@ namespace EtableStartup
         ///</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
-        static void Main()
+        static int Main(string[] args)
         {
             AssemblyResolution.AssemblyResolver.Initialize();
+            if (args.Length > 0 && args[0] == "-pipe") return Etable.PipeClient.Run(args.Skip(1).ToArray());
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Etable.Form_zh());
+            return 0;
         }
     }
 }
