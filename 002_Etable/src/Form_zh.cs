@@ -122,6 +122,16 @@ namespace Etable
             return DgvGJ.dgvPath + dgv1.e_Table.FileTree.Replace("_", "\\") + ".UNIDATA";
         }
 
+        /// <summary>
+        /// Mono validates every child control when the window closes, the grids' hidden cell editors
+        /// included, whose Validating reads the row being edited; Windows validates the active control
+        /// only (Validate(true)), as here.
+        /// </summary>
+        public override bool ValidateChildren()
+        {
+            return Validate(true);
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (dgv1.isSave)

@@ -15,14 +15,16 @@ namespace EtableStartup
         ///</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
-        static int Main(string[] args)
+        static void Main(string[] args)
         {
             AssemblyResolution.AssemblyResolver.Initialize();
-            if (args.Length > 0 && args[0] == "-pipe") return Etable.PipeClient.Run(args.Skip(1).ToArray());
+            if (args.Length > 0 && args[0] == "-pipe") Environment.Exit(Etable.PipeClient.Run(args.Skip(1).ToArray()));
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Etable.Form_zh());
-            return 0;
+            // The pipe server thread (DgvGJ.StartPipeServer) never ends; Mono aborts such threads on a plain
+            // return, which runs its catch (a message box) and keeps the process alive.
+            Environment.Exit(0);
         }
     }
 }
