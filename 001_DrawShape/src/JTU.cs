@@ -339,8 +339,16 @@ namespace DrawShape
             using (Matrix m = Fit(out extent))
             {
                 GraphicsState state = g.Save();
-                g.IntersectClip(rect);
                 g.MultiplyTransform(m);
+                // The cell, clipped in the shape's own units: a clip set before the transform loses the
+                // texts under libgdiplus when the page is already scaled.
+                PointF[] corners = { rect.Location, new PointF(rect.Right, rect.Bottom) };
+                using (Matrix inverse = m.Clone())
+                {
+                    inverse.Invert();
+                    inverse.TransformPoints(corners);
+                }
+                g.IntersectClip(RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y));
                 shape.Draw(new DrawContext(g), null, false, true);
                 g.Restore(state);
             }

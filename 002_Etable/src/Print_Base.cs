@@ -94,14 +94,41 @@ namespace Etable
             isPrint = false;
             ExtractData();
             printDocument.DocumentName = documentName;
-            printDocument.PrintPage -= DocumentPrintPage;
-            printDocument.PrintPage += DocumentPrintPage;
+            printDocument.PrintPage -= PrintPage;
+            printDocument.PrintPage += PrintPage;
             using (PrintPreviewDialog preview = new PrintPreviewDialog())
             {
                 preview.Document = printDocument;
                 preview.UseAntiAlias = true;
                 preview.WindowState = FormWindowState.Maximized;
                 preview.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// 预览中直接画页；打印机上先把页画成图再印出，因为 Mono 在打印机上放错文字的位置、丢掉框中的文字
+        /// </summary>
+        void PrintPage(object sender, PrintPageEventArgs e)
+        {
+            if (printDocument.PrintController.IsPreview)
+            {
+                DocumentPrintPage(sender, e);
+                return;
+            }
+            Rectangle page = e.PageBounds;
+            using (Bitmap bitmap = new Bitmap(page.Width * 2, page.Height * 2))
+            {
+                bitmap.SetResolution(200, 200);
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.White);
+                    g.ScaleTransform(2, 2);
+                    PrintPageEventArgs pe = new PrintPageEventArgs(g, e.MarginBounds, page, e.PageSettings);
+                    DocumentPrintPage(sender, pe);
+                    e.HasMorePages = pe.HasMorePages;
+                    e.Cancel = pe.Cancel;
+                }
+                e.Graphics.DrawImage(bitmap, new Rectangle(0, 0, page.Width, page.Height));
             }
         }
 
