@@ -207,6 +207,7 @@ public partial class TableSetupForm : Form
 		this.tabPageGeneral.Controls.Add(this.cmbJTCD_Round);
 		this.tabPageGeneral.Location = new System.Drawing.Point(4, 22);
 		this.tabPageGeneral.Name = "tabPageGeneral";
+		this.tabPageGeneral.Text = "常规";
 		this.tabPageGeneral.Padding = new System.Windows.Forms.Padding(3);
 		this.tabPageGeneral.Size = new System.Drawing.Size(494, 292);
 		this.tabPageGeneral.TabIndex = 0;
@@ -452,6 +453,7 @@ public partial class TableSetupForm : Form
 		this.tabPageWeight.Controls.Add(this.dgvWeight);
 		this.tabPageWeight.Location = new System.Drawing.Point(4, 22);
 		this.tabPageWeight.Name = "tabPageWeight";
+		this.tabPageWeight.Text = "重量表";
 		this.tabPageWeight.Padding = new System.Windows.Forms.Padding(3);
 		this.tabPageWeight.Size = new System.Drawing.Size(494, 292);
 		this.tabPageWeight.TabIndex = 1;
@@ -516,6 +518,7 @@ public partial class TableSetupForm : Form
 		this.tabPageOther.Controls.Add(this.groupBox1);
 		this.tabPageOther.Location = new System.Drawing.Point(4, 22);
 		this.tabPageOther.Name = "tabPageOther";
+		this.tabPageOther.Text = "其他";
 		this.tabPageOther.Padding = new System.Windows.Forms.Padding(3);
 		this.tabPageOther.Size = new System.Drawing.Size(494, 292);
 		this.tabPageOther.TabIndex = 2;
@@ -618,6 +621,7 @@ public partial class TableSetupForm : Form
 		this.btnLae.BackColor = System.Drawing.SystemColors.ButtonFace;
 		this.btnLae.Location = new System.Drawing.Point(351, 250);
 		this.btnLae.Name = "btnLae";
+		this.btnLae.Text = "锚固搭接";
 		this.btnLae.Size = new System.Drawing.Size(100, 28);
 		this.btnLae.TabIndex = 116;
 		this.btnLae.UseVisualStyleBackColor = false;
@@ -629,6 +633,7 @@ public partial class TableSetupForm : Form
 		this.btnGJFHExplain.Location = new System.Drawing.Point(351, 221);
 		this.btnGJFHExplain.Margin = new System.Windows.Forms.Padding(2);
 		this.btnGJFHExplain.Name = "btnGJFHExplain";
+		this.btnGJFHExplain.Text = "钢筋规范说明";
 		this.btnGJFHExplain.Size = new System.Drawing.Size(100, 28);
 		this.btnGJFHExplain.TabIndex = 114;
 		this.btnGJFHExplain.UseVisualStyleBackColor = false;
@@ -843,6 +848,7 @@ public partial class TableSetupForm : Form
 		this.btnRecalcAll.ForeColor = System.Drawing.Color.Blue;
 		this.btnRecalcAll.Location = new System.Drawing.Point(169, 341);
 		this.btnRecalcAll.Name = "btnRecalcAll";
+		this.btnRecalcAll.Text = "全部重算";
 		this.btnRecalcAll.Size = new System.Drawing.Size(85, 28);
 		this.btnRecalcAll.TabIndex = 115;
 		this.btnRecalcAll.UseVisualStyleBackColor = false;
@@ -855,6 +861,7 @@ public partial class TableSetupForm : Form
 		this.btnExit.ForeColor = System.Drawing.Color.Blue;
 		this.btnExit.Location = new System.Drawing.Point(375, 341);
 		this.btnExit.Name = "btnExit";
+		this.btnExit.Text = "退出";
 		this.btnExit.Size = new System.Drawing.Size(85, 28);
 		this.btnExit.TabIndex = 115;
 		this.btnExit.UseVisualStyleBackColor = false;
@@ -867,6 +874,7 @@ public partial class TableSetupForm : Form
 		this.btnSave.ForeColor = System.Drawing.Color.Blue;
 		this.btnSave.Location = new System.Drawing.Point(272, 341);
 		this.btnSave.Name = "btnSave";
+		this.btnSave.Text = "保存";
 		this.btnSave.Size = new System.Drawing.Size(85, 28);
 		this.btnSave.TabIndex = 114;
 		this.btnSave.UseVisualStyleBackColor = false;
@@ -879,6 +887,7 @@ public partial class TableSetupForm : Form
 		this.btnReset.ForeColor = System.Drawing.Color.Blue;
 		this.btnReset.Location = new System.Drawing.Point(66, 341);
 		this.btnReset.Name = "btnReset";
+		this.btnReset.Text = "恢复默认";
 		this.btnReset.Size = new System.Drawing.Size(85, 28);
 		this.btnReset.TabIndex = 113;
 		this.btnReset.UseVisualStyleBackColor = false;
@@ -899,6 +908,7 @@ public partial class TableSetupForm : Form
 		this.MinimizeBox = false;
 		this.MinimumSize = new System.Drawing.Size(548, 424);
 		this.Name = "TableSetupForm";
+		this.Text = "表格设置";
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 		this.TopMost = true;
 		this.Load += new System.EventHandler(this.TabSetupForm_Load);
