@@ -119,7 +119,7 @@ namespace Etable
 					// row becomes the read-only note row.
 					Rows.Insert(intCurrentRow, 1);		//前插说明行
 					Rows[intCurrentRow].ReadOnly = true;
-					SetRowStyle(intCurrentRow, Form_zh.zh["说明行"], Table.setup.FontSize);
+					SetRowStyle(intCurrentRow, "重置", Table.setup.FontSize);
 				}
 				else if (dd == Form_zh.zh["单/双线切换"])
 				{
@@ -305,7 +305,7 @@ namespace Etable
 			{
 				Rows[r.Index].DefaultCellStyle.BackColor = f ? ColorTranslator.FromHtml(Table.setup.MarkColor) : BackgroundColor;
 				Rows[r.Index].Selected = false;
-				SetRowStyle(r.Index, Form_zh.zh["锁定"], null);
+				SetRowStyle(r.Index, "颜色", null);
 			}
 		}
 
@@ -321,9 +321,9 @@ namespace Etable
 			string value;
 			// A merged row skips field editing: Enter jumps straight to the next row's 切号, clamped
 			// to the last row so the index stays in range.
-			if (jTU == null && Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])//是中断
+			if (jTU == null && Rows[intCurrentRow].Cells[DefaultColumns[3]].Value is byte[])//是中断
 			{
-				rowProp = RowProp.Read((byte[])Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, Rows[intCurrentRow].HeaderCell.Value);
+				rowProp = RowProp.Read((byte[])Rows[intCurrentRow].Cells[DefaultColumns[3]].Value, Rows[intCurrentRow].HeaderCell.Value);
 				if (rowProp.Merge)//合并行
 				{
 					// The background worker does no work; the cell is set from RunWorkerCompleted,

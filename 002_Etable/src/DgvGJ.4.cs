@@ -79,7 +79,7 @@ namespace Etable
 				if((!Table.setup.SelectionRowsMerge||Rows[i].Selected)&&Rows[i].Visible&&TextToInt(base[(int)列名._编号,i].Value)!=0)
 				{
 					DataRow DR=DT.NewRow();
-					for(int j=0;j<ColumnCount-1;j++)
+					for(int j=0;j<ColumnCount;j++)
 					{
 						DR[j]=base[j,i].Value;
 					}

@@ -149,7 +149,7 @@ namespace Etable {
                 pic = ZoomPicture(pic, 720, 930);
             }
             this.Rows[row].Height = pic.Height + 3;
-            this["ByDraw", row].Value = BitmapToBase64(pic);
+            this[Form_zh.zh["名称"], row].Value = BitmapToBase64(pic);
             SetRowStyle(row, "ByDraw", null);
         }
 

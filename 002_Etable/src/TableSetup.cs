@@ -59,7 +59,7 @@ namespace Etable
         public bool ChangeDiagram { get; set; } = false;
         /// <summary>树形菜单可勾选</summary>
         public bool Checks { get; set; } = false;
-        public bool CreateTables { get; set; } = true;
+        public bool CreateTables { get; set; } = false;
         /// <summary>伸长扣减</summary>
         public bool ElongationSubtract { get; set; } = false;
         public bool English { get; set; } = false;

@@ -350,7 +350,7 @@ namespace Etable
                 {
                     Adds(SelectedNode, e.ClickedItem.Text);
                 }
-                else if (e.ClickedItem.Text == "复制节点")         //复制节点
+                else if (e.ClickedItem.Text == "复制节点" || e.ClickedItem.Text == "复制名称")         //复制节点
                 {
                     CopyNode(SelectedNode);
                 }
@@ -1088,7 +1088,7 @@ namespace Etable
                 {
                     positionsOut.Add("构件名称: " + dgvGJ.e_Table.UniqueID + "　　图集号: " + dgvGJ.e_Table.TableOrderID + "　　同类构件数量: " + dgvGJ.e_Table.SameCount + "　　钢筋规范: " + Table.setup.GJFHExplain);
                     boTableOut.Add(dgvGJ.e_Table.dt);
-                    boPathOut.Add(dgvGJ.e_Table.FileTree);
+                    boPathOut.Add(dgvGJ.e_Table.FileTree.Replace("_", "》").Replace("\\", "》"));
                 }
                 else
                 {   //获取所有构件信息
