@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -67,33 +66,6 @@ namespace liaopai
             return list;
         }
 
-        /// <summary>
-        /// Writes the size line and then each element of the list.
-        /// </summary>
-        public static void Write(string path, ArrayList elements, LaPai_Size size)
-        {
-            StringBuilder sb = new StringBuilder();
-            sb.Append("LaPai_Size\t" + Str(size.width) + "\t" + Str(size.height) + "\n");
-            foreach (object o in elements)
-            {
-                if (o is LaPai_String s)
-                    sb.Append("LaPai_String\t" + Str(s.Spoint) + "\t" + Str(s.Width) + "\t" + Str(s.Heigth) + "\t" + Escape(s.Text));
-                else if (o is LaPai_String1 s1)
-                    sb.Append("LaPai_String1\t" + Str(s1.Spoint) + "\t" + (s1.Font.OriginalFontName ?? s1.Font.Name) + "\t" + Str(s1.Font.SizeInPoints) + "\t"
-                        + s1.Font.Style + "\t" + s1.StringAlignment + "\t" + Escape(s1.Text));
-                else if (o is LaPai_Image img)
-                    sb.Append("LaPai_Image\t" + Str(img.Spoint) + "\t" + Str(img.Width) + "\t" + Str(img.Heigth) + "\t" + ImageTo(img.Image));
-                else if (o is LaPai_Rectangle r)
-                    sb.Append("LaPai_Rectangle\t" + Str(r.Spoint) + "\t" + Str(r.Width) + "\t" + Str(r.Heigth));
-                else if (o is LaPai_Line l)
-                    sb.Append("LaPai_Line\t" + Str(l.Spoint) + "\t" + Str(l.Epoint));
-                else
-                    throw new ArgumentException(o?.GetType().Name ?? "null");
-                sb.Append("\n");
-            }
-            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
-        }
-
         private static float Num(string s)
         {
             return float.Parse(s, CultureInfo.InvariantCulture);
@@ -102,21 +74,6 @@ namespace liaopai
         private static PointF Point(string[] f, int i)
         {
             return new PointF(Num(f[i]), Num(f[i + 1]));
-        }
-
-        private static string Str(float v)
-        {
-            return v.ToString("R", CultureInfo.InvariantCulture);
-        }
-
-        private static string Str(PointF p)
-        {
-            return Str(p.X) + "\t" + Str(p.Y);
-        }
-
-        private static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\r", "\\r").Replace("\n", "\\n");
         }
 
         private static string Unescape(string s)
@@ -132,16 +89,6 @@ namespace liaopai
                 else sb.Append(s[i]);
             }
             return sb.ToString();
-        }
-
-        private static string ImageTo(Image image)
-        {
-            if (image == null) return "";
-            using (MemoryStream ms = new MemoryStream())
-            {
-                image.Save(ms, ImageFormat.Png);
-                return Convert.ToBase64String(ms.ToArray());
-            }
         }
 
         // The copy keeps the Bitmap usable after its stream is closed.

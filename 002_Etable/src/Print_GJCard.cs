@@ -57,10 +57,7 @@ namespace Etable
                                     if ((Print_Base.dgv1[PrintSetup.printModeFlag, j].Value?.ToString() ?? "") == "" && str_modeFlag.Length > 1 && str_modeFlag.Length < 100)
                                     {
                                         int num3 = str_modeFlag.IndexOf("_合");
-                                        // The cut starts one character before "_合". For example,
-                                        // "ABC_合" has the marker at index 3, so Substring(0, 2)
-                                        // keeps "AB".
-                                        if (num3 > 0) { str_modeFlag = str_modeFlag.Substring(0, num3 - 1); } //如果有 '_合' ，删除
+                                        if (num3 > 0) { str_modeFlag = str_modeFlag.Substring(0, num3); } //如果有 '_合' ，删除
                                         str = str_modeFlag;
                                     }
                                     else

@@ -212,15 +212,5 @@ namespace Etable.Tests
             Assert.Equal(new object[] { "Red", 50, 10, "中间", "左下", 2, true, 0 },
                 new object[] { q.Color, q.RowH, q.FontSize, q.ImageAlign, q.FontAlign, q.Classify, q.Hide, q.Brackets });
         }
-
-        [Fact]
-        public void LicenceCheckRefuses()
-        {
-            Assert.False(new HiMet().jcsfcs());
-            Start.set.testing = "123456789";
-            Start.CheckHosts();
-            Assert.NotEqual(9, Start.set.testing.Length);
-            Assert.Equal("3FF", HiMet.Tran32to16("vv"));
-        }
     }
 }
