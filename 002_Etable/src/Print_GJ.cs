@@ -27,7 +27,7 @@ namespace Etable
         /// </summary>
         public static LaPai_Size Lp_xy;
         /// <summary>
-        /// 打印的图片（Base64，或 "data://" + Base64 图形数据）；目录打印时为各行文字
+        /// 打印的图片（Base64，或 "Chart1ˇ" + Base64 图形数据）；目录打印时为各行文字
         /// </summary>
         public static List<string> list1 = new List<string>();
         /// <summary>

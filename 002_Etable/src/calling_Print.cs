@@ -125,7 +125,7 @@ namespace Etable
             {
                 int DingB = paperTop;
 
-                if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "data://")
+                if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
                 {
                     do
                     {
@@ -213,7 +213,7 @@ namespace Etable
 
                 try
                 {
-                    if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "data://")
+                    if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
                     {
                         DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), JingXiang, 20, 15 - 210 * GaoduChanged, "", PrintSetup.PaperName, 60);
                     }
@@ -273,7 +273,7 @@ namespace Etable
         #region ****读取窗口中的设计****
         private void SetParameters(Int32 kk, PrintPageEventArgs evt = null)  //取得图片的参数，以便根据图片大小。
         {
-            if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "data://")
+            if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
             {
                 int[] ss = DgvGJ.Draw(null, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), 0, 0, 0, "", PrintSetup.PaperName, 60);
                 JingXiang = ss[0] + 70;

@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Drawing;
+using DrawShape;
 using Xunit;
 
 namespace Etable.Tests
 {
     [Collection("Table.setup")]
-    public class CardTests : IDisposable
+    public class PrintRowTests : IDisposable
     {
         readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle;
         readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
 
-        public CardTests()
+        public PrintRowTests()
         {
             ToolsTests.HostSetup();
         }
@@ -38,6 +39,28 @@ namespace Etable.Tests
             new Print_GJCard().ExtractData();
 
             Assert.Equal("KL1框架梁", g[Form_zh.zh["名称"], 1].Tag);
+        }
+
+        [Fact]
+        public void ASketchRowPrintsAsAConstructionPicture()
+        {
+            byte[] bar = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "3000", "1200" }, null, null));
+            Print_GJ.list1 = new List<string> { JTU.ReadData(bar, 0, 0, 190, 45).GetStr() };
+            Print_GJ.list2 = new List<string> { "节点详图" };
+            Print_GJ.list3 = new List<int> { 150 };
+            try
+            {
+                Print_ColumnPictures job = new Print_ColumnPictures();
+                Bitmap[] pages = PrintTests.Pages(job, false);
+                Assert.Single(pages);
+                Assert.True(PrintTests.Ink(pages[0], job.paperLeft, job.paperTop, 827 - job.paperLeft - job.paperRight, 150));
+            }
+            finally
+            {
+                Print_GJ.list1 = new List<string>();
+                Print_GJ.list2 = new List<string>();
+                Print_GJ.list3 = new List<int>();
+            }
         }
     }
 }
