@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using DrawShape;
+using Xunit;
+
+namespace Etable.Tests
+{
+    [Collection("Table.setup")]
+    public class PrintRowTests : IDisposable
+    {
+        readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle;
+        readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
+
+        public PrintRowTests()
+        {
+            ToolsTests.HostSetup();
+        }
+
+        public void Dispose()
+        {
+            PrintSetup.PaperName = paperName;
+            PrintSetup.CardStyle = cardStyle;
+            DgvGJ.columnProps = columnProps;
+            Table.setup = new TableSetup();
+            Print_Base.dgv1 = null;
+        }
+
+        [Fact]
+        public void CardRemarkIsTheMemberNameAboveWithoutItsMergeMark()
+        {
+            DgvGJ g = ToolsTests.Grid("dgvGJ1", new object[] { "KL1框架梁_合", null, null, null, null }, new object[] { "上部筋", "C25", "10100", "4", ToolsTests.Bar("3000") });
+            g["Buzzhu", 1].Value = "1";
+            Print_Base.dgv1 = g;
+            PrintSetup.PaperName = "质检卡片";
+            PrintSetup.CardStyle = "蓝色太空工程表";
+            Table.setup.SeparateStatistics = true;
+
+            new Print_GJCard().ExtractData();
+
+            Assert.Equal("KL1框架梁", g[Form_zh.zh["名称"], 1].Tag);
+        }
+
+        [Fact]
+        public void ASketchRowPrintsAsAConstructionPicture()
+        {
+            byte[] bar = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "3000", "1200" }, null, null));
+            Print_GJ.list1 = new List<string> { JTU.ReadData(bar, 0, 0, 190, 45).GetStr() };
+            Print_GJ.list2 = new List<string> { "节点详图" };
+            Print_GJ.list3 = new List<int> { 150 };
+            try
+            {
+                Print_ColumnPictures job = new Print_ColumnPictures();
+                Bitmap[] pages = PrintTests.Pages(job, false);
+                Assert.Single(pages);
+                Assert.True(PrintTests.Ink(pages[0], job.paperLeft, job.paperTop, 827 - job.paperLeft - job.paperRight, 150));
+            }
+            finally
+            {
+                Print_GJ.list1 = new List<string>();
+                Print_GJ.list2 = new List<string>();
+                Print_GJ.list3 = new List<int>();
+            }
+        }
+    }
+}
