@@ -255,9 +255,9 @@ namespace Etable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SetExampleData(string xx)
         {
-            // FileTree is split on both back and forward slashes, and empty segments are removed.
-            // For "A/B/C/D" the result is ss = {A, B, C, D}.
-            string[] ss = Print_Base.dgv1.e_Table.FileTree.Split(new string[] { "\\", @"/" }, StringSplitOptions.RemoveEmptyEntries);
+            // FileTree is split on back and forward slashes and on the tree's "_", and empty segments
+            // are removed. For "A/B/C/D" the result is ss = {A, B, C, D}.
+            string[] ss = Print_Base.dgv1.e_Table.FileTree.Split(new string[] { "\\", @"/", "_" }, StringSplitOptions.RemoveEmptyEntries);
             // At least three segments are needed, because ss[0], ss[1] and ss[2] are all read
             // below.
             if (ss.Length < 3)

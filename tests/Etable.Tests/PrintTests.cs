@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
+using liaopai;
 using Xunit;
 
 namespace Etable.Tests
@@ -144,6 +145,29 @@ namespace Etable.Tests
                 PrintSetup.PrintTime = time;
                 if (before == null) System.IO.File.Delete(file);
                 else System.IO.File.WriteAllBytes(file, before);
+            }
+        }
+
+        [Fact]
+        public void CoverSampleDataComesFromTheOpenUnitsPlaceInTheTree()
+        {
+            DgvGJ grid = new DgvGJ();
+            grid.e_Table.FileTree = "工程A_1号楼_》0";
+            grid.e_Table.TableOrderID = "D-1";
+            Print_Base.dgv1 = grid;
+            CoverForm.HasExampleData = null;
+            try
+            {
+                bool made = false;
+                Assert.Empty(ToolsTests.Answering(() => made = PrintSetup.SetExampleData("原价预算") && PrintSetup.SetExampleData("工程结算"), d => DialogResult.OK));
+                Assert.True(made);
+                Assert.Equal(new object[] { "D-1", "工程A", "1号楼", "》0", "审核人", "888888.88" }, new[] { "编码__CodeNumber", "编制__Editor",
+                    "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.HasExampleData[k]));
+            }
+            finally
+            {
+                CoverForm.HasExampleData = null;
+                Print_Base.dgv1 = null;
             }
         }
     }
