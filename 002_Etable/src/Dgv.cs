@@ -74,10 +74,16 @@ namespace Etable
             get { return AllowUserToAddRows && RowCount > 0 ? RowCount - 1 : RowCount; }
         }
 
+        /// <summary>Selected rows in index order.</summary>
+        List<int> SelectedRowIndexes()
+        {
+            return SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Index).OrderBy(i => i).ToList();
+        }
+
         /// <summary>Selected rows in index order, or the clicked row when none is selected.</summary>
         List<int> TargetRows()
         {
-            List<int> rows = SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Index).OrderBy(i => i).ToList();
+            List<int> rows = SelectedRowIndexes();
             if (rows.Count == 0 && intCurrentRow >= 0 && intCurrentRow < DataRowCount) rows.Add(intCurrentRow);
             return rows;
         }
@@ -94,7 +100,8 @@ namespace Etable
             return row;
         }
 
-        void CopyValues(DataGridViewRow from, int row)
+        /// <summary>Values and tags of from into row.</summary>
+        protected void CopyValues(DataGridViewRow from, int row)
         {
             int n = Math.Min(ColumnCount, from.Cells.Count);
             for (int j = 0; j < n; j++)
@@ -147,7 +154,7 @@ namespace Etable
         /// <summary>插入位置: above the first selected row when row is in the selection, else above row.</summary>
         public int InsertIndex(int row)
         {
-            List<int> rows = SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Index).OrderBy(i => i).ToList();
+            List<int> rows = SelectedRowIndexes();
             if (rows.Contains(row)) row = rows[0];
             return Math.Max(0, Math.Min(row, DataRowCount));
         }

@@ -159,11 +159,7 @@ namespace Etable
                 int r = row + k;
                 if (k > 0)
                 {
-                    for (int j = 0; j < ColumnCount; j++)
-                    {
-                        this[j, r].Value = this[j, row].Value;
-                        this[j, r].Tag = this[j, row].Tag;
-                    }
+                    CopyValues(Rows[row], r);
                     Rows[r].Height = Rows[row].Height;
                 }
                 string[] one = new string[cd.Length];

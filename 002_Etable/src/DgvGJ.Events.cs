@@ -72,8 +72,7 @@ namespace Etable
             if (!isUpdate || e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (editState != null)
             {
-                stackTemp0.Push(editState);
-                stackTemp1.Clear();
+                Keep(editState);
                 editState = null;
             }
             isSave = true;

@@ -12,16 +12,20 @@ namespace Etable
         /// </summary>
         public void SaveTemp(int mode)
         {
-            if (mode == 0 || intCurrentRow < 0 || intCurrentRow >= RowCount) stackTemp0.Push(new TableState(mode, TableSnapshot()));
-            else stackTemp0.Push(RowState(intCurrentRow, mode));
-            stackTemp1.Clear();
-            isSave = true;
+            if (mode == 0 || intCurrentRow < 0 || intCurrentRow >= RowCount) Keep(new TableState(mode, TableSnapshot()));
+            else Keep(RowState(intCurrentRow, mode));
         }
 
         /// <summary>暂存 one row before its sketch is changed in the editor</summary>
         void XTHPHBtuLm(int row)
         {
-            stackTemp0.Push(RowState(row, 1));
+            Keep(RowState(row, 1));
+        }
+
+        /// <summary>A state to undo to; what could be redone is dropped, and the table has changes.</summary>
+        void Keep(TableState state)
+        {
+            stackTemp0.Push(state);
             stackTemp1.Clear();
             isSave = true;
         }

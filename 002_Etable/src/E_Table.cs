@@ -50,7 +50,7 @@ namespace Etable
         /// </summary>
         public static void Save(string path, E_Table table, object owner, string option)
         {
-            if (path == "") path = DgvGJ.dgvPath + table.FileTree.Replace("_", "\\") + ".UNIDATA";
+            if (path == "") path = table.OwnFile();
             if (owner is DataGridView grid)
             {
                 table.dt = GridToTable(grid);
@@ -76,6 +76,14 @@ namespace Etable
             string dir = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
             if (dir != "" && !Directory.Exists(dir)) Directory.CreateDirectory(dir);
             File.WriteAllBytes(path, fs.ToArray());
+        }
+
+        /// <summary>
+        /// The table's own unit file under the structure root.
+        /// </summary>
+        public string OwnFile()
+        {
+            return DgvGJ.dgvPath + FileTree.Replace("_", "\\") + ".UNIDATA";
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Etable
                 Item("导出节点钢筋表", () => { if (tvw.SelectedNode != null) tvw.ToExcel(null, null); else NoNode(); }),
                 Item("导出顺序表", () => { if (tvw.SelectedNode != null) tvw.TreeViewToExcel(); else NoNode(); }),
                 new ToolStripSeparator(),
-                Item("导入材料表Excel", () => { if (File.Exists(UnitFile())) EJ_NPOI.GetTableFromExcel(dgv1.e_Table.FileTree); else NoTable(); }),
+                Item("导入材料表Excel", () => { if (File.Exists(dgv1.e_Table.OwnFile())) EJ_NPOI.GetTableFromExcel(dgv1.e_Table.FileTree); else NoTable(); }),
                 Item("导入广联达Excel", () => EJ_NPOI.GetGfyExcel(Application.StartupPath + @"\Table数据"))));
 
             menuStrip1.Items.Add(Menu("打印",

@@ -107,19 +107,11 @@ namespace Etable
         /// </summary>
         bool SaveTable()
         {
-            string path = UnitFile();
+            string path = dgv1.e_Table.OwnFile();
             if (!File.Exists(path)) return false;
             E_Table.Save(path, dgv1.e_Table, dgv1, "");
             dgv1.isSave = false;
             return true;
-        }
-
-        /// <summary>
-        /// 当前构件单元的文件
-        /// </summary>
-        string UnitFile()
-        {
-            return DgvGJ.dgvPath + dgv1.e_Table.FileTree.Replace("_", "\\") + ".UNIDATA";
         }
 
         /// <summary>
