@@ -45,7 +45,7 @@ namespace Etable
                 pm = fileName[1];
                 bz = fileName[2] + (fileName.Length > 3 ? fileName[3] : "");
 
-                myI.CreateSheet(bz);                                                      //创建表单
+                myI.CreateSheet(pm + "》" + bz);                                           //创建表单，以顺序区分同名单元
                 string[] foot = PrintSetup.Foote.Split('_');                              //拆分页脚
                 myI.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, false, foot[0], foot.Length > 1 ? foot[1] : "",
                     "钢筋($./轴钢筋编码$/全部$/支$)共&P页 页脚位置" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : ""));            //设置 打印参数     

@@ -56,9 +56,9 @@ namespace Etable
             dgv2 = new DgvGJ();
             tvw.Name = "tvw";
             tvw.Dock = DockStyle.Fill;
-            dgv1.Name = "dgv1";
+            dgv1.Name = "dgvGJ1";
             dgv1.Dock = DockStyle.Fill;
-            dgv2.Name = "dgv2";
+            dgv2.Name = "dgvGJ2";
             dgv2.Dock = DockStyle.Fill;
             splitMain.Dock = DockStyle.Fill;
             splitMain.Panel1.Controls.Add(tvw);
@@ -100,6 +100,7 @@ namespace Etable
             if (xx == "Save") SaveTable();
             else if (xx == "ToExcel") tvw.ToExcel(null, new ArrayList { dgv2 });
             else if (xx == "打印预览") BeginInvoke(new MethodInvoker(() => new Print_GJTable().PrintDialog()));
+            else if (xx == "打印构造图") PrintPictures();
         }
 
         /// <summary>

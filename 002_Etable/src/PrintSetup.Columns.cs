@@ -3,7 +3,8 @@ namespace Etable
     /// <summary>
     /// Names of the grid columns that the cards (Print_GJCard) read, as Print_Base.dgv1[PrintSetup.X, row],
     /// pointed at the component grid's columns (Form_zh.DgvGJColumns). Fields, so SaveSetup/ReadSetup leave
-    /// them out. userCol, refundUnit, 彩印 and C_质检员 have no counterpart in the grid and keep their own names.
+    /// them out. userCol, refundUnit and 彩印 have no counterpart in the grid and keep their own names; C_质检员
+    /// is a column of its own.
     /// </summary>
     public partial class PrintSetup
     {

@@ -406,6 +406,10 @@ namespace Etable
                 {
                     new Print_GJTable().PrintDialog();
                 }
+                else if (e.ClickedItem.Text == "打印构造图")
+                {
+                    dgv1.SetCommand("打印构造图");
+                }
                 else if (e.ClickedItem.Text == "顺序表转化")
                 {
                     TreeViewToExcel();
@@ -521,7 +525,7 @@ namespace Etable
                 DialogResult rtn = MessageBox.Show("是否为当前构件分配正式区域?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                 if (rtn == DialogResult.Yes)
                 {
-                    SelectedNode.Nodes.Add(node);
+                    (SelectedNode == null ? Nodes : SelectedNode.Nodes).Add(node);
                     this.SelectedNode = node;         //新选中树节点设置为新区域
                     Adds(node, "新增分组");
                 }
@@ -548,11 +552,12 @@ namespace Etable
                 DialogResult rtn0 = MessageBox.Show(dgv1.e_Table.FileTree + "有修改, 是否要保存?", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                 if (rtn0 == DialogResult.Yes) E_Table.Save(sBookstructure + dgv1.e_Table.FileTree.Replace("_", "\\") + ".UNIDATA", dgv1.e_Table, dgv1, "");
             }
-            SelectedNode.Nodes.Add(node);
+            (SelectedNode == null ? Nodes : SelectedNode.Nodes).Add(node);
             iLevel = node.Level;              //新节点层次
-            // sPath prefixes the unit file with its ancestor names; one more ancestor is added at
-            // level 2.
-            sPath = (iLevel == 2 ? node.Parent.Parent.Text + "_" : "") + node.Parent.Text + "_" + node.Text + "_";    //加入文件名称
+            // sPath prefixes the unit file with the names of the new node and all its ancestors.
+            sRoot = "";
+            GetNodePath(this, node);
+            sPath = sRoot.Replace("\\", "_") + "_";    //加入文件名称
             if (Start.set.ProgramName != "C5BIM" && Table.setup.CreateTables)
             {         //C5BIM上不需要即时生成构件单元，其他情况新增项时直接生成构件单元
                 // Four units from the templates numbered 1 to 4 are created unselected in "》0",
@@ -690,7 +695,7 @@ namespace Etable
                     }
                     else if (itemText == "新增楼层")
                     {
-                        if (iLevel == 3) node = node.Parent;
+                        if (iLevel == 3 || node.Name.Contains(".UNIDATA")) node = node.Parent;
                     }
                 }
                 Adds(node, itemText);
@@ -1066,7 +1071,7 @@ namespace Etable
             // fresh lists.
             if (dgvGJ == null && Table.setup.Checks)       //勾选模式，按勾选节点逐个生成
             {
-                TreeNodeCollection NodeS = SelectedNode.Parent.Nodes;
+                TreeNodeCollection NodeS = SelectedNode.Parent?.Nodes ?? Nodes;
                 foreach (TreeNode Node0 in NodeS)
                 {
                     if (Node0.Checked)
@@ -1294,7 +1299,7 @@ namespace Etable
             }
             else
             {
-                toExcelAll(SelectedNode.Nodes);
+                toExcelAll(SelectedNode.Parent.Nodes);
             }
             if (SumTable.Rows.Count == 0) MessageBox.Show("未找到需要统计数据！", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             else

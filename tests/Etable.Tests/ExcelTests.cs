@@ -80,7 +80,7 @@ namespace Etable.Tests
                     cols.Select(c => g.Columns[c.Name].HeaderText).ToList(), cols.Select(c => c.Width).ToList(), null, new List<string> { "构件名称: KL1" }));
 
                 HSSFWorkbook book = Book(file);
-                ISheet sheet = book.GetSheet("KL1");
+                ISheet sheet = book.GetSheet("1号楼》KL1");
                 Assert.Equal("图纸比例: 工程A", Text(sheet, 1, 0));
                 Assert.StartsWith("制表日期: 1号楼构件层：KL1", Text(sheet, 1, names.IndexOf("Length")));
                 Assert.Equal(new[] { "构件名称", "规格", "钢筋简图", "图号", "双线", "根数", "下料mm長", "备注" }, names.Select((n, i) => Text(sheet, 2, i)));

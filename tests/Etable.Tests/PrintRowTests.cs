@@ -9,7 +9,7 @@ namespace Etable.Tests
     [Collection("Table.setup")]
     public class PrintRowTests : IDisposable
     {
-        readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle;
+        readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent;
         readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
 
         public PrintRowTests()
@@ -21,6 +21,7 @@ namespace Etable.Tests
         {
             PrintSetup.PaperName = paperName;
             PrintSetup.CardStyle = cardStyle;
+            PrintSetup.QR_CodeContent = qrContent;
             DgvGJ.columnProps = columnProps;
             Table.setup = new TableSetup();
             Print_Base.dgv1 = null;
@@ -39,6 +40,26 @@ namespace Etable.Tests
             new Print_GJCard().ExtractData();
 
             Assert.Equal("KL1框架梁", g[Form_zh.zh["名称"], 1].Tag);
+        }
+
+        [Fact]
+        public void InspectionCardsPrintAGroupOfBarsWithTheirInspectorOnOnePage()
+        {
+            DgvGJ g = ToolsTests.Grid("dgvGJ1", new object[] { "KL1", "C25", "10100", "4", ToolsTests.Bar("3000") }, new object[] { "", "C20", "10100", "2", ToolsTests.Bar("2500") });
+            g["Buzzhu", 0].Value = "1";
+            g["Buzzhu", 1].Value = "2";
+            g[PrintSetup.C_质检员, 0].Value = "张三";
+            Print_Base.dgv1 = g;
+            PrintSetup.PaperName = "质检卡片";
+            PrintSetup.CardStyle = "质检卡片1";
+            // this style prints the column that QR_CodeContent names beside each bar
+            PrintSetup.QR_CodeContent = "Length";
+
+            Print_GJCard job = new Print_GJCard();
+            Bitmap[] pages = PrintTests.Pages(job);
+
+            Assert.Single(pages);
+            Assert.Equal(new List<int> { 0, 1 }, job.printDatas[0].Row);
         }
 
         [Fact]

@@ -318,6 +318,25 @@ namespace Etable.Tests
             Assert.Equal(new[] { "3", "3", "2" }, Enumerable.Range(0, 3).Select(r => g[Count, r].Value?.ToString()));
         }
 
+        [Fact]
+        public void CalculatorSplitsAnOverlongBarAtTheCutAnglesOfItsRow()
+        {
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("20000") }));
+            g["Length", 0].Value = "20000";
+            g["h_正面角度", 0].Value = "45";
+            g["h_反面角度", 0].Value = "30";
+            g.CurrentCell = g[0, 0];
+            SimpleCompute f = Calculator(g);
+            Find<ComboBox>(f, "cboStartLength").Text = "9000";
+            Find<ComboBox>(f, "cboMiddleLength").Text = "9000";
+            Find<TextBox>(f, "txtConnectLength").Text = "500";
+
+            Click(f, "tabSplit", "btnSplit");
+
+            Assert.Equal(new[] { "9000" }, JTU.ReadData(g[Shape, 0].Value, 0, 0, 190, 45).GetCD());
+            Assert.StartsWith("45°/30°", g[Form_zh.zh["补棒"], 0].Value.ToString());
+        }
+
         static void ClickMenu(Dgv g, int row, int column, string item)
         {
             g.GetType().GetMethod("iDgv_CellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)

@@ -144,7 +144,7 @@ namespace Etable.Tests
                 string file = Path.Combine(folder, "P1##S1##3钢筋汇总表##" + DateTime.Now.ToString("yyyyMMdd") + ".xls");
                 using (FileStream fs = File.OpenRead(file))
                 {
-                    NPOI.SS.UserModel.ISheet sheet = new HSSFWorkbook(fs).GetSheet("3");
+                    NPOI.SS.UserModel.ISheet sheet = new HSSFWorkbook(fs).GetSheet("S1》3");
                     Assert.Equal("图纸比例: P1", sheet.GetRow(1).GetCell(0).ToString());
                     Assert.Equal("KL1", sheet.GetRow(3).GetCell(0).ToString());
                 }

@@ -438,6 +438,98 @@ namespace Etable.Tests
         }
 
         [Fact]
+        public void FloorsAndBuildingsAddedFromTheMainMenuWithAUnitSelectedGoBesideIt()
+        {
+            Unit(@"P1\S1\》0", "1");
+            Directory.CreateDirectory(Root + @"P1\S1\G1");
+            tvw.RefreshTreeView();
+
+            tvw.SelectedNode = Node("P1", "S1", "》0");
+            tvw.FormAdds("新增楼层");
+            tvw.SelectedNode = Node("P1", "S1", "》0");
+            tvw.FormAdds("新增栋号");
+            // a floor in a group is three folders down; its unit file is inside it
+            tvw.SelectedNode = Node("P1", "S1", "G1");
+            tvw.FormAdds("新增楼层");
+
+            Assert.True(File.Exists(Root + @"P1\S1\新增楼层1\》0.UNIDATA"));
+            Assert.True(File.Exists(Root + @"P1\新增栋号1\》0.UNIDATA"));
+            Assert.True(File.Exists(Root + @"P1\S1\G1\新增楼层1\》0.UNIDATA"));
+            Assert.Equal(new[] { "P1" }, Directory.GetDirectories(Root).Select(Path.GetFileName));
+            Assert.Equal("》0", Node("P1", "S1", "新增楼层1", "》0").Text);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void WithNothingSelectedANewSequenceOrGroupIsAddedAtTheTop()
+        {
+            tvw.RefreshTreeView();
+            tvw.SelectedNode = null;
+            answers.Enqueue(DialogResult.No);
+            Menu("新增顺序");
+            tvw.SelectedNode = null;
+            Menu("新增分组");
+
+            Assert.Equal(new[] { "新增顺序1", "新增顺序1/》0", "新增分组1", "新增分组1/》0" }, Lines(tvw.Nodes));
+            Assert.True(File.Exists(Root + @"新增顺序1\》0.UNIDATA"));
+            Assert.True(File.Exists(Root + @"新增分组1\》0.UNIDATA"));
+            Assert.Equal(new[] { "是否为当前构件分配正式区域?" }, boxes);
+        }
+
+        [Fact]
+        public void DifferenceStatisticsWithoutCheckBoxesMergeAllUnitsBesideTheSelectedOne()
+        {
+            Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" });
+            Unit(@"P1\S1\》1", "1", new[] { "KL2", "C12", "4", "3000", "10.6" });
+            Unit(@"P1\S2\》0", "1", new[] { "KL3", "C20", "1", "5000", "12.3" });
+            tvw.RefreshTreeView();
+            tvw.SelectedNode = Node("P1", "S1", "》1");
+
+            Menu("ToExcel");
+
+            Assert.Empty(boxes);
+            Assert.Equal("ToExcel", commands.Last());
+            Assert.Equal(new[] { "KL1,KL2 C12 8" }, Enumerable.Range(0, dgv2.RowCount - 1).Select(r => dgv2[Name, r].Value + " " + dgv2[Size, r].Value + " " + dgv2[Count, r].Value));
+        }
+
+        [Fact]
+        public void DetailListOfAProjectHasASheetForEachUnitOfEachSequence()
+        {
+            Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" });
+            Unit(@"P1\S2\》0", "1", new[] { "KL2", "C20", "1", "5000", "12.3" });
+            tvw.RefreshTreeView();
+            string folder = Path.Combine(Application.StartupPath, "钢筋明细");
+            try
+            {
+                foreach (bool checks in new[] { false, true })
+                {
+                    tvw.CheckBoxes = Table.setup.Checks = checks;
+                    foreach (TreeNode n in new[] { Node("P1"), Node("P1", "S1"), Node("P1", "S2"), Node("P1", "S1", "》0"), Node("P1", "S2", "》0") }) n.Checked = true;
+                    tvw.SelectedNode = Node("P1");
+                    try
+                    {
+                        tvw.ToExcel(null, null);
+                    }
+                    catch (Win32Exception)
+                    {
+                        // Mono opens no folder after the workbook is written.
+                    }
+                    string file = Directory.GetFiles(folder).Single();
+                    using (FileStream fs = File.OpenRead(file))
+                    {
+                        HSSFWorkbook book = new HSSFWorkbook(fs);
+                        Assert.Equal(new[] { "S1》0", "S2》0" }, Enumerable.Range(0, book.NumberOfSheets).Select(book.GetSheetName).OrderBy(n => n));
+                    }
+                    File.Delete(file);
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void DifferenceStatisticsMergeTheCheckedUnitsIntoTheStatisticsGrid()
         {
             Unit(@"P1\S1\》0", "1", new[] { "KL1", "C12", "4", "3000", "10.6" }, new[] { "", "C16", "2", "2000", "6.3" });

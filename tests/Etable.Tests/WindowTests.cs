@@ -111,6 +111,51 @@ namespace Etable.Tests
         }
 
         [Fact]
+        public void ReplacingALengthOfASketchInTheWindowsGridRecomputesTheRow()
+        {
+            using (Form_zh f = new Form_zh())
+            {
+                IntPtr handle = f.Handle;
+                OpenUnit(f, unit);
+                string shape = Form_zh.zh["字段2"];
+                f.dgv1[shape, 0].Value = DrawShape.JTU.WriteData(DrawShape.CreateJtu.CreateJtu_ZY(new[] { "-180" }, null, new[] { "3000" }, null, null));
+                f.dgv1.CurrentCell = f.dgv1[shape, 0];
+                SeekReplaceForm s = new SeekReplaceForm(f.dgv1);
+                s.Show(f);
+                s.Controls.Find("cboSeek", true)[0].Text = "3000";
+                s.Controls.Find("cboReplace", true)[0].Text = "3200";
+                ((Button)s.Controls.Find("btnReplaceAll", true)[0]).PerformClick();
+                Assert.Equal(new[] { "3200" }, DrawShape.JTU.ReadData(f.dgv1[shape, 0].Value, 0, 0, 190, 45).GetCD());
+                Assert.True(f.dgv1.isSave);
+                s.Close();
+            }
+        }
+
+        [Fact]
+        public void PrintPicturesFromTheTreeTellsWhenTheOpenTableHasNone()
+        {
+            using (Form_zh f = new Form_zh())
+            {
+                OpenUnit(f, unit);
+                List<string> boxes = new List<string>();
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList())
+                    {
+                        boxes.Add(box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box) as string ?? box.GetType().Name);
+                        box.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                t.Start();
+                typeof(Tvw).GetMethod("tvwMY_MouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(f.tvw, new object[] { f.tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("打印构造图")) });
+                t.Dispose();
+                Assert.Equal(new[] { "当前构件单元没有构造图" }, boxes);
+            }
+        }
+
+        [Fact]
         public void ClosingOffersTheChangedTableAndWritesTheTreeOrderAndSettings()
         {
             string fileTree = Path.Combine(Application.StartupPath, "set", "FileTree");
