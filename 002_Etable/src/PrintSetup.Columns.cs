@@ -3,8 +3,7 @@ namespace Etable
     /// <summary>
     /// Names of the grid columns that the cards (Print_GJCard) read, as Print_Base.dgv1[PrintSetup.X, row],
     /// pointed at the component grid's columns (Form_zh.DgvGJColumns). Fields, so SaveSetup/ReadSetup leave
-    /// them out. userCol, refundUnit and 彩印 have no counterpart in the grid and keep their own names; C_质检员
-    /// is a column of its own.
+    /// them out. userCol, refundUnit, 彩印 and C_质检员 have no counterpart among those and are columns of their own.
     /// </summary>
     public partial class PrintSetup
     {

@@ -2,7 +2,7 @@ namespace Etable
 {
     /// <summary>
     /// 构件表列序号：the column order of the DgvGJ grid and of DgvGJ.CreateDataTable()
-    /// (Form_zh.DgvGJColumns names them); the row-property column 修饰 follows, then the columns read by name.
+    /// (Form_zh.DgvGJColumns names them); the columns read by name follow, and the row-property column 修饰 is the last one.
     /// </summary>
     public enum 列名
     {
