@@ -51,6 +51,7 @@ namespace Etable
                 Item("打印目录", PrintIndex),
                 Item("打印构造图", PrintPictures),
                 new ToolStripSeparator(),
+                Item("打印选项", () => { using (PrintSetupForm f = new PrintSetupForm()) f.ShowDialog(this); }),
                 Item("封面", () => new TableCoverForm().Show(this))));
 
             ToolStripMenuItem zoom = Menu("显示比例");

@@ -101,8 +101,25 @@ namespace Etable
                 preview.Document = printDocument;
                 preview.UseAntiAlias = true;
                 preview.WindowState = FormWindowState.Maximized;
+                // Mono's preview has a ToolBar whose print button only writes to the console; .NET's has a
+                // ToolStrip whose button prints.
+                foreach (Control c in preview.Controls)
+                {
+                    if (c is ToolBar bar) bar.ButtonClick += PreviewButtonClick;
+                }
                 preview.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// The preview's print button (Mono's toolbar button of Tag 0) sends the pages to the printer. The preview
+        /// leaves printDocument on its preview controller, so a printing one is put back first.
+        /// </summary>
+        void PreviewButtonClick(object sender, ToolBarButtonClickEventArgs e)
+        {
+            if (!(e.Button.Tag is int tag) || tag != 0) return;
+            printDocument.PrintController = new StandardPrintController();
+            printDocument.Print();
         }
 
         /// <summary>

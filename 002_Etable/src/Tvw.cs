@@ -402,6 +402,10 @@ namespace Etable
                 {
                     DifferenceStatistics(SelectedNode.Level);
                 }
+                else if (e.ClickedItem.Text == "打印选项")
+                {
+                    using (PrintSetupForm f = new PrintSetupForm()) f.ShowDialog();
+                }
                 else if (e.ClickedItem.Text == "打印预览")
                 {
                     new Print_GJTable().PrintDialog();

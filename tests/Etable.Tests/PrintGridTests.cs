@@ -16,7 +16,7 @@ namespace Etable.Tests
     [Collection("Table.setup")]
     public class PrintGridTests : IDisposable
     {
-        readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent;
+        readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent, cardLayout = PrintSetup.CardLayout;
         readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
         static readonly string Name = Form_zh.zh["名称"], Shape = Form_zh.zh["字段2"], Size = Form_zh.zh["配点"],
             Code = Form_zh.zh["切号"], Count = Form_zh.zh["根数"], Place = Form_zh.zh["全称"];
@@ -33,6 +33,7 @@ namespace Etable.Tests
             PrintSetup.PaperName = paperName;
             PrintSetup.CardStyle = cardStyle;
             PrintSetup.QR_CodeContent = qrContent;
+            PrintSetup.CardLayout = cardLayout;
             DgvGJ.columnProps = columnProps;
             Table.setup = new TableSetup();
             Print_Base.dgv1 = null;
@@ -122,6 +123,58 @@ namespace Etable.Tests
             Assert.True(PrintTests.Ink(pages[0], job.intLeft + 10, top + 5, job.intRight - job.intLeft - 20, h - 10));
             top += h;
             Assert.False(PrintTests.Ink(pages[0], job.intLeft + 10, top + 3, 500, 40));
+        }
+
+        [Fact]
+        public void CardsOfA2x3LayoutFillAnA4PageTwoInARow()
+        {
+            Print_Base.dgv1 = Grid();
+            PrintSetup.PaperName = "A4[210x297]";
+            PrintSetup.CardStyle = "蓝色太空工程表";
+            PrintSetup.CardLayout = "2x3 0x0";
+
+            Print_GJCard job = new Print_GJCard();
+            Bitmap[] pages = PrintTests.Pages(job);
+            Assert.Single(pages);
+            Assert.Equal(new System.Drawing.Size(827, 1169), pages[0].Size);
+            // Cards of 380 × 240 from the margins: the second beside the first, the third below it, no fourth.
+            int x = job.paperLeft, y = job.paperTop;
+            Assert.True(PrintTests.Ink(pages[0], x + 10, y + 10, 300, 200));
+            Assert.True(PrintTests.Ink(pages[0], x + 390, y + 10, 300, 200));
+            Assert.True(PrintTests.Ink(pages[0], x + 10, y + 250, 300, 200));
+            Assert.False(PrintTests.Ink(pages[0], x + 390, y + 250, 300, 200));
+        }
+
+        [Fact]
+        public void PreviewsPrintButtonSendsTheCardsToThePrinter()
+        {
+            Print_Base.dgv1 = Grid();
+            PrintSetup.PaperName = "A4[210x297]";
+            PrintSetup.CardStyle = "蓝色太空工程表";
+            PrintSetup.CardLayout = "2x3 0x0";
+            // the output folder of the PDF queue (cups-pdf), the default printer
+            DirectoryInfo pdf = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"));
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            // Mono's preview: its ToolBar's print button (Tag 0), clicked
+            List<string> seen = ToolsTests.Answering(() => new Print_GJCard().PrintDialog(), f =>
+            {
+                ToolBar bar = f.Controls.OfType<ToolBar>().Single();
+                ToolBarButton print = bar.Buttons.Cast<ToolBarButton>().Single(b => 0.Equals(b.Tag));
+                typeof(ToolBar).GetMethod("OnButtonClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(print) });
+                return DialogResult.Cancel;
+            });
+            Assert.Single(seen);
+            FileInfo[] made = null;
+            for (int i = 0; i < 240 && (made == null || made.Length == 0); i++)
+            {
+                System.Threading.Thread.Sleep(250);
+                pdf.Refresh();
+                made = pdf.Exists ? pdf.GetFiles("*.pdf").Where(f => f.LastWriteTime >= start).ToArray() : null;
+            }
+            Assert.NotEmpty(made);
+            foreach (FileInfo f in made) f.Delete();
         }
 
         [Fact]

@@ -149,6 +149,42 @@ namespace Etable.Tests
         }
 
         [Fact]
+        public void PrintOptionsOkStoresTheSettingsAndTheirFileGivesThemBack()
+        {
+            string file = System.IO.Path.Combine(Application.StartupPath, ".printsetup");
+            byte[] before = System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : null;
+            string paper = PrintSetup.PaperName, layout = PrintSetup.CardLayout, company = PrintSetup.CompanyInfo;
+            try
+            {
+                using (PrintSetupForm form = new PrintSetupForm())
+                {
+                    form.Show();
+                    ComboBox paperBox = ToolsTests.Find<ComboBox>(form, "PaperName");
+                    Assert.Equal(paper, paperBox.Text);
+                    Assert.Contains("质检卡片1", ToolsTests.Find<ComboBox>(form, "CardStyle").Items.Cast<string>());
+                    paperBox.Text = "质检卡片";
+                    ToolsTests.Find<TextBox>(form, "CardLayout").Text = "2x3 0x0";
+                    ToolsTests.Find<TextBox>(form, "CompanyInfo").Text = "示例公司\r\n电话: 1300";
+                    ToolsTests.Find<Button>(form, "btnOK").PerformClick();
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+                Assert.Equal(new[] { "质检卡片", "2x3 0x0", "示例公司\r\n电话: 1300" }, new[] { PrintSetup.PaperName, PrintSetup.CardLayout, PrintSetup.CompanyInfo });
+                // as at the next start
+                PrintSetup.PaperName = PrintSetup.CardLayout = PrintSetup.CompanyInfo = "x";
+                PrintSetup.ReadSetup();
+                Assert.Equal(new[] { "质检卡片", "2x3 0x0", "示例公司\r\n电话: 1300" }, new[] { PrintSetup.PaperName, PrintSetup.CardLayout, PrintSetup.CompanyInfo });
+            }
+            finally
+            {
+                PrintSetup.PaperName = paper;
+                PrintSetup.CardLayout = layout;
+                PrintSetup.CompanyInfo = company;
+                if (before == null) System.IO.File.Delete(file);
+                else System.IO.File.WriteAllBytes(file, before);
+            }
+        }
+
+        [Fact]
         public void CoverSampleDataComesFromTheOpenUnitsPlaceInTheTree()
         {
             DgvGJ grid = new DgvGJ();
