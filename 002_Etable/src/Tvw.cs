@@ -547,7 +547,6 @@ namespace Etable
         /// <param name="node">期望添加节点</param>
         private void TvwTreeviewAdd(TreeNode SelectedNode, TreeNode node)
         {
-            int iLevel;
             string sPath;
             // If the grid has unsaved changes, the user is asked to save them first; otherwise
             // they would be written under the new node.
@@ -557,7 +556,6 @@ namespace Etable
                 if (rtn0 == DialogResult.Yes) E_Table.Save(sBookstructure + dgv1.e_Table.FileTree.Replace("_", "\\") + ".UNIDATA", dgv1.e_Table, dgv1, "");
             }
             (SelectedNode == null ? Nodes : SelectedNode.Nodes).Add(node);
-            iLevel = node.Level;              //新节点层次
             // sPath prefixes the unit file with the names of the new node and all its ancestors.
             sRoot = "";
             GetNodePath(this, node);

@@ -138,19 +138,12 @@ namespace Etable.Tests
             {
                 OpenUnit(f, unit);
                 List<string> boxes = new List<string>();
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
-                t.Tick += (s, e) =>
+                ToolsTests.Answering(() => typeof(Tvw).GetMethod("tvwMY_MouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(f.tvw, new object[] { f.tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("打印构造图")) }), box =>
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList())
-                    {
-                        boxes.Add(box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box) as string ?? box.GetType().Name);
-                        box.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                t.Start();
-                typeof(Tvw).GetMethod("tvwMY_MouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(f.tvw, new object[] { f.tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("打印构造图")) });
-                t.Dispose();
+                    boxes.Add(box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box) as string);
+                    return DialogResult.Cancel;
+                });
                 Assert.Equal(new[] { "当前构件单元没有构造图" }, boxes);
             }
         }
