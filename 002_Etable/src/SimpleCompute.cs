@@ -293,10 +293,10 @@ public class SimpleCompute : Form
     {
       //现在这行的索引
       int p = dgvGJ1.CurrentRow.Index;
-      // For unequal connection, the length is looked up from the current row's 规格 with the
+      // For unequal connection, the length is looked up from the current row's file name with the
       // chosen coefficient.
-      if (dgvGJ1[Form_zh.zh["配点"], p].Value != null)
-        txtConnectLength.Text = Dgv.GetLae_Lie(cboSteelLevel.Text, cboConcrete.Text, dgvGJ1[Form_zh.zh["配点"], p].Value?.ToString()??"", (float)Dgv.TextToNum(cboConnectCoefficient.Text, 0)) + "";   //连接长度
+      if (dgvGJ1["h_文件名", p].Value != null)
+        txtConnectLength.Text = Dgv.GetLae_Lie(cboSteelLevel.Text, cboConcrete.Text, dgvGJ1["h_文件名", p].Value?.ToString()??"", (float)Dgv.TextToNum(cboConnectCoefficient.Text, 0)) + "";   //连接长度
     }
   }
 
@@ -331,8 +331,8 @@ public class SimpleCompute : Form
         return;
       }
       // 当前角钢的长度.
-      string cjd = dgvGJ1["Length", p1].Value?.ToString()??"";
-      bool is_dj = Regex.IsMatch(dgvGJ1["Length", p1].Value?.ToString() ?? "", "@dj");
+      string cjd = dgvGJ1["h_文件名", p1].Value?.ToString()??"";
+      bool is_dj = Regex.IsMatch(dgvGJ1["h_文件名", p1].Value?.ToString() ?? "", "@dj");
       if (chkReplaceRule.Checked && cjd.Contains("~") && is_dj)
       {
 
@@ -409,7 +409,7 @@ public class SimpleCompute : Form
         if (is_xfwlj)
         {
           dgvGJ1.SaveTemp(0);
-          string[] ljcd1 = dgvGJ1["Length", p1].Value.ToString().Split('*');
+          string[] ljcd1 = dgvGJ1["h_文件名", p1].Value.ToString().Split('*');
           string ljcd2 = "";
           if (ljcd1.Length > 1) ljcd2 = "+" + ljcd1[1];
           dgvGJ1.Rows.Insert(p1 + 1, whole_area.Count);
@@ -423,7 +423,7 @@ public class SimpleCompute : Form
             dgvGJ1[Form_zh.zh["字段2"], currpos].Value = JTU.WriteData(vv1);
             dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
             dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
-            dgvGJ1["Length", currpos].Value = yynumber + ljcd2;
+            dgvGJ1["h_文件名", currpos].Value = yynumber + ljcd2;
             dgvGJ1[Form_zh.zh["补棒"], currpos].Value = (vv[1] as string) + "+" + bzxx;
             dgvGJ1.Length_WeightCompute(currpos, 0, true);
           }
@@ -508,7 +508,7 @@ public class SimpleCompute : Form
       lblTip.Text = "";   //安全提示
       //现在这行的索引
       int p = dgvGJ1.CurrentRow.Index;
-      string dandui = dgvGJ1["Length", p].Value?.ToString()??"";
+      string dandui = dgvGJ1["h_文件名", p].Value?.ToString()??"";
       string dandui2 = replaceTable[dandui]?.ToString()??"";
       if (dandui2 == "")
       {
@@ -516,12 +516,12 @@ public class SimpleCompute : Form
         // loop ends with the success tip.
         for (int i = p + 1; i < dgvGJ1.RowCount - 1; i++)
         {
-          if ((replaceTable[dgvGJ1["Length", i].Value?.ToString()??""]?.ToString()??"") != "")
+          if ((replaceTable[dgvGJ1["h_文件名", i].Value?.ToString()??""]?.ToString()??"") != "")
           {
             //当前单元格
             dgvGJ1.CurrentCell = dgvGJ1[0, i];
             p = dgvGJ1.CurrentRow.Index;
-            dandui = dgvGJ1["Length", p].Value?.ToString()??"";
+            dandui = dgvGJ1["h_文件名", p].Value?.ToString()??"";
             dandui2 = replaceTable[dandui]?.ToString()??"";
             break;
           }
@@ -557,12 +557,12 @@ public class SimpleCompute : Form
       dgvGJ1.CopyRows();  //复制一行
       dgvGJ1.InsertCopyRows();   //插入复制行
       //替换右键行的角钢文件名.上组显示色
-      dgvGJ1["Length", p].Value = dandui;   //替换当前角钢文件名
+      dgvGJ1["h_文件名", p].Value = dandui;   //替换当前角钢文件名
       dgvGJ1[Form_zh.zh["根数"], p].Value = hh[0];    //计算合并件数
       dgvGJ1.WeightCompute(p, false);
       //替换复制行的角钢文件名.
       dgvGJ1[Form_zh.zh["根数"], p + 1].Value = hh[1];
-      dgvGJ1["Length", p + 1].Value = dandui2;   //替换下面行的角钢文件名
+      dgvGJ1["h_文件名", p + 1].Value = dandui2;   //替换下面行的角钢文件名
       dgvGJ1[Form_zh.zh["补棒"], p + 1].Value = "";
       dgvGJ1.WeightCompute(p + 1, false);
       //当前单元格

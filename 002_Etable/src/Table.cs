@@ -283,12 +283,12 @@ namespace Etable
             int[] width = StrToIntArray(setup.ColumnWidthsStr);
             // A saved list is used only when its text is long enough and it has one entry per
             // column. Otherwise the built-in widths replace it as a whole.
-            if (setup.ColumnWidthsStr.Length < 36 || width.Length != len) width = new int[] { 100, 190, 50, 45, 80, 55, 50, 60, 160, 60, 60, 60, 60, 60, 60, 60, 60, 60 };
+            if (setup.ColumnWidthsStr.Length < 36 || width.Length != len) width = new int[] { 100, 190, 50, 45, 80, 55, 50, 60, 160, 60, 60, 60, 60, 60, 60, 60, 60, 60, 60 };
             int[] display = StrToIntArray(setup.ColumnDisplayIndexsStr);
             // Display indexes fall back to the built-in order under the same rule.
-            if (setup.ColumnDisplayIndexsStr.Length < 25 || display.Length != len) display = new int[] { 0, 3, 1, 2, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 };
+            if (setup.ColumnDisplayIndexsStr.Length < 25 || display.Length != len) display = new int[] { 0, 3, 1, 2, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18 };
             int[] vis = StrToIntArray(setup.ColumnVisiblesStr);
-            if (setup.ColumnWidthsStr.Length < 36 || vis.Length != len) vis = new int[] { 1, 1, 2, 1, 1, 1, 1, 1, 1, 2, 0, 0, 0, 0, 0, 0, 0, 0 };
+            if (setup.ColumnWidthsStr.Length < 36 || vis.Length != len) vis = new int[] { 1, 1, 2, 1, 1, 1, 1, 1, 1, 2, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
             for (int i = 0; i < len; i++)
             {
                 // Each array is indexed by column position, so all three must hold len entries.

@@ -302,29 +302,30 @@ namespace Etable.Tests
         }
 
         [Fact]
-        public void CalculatorSplitsTheCountOfARowWhoseLengthIsAKeyOfTheReplacementTable()
+        public void CalculatorSplitsTheCountOfARowWhoseFileNameIsAKeyOfTheReplacementTable()
         {
             Table.setup.SplitChange = "@36=@45";
-            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "6", null }, new object[] { "KL2", "C20", "31203", "2", null }));
-            g["Length", 0].Value = "@36";
-            g["Length", 1].Value = "3000";
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "8", Bar("3000") }, new object[] { "KL2", "C20", "31203", "2", Bar("3000") }));
+            g["h_文件名", 0].Value = "@36";
+            g["h_文件名", 1].Value = "3000";
             g.CurrentCell = g[0, 0];
             SimpleCompute f = Calculator(g);
 
             List<string> asked = Answering(() => Click(f, "tabSplit", "btnMergeFind"), d => DialogResult.OK);
 
             Assert.Equal(new[] { "询问" }, asked);
-            Assert.Equal(new[] { "@36", "@45", "3000" }, Enumerable.Range(0, 3).Select(r => g["Length", r].Value?.ToString()));
-            Assert.Equal(new[] { "3", "3", "2" }, Enumerable.Range(0, 3).Select(r => g[Count, r].Value?.ToString()));
+            Assert.Equal(new[] { "@36", "@45", "3000" }, Enumerable.Range(0, 3).Select(r => g["h_文件名", r].Value?.ToString()));
+            Assert.Equal(new[] { "4", "4", "2" }, Enumerable.Range(0, 3).Select(r => g[Count, r].Value?.ToString()));
         }
 
         [Fact]
-        public void CalculatorSplitsAnOverlongBarAtTheCutAnglesOfItsRow()
+        public void CalculatorSplitsAnOverlongBarAtTheCutAnglesOfItsRowAndSkipsAShortOne()
         {
-            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("20000") }));
-            g["Length", 0].Value = "20000";
-            g["h_正面角度", 0].Value = "45";
-            g["h_反面角度", 0].Value = "30";
+            DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("8000") }, new object[] { "KL2", "C25", "31203", "4", Bar("21000") }));
+            g["h_文件名", 0].Value = "8000";
+            g["h_文件名", 1].Value = "21000";
+            g["h_正面角度", 1].Value = "45";
+            g["h_反面角度", 1].Value = "30";
             g.CurrentCell = g[0, 0];
             SimpleCompute f = Calculator(g);
             Find<ComboBox>(f, "cboStartLength").Text = "9000";
@@ -332,9 +333,13 @@ namespace Etable.Tests
             Find<TextBox>(f, "txtConnectLength").Text = "500";
 
             Click(f, "tabSplit", "btnSplit");
+            Assert.EndsWith("计算长度太短了，该行不能拆分", Find<Label>(f, "lblTip").Text);
+            Assert.Equal(new[] { "8000" }, JTU.ReadData(g[Shape, 0].Value, 0, 0, 190, 45).GetCD());
+            Assert.Equal(1, g.CurrentRow.Index);
 
-            Assert.Equal(new[] { "9000" }, JTU.ReadData(g[Shape, 0].Value, 0, 0, 190, 45).GetCD());
-            Assert.StartsWith("45°/30°", g[Form_zh.zh["补棒"], 0].Value.ToString());
+            Click(f, "tabSplit", "btnSplit");
+            Assert.Equal(new[] { "9000" }, JTU.ReadData(g[Shape, 1].Value, 0, 0, 190, 45).GetCD());
+            Assert.StartsWith("45°/30°", g[Form_zh.zh["补棒"], 1].Value.ToString());
         }
 
         static void ClickMenu(Dgv g, int row, int column, string item)
