@@ -302,14 +302,19 @@ namespace Etable.Tests
         }
 
         [Fact]
-        public void CalculatorSplitsTheCountOfARowWhoseFileNameIsAKeyOfTheReplacementTable()
+        public void CalculatorLooksUpTheLapOfARowsFileNameAndSplitsItsCountByTheReplacementTable()
         {
             Table.setup.SplitChange = "@36=@45";
             DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "8", Bar("3000") }, new object[] { "KL2", "C20", "31203", "2", Bar("3000") }));
             g["h_文件名", 0].Value = "@36";
             g["h_文件名", 1].Value = "3000";
+            g.e_Table.FpyAp = "HRB400/500";
+            g.e_Table.ConcreteStrength = "C30~40";
             g.CurrentCell = g[0, 0];
             SimpleCompute f = Calculator(g);
+
+            Find<ComboBox>(f, "cboConnectStyle").SelectedItem = "不等长连接";
+            Assert.Equal("1980", Find<TextBox>(f, "txtConnectLength").Text);
 
             List<string> asked = Answering(() => Click(f, "tabSplit", "btnMergeFind"), d => DialogResult.OK);
 
