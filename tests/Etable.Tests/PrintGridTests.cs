@@ -23,9 +23,7 @@ namespace Etable.Tests
 
         public PrintGridTests()
         {
-            DgvGJ.columnProps = Form_zh.DgvGJColumns();
-            Table.setup = new TableSetup();
-            Table.ReadSetup(Path.Combine(Path.GetTempPath(), "etable-none-" + Guid.NewGuid().ToString("N") + ".txt"));
+            ToolsTests.HostSetup();
         }
 
         public void Dispose()

@@ -344,7 +344,7 @@ namespace Etable.Tests
 
             Click(f, "tabSplit", "btnSplit");
             Assert.Equal(new[] { "9000" }, JTU.ReadData(g[Shape, 1].Value, 0, 0, 190, 45).GetCD());
-            Assert.StartsWith("45°/30°", g[Form_zh.zh["补棒"], 1].Value.ToString());
+            Assert.StartsWith("45°/30°", g[Remark, 1].Value.ToString());
         }
 
         static void ClickMenu(Dgv g, int row, int column, string item)
