@@ -180,6 +180,7 @@ namespace DrawShape
             //如果字号变了，就修改文字字体
             if (font.Size != FontSize)
             {
+                font.Dispose();
                 font = new Font("宋体", FontSize);
             }
 
@@ -243,7 +244,7 @@ namespace DrawShape
                     //沿线的
                     if (mDashLine == 1)
                     {
-                        for (int j = 0; j < mVertexs.Length; j++)
+                        for (int j = 0; j < mVertexs.Length - 1; j++)
                         {
                             if (mVertexs[j].JieTous.Count > 1)
                             {
@@ -969,7 +970,7 @@ namespace DrawShape
                     else if (l_index == 1)
                     {
                         mVertexs[l_index].Angle = GetAngle(l_index);
-                        mVertexs[l_index - 1].Angle = GetAngle(l_index + 1);
+                        mVertexs[l_index + 1].Angle = GetAngle(l_index + 1);
                     }
                     else if (l_index == mVertexs.Length - 2)
                     {
@@ -1148,7 +1149,7 @@ namespace DrawShape
                             var ttt = mVertexs[i].length;
                             // Plain input (not starting with a letter or space and with no plus
                             // sign) on the first or last segment may carry joint codes at its
-                            // ends. getTS splits it into runs, and a leading length run or a
+                            // ends. getTS splits it into runs, and a leading code run or a
                             // trailing code run is turned into the end joint, with only the length
                             // part kept as the label.
                             if (!(reg.Match(textMark.Text).Success) && textMark.Text.IndexOf("+") == -1 && textMark.Text.IndexOf("＋") == -1)//d首
@@ -1160,7 +1161,7 @@ namespace DrawShape
                                     if (i == 0 && i == mVertexs.Length - 2)
                                     {
                                         string[] strs = list[0];
-                                        if (strs[0] == "_")//必有
+                                        if (strs[0] == "*")
                                         {
                                             string strJieTou = strs[1];
                                             if (Enum.IsDefined(typeof(JtType), strJieTou))
@@ -1181,7 +1182,7 @@ namespace DrawShape
                                             {
                                                 textMark.Text = list[1][1].ToString();
                                             }
-                                        }//必有
+                                        }
                                         if (list.Count - 1 > 0)
                                         {
                                             string[] strs2 = list[list.Count - 1];
@@ -1212,7 +1213,7 @@ namespace DrawShape
                                     else if (i == 0)//第一个位置
                                     {
                                         string[] strs = list[0];
-                                        if (strs[0] == "_")
+                                        if (strs[0] == "*")
                                         {
                                             string strJieTou = strs[1];
                                             if (Enum.IsDefined(typeof(JtType), strJieTou))
@@ -1324,10 +1325,12 @@ namespace DrawShape
                         {
                             string s1 = textMark.Text;
                             // A trailing degree sign is stripped before parsing. Any other
-                            // non-numeric text makes int.Parse throw.
+                            // non-numeric text leaves the angle unchanged.
                             if (s1.Contains("°"))
                                 s1 = s1.Substring(0, s1.Length - 1);
-                            mVertexs[mk.Item2].Angle = int.Parse(s1);
+                            int angle;
+                            if (int.TryParse(s1, out angle))
+                                mVertexs[mk.Item2].Angle = angle;
                         }
                     }
                     //设置开始端和终点端处理
@@ -1780,9 +1783,9 @@ namespace DrawShape
                     }
                 }
             }
-            // A −1 on the diagonal means a mirror, which reverses winding. Hook signs are negated
+            // A negative determinant means a mirror, which reverses winding. Hook signs are negated
             // so hooks keep bending to the same side of the bar.
-            if (ff[0] == -1 || ff[3] == -1)
+            if (ff[0] * ff[3] - ff[1] * ff[2] < 0)
             {
                 if (mStartType != 0)
                     mStartType = (sbyte)-mStartType;
@@ -2796,8 +2799,7 @@ namespace DrawShape
 
         /// <summary>
         /// Parses hook text, optionally with a label line before a newline. −90 means right-angle
-        /// (3), −135 square (2), −180 ray (1). Since these literals contain "-", the result is
-        /// always negated.
+        /// (3), −135 square (2), −180 ray (1). The same angles without "-" give the negated type.
         /// </summary>
         public static sbyte getDuanbuType(string s, ref string cd)
         {
@@ -2810,6 +2812,8 @@ namespace DrawShape
             string xx = s;
             if (s.IndexOf("°") != -1)
                 xx = s.Replace("°", "");
+            if (s.IndexOf("-") == -1)
+                xx = "-" + xx;
             if (xx == "-90")
             {
                 ret = 3;
@@ -2828,7 +2832,7 @@ namespace DrawShape
                 if (cd == "")
                     cd = "F";
             }
-            if (s.IndexOf("-") != -1)
+            if (s.IndexOf("-") == -1)
                 ret = (sbyte)(-1 * ret);
             return ret;
         }
@@ -2933,6 +2937,7 @@ namespace DrawShape
                 //绘制十字
                 g.DrawLine(pen, -size, 0, size, 0);
                 g.DrawLine(pen, 0, -size, 0, size);
+                pen.Dispose();
             }
         }
     }

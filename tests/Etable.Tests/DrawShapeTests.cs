@@ -127,6 +127,13 @@ namespace Etable.Tests
             arc.MoveGrip(mid, 25 - mid.Position.X, -25 - mid.Position.Y);
             Assert.Equal(45, Math.Abs(arc.mVertexs[0].Bulge));
             Assert.True(Math.Abs(mid.MidPoint.X - 25) < 0.5 && Math.Abs(mid.MidPoint.Y + 25) < 0.5);
+
+            // 拖动第二个顶点：重算它与下一个顶点的角度，首点不变
+            SteelShape zig = new SteelShape(new[] { V(0, 0, 0, ""), V(50, 0, 0, ""), V(50, 50, 0, ""), V(100, 50, 0, "") }, 0, 0);
+            grips.Clear();
+            zig.GetGrip(grips);
+            zig.MoveGrip(grips.First(g => Equals(g.Sign, 1)), 0, -50);
+            Assert.Equal((0, zig.GetAngle(1), zig.GetAngle(2)), (zig.mVertexs[0].Angle, zig.mVertexs[1].Angle, zig.mVertexs[2].Angle));
         }
 
         [Fact]
@@ -167,6 +174,33 @@ namespace Etable.Tests
             Render(s, out dc).Dispose();
             Assert.Equal("B", s.mVertexs[0].JieTous.Last().Type);
             Assert.Equal(new[] { "1000", "1000", "2000", "2400" }, dc.TextMarks.Where(m => m.Mark is Tuple<int, int> t && t.Item1 == 1).Select(m => m.Text));
+        }
+
+        [Fact]
+        public void TypedLabelKeepsItsLengthAndAnAngleMustBeANumber()
+        {
+            SteelShape s = Sample();
+            DrawContext dc;
+            Render(s, out dc).Dispose();
+            TextMark first = dc.TextMarks.First(m => Equals(m.Mark, Tuple.Create(1, 0)));
+            first.Text = "2500A";
+            s.SetTextMark(first);
+            Assert.Equal("2500A", s.mVertexs[0].length.DisplayText);
+
+            s.mVertexs[1].Angle = 90;
+            s.SetTextMark(new TextMark("abc°", new PointF(), 0, 0, 9, Color.Black, Tuple.Create(3, 1)));
+            Assert.Equal(90, s.mVertexs[1].Angle);
+        }
+
+        [Fact]
+        public void DashAlongTheBarDrawsAfterItsSplitIsDeleted()
+        {
+            SteelShape s = Sample();
+            s.ToggleDashMode(true);
+            s.delSelectedJoint(Tuple.Create(2, 0, 1));
+            DrawContext dc;
+            Render(s, out dc).Dispose();
+            Assert.Equal((byte)1, s.mDashLine);
         }
     }
 }

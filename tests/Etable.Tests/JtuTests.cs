@@ -74,7 +74,7 @@ namespace Etable.Tests
             byte[] library = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "L1", "L2", "L3" }, null, null));
             JTU j = CreateJtu.CreateFromJTK(library, new[] { "2500", "-300" }, new[] { "90", "-135", "", "U" }, new[] { "", "L=5000" });
             Assert.Equal(new[] { "2500", "-300", "L3" }, j.GetCD());
-            Assert.Equal(new[] { "R,-90", "2500,-135", "-300,-90", "L3,U" }, j.GetBJJG().Split(';'));
+            Assert.Equal(new[] { "R,90", "2500,-135", "-300,-90", "L3,U" }, j.GetBJJG().Split(';'));
 
             using (Bitmap bmp = new Bitmap(190, 60))
             using (Graphics g = Graphics.FromImage(bmp))
@@ -158,8 +158,8 @@ namespace Etable.Tests
             JTU[] pieces = plain.Cast<object[]>().Select(p => (JTU)p[0]).ToArray();
             Assert.Equal(new[] { "9000", "9000", "2000" }, pieces.Select(p => p.GetCD()[0]));
             // 弯钩只留在整根钢筋的两端，拆口处是连接节头
-            Assert.Equal("F,180;9000,-", pieces[0].GetBJJG());
-            Assert.Equal("0,-;2000,180;F,0", pieces[2].GetBJJG());
+            Assert.Equal("F,-180;9000,-", pieces[0].GetBJJG());
+            Assert.Equal("0,-;2000,-180;F,0", pieces[2].GetBJJG());
 
             Assert.Equal(new[] { 9500, 9500, 2000 }, Lengths(c.JDJS(bar, 9000, 9000, "正", 500, 45, 30, false, true)));
             Assert.Equal(new[] { 9000, 9000, 3000 }, Lengths(c.JDJS(bar, 9000, 9000, "正", 500, 0, 0, false, false)));
