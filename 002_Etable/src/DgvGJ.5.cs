@@ -11,6 +11,7 @@ using System.IO.Pipes;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -372,6 +373,7 @@ namespace Etable
 					{
 						namedPipeServerStream.WaitForConnection();
 						BinaryFormatter binaryFormatter = new BinaryFormatter();
+						binaryFormatter.Binder = new DgvGJ.PipeBinder();
 						DgvGJ.inout_arrL = (IList)binaryFormatter.Deserialize(namedPipeServerStream);
 					}
 					this.Invoke(new MethodInvoker(this.Receive));
@@ -380,6 +382,25 @@ namespace Etable
 				{
 					MessageBox.Show(ex.Message + Pub.t(39684) + MethodBase.GetCurrentMethod().DeclaringType.FullName + Pub.t(39690) + MethodBase.GetCurrentMethod().Name);
 				}
+			}
+		}
+
+		/// <summary>
+		/// The classes a pipe message holds (Receive, ArrayListToDetailTable, RowData.GetRowData); strings,
+		/// numbers and their arrays are read without a binder. Any other class is refused.
+		/// </summary>
+		private sealed class PipeBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				foreach (Type type in new Type[] { typeof(ArrayList), typeof(Hashtable), typeof(Bitmap) })
+				{
+					if (type.FullName == typeName && type.Assembly.GetName().Name == new AssemblyName(assemblyName).Name)
+					{
+						return type;
+					}
+				}
+				throw new SerializationException(typeName);
 			}
 		}
 
