@@ -229,7 +229,7 @@ namespace Etable
 					}
 				}
 				catch (System.Exception e) {
-					MessageBox.Show(Rows[i].HeaderCell.Value?.ToString()+"\r\n"+e.Message+"\r\n\r\n"+System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName+"\r\n"+System.Reflection.MethodBase.GetCurrentMethod().Name);
+					MessageBox.Show(Rows[RowCount-2].HeaderCell.Value?.ToString()+"\r\n"+e.Message+"\r\n\r\n"+System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName+"\r\n"+System.Reflection.MethodBase.GetCurrentMethod().Name);
 				}
 				
 			}
@@ -336,7 +336,7 @@ namespace Etable
 				if(Gs.Count>0)
 				{
 					List<GJData> nGs=MergeGJData(Gs);
-					nGs[0].GJMC=GJH;
+					nGs[0].GJMC=GJH+QJ;
 					result.Add(nGs);
 				}
 					
@@ -356,7 +356,7 @@ namespace Etable
 			{
 				// Sorting places mergeable bars next to each other, so only neighbours are
 				// compared below.
-				gjs=gJDatas.OrderBy(r=>r.GJLX).ThenByDescending(r=>r.BZ[0]).ThenBy(r=>r.BZ.Length>0?r.BZ:r.BJJG).ThenBy(r=>r.XLCD).ThenBy(r=>r.GJJT).ToList();
+				gjs=gJDatas.OrderBy(r=>r.GJLX).ThenByDescending(r=>r.BZ.FirstOrDefault()).ThenBy(r=>r.BZ.Length>0?r.BZ:r.BJJG).ThenBy(r=>r.XLCD).ThenBy(r=>r.GJJT==null?"":Convert.ToBase64String(r.GJJT)).ToList();
 			}
 			else
 			{

@@ -327,13 +327,13 @@ namespace Etable
                 // For input such as "A8[A6]*2" the groups are "A8", "A6" and "*2". The third group
                 // keeps the asterisk. Only the first match is used. Text that does not match
                 // leaves GJFHChangeArr unchanged.
-                string pattern = @"(?<0>[\d\w]+)\[(?<1>[\d\w]+)\](?<2>\*\d+)";
+                string pattern = @"(?<1>[\d\w]+)\[(?<2>[\d\w]+)\](?<3>\*\d+)";
                 if (Regex.IsMatch(str, pattern))
                 {
                     Match m = Regex.Match(str, pattern);
-                    TableSetup.GJFHChangeArr[0] = m.Groups["0"].Value;
-                    TableSetup.GJFHChangeArr[1] = m.Groups["1"].Value;
-                    TableSetup.GJFHChangeArr[2] = m.Groups["2"].Value;
+                    TableSetup.GJFHChangeArr[0] = m.Groups["1"].Value;
+                    TableSetup.GJFHChangeArr[1] = m.Groups["2"].Value;
+                    TableSetup.GJFHChangeArr[2] = m.Groups["3"].Value;
                 }
             }
         }

@@ -60,6 +60,11 @@ namespace Etable.Tests
             Assert.Equal("33", TableSetup.LaeTable[3][4]);
             Assert.Equal(210, DgvGJ.columnProps[1].Width);
             Assert.Equal("8200", Table.setup.has_yccd["016"]);
+
+            // The special stirrup text, as the settings dialog passes it on.
+            Table.GJFHChangeArr("A8[A6]*2");
+            Assert.Equal(new[] { "A8", "A6", "*2" }, TableSetup.GJFHChangeArr);
+            TableSetup.GJFHChangeArr = new[] { "", "", "" };
         }
 
         static E_Table SampleTable()

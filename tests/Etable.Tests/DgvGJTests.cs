@@ -192,6 +192,16 @@ namespace Etable.Tests
         }
 
         [Fact]
+        public void MergeByLayerTakesBarsWithoutARemark()
+        {
+            Table.setup.MergeMode = "按层";
+            DgvGJ from = Grid(new[] { "KL1", "1", "C12", "31203", "4", "3000" }, new[] { "KL1", "2", "C12", "31203", "5", "3000" });
+            DgvGJ to = Grid();
+            to.MergeSameData(from.DgvGJToDataTable());
+            Assert.Equal(new[] { "9" }, Column(to, Count));
+        }
+
+        [Fact]
         public void DrawReportsTheSizeOfAStoredShapeAndDrawsItThere()
         {
             byte[] data = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "3000", "1200" }, null, null));
