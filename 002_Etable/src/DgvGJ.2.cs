@@ -16,7 +16,7 @@ namespace Etable
             // more than one character. Every other case falls through to a plain text write below.
             if (this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30202), RRvJY7gr98].Value is byte[] && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30214), RRvJY7gr98].Value?.ToString().Length > 1)
             {
-                XTHPHBtuLm(intCurrentRow);
+                XTHPHBtuLm(RRvJY7gr98);
                 string str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30226);
                 // The text needs more than two characters, and a leading marker means the rest is
                 // treated as an expression and replaced by its evaluated result before anything
@@ -86,7 +86,7 @@ namespace Etable
         public void ToDgv(DrawShape.JTU jtu,int n)
         {
             int num = 0;
-            if(CurrentRow != null)num = CurrentRow.Index;
+            if(RRvJY7gr98 > -1)num = RRvJY7gr98;
             // Only a row with an empty code cell gets a code here. An empty sketch code is
             // replaced by a default, and any length other than 5 is rejected with no change to the
             // row.
@@ -271,7 +271,11 @@ namespace Etable
                             this.tex.BackColor = Color.White;
                             // The font size is multiplied by the grid zoom so the edit box matches
                             // the scaled drawing of the row.
+                            Font font = this.tex.Font;
                             this.tex.Font = new Font(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31158), (float)rowProp.FontSize * Dgv.fZoom);
+                            // The font of the last click is released; the grid's own, which the box
+                            // shows until it has one, is kept.
+                            if (font != this.Font) font.Dispose();
                             if (rowProp.FontAlign == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31166))
                             {
                                 this.tex.TextAlign = HorizontalAlignment.Left;

@@ -18,7 +18,7 @@ namespace Etable
 		/// directly; Hashtable, ArrayList and string[] items are parsed into RowData and written as
 		/// a bar row. A combined two-size entry takes two rows. With curRow == -1 rows are
 		/// appended; otherwise they overwrite from curRow onward, and those rows must already
-		/// exist.
+		/// exist (one per item; the second row of a two-size entry is inserted).
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ArrayListToDetailTable(IList arrL, int curRow, string fjsj = "")
@@ -194,7 +194,17 @@ namespace Etable
 								// so no extra row is added.
 								break;
 							}
-							base.Rows.Add();
+							if (curRow == -1)
+							{
+								base.Rows.Add();
+							}
+							else
+							{
+								// Overwriting: the second bar gets a row of its own below the
+								// first, and the later items move down one row.
+								base.Rows.Insert(rowIndex + 1, 1);
+								curRow++;
+							}
 							rowIndex++;
 						}
 						if (rowData.ZD != null && rowData.ZD.Length > 1)

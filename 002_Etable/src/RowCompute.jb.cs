@@ -184,7 +184,7 @@ namespace Etable
             // A non-zero second end marks a tapered bar: its weight uses the mean of both ends.
             if (array[1] > 0.0)
             {
-                if (rootCount > 2)
+                if (rootCount > 1)
                     Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1) * (double)dwxs), 1);
 
                 // From here on, slot 0 holds the mean length. For example, (1000 + 1300) / 2 =

@@ -98,7 +98,7 @@ namespace Etable
 						// Assigned directly because Convert.ChangeType needs IConvertible, which
 						// byte[] does not implement.
 						if (de.Key.ToString() == "Tu1" && de.Value is byte[])
-							Tu1 = (byte[])de.Value;
+							rowData.Tu1 = (byte[])de.Value;
 						else
 							pi.SetValue(rowData, Convert.ChangeType(de.Value, pi.PropertyType), null);
 						break;
