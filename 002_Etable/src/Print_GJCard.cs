@@ -189,7 +189,7 @@ namespace Etable
                 }
                 // The footer sits 230 units in from the right paper edge and 8 units below the top
                 // of the bottom margin.
-                e.Graphics.DrawString("序号:" + printDatas[currentPage].Page.ToString() + "/" + pageCount.ToString() + "   打印时间: " + time, new Font("微软雅黑", 9), solidBrush, paperWidth - 230, paperHeigh - intBottom + 8);
+                if (currentPage < printDatas.Count) e.Graphics.DrawString("序号:" + printDatas[currentPage].Page.ToString() + "/" + pageCount.ToString() + "   打印时间: " + time, new Font("微软雅黑", 9), solidBrush, paperWidth - 230, paperHeigh - intBottom + 8);
             }
 
             currentPage++;
@@ -275,8 +275,8 @@ namespace Etable
                         if (str5.Length > 1)
                         {
                             // Counts how many 9-unit characters fit between the colon and x = 200,
-                            // minus one. With num7 = 92 that is 108 / 9 - 1 = 11.
-                            int num8 = (200 - num7) / 9 - 1;
+                            // minus one, but at least one. With num7 = 92 that is 108 / 9 - 1 = 11.
+                            int num8 = Math.Max(1, (200 - num7) / 9 - 1);
                             if (str5.Length > num8)
                             {
                                 string[] strArray = str5.Split(new string[] { "（", "【", "(" }, StringSplitOptions.RemoveEmptyEntries);
@@ -756,7 +756,7 @@ namespace Etable
             else if (str == "##公司信息##" || str == "##长度##")
                 str = PrintSetup.CompanyInfo;
             else if (str == "##备注信息##")
-                str = Print_Base.dgv1[PrintSetup.printLog, row].Tag?.ToString() ?? "";
+                str = Print_Base.dgv1[PrintSetup.userName, row].Tag?.ToString() ?? "";
             else if (str.Contains("##尺寸##"))
                 str = str.Replace("##尺寸##", Print_Base.dgv1.Rows[row].HeaderCell.Value?.ToString() ?? "");
             else if (str.Contains("##产品名称##"))

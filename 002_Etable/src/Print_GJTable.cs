@@ -91,7 +91,7 @@ namespace Etable
 				int y_temp = paperTop;
 				// The title shows on page 1 always and on later pages only when PrintTitle is set;
 				// SetPagingBound reserves 129 rather than 44 units for the same case.
-				if (printDatas[currentPage].Page == 1 || PrintSetup.PrintTitle) y_temp = DrawTitle(e, y_temp);
+				if (currentPage >= printDatas.Count || printDatas[currentPage].Page == 1 || PrintSetup.PrintTitle) y_temp = DrawTitle(e, y_temp);
 
 				y_temp = DrawHeaderRow(e, y_temp);
 
@@ -145,8 +145,8 @@ namespace Etable
 								}
 								else
 								{
-									Bitmap temp = Dgv.Base64ToBitmap(yulan);
-									e.Graphics.DrawImage(temp, (paperWidth - temp.Width) / 2, y_temp + 1, temp.Width, temp.Height);
+									using (Bitmap temp = Dgv.Base64ToBitmap(yulan))
+										e.Graphics.DrawImage(temp, (paperWidth - temp.Width) / 2, y_temp + 1, temp.Width, temp.Height);
 								}
 							}
 							else if (yulan.Length > 0)
@@ -313,7 +313,7 @@ namespace Etable
 			{
 				if (icp[ci].Visible == 0 || icp[ci].Visible == 2) continue;
 				rect = new RectangleF(tem_left, outTop + 2, icp[ci].Width, heigh);
-				e.Graphics.DrawString(icp[ci].Text, new Font("宋体", 10.5f), solidBrush, rect, strFormat);
+				using (Font font = new Font("宋体", 10.5f)) e.Graphics.DrawString(icp[ci].Text, font, solidBrush, rect, strFormat);
 				e.Graphics.DrawLine(pen, tem_left, outTop, tem_left, outTop + heigh);
 				tem_left += icp[ci].Width;
 			}
@@ -367,10 +367,11 @@ namespace Etable
 				int outTop = 0;
 				if (printDatas.Count == 0 || PrintSetup.PrintTitle) outTop = paperTop + 129;
 				else outTop = paperTop + 44;
-				// Rows are capped at 935 units so that one row always fits on a single page.
-				if (dgv1.Rows[i].Height > 935)
+				// Rows are capped at 935 units, or at the room left below the title on a shorter
+				// paper, so that one row always fits on a single page.
+				if (dgv1.Rows[i].Height > Math.Min(935, paperHeigh - paperBottom - outTop))
 				{
-					dgv1.Rows[i].Height = 935;
+					dgv1.Rows[i].Height = Math.Min(935, paperHeigh - paperBottom - outTop);
 				}
 
 				PrintData tt = new PrintData();

@@ -32,7 +32,7 @@ namespace Etable
             // moveTop_.
             if (isPrint && moveLeft_ > 0) e.Graphics.TranslateTransform(-moveLeft_, -moveTop_);
 			//打印表头
-			e.Graphics.DrawString(B_dh + "  " + B_lc + "  " + B_lb, new Font("宋体", 16, FontStyle.Bold), solidBrush, new Point(e.PageBounds.Width / 2 - 10, paperTop), strFormat);
+			using (Font font = new Font("宋体", 16, FontStyle.Bold)) e.Graphics.DrawString(B_dh + "  " + B_lc + "  " + B_lb, font, solidBrush, new Point(e.PageBounds.Width / 2 - 10, paperTop), strFormat);
 
 			int left = paperLeft;
 			int yy = paperTop + 20;

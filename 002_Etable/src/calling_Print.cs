@@ -160,7 +160,7 @@ namespace Etable
                         {
                             // Pictures taller than 930 are shrunk to fit within 720 by 930 so a
                             // single picture fits on one A4 page.
-                            if (objImage.Height > 930) objImage = Dgv.ZoomPicture(objImage, 720, 930);  //做图片大小限制
+                            if (objImage.Height > 930) { Bitmap zoomed = Dgv.ZoomPicture(objImage, 720, 930); objImage.Dispose(); objImage = zoomed; }  //做图片大小限制
 
                             e.Graphics.DrawImage(objImage, (paperWidth - objImage.Width) / 2, DingB + 5, objImage.Width, objImage.Height);
                             HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
@@ -173,8 +173,10 @@ namespace Etable
                         ImageIndex += 1;
                         if (ImageIndex >= Print_GJ.list1.Count) break;
 
+                        objImage.Dispose();
                         objImage = Dgv.Base64ToBitmap(Print_GJ.list1[ImageIndex]);
                     } while (objImage.Height + DingB + 20 < paperHeigh - paperBottom); //新图片比页面还高时打印不出来
+                    objImage.Dispose();
                 }
 
 
@@ -431,7 +433,7 @@ namespace Etable
                 e.Graphics.DrawLine(pen, recordX + ColumnWidth[i], recordY, recordX + ColumnWidth[i], recordY + RowN);//每栏的竖线
                 recBounds = new Rectangle(recordX, recordY + 5, ColumnWidth[i], dgv.ColumnHeadersHeight);//每一列表头的大小限制
                 if (Regex.IsMatch(dgv.Columns[i].HeaderText, "主券|赠送券|号码|串号|生肖"))
-                    e.Graphics.DrawString(dgv.Columns[i].HeaderText, new Font(HeadFont.Name, HeadFont.Size * 0.9f, FontStyle.Regular), solidBrush, recBounds, strFormat);//表头的名字
+                    using (Font font = new Font(HeadFont.Name, HeadFont.Size * 0.9f, FontStyle.Regular)) e.Graphics.DrawString(dgv.Columns[i].HeaderText, font, solidBrush, recBounds, strFormat);//表头的名字
                 else e.Graphics.DrawString(dgv.Columns[i].HeaderText, HeadFont, solidBrush, recBounds, strFormat);//表头的名字
 
                 recordX += ColumnWidth[i];   //下一个表头宽度
@@ -502,7 +504,7 @@ namespace Etable
                                     twidth += thisTWidth;
                                 }
 
-                                e.Graphics.DrawString(T_Name[jt], new Font("黑体", (float)(twidth * bili > 3000 ? 10 : 9)), solidBrush, lxMove_R + twidth / 2, tagHight - 9 - 6 * (hy % 2), strFormat);
+                                using (Font font = new Font("黑体", (float)(twidth * bili > 3000 ? 10 : 9))) e.Graphics.DrawString(T_Name[jt], font, solidBrush, lxMove_R + twidth / 2, tagHight - 9 - 6 * (hy % 2), strFormat);
                                 // Labels of short parts (real length under 1300) alternate between
                                 // two heights 6 apart so neighbouring captions do not overlap;
                                 // long parts keep the current level.
@@ -521,7 +523,7 @@ namespace Etable
                         {
                             recBounds = new Rectangle(recordX, recordY, ColumnWidth[j], RowN);
                             if (Regex.IsMatch(dgv.Columns[j].HeaderText, "主券|赠送券|号码|串号|异常原因"))
-                                e.Graphics.DrawString(dgv[j, RowIndex].Value.ToString(), new Font(ColumnFonts[j].Name, ColumnFonts[j].Size * 0.9f, FontStyle.Regular), solidBrush, recBounds, strFormat);
+                                using (Font font = new Font(ColumnFonts[j].Name, ColumnFonts[j].Size * 0.9f, FontStyle.Regular)) e.Graphics.DrawString(dgv[j, RowIndex].Value.ToString(), font, solidBrush, recBounds, strFormat);
                             else e.Graphics.DrawString(dgv[j, RowIndex].Value.ToString(), ColumnFonts[j], solidBrush, recBounds, strFormat);
                         }
 

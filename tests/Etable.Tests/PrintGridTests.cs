@@ -17,6 +17,7 @@ namespace Etable.Tests
     public class PrintGridTests : IDisposable
     {
         readonly string paperName = PrintSetup.PaperName, cardStyle = PrintSetup.CardStyle, qrContent = PrintSetup.QR_CodeContent, cardLayout = PrintSetup.CardLayout;
+        readonly int paperWidth = PrintSetup.PaperWidth, paperHeight = PrintSetup.PaperHeight;
         readonly List<ColumnProp> columnProps = DgvGJ.columnProps;
         static readonly string Name = Form_zh.zh["名称"], Shape = Form_zh.zh["字段2"], Size = Form_zh.zh["配点"],
             Code = Form_zh.zh["切号"], Count = Form_zh.zh["根数"], Place = Form_zh.zh["全称"];
@@ -32,6 +33,8 @@ namespace Etable.Tests
             PrintSetup.CardStyle = cardStyle;
             PrintSetup.QR_CodeContent = qrContent;
             PrintSetup.CardLayout = cardLayout;
+            PrintSetup.PaperWidth = paperWidth;
+            PrintSetup.PaperHeight = paperHeight;
             DgvGJ.columnProps = columnProps;
             Table.setup = new TableSetup();
             Print_Base.dgv1 = null;
@@ -121,6 +124,36 @@ namespace Etable.Tests
             Assert.True(PrintTests.Ink(pages[0], job.intLeft + 10, top + 5, job.intRight - job.intLeft - 20, h - 10));
             top += h;
             Assert.False(PrintTests.Ink(pages[0], job.intLeft + 10, top + 3, 500, 40));
+        }
+
+        [Fact]
+        public void TableOfNoBarsOrOfABarTallerThanALandscapePagePrints()
+        {
+            // A unit with no bars: one page with its title and header row.
+            DgvGJ empty = new DgvGJ();
+            empty.CreateTable();
+            Print_Base.dgv1 = empty;
+            Assert.Single(PrintTests.Pages(new Print_GJTable()));
+
+            // On A4 landscape a bar of 800 is cut to the room below the title, on a page of its own.
+            PrintSetup.PaperWidth = 1169;
+            PrintSetup.PaperHeight = 827;
+            DgvGJ grid = Grid();
+            grid.Rows[2].Height = 800;
+            Print_Base.dgv1 = grid;
+            Print_GJTable job = new Print_GJTable();
+            Assert.True(System.Threading.Tasks.Task.Run(() => job.ExtractData()).Wait(10000));
+            Assert.Equal(new List<int> { 2 }, job.printDatas[1].Row);
+            Assert.Equal(3, PrintTests.Pages(job, false).Length);
+        }
+
+        [Fact]
+        public void CardFieldOfTheOrderNumberInBracketsShowsTheOrderNumber()
+        {
+            Print_Base.dgv1 = Grid();
+            Print_GJCard job = new Print_GJCard();
+            job.GetTitle();
+            Assert.Equal("单号<D-001>", job.zifubianliangjiexi("单号<##订单号##>", 1));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Windows.Forms;
 using DrawShape;
 using Xunit;
 
@@ -60,6 +61,30 @@ namespace Etable.Tests
 
             Assert.Single(pages);
             Assert.Equal(new List<int> { 0, 1 }, job.printDatas[0].Row);
+        }
+
+        [Fact]
+        public void InspectionCardOfALongNameShowsItsDensity()
+        {
+            string file = System.IO.Path.Combine(Application.StartupPath, "PrintGJ", "质检卡片1.lpt");
+            byte[] template = System.IO.File.ReadAllBytes(file);
+            try
+            {
+                // the remark field of the template also asks for the density (根数 here)
+                System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("\t##备注信息##", "\t##备注信息####密度含量##"));
+                DgvGJ g = ToolsTests.Grid("dgvGJ1", new object[] { "KL1框架梁上部通长筋第一排", "C25", "10100", "12", ToolsTests.Bar("3000") });
+                g["Buzzhu", 0].Value = "1";
+                g[PrintSetup.C_质检员, 0].Value = "张三";
+                Print_Base.dgv1 = g;
+                PrintSetup.PaperName = "质检卡片";
+                PrintSetup.CardStyle = "质检卡片1";
+                PrintSetup.QR_CodeContent = "Length";
+                Assert.Single(PrintTests.Pages(new Print_GJCard()));
+            }
+            finally
+            {
+                System.IO.File.WriteAllBytes(file, template);
+            }
         }
 
         [Fact]

@@ -197,6 +197,8 @@ namespace Etable.Tests
                 bool made = false;
                 Assert.Empty(ToolsTests.Answering(() => made = PrintSetup.SetExampleData("原价预算") && PrintSetup.SetExampleData("工程结算"), d => DialogResult.OK));
                 Assert.True(made);
+                // asked for a second time, the entries already there are kept
+                Assert.True(PrintSetup.SetExampleData("原价预算") && PrintSetup.SetExampleData("工程结算"));
                 Assert.Equal(new object[] { "D-1", "工程A", "1号楼", "》0", "审核人", "888888.88" }, new[] { "编码__CodeNumber", "编制__Editor",
                     "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.HasExampleData[k]));
             }
