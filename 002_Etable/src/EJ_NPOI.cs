@@ -126,6 +126,7 @@ namespace Etable
                                     Graphics graph = Graphics.FromImage(bm);
                                     graph.Clear(Color.Transparent);
                                     DgvGJ.Draw(graph, Convert.FromBase64String(st1.Substring(7)), 730, 0, 2, "", "", row_prop.RowH);
+                                    graph.Dispose();
                                 }
                                 else
                                 {
@@ -262,6 +263,7 @@ namespace Etable
             graphics.Clear(Color.White);
             jtu.DrawJT(graphics);
             Bitmap bmp = new Bitmap(img);
+            graphics.Dispose(); img.Dispose();
             bmp.MakeTransparent(Color.White);
             return bmp;
         }
@@ -435,7 +437,7 @@ namespace Etable
                 if (cellCount < 10 || rowCount < 4 || sheet.SheetName == "附件") continue;
                 E_Table et = new E_Table(); Hashtable ht = new Hashtable();
                 string txt = "";
-                for (int i = 0; i < cellCount; i++) if ((rowS.GetCell(i)?.StringCellValue ?? "").Contains("层名:"))
+                for (int i = 0; i < cellCount; i++) if ((rowS.GetCell(i)?.ToString() ?? "").Contains("层名:"))
                     { txt = rowS.GetCell(i).StringCellValue; break; }
                 if (txt == "") continue;
                 //==========================================从模板中获取表属性======================================
@@ -445,7 +447,7 @@ namespace Etable
                 int[] col_index = new int[title.Length];
                 for (int i = 0; i < title.Length - 2; i++)
                     for (int j = 0; j < cellCount; j++)
-                        if ((sheet.GetRow(2).GetCell(j)?.StringCellValue ?? "").Contains(title[i]))
+                        if ((sheet.GetRow(2).GetCell(j)?.ToString() ?? "").Contains(title[i]))
                         { col_index[i] = j; break; }
 
                 //从第三行开始读取.row0.1.2是 总标题行,属性行,表头行;row3是数据开始行
@@ -670,7 +672,7 @@ namespace Etable
                     {//如果第j列存在数据,则进行 判断
                         if ((sheet.GetRow(5).GetCell(j)?.ToString() ?? "") != "")
                         {
-                            if (sheet.GetRow(5).GetCell(j).StringCellValue.Contains(title[i]))
+                            if (sheet.GetRow(5).GetCell(j).ToString().Contains(title[i]))
                             { col_index[i] = j; break; }
                         }
                     }

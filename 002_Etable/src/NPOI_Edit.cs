@@ -104,9 +104,9 @@ namespace Etable
             // blank cells.
             if (value != "")
             {
-                // Numeric conversion here is tied to "English12n". Callers that pass "English12"
-                // get the English12 style with the value kept as text.
-                if (sty == "English12n") thisCell.SetCellValue(double.Parse(value));
+                // "English12n" and "English12" write the value as a number, so it must parse as
+                // one; the grid and table exports pass "English12" only for numeric text.
+                if (sty == "English12n" || sty == "English12") thisCell.SetCellValue(double.Parse(value));
                 else thisCell.SetCellValue(value);
             }
             StirCellStype(thisCell, sty);
@@ -202,10 +202,10 @@ namespace Etable
             string fPath = fileName.Substring(0, fileName.LastIndexOf('\\'));
             //缺的目录，自动创建
             if (!Directory.Exists(fPath)) Directory.CreateDirectory(fPath);
-            // FileMode.Create overwrites any existing file. If Write throws, the stream is never
-            // closed.
+            // FileMode.Create overwrites any existing file. The stream is closed even if Write
+            // throws.
             FileStream newxls = new FileStream(fileName, FileMode.Create);
-            myBook.Write(newxls); newxls.Close();
+            try { myBook.Write(newxls); } finally { newxls.Close(); }
         }
 
         /// <param name="fontN">字体:宋体</param>
@@ -452,10 +452,10 @@ namespace Etable
                 while (rows.MoveNext())
                 {
                     HSSFRow row = (HSSFRow)rows.Current;
-                    // 在表第一行创建空列，否则将会报超出索引的异常
-                    if (saveRowSignal == 0)
+                    // 在表第一行及更宽的行创建空列，否则将会报超出索引的异常
+                    if (saveRowSignal == 0 || row.LastCellNum > dataTable.Columns.Count)
                     {
-                        for (int j = 0; j < row.LastCellNum; j++)
+                        for (int j = dataTable.Columns.Count; j < row.LastCellNum; j++)
                         {
                             // This overload opens the file as HSSF only, so it only accepts the
                             // binary .xls format.
@@ -514,7 +514,7 @@ namespace Etable
                                     }
                                     catch
                                     {
-                                        dataRow[j] = cell.StringCellValue;
+                                        dataRow[j] = cell.CachedFormulaResultType == CellType.Error ? (object)cell.ErrorCellValue : cell.StringCellValue;
                                     }
                                     break;
 
@@ -692,7 +692,7 @@ namespace Etable
                                     if (cell.CellStyle.DataFormat == 177 || cell.CellStyle.DataFormat == 178 || cell.CellStyle.DataFormat == 188)
                                     {
                                         //邮编格式
-                                        dataRow[j] = cell.NumericCellValue.ToString("D5");
+                                        dataRow[j] = cell.NumericCellValue.ToString("00000");
                                     }
                                     break;
 
@@ -712,7 +712,7 @@ namespace Etable
                                         if (cell.CellStyle.DataFormat == 177 || cell.CellStyle.DataFormat == 178 || cell.CellStyle.DataFormat == 188)
                                         {
                                             //邮编格式
-                                            dataRow[j] = cell.NumericCellValue.ToString("D6");
+                                            dataRow[j] = cell.NumericCellValue.ToString("000000");
                                         }
                                     }
                                     catch
@@ -726,7 +726,9 @@ namespace Etable
                                     break;
 
                                 default:
-                                    dataRow[j] = cell.StringCellValue;
+                                    // Error and Boolean cells have no string value: their text is
+                                    // taken, such as "#DIV/0!" or "TRUE".
+                                    dataRow[j] = cell.ToString();
                                     break;
                             }
                         }

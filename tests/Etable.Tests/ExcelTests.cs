@@ -267,5 +267,28 @@ namespace Etable.Tests
             Assert.Equal(new[] { Path.Combine(dir, "picture_0.png") }, pictures);
             Assert.True(File.Exists(pictures[0]));
         }
+
+        [Fact]
+        public void ReadersTakeAWiderLaterRowAPostcodeAndAnErrorCell()
+        {
+            HSSFWorkbook xls = new HSSFWorkbook();
+            ISheet s = xls.CreateSheet("甲");
+            Cells(s.CreateRow(0), "规格");
+            IRow r = s.CreateRow(1);
+            Cells(r, "C25");
+            ICellStyle zip = xls.CreateCellStyle();
+            zip.DataFormat = 188;
+            r.CreateCell(1).SetCellValue(1234);
+            r.GetCell(1).CellStyle = zip;
+            r.CreateCell(2).SetCellErrorValue(FormulaError.DIV0.Code);
+            r.CreateCell(3).SetCellFormula("1/0");
+            xls.GetCreationHelper().CreateFormulaEvaluator().EvaluateAll();
+            string file = Path.Combine(dir, "c.xls");
+            Write(xls, file);
+
+            Assert.Equal(new object[] { "C25", "1234", "7", "7" }, NPOI_Edit.ExcelToDataTable(file).Rows[1].ItemArray);
+            DataSet ds = NPOI_Edit.ExcelToDataSet(file, out string msg);
+            Assert.Equal(new object[] { "C25", "01234", "#DIV/0!", DBNull.Value }, ds.Tables["甲"].Rows[1].ItemArray);
+        }
     }
 }
