@@ -184,9 +184,9 @@ namespace Etable {
                 else
                 _PXCD = 100000+Dgv.Round(Dgv.TextToNum(this.XLCD,0)* Etable.Table.setup.Coefficient, 1);
             } else {
-                // Plain lengths sort in the 200000 band, after every expression, ordered only by
-                // string length. Example: "4500" gives 200004.
-                this._PXCD = 200000 + this.XLCD.Length;
+                // Plain lengths sort in the 200000 band, after every expression, ordered by their
+                // value. Example: "4500" gives 204500.
+                this._PXCD = 200000 + Dgv.TextToInt(this.XLCD);
             }
             #endregion
         }

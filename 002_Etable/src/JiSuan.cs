@@ -290,6 +290,8 @@ namespace Etable
         private bool FindCombinationFunction(List<int> lens, bool[] result, int remainValue, int startIndex)
         {
             int i = startIndex;
+            if (remainValue == 0)
+                return true;
             if (i == lens.Count)
                 return false;
             if (lens[i] > remainValue)

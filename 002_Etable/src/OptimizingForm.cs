@@ -196,21 +196,24 @@ namespace Etable
                 }
                 if (unitFactor > 1)
                 {
+                    // The first pass only checks every length and the second scales them, so a
+                    // stop leaves no row scaled.
+                    for (int pass = 0; pass < 2; pass++)
                     for (int row = dgv6.RowCount - 2; row >= 0; row--)
                     {
                         if ((dgv6[StringTable.Get(14408), row].Value?.ToString() ?? "") != StringTable.Get(14416))
                         {
                             double length = Dgv.TextToNum(dgv6[StringTable.Get(14422), row].Value?.ToString() ?? "", 0) * (double)unitFactor;
                             // A length above 100000 after scaling stops the whole preparation
-                            // before the flag is set. Rows converted up to that point keep their
-                            // new values, so running the step again scales those rows a second
-                            // time.
+                            // before the flag is set and before any row is scaled, so the step
+                            // can run again once the length is corrected.
                             if (length > 100000.0)
                             {
                                 MessageBox.Show(StringTable.Get(14430), StringTable.Get(14476), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 return;
                             }
-                            dgv6[StringTable.Get(14484), row].Value = length;
+                            if (pass == 1)
+                                dgv6[StringTable.Get(14484), row].Value = length;
                         }
                     }
                 }
@@ -484,7 +487,7 @@ namespace Etable
                 if (count < 2)
                 {
                     grid[StringTable.Get(15560), row].Value = Math.Max(Dgv.TextToInt(range[0]), Dgv.TextToInt(range[1]));
-                    grid[StringTable.Get(15568), row].Value = count;
+                    grid[StringTable.Get(15568), row].Value = count * multiplier;
                     return;
                 }
                 // The step uses integer division, so it is truncated. For example, 1000~1600 with

@@ -38,7 +38,7 @@ namespace Etable
         {
             var model = new CaiLiaoModel() { JBZJ = JBZJ, Count = Count, YouXian = YouXian,Len=Len };
             // The source is marked 1 while the copy keeps the old value, so Clone puts the saved
-            // value back on the copy.
+            // value back on the source.
             YouXian = 1;
             return model;
         }
@@ -97,7 +97,7 @@ namespace Etable
             {
                 var hal = item.YouXian;
                 var newitem = item.Copy();
-                newitem.YouXian = hal;
+                item.YouXian = hal;
                 list.Add(newitem);
             }
             return list;
@@ -165,6 +165,8 @@ namespace Etable
             {
                 var model = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = len };
                 var list1 = GetCombinations(model);
+                // A null means no piece with a count left fits, so planning stops there.
+                if (list1 == null) break;
                 if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
                 var model1 = list1[0];
                 var bb = GetUsage(model1);
@@ -174,7 +176,7 @@ namespace Etable
                     item.Item1.Count -= model1.Count * item.Item3;
                 }
                 list.Add(model1);
-                // The loop ends only once every required count is zero.
+                // Otherwise the loop ends once every required count is zero.
                 if (this.Count(F => F.Count != 0) == 0)//如果有条件为零 停止
                 {
                     break;

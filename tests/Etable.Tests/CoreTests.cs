@@ -181,6 +181,25 @@ namespace Etable.Tests
         }
 
         [Fact]
+        public void CuttingEnginePassesOverAGradeWithNothingLeftToCut()
+        {
+            JiSuan js = new JiSuan(Pieces(new object[] { "C20", "3000", "0" }, new object[] { "C25", "2000", "4" }),
+                new Hashtable { { "C20", "9000" }, { "C25", "9000" } });
+            js.KaiShiJiSuan();
+            JieGuoClass only = Assert.Single(js.JieGuo);
+            Assert.Equal("C25 2000*4 ×1", only.JBZJ + " " + only.DuanLiao + " ×" + only.Count);
+        }
+
+        [Fact]
+        public void CuttingListCloneKeepsTheMarksOfTheList()
+        {
+            JiSuan js = new JiSuan(Pieces(new object[] { "C20", "3000", "4" }, new object[] { "C20", "12000", "1" }), new Hashtable { { "C20", "9000" } });
+            js.KaiShiJiSuan();
+            js.GangJin.Clone();
+            Assert.Equal(new[] { "", "√" }, js.GangJin.Select(c => c.IsCalc));
+        }
+
+        [Fact]
         public void RowPropSurvivesSaveThenRead()
         {
             RowProp p = new RowProp { Color = "#FF0000", RowH = 60, Merge = true, FontSize = 12, ImageAlign = "MiddleCenter", FontAlign = "TopLeft", Classify = 3, Hide = true, Brackets = 2 };
