@@ -101,13 +101,15 @@ namespace Etable
 
     private void dgvTY1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
+      // A double-click on a header gives a negative row or column and no phrase.
+      if (e.RowIndex < 0 || e.ColumnIndex < 0)
+        return;
       string str = this.dgvTY1[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? "";
       if (str.Length == 0)
         return;
-      // CurrentRow is null when the editor has no current cell, and that would throw here before
-      // the index check.
-      int index1 = this.dgvGJ1.CurrentRow.Index;
-      int columnIndex = this.dgvGJ1.CurrentCell.ColumnIndex;
+      // With no current cell in the editor both indexes are -1 and the check below returns.
+      int index1 = this.dgvGJ1.CurrentRow?.Index ?? -1;
+      int columnIndex = this.dgvGJ1.CurrentCell?.ColumnIndex ?? -1;
       if (index1 <= -1 || columnIndex <= -1)
         return;
       // With the box checked, the phrase is appended after the cell's current text and a
@@ -126,8 +128,8 @@ namespace Etable
       this.clickedRow = e.RowIndex;
       this.clickedColumn = e.ColumnIndex;
       // The menu opens only for a right-click on a row header of a real row; column headers give a
-      // negative row and are skipped.
-      if (this.clickedColumn != -1 || e.Button != MouseButtons.Right || this.clickedRow < 0)
+      // negative row and are skipped, as is the empty new-row placeholder, which cannot be removed.
+      if (this.clickedColumn != -1 || e.Button != MouseButtons.Right || this.clickedRow < 0 || this.dataGridView1.Rows[this.clickedRow].IsNewRow)
         return;
       this.contextMenu.Items.Clear();
       foreach (string text in new string[3]
@@ -157,7 +159,7 @@ namespace Etable
         if (!File.Exists(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18522)))
           return;
         E_Table e_Table = E_Table.Read(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18534), "", (string) null);
-        if (e_Table.dt.Rows.Count <= 0)
+        if (e_Table.dt.Rows.Count <= 0 || this.dgvGJ1.CurrentRow == null)
           return;
         int index1 = this.dgvGJ1.CurrentRow.Index;
         // The template rows are inserted above the current row, pushing it down. The filled rows

@@ -263,10 +263,9 @@ namespace Etable
         /// </summary>
         private void iRowsStyle()
         {
-            // This toggles: a selected row that is MistyRose or the grid background colour gives
-            // MistyRose to all selected rows, any other colour gives the background colour.
-            Color color1 = (Rows[intCurrentRow].DefaultCellStyle.BackColor.Name == "MistyRose" ||
-                Rows[intCurrentRow].DefaultCellStyle.BackColor == BackgroundColor) ? Color.MistyRose : BackgroundColor;
+            // This toggles: a selected row of the grid background colour gives MistyRose to all
+            // selected rows, any other colour, MistyRose included, gives the background colour.
+            Color color1 = (Rows[intCurrentRow].DefaultCellStyle.BackColor == BackgroundColor) ? Color.MistyRose : BackgroundColor;
             foreach (DataGridViewRow SelRow in SelectedRows)
             {
                 Rows[SelRow.Index].DefaultCellStyle.BackColor = color1;
@@ -295,9 +294,13 @@ namespace Etable
                         // last empty line, which still advances a row.
                         string[] strs = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                         string[] strs1 = strs[0].Split(new char[] { '\t' });    // 取第一行分列标题
+                        // A header click records -1; the paste then starts at the first row or
+                        // column.
+                        intCurrentRow = Math.Max(intCurrentRow, 0);
+                        intCurrentColumn = Math.Max(intCurrentColumn, 0);
                         // Columns are appended until the first clipboard line fits, counting from
-                        // column 0 rather than from the paste column.
-                        while (this.Columns.Count < strs1.Length)
+                        // the paste column.
+                        while (this.Columns.Count < intCurrentColumn + strs1.Length)
                         {
                             DataGridViewTextBoxColumn iColumn = new DataGridViewTextBoxColumn();
                             iColumn.Name = "iColumn" + Columns.Count.ToString();
@@ -345,15 +348,15 @@ namespace Etable
             ColumnHeadersDefaultCellStyle.Font = new Font(H_font.Name, H_font.Size * fZoom);
             ColumnHeadersHeight = Round(intColumnHeadersHeight * fZoom, 1);
             RowHeadersWidth = Round(intRowHeadersWidth * fZoom, 1);
-            // Base widths are snapshotted from the current columns only when none were supplied,
-            // so later zooms scale from these and not from already zoomed widths.
-            if (columnWidth == null)
+            // Base widths are snapshotted from the current columns only for columns without one
+            // (none supplied, or added by a paste), so later zooms scale from these and not from
+            // already zoomed widths.
+            if (columnWidth == null || columnWidth.Length < ColumnCount)
             {
-                columnWidth = new int[ColumnCount];
-                for (int i = 0; i < ColumnCount; i++) columnWidth[i] = (int)(Columns[i].Width);
+                int n = columnWidth == null ? 0 : columnWidth.Length;
+                Array.Resize(ref columnWidth, ColumnCount);
+                for (int i = n; i < ColumnCount; i++) columnWidth[i] = (int)(Columns[i].Width);
             }
-            // Each column reads columnWidth[i]; if more columns exist than entries recorded, this
-            // index runs past the array.
             for (int i = 0; i < ColumnCount; i++) Columns[i].Width = Round(columnWidth[i] * fZoom, 1);
             // Every row gets the same zoomed height from intRowHeight, discarding any per-row
             // heights set earlier.

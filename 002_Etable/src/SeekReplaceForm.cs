@@ -309,9 +309,8 @@ namespace Etable
         {
             if (cboSeek.Text.Length > 0)
             {
-                // Contains is a substring check, so an entry that is part of a saved one, such as
-                // "12" after "120", is never stored.
-                if (Table.setup.Seek.Contains(cboSeek.Text) == false)
+                // Whole entries are compared, so "12" is stored after "120".
+                if (Array.IndexOf(Table.setup.Seek.Split(';'), cboSeek.Text) < 0)
                 {
                     Table.setup.Seek += ";" + cboSeek.Text;
                 }
@@ -322,7 +321,7 @@ namespace Etable
         {
             if (cboReplace.Text.Length > 0)
             {
-                if (Table.setup.Replace.Contains(cboReplace.Text) == false)
+                if (Array.IndexOf(Table.setup.Replace.Split(';'), cboReplace.Text) < 0)
                 {
                     Table.setup.Replace += ";" + cboReplace.Text;
                 }

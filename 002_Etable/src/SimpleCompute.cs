@@ -486,7 +486,7 @@ public class SimpleCompute : Form
         string[] g = c.Value.Split('=');
         if (g.Length > 1)
         {
-          replaceTable.Add(g[0], g[1]);
+          replaceTable[g[0]] = g[1];
         }
       }
     }

@@ -121,7 +121,7 @@ namespace Etable
 			ebdigTp.SetToolTip( btnRecalcAll, "简约钢筋室洗牌 并对所有 XLS 文件直方图和钢筋重量表进行重新计算" );
 			ebdigTp.SetToolTip( cmbXLCD_Round1, "保留长度标注位数，数字越小、长度标注越粗糙；\n143 的四舍五入" );
 			ebdigTp.SetToolTip( cmbXLCD_Round2, "四舍五入" );
-			ebdigTp.SetToolTip( txtYStep, "重计算影响长度间隔统计、重量表和标记" );
+			ebdigTp.SetToolTip( txtLengthLimit, "重计算影响长度间隔统计、重量表和标记" );
 			ebdigTp.SetToolTip( checkBox10, "并非计算数据中指向情怀之志，E设定没有被那么深入认知，E列用 E.xls 作文件名" );
 			if ( Table.setup.FanTi )
 			{
@@ -305,10 +305,9 @@ namespace Etable
 		/// <summary> 直径标记格式检查 </summary>
 		void txtGJFH_Validating( object sender, CancelEventArgs e )
 		{
-			// The pattern needs one letter followed only by digits 1 to 9 and dots, so "T205" is
-			// rejected and replaced. Empty text is accepted. Input is already upper-cased by
-			// CharacterCasing.
-			if ( txtGJFH.TextLength > 0 && ! Regex.IsMatch( txtGJFH.Text, "^[a-zA-Z][1-9\\.]+$" ) )
+			// The pattern needs one letter followed only by digits and dots, so "T10.2" is accepted.
+			// Empty text is accepted. Input is already upper-cased by CharacterCasing.
+			if ( txtGJFH.TextLength > 0 && ! Regex.IsMatch( txtGJFH.Text, "^[a-zA-Z][0-9\\.]+$" ) )
 			{
 				MessageBox.Show( "若数字小于5则标记失效，要求英文字母开头连续的字符都是钢筋直径数字，特殊字符必须使用半角符\n若钢筋直径数大于等于 5 则采用半角小数点间隔直径，例如 10.2 表示同时出现 10 和 2 直径\n因尚未实现两根钢筋共用吊索的设计，故暂把这种情况视为失效", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
 				txtGJFH.Text = "T225";
@@ -371,15 +370,16 @@ namespace Etable
 		/// <summary> 段落数字组设置检查 </summary>
 		private void txtElongationGroups_Validating( object sender, CancelEventArgs e )
 		{
-			// Text of 10 characters or fewer is accepted without any check. A match such as
-			// "1.2.3" satisfies the regex but makes float.Parse throw.
+			// Text of 10 characters or fewer is accepted without any check. A match that is not a
+			// number, such as "1.2.3" or a lone ".", is not counted.
 			if ( txtElongationGroups.TextLength > 10 )
 			{
 				List< float > fDeRcprde=new List< float >();
 				Regex rr = new Regex( @"[\d\.]+", RegexOptions.Singleline );
 				for ( Match mm = rr.Match( txtElongationGroups.Text ); mm.Success; mm = mm.NextMatch() )
 				{
-					fDeRcprde.Add( float.Parse( mm.Value ) );
+					float f;
+					if ( float.TryParse( mm.Value, out f ) )fDeRcprde.Add( f );
 				}
 				// Exactly six numbers are required. Example: "8,9.5、11 13.7 15.5 18" is normalised
 				// to "8 9.5 11 13.7 15.5 18" and copied into Yslxs.

@@ -310,7 +310,7 @@ public class huizongForm : Form
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void MergeOption_Click(object sender, EventArgs e)
 	{
-		if (CheckBox2.Checked || CheckBox3.Checked)
+		if (CheckBox2.Checked || CheckBox3.Checked || CheckBox8.Checked)
 		{
 			CheckBox1.Checked = false;
 			CheckBox4.Checked = false;

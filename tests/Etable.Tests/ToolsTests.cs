@@ -205,6 +205,16 @@ namespace Etable.Tests
             Assert.Equal(new[] { "GJFHExplainForm", "LaeForm" }, opened);
         }
 
+        [Fact]
+        public void SettingsDialogTakesElongationGroupsWithAStrayDot()
+        {
+            TableSetupForm f = SetupForm(Grid("dgvGJ1"), Grid("dgvGJ2"));
+            Find<TextBox>(f, "txtElongationGroups").Text = "8 9 . 11 13 15 17";
+            Assert.Empty(Answering(() => f.ValidateChildren(ValidationConstraints.None), d => DialogResult.OK));
+            Assert.Equal("8 9 11 13 15 17", Find<TextBox>(f, "txtElongationGroups").Text);
+            Assert.Equal(17, Table.setup.Yslxs[5]);
+        }
+
         /// <summary>The grid on a shown window, as in the host, so that it has a current cell.</summary>
         internal static DgvGJ Shown(DgvGJ g)
         {
@@ -383,6 +393,30 @@ namespace Etable.Tests
             typeof(DataGridView).GetMethod("OnDataError", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(g, new object[] { false, new DataGridViewDataErrorEventArgs(new FormatException(), 2, 1, DataGridViewDataErrorContexts.Commit) });
             Assert.Equal("√", g[2, 1].Value);
+        }
+
+        [Fact]
+        public void GenericGridPastesFromTheClickedCellAndZoomsTheColumnsThePasteAdded()
+        {
+            DgvTY g = new DgvTY();
+            g.NewTable(new[] { "a", "b" }, new[] { "甲", "乙" }, new[] { 60, 60 }, 25);
+            Form host = new Form();
+            host.Controls.Add(g);
+            host.Show();
+            // Under Mono KeyValue keeps the Ctrl bit and Ctrl+digit misses the zoom; it is called as the keys call it.
+            MethodInfo zoom = typeof(DgvTY).GetMethod("resizeTable", BindingFlags.Instance | BindingFlags.NonPublic);
+            Dgv.fZoom = 1.2f;
+            zoom.Invoke(g, null);
+            g.GetType().GetMethod("iDgv_CellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(g, new object[] { g, new DataGridViewCellMouseEventArgs(1, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+            Clipboard.SetText("1\t2\r\n3\t4");
+
+            typeof(DgvTY).GetMethod("KeyDown2", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { g, new KeyEventArgs(Keys.Control | Keys.V) });
+            Assert.Equal(new[] { "1", "3" }, Column(g, 1));
+            Assert.Equal(new[] { "2", "4" }, Column(g, 2));
+            Dgv.fZoom = 1.1f;
+            zoom.Invoke(g, null);
+            Assert.Equal(new[] { 66, 66, 110 }, g.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
         }
     }
 }
