@@ -1359,7 +1359,7 @@ namespace Etable
                             }
                         }
                     }
-                    else toExcelAll(s[k].Nodes);
+                    else if (!toExcelAll(s[k].Nodes)) return false;
                 }
             }
             return true;
@@ -2032,24 +2032,28 @@ namespace Etable
                     bool bPrint = false;
                     for (int i = 0; i < s1.Length; i++)
                     {
-                        // The extension check is case sensitive, so only an upper-case ".DWG"
-                        // counts as a drawing; a path shorter than four characters would throw
-                        // here.
-                        if (s1[i].Substring(s1[i].Length - 4) == ".DWG")    //构造图
+                        // The extension is compared in upper case, so ".dwg" counts as a drawing
+                        // too; a path shorter than four characters would throw here.
+                        if (s1[i].Substring(s1[i].Length - 4).ToUpper() == ".DWG")    //构造图
                         {
                             if (clickedNode != null && clickedNode.Level > 0)
                             {
                                 string strPath01 = "";
                                 string strPath2 = s1[i].Substring(s1[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
+                                // The target folder is the node's path in the tree, as the node key
+                                // differs between a scanned tree, a saved list and a new node.
+                                sRoot = "";
                                 if (clickedNode.Name.EndsWith(".UNIDATA"))
                                 {
-                                    strPath01 = clickedNode.Parent.Name + strPath2;
+                                    GetNodePath(this, clickedNode.Parent);
+                                    strPath01 = sRoot + strPath2;
                                     isNewLou = true;      //在已有节点上拖动,是
                                 }
                                 else
                                 {
-                                    strPath01 = clickedNode.Name + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
+                                    GetNodePath(this, clickedNode);
+                                    strPath01 = sRoot + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
                                 }
                                 bool btg = false;
                                 // btg records that the drawing was overwritten, so no second tree
@@ -2121,7 +2125,7 @@ namespace Etable
                                         if (clickedNode.Level == 0 && (c11 == 3 || c11 == 2))
                                             DirectoryAdds(s1[i], sBookstructure + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
                                         else if (clickedNode.Level == 1 && c11 == 2)
-                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Name + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
+                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
                                         else MessageBox.Show("“" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                     else if (clickedNode != null && clickedNode.Level > 1)

@@ -154,10 +154,10 @@ namespace Etable.Tests
             Assert.Empty(boxes);
         }
 
-        void Drop(TreeNode dragged, TreeNode target)
+        void Drop(object dragged, TreeNode target)
         {
             Point p = tvw.PointToScreen(new Point(target.Bounds.X + 4, target.Bounds.Y + target.Bounds.Height / 2));
-            Invoke("tvwMY_DragDrop", tvw, new DragEventArgs(new DataObject(dragged), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Invoke("tvwMY_DragDrop", tvw, new DragEventArgs(dragged as DataObject ?? new DataObject(dragged), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
         }
 
         [Fact]
@@ -191,6 +191,23 @@ namespace Etable.Tests
             tvw.ToDatatable();
             Assert.False(File.Exists(Set + @"\FileTree"));
             Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void ADrawingDroppedOnAUnitIsCopiedIntoItsFolder()
+        {
+            Unit(@"P1\S1\》0", "1");
+            File.WriteAllLines(Set + @"\FileTree", new[] { "P1", "P1&S1", "P1&S1&》0&" });
+            tvw.RefreshTreeView();
+            host.Show();
+            tvw.ExpandAll();
+            File.WriteAllText(Set + @"\plan.dwg", "");
+
+            Drop(new DataObject(DataFormats.FileDrop, new[] { Set + @"\plan.dwg" }), Node("P1", "S1", "》0"));
+
+            Assert.Empty(boxes);
+            Assert.True(File.Exists(Root + @"P1\S1\plan.dwg"));
+            Assert.Equal(new[] { "》0", "plan" }, Node("P1", "S1").Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
         [Fact]
