@@ -236,9 +236,9 @@ namespace DrawShape
             if (type == 0)
             {
                 string a = text.Replace("°", "").Trim();
-                if (a == "90" || a == "+90") type = 3;
-                else if (a == "135" || a == "+135") type = 2;
-                else if (a == "180" || a == "+180") type = 1;
+                if (a == "+90") type = -3;
+                else if (a == "+135") type = -2;
+                else if (a == "+180") type = -1;
             }
             Vertex v = start ? s.mVertexs[0] : s.mVertexs[s.mVertexs.Length - 1];
             if (type != 0)

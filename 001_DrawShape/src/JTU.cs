@@ -78,7 +78,6 @@ namespace DrawShape
                 int version = fs.ReadInt32();
                 jtu.bianhao = fs.ReadText(Encoding.UTF8);
                 jtu.shuoming = fs.ReadText(Encoding.UTF8);
-                fs.ReadInt32();
                 if (!jtu.shape.Load(fs, version))
                     throw new System.IO.InvalidDataException("钢筋图形数据无效");
                 jtu.shape.refreshTextPoint();

@@ -2579,9 +2579,10 @@ namespace DrawShape
         {
             try
             {
-                // The first int written by Save is read here as the sub-version. It decides
+                // Save writes a zero marker, then the sub-version. The sub-version decides
                 // whether vertex angles were stored as text (sub-version 0) and whether the dash
                 // mode field is present.
+                stream.ReadInt32();
                 int subVersion = stream.ReadInt32();
 
                 // Files below version 7 store line type as an int (1 solid, 2 dashed) and line

@@ -59,7 +59,6 @@ namespace Etable.Tests
             s.Save(w);
 
             FStream r = new FStream(w.ToArray());
-            Assert.Equal(0, r.ReadInt32());
             SteelShape back = new SteelShape();
             Assert.True(back.Load(r, 8));
 

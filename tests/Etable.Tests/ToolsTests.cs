@@ -206,11 +206,13 @@ namespace Etable.Tests
         }
 
         [Fact]
-        public void SettingsDialogTakesElongationGroupsWithAStrayDot()
+        public void SettingsDialogTakesAMarkWithAZeroAndElongationGroupsWithAStrayDot()
         {
             TableSetupForm f = SetupForm(Grid("dgvGJ1"), Grid("dgvGJ2"));
+            Find<TextBox>(f, "txtGJFH").Text = "T10.20";
             Find<TextBox>(f, "txtElongationGroups").Text = "8 9 . 11 13 15 17";
             Assert.Empty(Answering(() => f.ValidateChildren(ValidationConstraints.None), d => DialogResult.OK));
+            Assert.Equal("T10.20", Find<TextBox>(f, "txtGJFH").Text);
             Assert.Equal("8 9 11 13 15 17", Find<TextBox>(f, "txtElongationGroups").Text);
             Assert.Equal(17, Table.setup.Yslxs[5]);
         }
