@@ -27,8 +27,6 @@ namespace Etable
         public static string printModeFlag = "Buzzhu";
         /// <summary>##自定义## in the QR code = 备注</summary>
         public static string remark = Form_zh.zh["补棒"];
-        /// <summary>##备注信息## reads the Tag that ExtractData writes on the userName column, so the same column</summary>
-        public static string printLog = userName;
         /// <summary>its Tag holds the carried-down header text for the QR code</summary>
         public static string 彩印 = "彩印";
         /// <summary>the sketch whose size goes into the QR code</summary>

@@ -648,7 +648,7 @@ namespace Etable
 
             if (PrintSetup.QR_CodeContent.Contains("##流水明细##"))
                 strText += "\n【流水】" + Print_Base.dgv1[PrintSetup.userName, j].Value?.ToString();
-            if (PrintSetup.QR_CodeContent.Contains("##流水明细##"))
+            if (PrintSetup.QR_CodeContent.Contains("##地址##"))
                 strText += "\n【地址】" + Print_Base.dgv1[PrintSetup.refundID, j].Value?.ToString() + "\n";
             if (PrintSetup.QR_CodeContent.Contains("##质检人##"))
                 strText += "\n【质检】" + Print_Base.dgv1[PrintSetup.userCount, j].Value?.ToString() + "\n";

@@ -214,7 +214,7 @@ namespace Etable.Tests
             Print_Base.dgv1 = Grid();
             PrintSetup.PaperName = "质检卡片";
             PrintSetup.CardStyle = "蓝色太空工程表";
-            PrintSetup.QR_CodeContent = "##会计代号##\r\n##流水明细##";
+            PrintSetup.QR_CodeContent = "##会计代号##\r\n##流水明细##\r\n##地址##";
             // The member's name from the row above the bars goes on each card as its remark.
             Table.setup.SeparateStatistics = true;
 
