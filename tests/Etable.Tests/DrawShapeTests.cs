@@ -173,15 +173,9 @@ namespace Etable.Tests
             Render(s, out dc).Dispose();
             Assert.Equal("B", s.mVertexs[0].JieTous.Last().Type);
             Assert.Equal(new[] { "1000", "1000", "2000", "2400" }, dc.TextMarks.Where(m => m.Mark is Tuple<int, int> t && t.Item1 == 1).Select(m => m.Text));
-        }
 
-        [Fact]
-        public void TypedLabelKeepsItsLengthAndAnAngleMustBeANumber()
-        {
-            SteelShape s = Sample();
-            DrawContext dc;
-            Render(s, out dc).Dispose();
-            TextMark first = dc.TextMarks.First(m => Equals(m.Mark, Tuple.Create(1, 0)));
+            // 首段长度后接节头代号：长度留下；角度标注不是数字时角度不变
+            first = dc.TextMarks.First(m => Equals(m.Mark, Tuple.Create(1, 0)));
             first.Text = "2500A";
             s.SetTextMark(first);
             Assert.Equal("2500A", s.mVertexs[0].length.DisplayText);
