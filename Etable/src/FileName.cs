@@ -5,6 +5,6 @@ namespace Etable
         /// <summary>
         /// 简易计算窗口图标, beside the program (SimpleCompute.cs:20)
         /// </summary>
-        public static string DataBaseName = "SimpleCompute.ico";
+        public static string SimpleComputeIcon = "SimpleCompute.ico";
     }
 }

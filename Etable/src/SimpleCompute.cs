@@ -17,7 +17,7 @@ public class SimpleCompute : Form
   public SimpleCompute()
   {
     InitializeComponent();
-    Icon = new Icon(Application.StartupPath + $"\\{FileName.DataBaseName}");
+    Icon = new Icon(Application.StartupPath + $"\\{FileName.SimpleComputeIcon}");
   }
 
   private void frmGTGJ_DisplayCutGJ_Load(object sender, EventArgs e)
