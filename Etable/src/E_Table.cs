@@ -25,7 +25,7 @@ namespace Etable
         /// <summary>混凝土等级</summary>
         public string ConcreteStrength = "";
         /// <summary>钢筋等级</summary>
-        public string FpyAp = "";
+        public string SteelLevel = "";
         public string CoverStyle = "";
         public string Version = "";
         public bool Locks = false;
@@ -65,7 +65,7 @@ namespace Etable
             fs.WriteByte(version);
             foreach (string s in new string[] { table.FileTree, table.UniqueID, table.TableOrderID, table.ProjectName,
                 table.Remind, table.SameCount, table.PrintCount, table.ComponentClassify, table.ConcreteStrength,
-                table.FpyAp, table.CoverStyle, table.Version, table.LengthUnit, table.WeightTable })
+                table.SteelLevel, table.CoverStyle, table.Version, table.LengthUnit, table.WeightTable })
                 fs.WriteText(s, Encoding.UTF8);
             fs.WriteBool(table.Locks);
             fs.WriteBool(table.ElongationSubtract);
@@ -109,7 +109,7 @@ namespace Etable
                 table.PrintCount = fs.ReadText(Encoding.UTF8);
                 table.ComponentClassify = fs.ReadText(Encoding.UTF8);
                 table.ConcreteStrength = fs.ReadText(Encoding.UTF8);
-                table.FpyAp = fs.ReadText(Encoding.UTF8);
+                table.SteelLevel = fs.ReadText(Encoding.UTF8);
                 table.CoverStyle = fs.ReadText(Encoding.UTF8);
                 table.Version = fs.ReadText(Encoding.UTF8);
                 table.LengthUnit = fs.ReadText(Encoding.UTF8);

@@ -282,9 +282,9 @@ namespace Etable
 			font1 = new Font("宋体", 12, FontStyle.Regular);
 			//工程名称
 			if (B_bh.Length > 1) e.Graphics.DrawString((Table.setup.English ? "Project name: " : (Table.setup.FanTi ? "項目名稱: " : "工程名称: ")) + B_bh, font1, solidBrush, intRight - 130, outTop + 15);
-			if (PrintSetup.PrintLaeValue && dgv1.e_Table.FpyAp.Length > 0 && dgv1.e_Table.ConcreteStrength.Length > 2)
+			if (PrintSetup.PrintLaeValue && dgv1.e_Table.SteelLevel.Length > 0 && dgv1.e_Table.ConcreteStrength.Length > 2)
 			{
-				string wj = dgv1.e_Table.FpyAp + "(" + dgv1.e_Table.ConcreteStrength + ")" + Dgv.GetLab(dgv1.e_Table.FpyAp, dgv1.e_Table.ConcreteStrength);
+				string wj = dgv1.e_Table.SteelLevel + "(" + dgv1.e_Table.ConcreteStrength + ")" + Dgv.GetLab(dgv1.e_Table.SteelLevel, dgv1.e_Table.ConcreteStrength);
 				// The last six characters of the combined string are cut off, so it must be at
 				// least six characters long.
 				e.Graphics.DrawString(wj.Substring(0, wj.Length - 6), font1, solidBrush, intRight - 182, outTop + 35);

@@ -27,7 +27,7 @@ public class SimpleCompute : Form
       // The window is placed 30 px right of the main form's saved X and centred vertically on the
       // primary monitor.
       Location = new Point(CommonSetup.FormLocationX + 30, (SystemInformation.PrimaryMonitorSize.Height - Height) / 2);
-      cboSteelLevel.Text = dgvGJ1.e_Table.FpyAp;    //规格
+      cboSteelLevel.Text = dgvGJ1.e_Table.SteelLevel;    //规格
       cboConcrete.Text = dgvGJ1.e_Table.ConcreteStrength;  //混凝土级别
       cboConnectCoefficient.Text = Table.setup.ConnectCoefficient;    //连接系数
       txtLegLength.Text = 100 + "/" + 200;    //对角钢
@@ -165,7 +165,7 @@ public class SimpleCompute : Form
   private void btnApplyLevel_Click(object sender, EventArgs e)
   {
     // Copies the selected steel and concrete grades back into the table that dgvGJ1 edits.
-    dgvGJ1.e_Table.FpyAp = cboSteelLevel.Text;
+    dgvGJ1.e_Table.SteelLevel = cboSteelLevel.Text;
     dgvGJ1.e_Table.ConcreteStrength = cboConcrete.Text;
   }
 

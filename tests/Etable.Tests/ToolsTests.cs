@@ -284,7 +284,7 @@ namespace Etable.Tests
         public void CalculatorLooksUpTheLapCountsHolesAndWorksOutTheBoltDistance()
         {
             DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "4", Bar("3000") }));
-            g.e_Table.FpyAp = "HRB400/500";
+            g.e_Table.SteelLevel = "HRB400/500";
             g.e_Table.ConcreteStrength = "C30~40";
             SimpleCompute f = Calculator(g);
             Assert.Equal("HRB400/500", Find<ComboBox>(f, "cboSteelLevel").Text);
@@ -320,7 +320,7 @@ namespace Etable.Tests
             DgvGJ g = Shown(Grid("dgvGJ1", new object[] { "KL1", "C25", "31203", "8", Bar("3000") }, new object[] { "KL2", "C20", "31203", "2", Bar("3000") }));
             g["h_文件名", 0].Value = "@36";
             g["h_文件名", 1].Value = "3000";
-            g.e_Table.FpyAp = "HRB400/500";
+            g.e_Table.SteelLevel = "HRB400/500";
             g.e_Table.ConcreteStrength = "C30~40";
             g.CurrentCell = g[0, 0];
             SimpleCompute f = Calculator(g);
