@@ -154,7 +154,7 @@ namespace Etable
                 dgc = new DataGridViewTextBoxColumn();
                 dgc.Name = columnProps[i].Name;
                 if (Table.setup.English)
-                    dgc.HeaderText = columnProps[i].Text2;
+                    dgc.HeaderText = columnProps[i].EnglishText;
                 else
                     dgc.HeaderText = columnProps[i].Text;
 

@@ -6,7 +6,7 @@ namespace Etable
 {
 	public class ColumnProp
 	{
-		public string Name, Text, Text1, Text2;
+		public string Name, Text, Text1, EnglishText;
 		public Font font;
 		public bool ReadOnly;
 		public int Width, DisplayIndex, Visible;

@@ -194,8 +194,8 @@ namespace Etable
 				// saves change nothing.
 				for ( int i = 0; i < columnCount; i++ )
 				{
-					dgvGJ1.Columns[ i ].HeaderText = DgvGJ.columnProps[ i ].Text2;
-					dgvGJ2.Columns[ i ].HeaderText = DgvGJ.columnProps[ i ].Text2;
+					dgvGJ1.Columns[ i ].HeaderText = DgvGJ.columnProps[ i ].EnglishText;
+					dgvGJ2.Columns[ i ].HeaderText = DgvGJ.columnProps[ i ].EnglishText;
 				}
 			}
 			else if ( ! checkBox11.Checked && Regex.IsMatch( dgvGJ1.Columns[ 0 ].HeaderText, "卷" ) )
