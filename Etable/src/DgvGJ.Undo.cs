@@ -58,15 +58,15 @@ namespace Etable
             isUpdate = false;
             if (s.Table != null)
             {
-                to.Push(new TableState(s.Value, TableSnapshot()));
+                to.Push(new TableState(s.Mode, TableSnapshot()));
                 Rows.Clear();
                 if (s.Table.Rows.Count > 0) Rows.Add(s.Table.Rows.Count);
                 for (int r = 0; r < s.Table.Rows.Count; r++) RestoreRow(r, s.Table.Rows[r].ItemArray);
             }
             else
             {
-                to.Push(RowState(s.Index, s.Value));
-                RestoreRow(s.Index, (object[])s.Args[2]);
+                to.Push(RowState(s.Row, s.Mode));
+                RestoreRow(s.Row, (object[])s.Args[2]);
             }
             isUpdate = update;
             isSave = true;

@@ -5,30 +5,30 @@ namespace Etable
 {
     internal class TableState
     {
-        public int Index;
-        public int Value;
+        public int Row;
+        public int Mode;
         public object[] Args;
         public DataTable Table;
 
         /// <summary>
-        /// Index stays -1 when args is null; otherwise args[0] and args[1] must be boxed ints or
+        /// Row stays -1 when args is null; otherwise args[0] and args[1] must be boxed ints or
         /// the casts throw.
         /// </summary>
         public TableState(object[] args)
         {
-            Index = -1;
+            Row = -1;
             if (args != null)
             {
-                Index = (int)args[0];
-                Value = (int)args[1];
+                Row = (int)args[0];
+                Mode = (int)args[1];
                 Args = args;
             }
         }
 
-        public TableState(int value, DataTable table)
+        public TableState(int mode, DataTable table)
         {
-            Index = -1;
-            Value = value;
+            Row = -1;
+            Mode = mode;
             // The table is copied, so later edits to the source do not change this state.
             Table = table.Copy();
         }
