@@ -17,7 +17,7 @@ namespace Etable
     public class StatisticsExplain
     {
         /// <summary>
-        /// 箭头
+        /// 接头
         /// </summary>
         public string Jietou { get; set; } = "";
         /// <summary>
