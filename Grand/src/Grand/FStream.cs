@@ -137,13 +137,13 @@ namespace Grand
             return value;
         }
 
-        public void WriteUInt16(ushort i) { WriteLittle(i, 2); }
-        public void WriteUInt32(uint i) { WriteLittle(i, 4); }
-        public void WriteInt16(short i) { WriteLittle((ushort)i, 2); }
-        public void WriteInt32(int i) { WriteLittle((uint)i, 4); }
-        public void WriteFloat(float i) { WriteInt32(BitConverter.ToInt32(BitConverter.GetBytes(i), 0)); }
-        public void WriteDouble(double i) { WriteLittle((ulong)BitConverter.DoubleToInt64Bits(i), 8); }
-        public void WriteBool(bool i) { WriteByte((byte)(i ? 1 : 0)); }
+        public void WriteUInt16(ushort value) { WriteLittle(value, 2); }
+        public void WriteUInt32(uint value) { WriteLittle(value, 4); }
+        public void WriteInt16(short value) { WriteLittle((ushort)value, 2); }
+        public void WriteInt32(int value) { WriteLittle((uint)value, 4); }
+        public void WriteFloat(float value) { WriteInt32(BitConverter.ToInt32(BitConverter.GetBytes(value), 0)); }
+        public void WriteDouble(double value) { WriteLittle((ulong)BitConverter.DoubleToInt64Bits(value), 8); }
+        public void WriteBool(bool value) { WriteByte((byte)(value ? 1 : 0)); }
 
         public void WriteText(string s, Encoding e)
         {

@@ -56,13 +56,13 @@ namespace Grand
     public interface IWriteObject
     {
         void WriteByte(byte value);
-        void WriteUInt16(ushort i);
-        void WriteUInt32(uint i);
-        void WriteInt16(short i);
-        void WriteInt32(int i);
-        void WriteFloat(float i);
-        void WriteDouble(double i);
-        void WriteBool(bool i);
+        void WriteUInt16(ushort value);
+        void WriteUInt32(uint value);
+        void WriteInt16(short value);
+        void WriteInt32(int value);
+        void WriteFloat(float value);
+        void WriteDouble(double value);
+        void WriteBool(bool value);
         void WriteText(string s, Encoding e);
         void WriteObject<T>(T value) where T : IFileObject, new();
     }
