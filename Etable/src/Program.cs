@@ -65,11 +65,11 @@ namespace Etable
         {
             ForEach((CaiLiaoModel F) => { F.YouXian = -1; });
         }
-        internal void ResetUsable(YuanCaiModel a)
+        internal void ResetUsable(YuanCaiModel stock)
         {
             // Pieces of this grade that fit the longest stock bar are marked usable again with the
             // value 0.
-            var cailiaos = this.Where((CaiLiaoModel F) => { return F.JBZJ == a.JBZJ && F.Len <= a.GetMaxLen(); }).ToList();//是否大于原料
+            var cailiaos = this.Where((CaiLiaoModel F) => { return F.JBZJ == stock.JBZJ && F.Len <= stock.GetMaxLen(); }).ToList();//是否大于原料
             if (cailiaos.Count == 0)
                 return;
             cailiaos.ForEach((CaiLiaoModel F) => { F.YouXian = 0; });
@@ -95,9 +95,9 @@ namespace Etable
             var list = new CaiLiaoArray();
             foreach (var item in this)
             {
-                var hal = item.YouXian;
+                var youXian = item.YouXian;
                 var newitem = item.Copy();
-                item.YouXian = hal;
+                item.YouXian = youXian;
                 list.Add(newitem);
             }
             return list;
@@ -146,10 +146,10 @@ namespace Etable
                     nowmodel = list2[0];
                 }
             }
-            var stt = GetUsage(nowmodel);
-            if (stt.Count == 0) return list;
-            nowmodel.Count = stt[0].Item2;
-            foreach (var item in stt)
+            var usage = GetUsage(nowmodel);
+            if (usage.Count == 0) return list;
+            nowmodel.Count = usage[0].Item2;
+            foreach (var item in usage)
             {
                 // Each piece length is reduced by the number of bars times how many of that length
                 // one bar holds.
@@ -169,9 +169,9 @@ namespace Etable
                 if (list1 == null) break;
                 if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
                 var model1 = list1[0];
-                var bb = GetUsage(model1);
-                model1.Count = bb[0].Item2;
-                foreach (var item in bb)
+                var usage = GetUsage(model1);
+                model1.Count = usage[0].Item2;
+                foreach (var item in usage)
                 {
                     item.Item1.Count -= model1.Count * item.Item3;
                 }
@@ -196,9 +196,9 @@ namespace Etable
             {
                 if (value != int.MinValue && value == len) continue;
                 value = len;
-                var aa = this.Where(F => F.Len == len).ToList()[0];
+                var piece = this.Where(F => F.Len == len).ToList()[0];
                 var count = map.Datas.Count(F => F == len);
-                list1.Add(new Tuple<CaiLiaoModel, int, int>(aa, aa.Count / count, count));
+                list1.Add(new Tuple<CaiLiaoModel, int, int>(piece, piece.Count / count, count));
             }
             // Ascending order puts first the piece that allows the fewest bars, and the callers
             // use that entry as the number of bars to cut.
@@ -231,12 +231,12 @@ namespace Etable
             // tries one and then two of them.
             if (cailiaos.Count > 1) cailiaos.Sort((CaiLiaoModel F, CaiLiaoModel N) => { return N.Len.CompareTo(F.Len); });
 
-            var coutn = yuliao / cailiaos[0].Len;
-            if (coutn > cailiaos[0].Count) coutn = cailiaos[0].Count;
+            var repeats = yuliao / cailiaos[0].Len;
+            if (repeats > cailiaos[0].Count) repeats = cailiaos[0].Count;
             // The copy is taken before the first pass adds to map, so the later passes start again
             // from the pattern as it was on entry.
-            var modelqq = map.Copy();
-            for (int i = 0; i < coutn; i++)
+            var onEntry = map.Copy();
+            for (int i = 0; i < repeats; i++)
             {
                 if (i == 0)
                 {
@@ -246,7 +246,7 @@ namespace Etable
                         list.AddRange(list1);
                     continue;
                 }
-                var model = modelqq.Copy();
+                var model = onEntry.Copy();
                 for (int x = 0; x < i + 1; x++)
                     model.Add(cailiaos[0].Len);
                 // A negative offcut means the repeats no longer fit, and more repeats would only
@@ -293,8 +293,8 @@ namespace Etable
             }
             set
             {
-                var a = 0;
-                var a2 = 0;
+                var first = 0;
+                var second = 0;
                 var regStr = @"[0-9]+[0-9]?";
                 var regex = new Regex(regStr);
                 while (true)
@@ -304,26 +304,26 @@ namespace Etable
                     {
                         break;
                     }
-                    if (a == 0) a = int.Parse(m.Value);
-                    else a2 = int.Parse(m.Value);
+                    if (first == 0) first = int.Parse(m.Value);
+                    else second = int.Parse(m.Value);
                     // Each match is removed from the string so that the next Match finds the
                     // following number. Every number after the first overwrites the minimum
                     // length.
                     value = regex.Replace(value, "", 1);//移除这段
                 }
                 // Two equal lengths count as one stock length. When the second is longer they are
-                // swapped through their sum. For example, "6000*9000" gives b = 15000, so max is
+                // swapped through their sum. For example, "6000*9000" gives sum = 15000, so max is
                 // 9000 and min is 6000.
-                if (a == a2)
-                    a2 = 0;
-                else if (a2 > a)
+                if (first == second)
+                    second = 0;
+                else if (second > first)
                 {
-                    var b = a + a2;
-                    a2 = (b - a2);
-                    a = (b - a2);
+                    var sum = first + second;
+                    second = (sum - second);
+                    first = (sum - second);
                 }
-                maxLen = a;
-                minLen = a2;
+                maxLen = first;
+                minLen = second;
             }
         }
         public int YuLiao { get; set; }
