@@ -136,14 +136,14 @@ namespace Etable
                         // offcut is above zero; otherwise the positive-length pattern is kept.
                         if (jieguomax.YuLiao > jieguomin.YuLiao && jieguomin.YuLiao > 0)
                             jieguomax = jieguomin;
-                        var temp1 = array.Where(F => jieguomax.Datas.Contains(F.Len))
+                        var used = array.Where(F => jieguomax.Datas.Contains(F.Len))
                             .OrderBy(F => F.Count / jieguomax.GetCount(F.Len)).ToList();
-                        int min = temp1[0].Count;
-                        int min1 = jieguomax.GetCount(temp1[0].Len);
+                        int min = used[0].Count;
+                        int inPattern = jieguomax.GetCount(used[0].Len);
                         // Integer division; if the limiting length is short of one full pattern,
                         // min is 0 and the pattern is added with a count of 0.
-                        min = min / min1;
-                        foreach (var item in temp1)
+                        min = min / inPattern;
+                        foreach (var item in used)
                         {
                             item.Count -= min * jieguomax.GetCount(item.Len);
                         }
@@ -163,54 +163,54 @@ namespace Etable
         }
         private List<JieGuoClass> 替代方法(CaiLiaoArray array, int YCLen)
         {
-            var temp = array[0];
+            var longest = array[0];
             //默认添加
-            int temp_count = YCLen / temp.Len;
-            int temp_number = temp.Count / temp_count;
+            int perBar = YCLen / longest.Len;
+            int barsLeft = longest.Count / perBar;
             List<JieGuoClass> 计算结果 = new List<JieGuoClass>();
             while (true)
             {
-                while (temp_number > 0)
+                while (barsLeft > 0)
                 {
-                    var jieguo = new JieGuoClass() { Count = 1, JBZJ = temp.JBZJ, Len = YCLen };
-                    jieguo.AddData(temp.Len, temp_count);
+                    var jieguo = new JieGuoClass() { Count = 1, JBZJ = longest.JBZJ, Len = YCLen };
+                    jieguo.AddData(longest.Len, perBar);
                     优化计算(array, jieguo);
-                    var temp1 = array.Where(F => F.Len != temp.Len && jieguo.Datas.Contains(F.Len)).ToList();
-                    if (temp1.Count == 0)
+                    var used = array.Where(F => F.Len != longest.Len && jieguo.Datas.Contains(F.Len)).ToList();
+                    if (used.Count == 0)
                     {
-                        jieguo.Count = temp_number;
-                        temp_number = 0;
+                        jieguo.Count = barsLeft;
+                        barsLeft = 0;
                         // Subtracts count times the number of distinct lengths in Datas, not the
                         // number of pieces per bar.
-                        temp.Count -= jieguo.Count * jieguo.Datas.Count;
+                        longest.Count -= jieguo.Count * jieguo.Datas.Count;
                     }
                     else
                     {
-                        temp1.Add(temp);
-                        temp1 = temp1.OrderBy(F => F.Count / jieguo.GetCount(F.Len)).ToList();
-                        int min = temp1[0].Count;
-                        int min1 = jieguo.GetCount(temp1[0].Len);
-                        min = min / min1;
-                        foreach (var item in temp1)
+                        used.Add(longest);
+                        used = used.OrderBy(F => F.Count / jieguo.GetCount(F.Len)).ToList();
+                        int min = used[0].Count;
+                        int inPattern = jieguo.GetCount(used[0].Len);
+                        min = min / inPattern;
+                        foreach (var item in used)
                         {
                             item.Count -= min * jieguo.GetCount(item.Len);
                         }
                         jieguo.Count = min;
-                        temp_number = temp_number - min;
+                        barsLeft = barsLeft - min;
                     }
                     计算结果.Add(jieguo);
                 }
                 // The loop ends once the whole bars are used up and no remainder of this length is
                 // left.
-                if (temp_number == 0 && temp.Count % temp_count == 0) break;
-                if (temp_number == 0)
+                if (barsLeft == 0 && longest.Count % perBar == 0) break;
+                if (barsLeft == 0)
                 {
                     //剩余数量单独成组
-                    temp_number = 1;
+                    barsLeft = 1;
                     // The remaining pieces become one extra pattern, and the length is taken out
                     // of the working list so the next pass works only on that group.
-                    temp_count = temp.Count;
-                    array.Remove(temp);
+                    perBar = longest.Count;
+                    array.Remove(longest);
                 }
             }
             return 计算结果;
@@ -227,11 +227,11 @@ namespace Etable
             if (余料长度 == 0) { return; }
             // A length is offered only while its remaining count exceeds how many times the
             // pattern already holds it, so one bar never asks for more pieces than are left.
-            var temp = array.Where(F => F.Len <= 余料长度 && F.Count > jieguo.GetCount(F.Len))
+            var fitting = array.Where(F => F.Len <= 余料长度 && F.Count > jieguo.GetCount(F.Len))
                 .OrderByDescending(F => F.Len).ToList();
-            if (temp.Count > 0)
+            if (fitting.Count > 0)
             {
-                jieguo.Add(temp[0].Len);
+                jieguo.Add(fitting[0].Len);
                 优化计算(array, jieguo);
             }
         }
@@ -244,20 +244,20 @@ namespace Etable
                 #region 步骤三：
                 while (true)
                 {
-                    var temp = array.Where(F => F.Count > 0).Select(F => F.Len).ToList();
-                    if (temp.Count == 0) return;
+                    var lengths = array.Where(F => F.Count > 0).Select(F => F.Len).ToList();
+                    if (lengths.Count == 0) return;
                     // The search takes each distinct length at most once, so a pattern never
                     // repeats a length; the pattern is then applied as many times as the scarcest
                     // of its lengths allows.
-                    var result = FindCombination(temp, YCLen);
+                    var result = FindCombination(lengths, YCLen);
                     if (result == null) return;
-                    var tempir = array.Where(F => result.Contains(F.Len)).ToList();//拿取所需要的钢筋
+                    var pieces = array.Where(F => result.Contains(F.Len)).ToList();//拿取所需要的钢筋
                     // Every length in the pattern occurs once per stock bar, so the smallest
                     // remaining count is how many bars can use this exact pattern.
-                    var count = tempir.Min(F => F.Count);//计算到最小的钢筋段数
+                    var count = pieces.Min(F => F.Count);//计算到最小的钢筋段数
                     JGArray.Add(new JieGuoClass() { Count = count, JBZJ = ycModel.JBZJ,
                         Len = YCLen, Datas = result });
-                    tempir.ForEach(F => F.Count -= count);
+                    pieces.ForEach(F => F.Count -= count);
                     array.RemoveAll(F => F.Count == 0);
                 }
                 #endregion
@@ -326,10 +326,10 @@ namespace Etable
              */
             #region 步骤一
             if (YcLen == 0) { return; }//首先检查原材长度是否为零
-            var temp = array.Where(F => F.Len == YcLen && F.Count > 0).ToList();
+            var sameLength = array.Where(F => F.Len == YcLen && F.Count > 0).ToList();
             // A piece that equals the stock length fills a bar with no offcut, so it becomes its
             // own result.
-            temp.ForEach(F => JGArray.Add(new JieGuoClass(F)));//整理结果数据
+            sameLength.ForEach(F => JGArray.Add(new JieGuoClass(F)));//整理结果数据
             array.RemoveAll(F => F.Count == 0);//移除所有数量为空的钢筋
             #endregion
         }

@@ -75,10 +75,10 @@ namespace Etable
                 // gives "3000*2+1500".
                 Datas = (from x in Datas orderby x descending select x).ToList();
 
-                var groupqurey = from A in Datas group A by A ;
+                var groups = from A in Datas group A by A ;
 
                 string duanliao = "";
-                foreach (var group in groupqurey)
+                foreach (var group in groups)
                 {
                     duanliao += "+" + group.Key.ToString();
                     if (group.Count() > 1) duanliao += "*" + group.Count().ToString();
