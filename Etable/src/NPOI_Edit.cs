@@ -43,19 +43,19 @@ namespace Etable
         public void CreateBook()
         {
             myBook = new HSSFWorkbook();
-            Title2_Set = SetCellTyle("宋体", 14, true, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.None);//加粗标题
-            Title3_Set = SetCellTyle("宋体", 20, true, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.None);//加粗大标题
-            Title_Set = SetCellTyle("宋体", 10, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
-            General_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//General
-            English11_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
-            English12_Set = SetCellTyle("宋体", 14, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
-            English12n_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
-            English20_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
-            English12Nb_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Left, VerticalAlignment.Center, false, BorderStyle.None);//左对齐无边框
-            Zwc1_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Left, VerticalAlignment.Center, true, BorderStyle.None);//左对齐无边框,换行
-            Left12_Set = SetCellTyle("宋体", 12, false, HorizontalAlignment.Right, VerticalAlignment.Center, false, BorderStyle.None);//右对齐无边框
-            English10_Set = SetCellTyle("宋体", 14, false, HorizontalAlignment.Left, VerticalAlignment.Center, false, BorderStyle.None);//左对齐无边框
-            English14_Set = SetCellTyle("", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//只有边框
+            Title2_Set = CreateCellStyle("宋体", 14, true, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.None);//加粗标题
+            Title3_Set = CreateCellStyle("宋体", 20, true, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.None);//加粗大标题
+            Title_Set = CreateCellStyle("宋体", 10, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
+            General_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//General
+            English11_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
+            English12_Set = CreateCellStyle("宋体", 14, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
+            English12n_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
+            English20_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//标准格式
+            English12Nb_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Left, VerticalAlignment.Center, false, BorderStyle.None);//左对齐无边框
+            Zwc1_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Left, VerticalAlignment.Center, true, BorderStyle.None);//左对齐无边框,换行
+            Left12_Set = CreateCellStyle("宋体", 12, false, HorizontalAlignment.Right, VerticalAlignment.Center, false, BorderStyle.None);//右对齐无边框
+            English10_Set = CreateCellStyle("宋体", 14, false, HorizontalAlignment.Left, VerticalAlignment.Center, false, BorderStyle.None);//左对齐无边框
+            English14_Set = CreateCellStyle("", 12, false, HorizontalAlignment.Center, VerticalAlignment.Center, true, BorderStyle.Thin);//只有边框
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Etable
             // number or double.Parse throws. Other styles store the text unchanged.
             if (sty == "English12") thisCell.SetCellValue(double.Parse(value));
             else thisCell.SetCellValue(value);
-            StirCellStype(thisCell, sty);
+            SetCellStyle(thisCell, sty);
             return thisRow;
         }
 
@@ -109,7 +109,7 @@ namespace Etable
                 if (sty == "English12n" || sty == "English12") thisCell.SetCellValue(double.Parse(value));
                 else thisCell.SetCellValue(value);
             }
-            StirCellStype(thisCell, sty);
+            SetCellStyle(thisCell, sty);
         }
 
         public void SetCellValue(int row, int column, string value, string sty)
@@ -117,26 +117,26 @@ namespace Etable
             // This overload needs the row and cell to exist already, because GetRow or GetCell
             // returns null otherwise and the call then fails. Only "English12np" parses the value
             // as a number.
-            ICell thisCell = (ICell)mySheet.GetRow(row).GetCell(column);
+            ICell thisCell = mySheet.GetRow(row).GetCell(column);
             if (value != "")
             {
                 if (sty == "English12np") thisCell.SetCellValue(double.Parse(value));
                 else thisCell.SetCellValue(value);
             }
-            StirCellStype(thisCell, sty);
+            SetCellStyle(thisCell, sty);
         }
 
         public void CreateCell(IRow myRow, int column)
         {
             ICell thisCell = myRow.CreateCell(column);
-            StirCellStype(thisCell, "Zwc1");
+            SetCellStyle(thisCell, "Zwc1");
         }
 
         /// <summary>
         /// Unknown style names such as "Right" match nothing and leave the cell with the workbook's
         /// default style.
         /// </summary>
-        private void StirCellStype(ICell thisCell, string sty)
+        private void SetCellStyle(ICell thisCell, string sty)
         {
             if (sty == "biaoti") thisCell.CellStyle = Title_Set;
             else if (sty == "General" || sty == "") thisCell.CellStyle = General_Set;
@@ -215,11 +215,11 @@ namespace Etable
         /// <param name="Vali">垂直方向:居中</param>
         /// <param name="WrapText">文本是否换行</param>
         /// <param name="LineStyle">边框线:单线</param>
-        public ICellStyle SetCellTyle(string fontN, short fontZ, bool Bold, HorizontalAlignment Hali, VerticalAlignment Vali, bool WrapText, BorderStyle LineStyle)
+        public ICellStyle CreateCellStyle(string fontN, short fontZ, bool Bold, HorizontalAlignment Hali, VerticalAlignment Vali, bool WrapText, BorderStyle LineStyle)
         {
             ICellStyle ICS = myBook.CreateCellStyle();
             // BorderStyle.None is 0, so styles created with None keep the default borders.
-            if (LineStyle != 0)//大于0设置
+            if (LineStyle != BorderStyle.None)//大于0设置
             {
                 ICS.BorderBottom = LineStyle;
                 ICS.BorderLeft = LineStyle;
@@ -670,13 +670,13 @@ namespace Etable
 
                                 //NUMERIC:
                                 case CellType.Numeric:
-                                    var dateRow = cell.CellStyle.DataFormat;
+                                    var dataFormat = cell.CellStyle.DataFormat;
                                     // Format indexes 14, 31, 57 and 58 are treated as dates and
                                     // read through DateCellValue, and every other numeric cell
                                     // comes back as a double. A number with a custom date format
                                     // outside this list therefore arrives as its raw serial
                                     // number.
-                                    if (dateRow == 14 || dateRow == 31 || dateRow == 57 || dateRow == 58)
+                                    if (dataFormat == 14 || dataFormat == 31 || dataFormat == 57 || dataFormat == 58)
                                     {
                                         //日期
                                         dataRow[j] = cell.DateCellValue;
