@@ -19,7 +19,7 @@ namespace Etable
 {
     public class EJ_NPOI
     {
-        private NPOI_Edit myI = new NPOI_Edit();
+        private NPOI_Edit editor = new NPOI_Edit();
         private static IWorkbook wk;
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace Etable
         public void gangjinmingxibiao(List<DataTable> list_table, List<string> list_fileName, List<string> list_colName,
             List<string> list_colHead, List<int> list_colWidth, ArrayList arrL, List<string> list_txxx)
         {
-            myI.CreateBook();//创建 虚拟 工作簿
-            myI.SetFileBase(myI.myBook);//设置 公共虚拟工作簿
+            editor.CreateBook();//创建 虚拟 工作簿
+            editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿
             string ly = "", pm = "", bz = "";
             for (int num = 0; num < list_table.Count; num++)
             {
@@ -45,9 +45,9 @@ namespace Etable
                 pm = fileName[1];
                 bz = fileName[2] + (fileName.Length > 3 ? fileName[3] : "");
 
-                myI.CreateSheet(pm + "》" + bz);                                           //创建表单，以顺序区分同名单元
+                editor.CreateSheet(pm + "》" + bz);                                           //创建表单，以顺序区分同名单元
                 string[] foot = PrintSetup.Foote.Split('_');                              //拆分页脚
-                myI.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, false, foot[0], foot.Length > 1 ? foot[1] : "",
+                editor.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, false, foot[0], foot.Length > 1 ? foot[1] : "",
                     "钢筋($./轴钢筋编码$/全部$/支$)共&P页 页脚位置" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : ""));            //设置 打印参数     
                 int colMaxAdd = list_colName.Count - 1, colMarkAdd = 0, rowMark = 0; //动态单元格列 获取DataTable列号码
                 List<int> list_hideCol = new List<int>();
@@ -61,18 +61,18 @@ namespace Etable
                         list_hideCol.Add(i);
                 }
                 //添加 项目说明文字
-                myI.SetCellValue(0, 0, PrintSetup.Title.Split('_')[0], 30, NPOI_Font.Microsoft_YaHei);
-                myI.MergedCells(0, 0, 0, rowMark);
+                editor.SetCellValue(0, 0, PrintSetup.Title.Split('_')[0], 30, NPOI_Font.Microsoft_YaHei);
+                editor.MergedCells(0, 0, 0, rowMark);
                 //分别将 【图纸比例】 和 【打印日期】 单独放置一行
-                IRow rowAdd0 = myI.SetCellValue(1, 0, "图纸比例: " + ly, 30, NPOI_Font.Microsoft_YaHei);
-                myI.MergedCells(1, 1, 0, colMarkAdd - 1);
-                myI.SetCellValue(rowAdd0, colMarkAdd, "制表日期: " + pm + "构件层：" + bz, NPOI_Font.Microsoft_YaHei);
-                myI.MergedCells(1, 1, colMarkAdd, rowMark);
+                IRow rowAdd0 = editor.SetCellValue(1, 0, "图纸比例: " + ly, 30, NPOI_Font.Microsoft_YaHei);
+                editor.MergedCells(1, 1, 0, colMarkAdd - 1);
+                editor.SetCellValue(rowAdd0, colMarkAdd, "制表日期: " + pm + "构件层：" + bz, NPOI_Font.Microsoft_YaHei);
+                editor.MergedCells(1, 1, colMarkAdd, rowMark);
                 //添加 标题行
-                IRow rowAdd1 = myI.CreateRow(2, 33);
+                IRow rowAdd1 = editor.CreateRow(2, 33);
                 for (int i = 0; i <= colMaxAdd; i++)
                 {
-                    myI.SetCellValue(rowAdd1, i, list_colHead[i] == "钢筋入模高度" ? "钢筋入模高度参照面(或中心线位置)" + list_txxx[num] : list_colHead[i], NPOI_Font.Microsoft_YaHei);
+                    editor.SetCellValue(rowAdd1, i, list_colHead[i] == "钢筋入模高度" ? "钢筋入模高度参照面(或中心线位置)" + list_txxx[num] : list_colHead[i], NPOI_Font.Microsoft_YaHei);
                 }
                 DataTable dt = list_table[num];
 
@@ -102,7 +102,7 @@ namespace Etable
                 int rowIndex = 0, rowI = 3;
                 foreach (DataRow dr in dt.Rows)
                 {
-                    IRow detailRow = myI.CreateRow(rowI, 33);
+                    IRow detailRow = editor.CreateRow(rowI, 33);
                     //获取 数据记录的 合并数据 以及 格式
                     string st1 = dr[Form_zh.zh["名称"]]?.ToString() ?? "";//注意，不再是钢筋图片
                     string al1 = dr[Form_zh.zh["字段2"]]?.ToString() + dr[Form_zh.zh["补棒"]]?.ToString();//获取 合并信息以及合并说明
@@ -113,7 +113,7 @@ namespace Etable
                     if (al1.Length < 2 && ((row_prop != null && row_prop.Merge)
                         || st1.Length > 100))
                     {        //创建 空白 行
-                        for (int j = 0; j <= colMaxAdd; j++) { myI.CreateCell(detailRow, j); }
+                        for (int j = 0; j <= colMaxAdd; j++) { editor.CreateCell(detailRow, j); }
                         if (st1.Length > 100)
                         {
 
@@ -134,7 +134,7 @@ namespace Etable
                                     bm = Dgv.Base64ToBitmap(st1);
                                     bm.MakeTransparent(Color.White);
                                 }
-                                if (bm == null || !myI.AddPieChart(bm, 50, 2, 0, 0, 0, rowI, rowMark + 1, rowI + 1)) return;
+                                if (bm == null || !editor.AddPieChart(bm, 50, 2, 0, 0, 0, rowI, rowMark + 1, rowI + 1)) return;
                                 detailRow.Height = (short)(bm.Height * 20 / 1.33);
                             }
                             catch (Exception ex)
@@ -148,10 +148,10 @@ namespace Etable
                         else
                         {
 
-                            myI.SetCellValue(rowI, 0, st1, "居左");
+                            editor.SetCellValue(rowI, 0, st1, "居左");
                             detailRow.Height = (short)(row_prop.RowH * 20 / 1.33);
                         }
-                        myI.MergedCells(rowI, rowI, 0, rowMark);
+                        editor.MergedCells(rowI, rowI, 0, rowMark);
                         rowI++;
                     }
                     else
@@ -159,7 +159,7 @@ namespace Etable
                         bool print_tjqPT = false;
                         for (int j = 0; j < list_colHead.Count; j++)
                         {
-                            myI.CreateCell(detailRow, j);
+                            editor.CreateCell(detailRow, j);
                             //输入 表格内容 判断单元格列 是否为图片列
                             if (list_colName[j] == Form_zh.zh["字段2"])
                             {
@@ -167,7 +167,7 @@ namespace Etable
                                 {
                                     int rowHeight = Math.Max((row_prop != null ? row_prop.RowH : 0), 45);
                                     Bitmap bm = GetJTBm(dr[Form_zh.zh["字段2"]] as byte[], rowHeight);
-                                    if (!myI.AddPieChart(bm, 0, 0, 0, 0, j, rowI, j + 1, rowI + 1)) return;
+                                    if (!editor.AddPieChart(bm, 0, 0, 0, 0, j, rowI, j + 1, rowI + 1)) return;
                                     detailRow.Height = (short)(rowHeight * 20 / 1.33);//设置行高
                                     print_tjqPT = true;
                                 }
@@ -186,14 +186,14 @@ namespace Etable
                                     case "钢筋总长": sz1 = "居右"; break;
                                     default: break;
                                 }
-                                myI.SetCellValue(rowI, j, dr[list_colName[j]]?.ToString() ?? "", sz1);
+                                editor.SetCellValue(rowI, j, dr[list_colName[j]]?.ToString() ?? "", sz1);
                             }
                         }
                         //打印时 添加序号--只有图片行 才能有序号
                         if (PrintSetup.PrintIndex & print_tjqPT)                           //--打印编号开关为true &  是图片行才可以
                         {
                             rowIndex++;
-                            myI.SetCellValue(detailRow, list_colHead.Count, rowIndex.ToString(), "中");
+                            editor.SetCellValue(detailRow, list_colHead.Count, rowIndex.ToString(), "中");
                         }
                         rowI++;
                     }
@@ -202,38 +202,38 @@ namespace Etable
                 for (int i = 0; i < list_colWidth.Count; i++)
                 {
                     if (list_colName[i] == Form_zh.zh["字段2"])
-                        myI.mySheet.SetColumnWidth(i, list_colWidth[i] * 36);  //设置excel单元格宽度                                        
-                    else myI.mySheet.SetColumnWidth(i, (int)(list_colWidth[i] * 32.5));
+                        editor.mySheet.SetColumnWidth(i, list_colWidth[i] * 36);  //设置excel单元格宽度                                        
+                    else editor.mySheet.SetColumnWidth(i, (int)(list_colWidth[i] * 32.5));
                 }
                 if (PrintSetup.PrintIndex)
-                    myI.mySheet.SetColumnWidth(list_colWidth.Count, 1100);            //序号列宽设置                
+                    editor.mySheet.SetColumnWidth(list_colWidth.Count, 1100);            //序号列宽设置                
                 for (int i = 0; i < list_hideCol.Count; i++)  //隐藏不需要的列 
-                    myI.mySheet.SetColumnHidden(list_hideCol[i], true);
+                    editor.mySheet.SetColumnHidden(list_hideCol[i], true);
             }
             if (arrL != null)
             {
                 //添加 统计界面 如 钢筋统计表,绘制截面信息或构件统计信息
                 if (arrL[0] is Bitmap)
                 {
-                    myI.CreateSheet("钢筋统计");
+                    editor.CreateSheet("钢筋统计");
                     Bitmap bm = (Bitmap)arrL[0];//添加 图片附签                      
                     //比较设置行高时要注意打印合并后表格高度能够满足   
                     //此处转换1厘米受到打印A4纸边框约束 
                     for (int i = 1; i < 11; i++)
                     {
-                        IRow row = myI.CreateRow(i, 55);
+                        IRow row = editor.CreateRow(i, 55);
                         if (i == 5 && arrL.Count > 1)
                         {
                             row.Height = (short)4000;
-                            myI.SetCellValue(row, 1, (string)arrL[1], "左");
+                            editor.SetCellValue(row, 1, (string)arrL[1], "左");
                         }
                     }
-                    myI.mySheet.SetColumnWidth(0, 300); myI.mySheet.SetColumnWidth(1, 23000); myI.mySheet.SetColumnWidth(2, 300);
-                    myI.AddPieChart((Bitmap)arrL[0], 0, 0, 0, 0, 1, 1, 2, 11);//从单元(1,1)开始粘贴图片,图片将填充到合并块内
+                    editor.mySheet.SetColumnWidth(0, 300); editor.mySheet.SetColumnWidth(1, 23000); editor.mySheet.SetColumnWidth(2, 300);
+                    editor.AddPieChart((Bitmap)arrL[0], 0, 0, 0, 0, 1, 1, 2, 11);//从单元(1,1)开始粘贴图片,图片将填充到合并块内
 
-                    myI.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, false, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数 方便图片填充到单元格                                                          
+                    editor.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, false, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数 方便图片填充到单元格                                                          
                 }
-                else { myI.CreateSheet("构件统计"); Excel((DataGridView)arrL[0]); }
+                else { editor.CreateSheet("构件统计"); Excel((DataGridView)arrL[0]); }
             }
             string fileSave = ly + "##" + pm;
             if (list_table.Count == 1 || (arrL != null && arrL[0] is Bitmap)) fileSave += "##" + bz;
@@ -251,7 +251,7 @@ namespace Etable
                     Directory.CreateDirectory(Table.setup.ExcelPath);//创建该路径                    
                 fileSave = Table.setup.ExcelPath + fileSave + ".xls";
             }
-            myI.Save(fileSave);                        //保存到指定的文件夹
+            editor.Save(fileSave);                        //保存到指定的文件夹
             System.Diagnostics.Process.Start(Table.setup.ExcelPath);     //弹窗显示 表格数据
         }
         //对导出表格的 统计数据进行处理
@@ -272,32 +272,32 @@ namespace Etable
         {
             int excelColCount = dgv.ColumnCount;    //excel中的有效数据 需要设置单元格式
             //创建单元格数据1: 改为不需要统计数据图片
-            myI.SetCellValue(0, 0, Table.setup.StatisticsPosition, 30, NPOI_Font.Microsoft_YaHei); //设置表格标题
-            myI.MergedCells(0, 0, 0, excelColCount - 1);                            //设置标题单元格上下左右合并  
-            myI.SetCellValue(1, excelColCount - 1, "日期: " + DateTime.Now.ToString("yyyy年MMMdd"), 20, NPOI_Font.Microsoft_YaHei);
+            editor.SetCellValue(0, 0, Table.setup.StatisticsPosition, 30, NPOI_Font.Microsoft_YaHei); //设置表格标题
+            editor.MergedCells(0, 0, 0, excelColCount - 1);                            //设置标题单元格上下左右合并  
+            editor.SetCellValue(1, excelColCount - 1, "日期: " + DateTime.Now.ToString("yyyy年MMMdd"), 20, NPOI_Font.Microsoft_YaHei);
             //创建单元格数据3 设置表单的列标题(含隐藏列) 
-            IRow detailRow = myI.CreateRow(2, 30);                                  //创建 详情表头
+            IRow detailRow = editor.CreateRow(2, 30);                                  //创建 详情表头
             for (int i = 0; i < dgv.ColumnCount; i++)
             {
-                myI.SetCellValue(detailRow, i, dgv.Columns[i].HeaderText, NPOI_Font.Microsoft_YaHei);          //创建excel工作表第3行                
-                myI.mySheet.SetColumnWidth(i, dgv.Columns[i].Width * 37);             //设置excel单元格宽度 
+                editor.SetCellValue(detailRow, i, dgv.Columns[i].HeaderText, NPOI_Font.Microsoft_YaHei);          //创建excel工作表第3行                
+                editor.mySheet.SetColumnWidth(i, dgv.Columns[i].Width * 37);             //设置excel单元格宽度 
             }
             //创建单元格数据4 输入 表格内容
             for (int i = 0; i < dgv.RowCount; i++)
             {
-                IRow detailRow1 = myI.CreateRow(i + 3, 25);
+                IRow detailRow1 = editor.CreateRow(i + 3, 25);
                 for (int j = 0; j < dgv.ColumnCount; j++)
                 {
                     string st = dgv[j, i].Value?.ToString() ?? "";
                     if (Regex.IsMatch(st, @"^-?\d+(\.\d+)?$"))//是否是数字类型
-                        myI.SetCellValue(detailRow1, j, st, "右");
-                    else myI.SetCellValue(detailRow1, j, st, "中");
+                        editor.SetCellValue(detailRow1, j, st, "右");
+                    else editor.SetCellValue(detailRow1, j, st, "中");
                 }
             }
             //创建单元格数据5 设置表格尾部简单说明
-            myI.SetCellValue(dgv.RowCount + 3, 0, Table.setup.StatisticsWeigh, 20, NPOI_Font.Microsoft_YaHei);
+            editor.SetCellValue(dgv.RowCount + 3, 0, Table.setup.StatisticsWeigh, 20, NPOI_Font.Microsoft_YaHei);
             //设置 打印参数
-            myI.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, true, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数 方便图片填充到单元格
+            editor.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, true, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数 方便图片填充到单元格
         }
 
         //=========================================================================================
@@ -313,14 +313,14 @@ namespace Etable
         /// <param name="landscape">excel是否为横向打印</param>
         public void DataGridViewToExcel(string fileName, DataGridView dgv, string biaoti, string beizhu, string biaoming, string ziti, bool landscape)
         {
-            myI.CreateBook();//创建 虚拟 工作簿
-            myI.SetFileBase(myI.myBook);//设置 公共虚拟工作簿    
-            myI.CreateSheet(biaoming);//创建单元格数据2 创建表单 
+            editor.CreateBook();//创建 虚拟 工作簿
+            editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿    
+            editor.CreateSheet(biaoming);//创建单元格数据2 创建表单 
 
-            myI.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape, "", "", "报表块号($./Table表序号$/所有$/条$)共&P页" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : "")); // 添加页脚信息   
+            editor.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape, "", "", "报表块号($./Table表序号$/所有$/条$)共&P页" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : "")); // 添加页脚信息   
 
-            myI.DataGridViewToExcel(dgv, biaoti, beizhu, ziti);
-            myI.Save(fileName);
+            editor.DataGridViewToExcel(dgv, biaoti, beizhu, ziti);
+            editor.Save(fileName);
             System.Diagnostics.Process.Start(fileName.Substring(0, fileName.LastIndexOf('\\')));//弹窗显示 表格数据
         }
         /// <summary>
@@ -335,14 +335,14 @@ namespace Etable
         /// <param name="landscape"> 设置excel是否为 横向打印 </param>
         public void sDataGridViewToExcel(string fileName, DataGridView[] dgv, string[] biaoti, string[] beizhu, string[] biaoming, string[] ziti, bool[] landscape)
         {
-            myI.CreateBook(); myI.SetFileBase(myI.myBook);//设置 公共虚拟工作簿
+            editor.CreateBook(); editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿
             for (int i = 0; i < dgv.Length; i++)
             {
-                myI.CreateSheet(biaoming[i]);
-                myI.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape[i], 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数                                                          
-                myI.DataGridViewToExcel(dgv[i], biaoti[i], beizhu[i], ziti[i]);//添加 表格内容
+                editor.CreateSheet(biaoming[i]);
+                editor.PrintSetup(PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape[i], 0.5, 0.5, 0.5, 0.5, 0.5, 0.5);//设置打印参数                                                          
+                editor.DataGridViewToExcel(dgv[i], biaoti[i], beizhu[i], ziti[i]);//添加 表格内容
             }
-            myI.Save(fileName);//保存到指定的文件夹
+            editor.Save(fileName);//保存到指定的文件夹
             System.Diagnostics.Process.Start(fileName.Substring(0, fileName.LastIndexOf('\\')));//弹窗显示 表格数据
         }
         /// <summary>
@@ -361,15 +361,15 @@ namespace Etable
         public void sDataTableToExcel(string fileName, List<DataTable> dt, List<string[]> H_text, List<int[]> coiWidth, List<int> rowHeight,
             List<string> biaoti, List<string> beizhu, List<string> biaoming, List<string> ziti, List<bool> landscape)
         {
-            myI.CreateBook(); myI.SetFileBase(myI.myBook);//设置 公共虚拟工作簿               
+            editor.CreateBook(); editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿               
             for (int i = 0; i < dt.Count; i++)
             {
-                myI.CreateSheet(biaoming[i]);
-                myI.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape[i], "", "",
+                editor.CreateSheet(biaoming[i]);
+                editor.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape[i], "", "",
                     "报表块号($./Table表序号$/所有$/条$)共&P页 页脚位置" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : ""));//设置打印参数                                                          
-                myI.DataTableToExcel(dt[i], H_text[i], coiWidth[i], rowHeight[i], biaoti[i], beizhu[i], ziti[i]);//添加 表格内容
+                editor.DataTableToExcel(dt[i], H_text[i], coiWidth[i], rowHeight[i], biaoti[i], beizhu[i], ziti[i]);//添加 表格内容
             }
-            myI.Save(fileName);//保存到指定的文件夹
+            editor.Save(fileName);//保存到指定的文件夹
             System.Diagnostics.Process.Start(fileName.Substring(0, fileName.LastIndexOf('\\')));//弹窗显示 表格数据
         }
         /// <summary>
@@ -388,12 +388,12 @@ namespace Etable
         public void DataTableToExcel(string fileName, DataTable dt, string[] H_text, int[] coiWidth, int rowHeight,
             string biaoti, string beizhu, string biaoming, string ziti, bool landscape)
         {
-            myI.CreateBook();//创建 虚拟 工作簿
-            myI.SetFileBase(myI.myBook);//设置 公共虚拟工作簿  
-            myI.CreateSheet(biaoming); myI.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape, "", "",
+            editor.CreateBook();//创建 虚拟 工作簿
+            editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿  
+            editor.CreateSheet(biaoming); editor.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, landscape, "", "",
                 "报表块号($./Table表序号$/所有$/条$)共&P页 页脚位置" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : ""));//设置打印参数                                                          
-            myI.DataTableToExcel(dt, H_text, coiWidth, rowHeight, biaoti, beizhu, ziti);//添加 表格内容                                                        
-            myI.Save(fileName);
+            editor.DataTableToExcel(dt, H_text, coiWidth, rowHeight, biaoti, beizhu, ziti);//添加 表格内容                                                        
+            editor.Save(fileName);
             System.Diagnostics.Process.Start(fileName.Substring(0, fileName.LastIndexOf('\\')));//弹窗显示 表格数据
         }
 
@@ -457,7 +457,7 @@ namespace Etable
                     DataRow dr = dt.NewRow();
                     if (row != null)
                     { //如果对某一列不需要读取数据,则不需要定义该列为需要读取的字符串数组中,同时该字符串字段的顺序号需要与对应列的数据类型一致.
-                        int A_height = 0;
+                        int rowHeight = 0;
                         for (int j = 0; j < title.Length - 3; j++)
                         {
                             if ((row.GetCell(col_index[j])?.ToString() ?? "") != "")
@@ -471,7 +471,7 @@ namespace Etable
                                         {
                                             JTU jtu = JTU.ReadData(str, 0, 0, 190, 45, 1f);
                                             dr[j] = JTU.WriteData(jtu);
-                                            A_height = jtu.GetJTHeight();
+                                            rowHeight = jtu.GetJTHeight();
                                         }
                                         catch (Exception ex)
                                         {
@@ -486,14 +486,14 @@ namespace Etable
                                 {
                                     if (columns[j] != null) dr[columns[j]] = str;
                                     //支持多行文本打印 钢筋编号(如General Beam System|系统框架梁 W4G-5-1)
-                                    if (j == 4) A_height = Math.Max(A_height, str.Split('\n').Length * 20);
+                                    if (j == 4) rowHeight = Math.Max(rowHeight, str.Split('\n').Length * 20);
                                 }
                             }
                         }//若行高超出默认值,则将行属性存储在修饰列中
-                        if (A_height > 45)
+                        if (rowHeight > 45)
                         {
                             RowProp rp = new RowProp();
-                            rp.RowH = A_height + 2;
+                            rp.RowH = rowHeight + 2;
                             dr["修饰"] = rp.Save();
                         }
                     }
@@ -519,8 +519,8 @@ namespace Etable
                 if (exExcel)
                 {
                     List<PicturesInfo> list = new List<PicturesInfo>();
-                    if (sheet is HSSFSheet) list = SaveExcelImageFrom2003((HSSFSheet)sheet, 0);//excel 2003
-                    else if (sheet is XSSFSheet) list = SaveExcelImageFrom2007((XSSFSheet)sheet, 0);//excel 2007
+                    if (sheet is HSSFSheet) list = ReadExcelImageFrom2003((HSSFSheet)sheet, 0);//excel 2003
+                    else if (sheet is XSSFSheet) list = ReadExcelImageFrom2007((XSSFSheet)sheet, 0);//excel 2007
                     else throw new Exception("表格内嵌文件获取异常,excel表格格式错误");
                     for (int i = 0; i < list.Count; i++)
                     {
@@ -539,10 +539,10 @@ namespace Etable
                     string[] hj = tx_kj[i].Split(new char[] { ':' });
                     if (hj.Length > 1) ht.Add(hj[0], hj[1]);
                 }
-                string[] tt = savePath.Split('》');//lsh|》分部|》构件名称|》模型名称
+                string[] pathParts = savePath.Split('》');//lsh|》分部|》构件名称|》模型名称
                 et.UniqueID = ht["层ID"]?.ToString() ?? "";
-                et.FileTree = tt[0] + "》" + tt[1] + "》"
-                    + (tt.Length > 3 ? tt[2] + "》" : "") + sheet.SheetName;
+                et.FileTree = pathParts[0] + "》" + pathParts[1] + "》"
+                    + (pathParts.Length > 3 ? pathParts[2] + "》" : "") + sheet.SheetName;
                 et.TableOrderID = ht["排序号"]?.ToString() ?? "";
                 et.SameCount = ht["构件数量"]?.ToString() ?? "";
                 et.Version = "8788788";
@@ -568,7 +568,7 @@ namespace Etable
             MemoryStream ms = new MemoryStream(photo);
             return (Bitmap)Image.FromStream(ms, true);
         }
-        private static List<PicturesInfo> SaveExcelImageFrom2003(HSSFSheet sheet, int col)
+        private static List<PicturesInfo> ReadExcelImageFrom2003(HSSFSheet sheet, int col)
         {
             List<PicturesInfo> list = new List<PicturesInfo>();
             if (sheet.DrawingPatriarch is HSSFShapeContainer drawing)
@@ -590,12 +590,12 @@ namespace Etable
             }
             return list;
         }
-        private static List<PicturesInfo> SaveExcelImageFrom2007(XSSFSheet sheet, int col)
+        private static List<PicturesInfo> ReadExcelImageFrom2007(XSSFSheet sheet, int col)
         {
             List<PicturesInfo> list = new List<PicturesInfo>();
-            foreach (NPOI.POIXMLDocumentPart dr in sheet.GetRelations())
+            foreach (NPOI.POIXMLDocumentPart part in sheet.GetRelations())
             {
-                if (dr is XSSFDrawing drawing)
+                if (part is XSSFDrawing drawing)
                 {
                     List<XSSFShape> shapes = drawing.GetShapes();
                     foreach (XSSFShape shape in shapes)
@@ -614,7 +614,7 @@ namespace Etable
             }
             return list;
         }
-        private static string GetValueType(ICell cell)
+        private static string GetCellText(ICell cell)
         {
             if (cell == null)
                 return string.Empty;
