@@ -224,7 +224,7 @@ namespace Etable
                         IRow row = editor.CreateRow(i, 55);
                         if (i == 5 && arrL.Count > 1)
                         {
-                            row.Height = (short)4000;
+                            row.Height = 4000;
                             editor.SetCellValue(row, 1, (string)arrL[1], "左");
                         }
                     }
@@ -406,7 +406,7 @@ namespace Etable
             {
                 string fileExt = Path.GetExtension(filePath).ToLower();//获取文件类型                                    
                 if (fileExt == ".xlsx") wk = new XSSFWorkbook(filePath);
-                else wk = new HSSFWorkbook((System.IO.Stream)File.OpenRead(filePath));//里面存储文件流,以便释放对文件访问
+                else wk = new HSSFWorkbook(File.OpenRead(filePath));//里面存储文件流,以便释放对文件访问
             }
             catch (Exception ex)
             {
