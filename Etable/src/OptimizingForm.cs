@@ -139,48 +139,48 @@ namespace Etable
         /// expanded.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void suochi_duohang_chaoyuancaifenjie(DataGridView dgv6, DataGridView dgv8)
+        public static void suochi_duohang_chaoyuancaifenjie(DataGridView pieces, DataGridView remnants)
         {
             if (!Table.setup.Optimizing)
             {
                 // The last grid row is the new-row placeholder, so loops stop at RowCount - 2.
                 // Loops that remove rows run backwards so the indexes still to be visited do not
                 // shift.
-                for (int row = dgv6.RowCount - 2; row >= 0; row--)
+                for (int row = pieces.RowCount - 2; row >= 0; row--)
                 {
-                    if ((dgv6[StringTable.Get(14288), row].Value?.ToString() ?? "").Length == 0 || dgv6[StringTable.Get(14296), row].Value.ToString() == StringTable.Get(14304))
+                    if ((pieces[StringTable.Get(14288), row].Value?.ToString() ?? "").Length == 0 || pieces[StringTable.Get(14296), row].Value.ToString() == StringTable.Get(14304))
                     {
-                        dgv6.Rows.RemoveAt(row);
+                        pieces.Rows.RemoveAt(row);
                     }
-                    else if (dgv6[StringTable.Get(14310), row].Value != null && dgv6[StringTable.Get(14318), row].Value.ToString().Contains(StringTable.Get(14326)))
+                    else if (pieces[StringTable.Get(14310), row].Value != null && pieces[StringTable.Get(14318), row].Value.ToString().Contains(StringTable.Get(14326)))
                     {
-                        dgv6[StringTable.Get(14334), row].Value = dgv6[StringTable.Get(14342), row].Value.ToString().Replace(StringTable.Get(14350), "");
+                        pieces[StringTable.Get(14334), row].Value = pieces[StringTable.Get(14342), row].Value.ToString().Replace(StringTable.Get(14350), "");
                     }
                 }
                 // Multi-line rows are expanded before tapered rows, so a line produced here can
                 // itself be a tapered entry and is expanded by the next loop. RowCount is read on
                 // every pass, so rows inserted below the current one are visited too.
-                for (int row = 0; row < dgv6.RowCount - 1; row++)
+                for (int row = 0; row < pieces.RowCount - 1; row++)
                 {
-                    ExpandMultiLineRow(dgv6, row);
+                    ExpandMultiLineRow(pieces, row);
                 }
-                for (int row = 0; row < dgv6.RowCount - 1; row++)
+                for (int row = 0; row < pieces.RowCount - 1; row++)
                 {
-                    ExpandTaperedRow(dgv6, row);
+                    ExpandTaperedRow(pieces, row);
                 }
                 // Rows whose count cell matches the removal text are deleted here, and count
                 // expressions are evaluated to a number. The original rows left by the expansions
                 // carry a count of 0 and are dropped later by the length and zero-count checks.
-                for (int row = dgv6.RowCount - 2; row >= 0; row--)
+                for (int row = pieces.RowCount - 2; row >= 0; row--)
                 {
-                    string countText = dgv6[StringTable.Get(14356), row].Value?.ToString() ?? "";
+                    string countText = pieces[StringTable.Get(14356), row].Value?.ToString() ?? "";
                     if (countText == StringTable.Get(14364))
                     {
-                        dgv6.Rows.RemoveAt(row);
+                        pieces.Rows.RemoveAt(row);
                     }
                     else if (countText.Contains(StringTable.Get(14370)))
                     {
-                        dgv6[StringTable.Get(14376), row].Value = Dgv.Eval(countText, -1);
+                        pieces[StringTable.Get(14376), row].Value = Dgv.Eval(countText, -1);
                     }
                 }
                 // The unit factor is 10 or 1000 depending on the configured length unit, otherwise
@@ -199,11 +199,11 @@ namespace Etable
                     // The first pass only checks every length and the second scales them, so a
                     // stop leaves no row scaled.
                     for (int pass = 0; pass < 2; pass++)
-                    for (int row = dgv6.RowCount - 2; row >= 0; row--)
+                    for (int row = pieces.RowCount - 2; row >= 0; row--)
                     {
-                        if ((dgv6[StringTable.Get(14408), row].Value?.ToString() ?? "") != StringTable.Get(14416))
+                        if ((pieces[StringTable.Get(14408), row].Value?.ToString() ?? "") != StringTable.Get(14416))
                         {
-                            double length = Dgv.TextToNum(dgv6[StringTable.Get(14422), row].Value?.ToString() ?? "", 0) * (double)unitFactor;
+                            double length = Dgv.TextToNum(pieces[StringTable.Get(14422), row].Value?.ToString() ?? "", 0) * (double)unitFactor;
                             // A length above 100000 after scaling stops the whole preparation
                             // before the flag is set and before any row is scaled, so the step
                             // can run again once the length is corrected.
@@ -213,7 +213,7 @@ namespace Etable
                                 return;
                             }
                             if (pass == 1)
-                                dgv6[StringTable.Get(14484), row].Value = length;
+                                pieces[StringTable.Get(14484), row].Value = length;
                         }
                     }
                 }
@@ -221,48 +221,48 @@ namespace Etable
                 {
                     // With no unit conversion, each length is only normalised with Dgv.Round(...,
                     // 10).
-                    for (int row = dgv6.RowCount - 2; row >= 0; row--)
+                    for (int row = pieces.RowCount - 2; row >= 0; row--)
                     {
-                        dgv6[StringTable.Get(14492), row].Value = Dgv.Round(Dgv.TextToNum(dgv6[StringTable.Get(14500), row].Value?.ToString() ?? "", 0), 10);
+                        pieces[StringTable.Get(14492), row].Value = Dgv.Round(Dgv.TextToNum(pieces[StringTable.Get(14500), row].Value?.ToString() ?? "", 0), 10);
                     }
                 }
-                for (int row = 0; row < dgv6.RowCount - 1; row++)
+                for (int row = 0; row < pieces.RowCount - 1; row++)
                 {
                     // SplitOverlongRow returns false only when the user declines to continue after
                     // a stock lookup error. That stops preparation and leaves Optimizing false.
-                    if (!SplitOverlongRow(dgv6, row, Table.setup.has_yccd))
+                    if (!SplitOverlongRow(pieces, row, Table.setup.has_yccd))
                     {
                         return;
                     }
                 }
-                for (int row = dgv6.RowCount - 2; row >= 0; row--)
+                for (int row = pieces.RowCount - 2; row >= 0; row--)
                 {
                     // Pieces shorter than 60 are removed here, together with rows whose marker
                     // cell equals the excluded value. This also removes the zero-length parts that
                     // splitting can produce.
-                    if ((dgv6[StringTable.Get(14508), row].Value?.ToString() ?? "") == StringTable.Get(14516) || Dgv.TextToInt(dgv6[StringTable.Get(14522), row].Value?.ToString() ?? "") < 60)
+                    if ((pieces[StringTable.Get(14508), row].Value?.ToString() ?? "") == StringTable.Get(14516) || Dgv.TextToInt(pieces[StringTable.Get(14522), row].Value?.ToString() ?? "") < 60)
                     {
-                        dgv6.Rows.RemoveAt(row);
+                        pieces.Rows.RemoveAt(row);
                     }
                 }
                 // Setting the flag makes later calls go straight to UseRemnantStock, and the form
                 // load resets it.
                 Table.setup.Optimizing = true;
             }
-            UseRemnantStock(dgv6, dgv8);
+            UseRemnantStock(pieces, remnants);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string[] jisuanzongliang(DataGridView dgv6)
+        public static string[] jisuanzongliang(DataGridView pieces)
         {
             double total1 = 0.0;
             double total2 = 0.0;
-            for (int i = 0; i < dgv6.RowCount - 1; i++)
+            for (int i = 0; i < pieces.RowCount - 1; i++)
             {
-                string size = dgv6[StringTable.Get(14530), i].Value?.ToString() ?? "";
+                string size = pieces[StringTable.Get(14530), i].Value?.ToString() ?? "";
                 double weightTableData = DgvGJ.GetWeightTableData(size.Substring(1), StringTable.Get(14538));
-                int factor = Dgv.TextToInt(dgv6[StringTable.Get(14546), i].Value?.ToString() ?? "");
-                int value1 = Dgv.TextToInt(dgv6[StringTable.Get(14554), i].Value?.ToString() ?? "");
-                int value2 = Dgv.TextToInt(dgv6[StringTable.Get(14562), i].Value?.ToString() ?? "");
+                int factor = Dgv.TextToInt(pieces[StringTable.Get(14546), i].Value?.ToString() ?? "");
+                int value1 = Dgv.TextToInt(pieces[StringTable.Get(14554), i].Value?.ToString() ?? "");
+                int value2 = Dgv.TextToInt(pieces[StringTable.Get(14562), i].Value?.ToString() ?? "");
                 total1 += weightTableData * (double)factor * (double)value1;
                 total2 += weightTableData * (double)factor * (double)value2;
             }
@@ -273,7 +273,7 @@ namespace Etable
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void youhuaduanliaoshujuToExcel(DataGridView dgv6, DataGridView dgv7, DataGridView dgv8, DataGridView dgv9, string fl)
+        public static void youhuaduanliaoshujuToExcel(DataGridView pieces, DataGridView results, DataGridView remnants, DataGridView summary, string fl)
         {
             DataTable dataTable = new DataTable();
             string[] headers = new string[3]{
@@ -284,18 +284,18 @@ namespace Etable
             {
                 dataTable.Columns.Add(headers[i]);
             }
-            for (int j = 0; j < dgv7.RowCount - 1; j++)
+            for (int j = 0; j < results.RowCount - 1; j++)
             {
-                string text = dgv7[StringTable.Get(14644), j].Value?.ToString() ?? "";
+                string text = results[StringTable.Get(14644), j].Value?.ToString() ?? "";
                 // Empty rows and rows containing the subtotal text are left out of the cut list.
                 if (text.Length <= 0 || text.Contains(StringTable.Get(14656)))
                 {
                     continue;
                 }
                 DataRow dataRow = dataTable.NewRow();
-                dataRow[StringTable.Get(14662)] = dgv7[StringTable.Get(14670), j].Value;
-                dataRow[StringTable.Get(14682)] = dgv7[StringTable.Get(14690), j].Value;
-                dataRow[StringTable.Get(14702)] = dgv7[StringTable.Get(14710), j].Value;
+                dataRow[StringTable.Get(14662)] = results[StringTable.Get(14670), j].Value;
+                dataRow[StringTable.Get(14682)] = results[StringTable.Get(14690), j].Value;
+                dataRow[StringTable.Get(14702)] = results[StringTable.Get(14710), j].Value;
                 dataTable.Rows.Add(dataRow);
             }
             dataTable.DefaultView.Sort = StringTable.Get(14722);
@@ -326,7 +326,7 @@ namespace Etable
             Dgv.DataTableToDataGridView(sorted, dataGridView);
             // The order of grids, sheet names, titles and footers must stay aligned index by
             // index.
-            DataGridView[] grids = new DataGridView[5]{dgv7, dgv9, dgv6, dgv8, dataGridView};
+            DataGridView[] grids = new DataGridView[5]{results, summary, pieces, remnants, dataGridView};
             string[] sheetNames = new string[5]{
                     StringTable.Get(14816) + fl,
                     StringTable.Get(14834),
@@ -346,10 +346,10 @@ namespace Etable
                     StringTable.Get(14962),
                     StringTable.Get(14974),
                     ""};
-            bool[] flags = new bool[5];
+            bool[] landscape = new bool[5];
             string path = Application.StartupPath + StringTable.Get(14986) + DateTime.Now.ToString(StringTable.Get(15018)) + StringTable.Get(15044);
             EJ_NPOI eJ_NPOI = new EJ_NPOI();
-            eJ_NPOI.sDataGridViewToExcel(path, grids, sheetNames, subTitles, titles, footers, flags);
+            eJ_NPOI.sDataGridViewToExcel(path, grids, sheetNames, subTitles, titles, footers, landscape);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -613,68 +613,68 @@ namespace Etable
             return true;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void youhuaduanliaojisuan(DataGridView dgv6, DataGridView dgv7, DataGridView dgv9)
+        public static void youhuaduanliaojisuan(DataGridView pieces, DataGridView results, DataGridView summary)
         {
             // Fills the cutting result grid and the summary grid. Pieces whose marker cell equals
             // the fixed value are not optimized: they are totalled by weight per size with a fixed
             // usage rate of 100. All other pieces go to the cutting calculation.
-            if (dgv7.RowCount > 1)
+            if (results.RowCount > 1)
             {
-                dgv7.Rows.Clear();
+                results.Rows.Clear();
             }
-            if (dgv9.RowCount > 1)
+            if (summary.RowCount > 1)
             {
-                dgv9.Rows.Clear();
+                summary.Rows.Clear();
             }
             DataTable dataTable = new DataTable();
             dataTable.Columns.Add(StringTable.Get(15918), typeof(string));
             dataTable.Columns.Add(StringTable.Get(15930), typeof(int));
             dataTable.Columns.Add(StringTable.Get(15946), typeof(int));
             DataTable fixedTable = dataTable.Clone();
-            for (int i = 0; i < dgv6.Rows.Count - 1; i++)
+            for (int i = 0; i < pieces.Rows.Count - 1; i++)
             {
                 // Rows with an empty key cell are skipped entirely.
-                if ((dgv6[StringTable.Get(15960), i].Value?.ToString() ?? "") == "")
+                if ((pieces[StringTable.Get(15960), i].Value?.ToString() ?? "") == "")
                 {
                     continue;
                 }
-                if ((dgv6[StringTable.Get(15968), i].Value?.ToString() ?? "") == StringTable.Get(15976))
+                if ((pieces[StringTable.Get(15968), i].Value?.ToString() ?? "") == StringTable.Get(15976))
                 {
                     DataRow dataRow = fixedTable.NewRow();
-                    dataRow[StringTable.Get(15982)] = dgv6[StringTable.Get(15994), i].Value;
-                    dataRow[StringTable.Get(16002)] = dgv6[StringTable.Get(16018), i].Value;
-                    dataRow[StringTable.Get(16026)] = dgv6[StringTable.Get(16040), i].Value;
+                    dataRow[StringTable.Get(15982)] = pieces[StringTable.Get(15994), i].Value;
+                    dataRow[StringTable.Get(16002)] = pieces[StringTable.Get(16018), i].Value;
+                    dataRow[StringTable.Get(16026)] = pieces[StringTable.Get(16040), i].Value;
                     fixedTable.Rows.Add(dataRow);
                     continue;
                 }
                 DataRow dataRow2 = dataTable.NewRow();
-                dataRow2[StringTable.Get(16050)] = dgv6[StringTable.Get(16062), i].Value;
-                dataRow2[StringTable.Get(16070)] = dgv6[StringTable.Get(16086), i].Value;
-                dataRow2[StringTable.Get(16094)] = dgv6[StringTable.Get(16108), i].Value;
+                dataRow2[StringTable.Get(16050)] = pieces[StringTable.Get(16062), i].Value;
+                dataRow2[StringTable.Get(16070)] = pieces[StringTable.Get(16086), i].Value;
+                dataRow2[StringTable.Get(16094)] = pieces[StringTable.Get(16108), i].Value;
                 dataTable.Rows.Add(dataRow2);
             }
             DataView defaultView = fixedTable.DefaultView;
             DataTable sizes = defaultView.ToTable(true, StringTable.Get(16118));
             for (int j = 0; j < sizes.Rows.Count; j++)
             {
-                string text = sizes.Rows[j][0]?.ToString() ?? "";
+                string size = sizes.Rows[j][0]?.ToString() ?? "";
                 long totalLength = 0L;
                 for (int k = 0; k < fixedTable.Rows.Count; k++)
                 {
-                    if ((fixedTable.Rows[k][0]?.ToString() ?? "") == text)
+                    if ((fixedTable.Rows[k][0]?.ToString() ?? "") == size)
                     {
                         // Total length per size is the sum of length times count, kept in a long
                         // so large totals do not overflow int.
                         totalLength += Dgv.TextToInt(fixedTable.Rows[k][1]) * Dgv.TextToInt(fixedTable.Rows[k][2]);
                     }
                 }
-                dgv9.Rows.Add();
-                dgv9[StringTable.Get(16130), j].Value = text;
-                double weightTableData = DgvGJ.GetWeightTableData(text.Substring(1), StringTable.Get(16142));
+                summary.Rows.Add();
+                summary[StringTable.Get(16130), j].Value = size;
+                double weightTableData = DgvGJ.GetWeightTableData(size.Substring(1), StringTable.Get(16142));
                 // Weight = total length × unit weight / 1,000,000, rounded to 3 places. For
                 // example, 90,000 in total at 0.888 per unit gives 0.08.
-                dgv9[StringTable.Get(16150), j].Value = Math.Round((double)totalLength * weightTableData / 1000000.0, 3);
-                dgv9[StringTable.Get(16166), j].Value = 100;
+                summary[StringTable.Get(16150), j].Value = Math.Round((double)totalLength * weightTableData / 1000000.0, 3);
+                summary[StringTable.Get(16166), j].Value = 100;
             }
             JiSuan jiSuan = new JiSuan(dataTable, Table.setup.has_yccd);
             jiSuan.KaiShiJiSuan();
@@ -685,14 +685,14 @@ namespace Etable
             int wasteLength = 0;
             for (int l = 0; l < jieGuo.Count; l++)
             {
-                dgv7.Rows.Add();
+                results.Rows.Add();
                 // RowCount - 2 is the row just added, because the placeholder row stays last.
-                int rowIndex = dgv7.RowCount - 2;
-                dgv7[StringTable.Get(16178), rowIndex].Value = jieGuo[l].JBZJ;
-                dgv7[StringTable.Get(16190), rowIndex].Value = jieGuo[l].Len;
-                dgv7[StringTable.Get(16202), rowIndex].Value = jieGuo[l].Count;
+                int rowIndex = results.RowCount - 2;
+                results[StringTable.Get(16178), rowIndex].Value = jieGuo[l].JBZJ;
+                results[StringTable.Get(16190), rowIndex].Value = jieGuo[l].Len;
+                results[StringTable.Get(16202), rowIndex].Value = jieGuo[l].Count;
                 barCount += jieGuo[l].Count;
-                dgv7[StringTable.Get(16214), rowIndex].Value = jieGuo[l].DuanLiao;
+                results[StringTable.Get(16214), rowIndex].Value = jieGuo[l].DuanLiao;
                 // usedLength sums the evaluated piece expression for each pattern times the number
                 // of bars cut with that pattern.
                 usedLength += int.Parse(Dgv.Eval(jieGuo[l].DuanLiao, -1)) * jieGuo[l].Count;
@@ -703,12 +703,12 @@ namespace Etable
                     // has no threshold.
                     if (jieGuo[l].YuLiao < int.Parse(Table.setup.has_flcd[jieGuo[l].JBZJ]?.ToString() ?? ""))
                     {
-                        dgv7[StringTable.Get(16230), rowIndex].Value = jieGuo[l].YuLiao;
+                        results[StringTable.Get(16230), rowIndex].Value = jieGuo[l].YuLiao;
                         wasteLength += jieGuo[l].YuLiao * jieGuo[l].Count;
                     }
                     else
                     {
-                        dgv7[StringTable.Get(16242), rowIndex].Value = jieGuo[l].YuLiao;
+                        results[StringTable.Get(16242), rowIndex].Value = jieGuo[l].YuLiao;
                         remnantLength += jieGuo[l].YuLiao * jieGuo[l].Count;
                     }
                 }
@@ -719,43 +719,43 @@ namespace Etable
                 {
                     continue;
                 }
-                dgv7.Rows.Add();
-                dgv7[StringTable.Get(16254), rowIndex + 1].Value = StringTable.Get(16266);
-                dgv7[StringTable.Get(16274), rowIndex + 1].Value = jieGuo[l].Len;
-                dgv7[StringTable.Get(16286), rowIndex + 1].Value = barCount;
-                dgv7[StringTable.Get(16298), rowIndex + 1].Value = (((float)usedLength / 1000f).ToString() + StringTable.Get(16314));
+                results.Rows.Add();
+                results[StringTable.Get(16254), rowIndex + 1].Value = StringTable.Get(16266);
+                results[StringTable.Get(16274), rowIndex + 1].Value = jieGuo[l].Len;
+                results[StringTable.Get(16286), rowIndex + 1].Value = barCount;
+                results[StringTable.Get(16298), rowIndex + 1].Value = (((float)usedLength / 1000f).ToString() + StringTable.Get(16314));
                 if (remnantLength > 0)
                 {
-                    dgv7[StringTable.Get(16322), rowIndex + 1].Value = (((float)remnantLength / 1000f).ToString() + StringTable.Get(16334));
+                    results[StringTable.Get(16322), rowIndex + 1].Value = (((float)remnantLength / 1000f).ToString() + StringTable.Get(16334));
                 }
                 if (wasteLength > 0)
                 {
-                    dgv7[StringTable.Get(16342), rowIndex + 1].Value = (((float)wasteLength / 1000f).ToString() + StringTable.Get(16354));
+                    results[StringTable.Get(16342), rowIndex + 1].Value = (((float)wasteLength / 1000f).ToString() + StringTable.Get(16354));
                 }
                 // A blank separator row follows each subtotal except the last.
                 if (l < jieGuo.Count - 1)
                 {
-                    dgv7.Rows.Add();
+                    results.Rows.Add();
                 }
-                dgv9.Rows.Add();
-                int summaryIndex = dgv9.RowCount - 2;
-                dgv9[StringTable.Get(16362), summaryIndex].Value = jieGuo[l].JBZJ;
-                dgv9[StringTable.Get(16374), summaryIndex].Value = jieGuo[l].Len;
-                dgv9[StringTable.Get(16386), summaryIndex].Value = barCount;
+                summary.Rows.Add();
+                int summaryIndex = summary.RowCount - 2;
+                summary[StringTable.Get(16362), summaryIndex].Value = jieGuo[l].JBZJ;
+                summary[StringTable.Get(16374), summaryIndex].Value = jieGuo[l].Len;
+                summary[StringTable.Get(16386), summaryIndex].Value = barCount;
                 double stockTotal = jieGuo[l].Len * barCount;
                 // Rates are percentages of the total stock length used. For example, stock 9000 ×
                 // 10 bars = 90000, so 85500 used gives 95 and 3000 of waste gives 3.33.
-                dgv9[StringTable.Get(16398), summaryIndex].Value = Math.Round((double)usedLength / stockTotal * 100.0, 2);
+                summary[StringTable.Get(16398), summaryIndex].Value = Math.Round((double)usedLength / stockTotal * 100.0, 2);
                 if (remnantLength > 0)
                 {
-                    dgv9[StringTable.Get(16410), summaryIndex].Value = Math.Round((double)remnantLength / stockTotal * 100.0, 2);
+                    summary[StringTable.Get(16410), summaryIndex].Value = Math.Round((double)remnantLength / stockTotal * 100.0, 2);
                 }
                 if (wasteLength > 0)
                 {
-                    dgv9[StringTable.Get(16422), summaryIndex].Value = Math.Round((double)wasteLength / stockTotal * 100.0, 2);
+                    summary[StringTable.Get(16422), summaryIndex].Value = Math.Round((double)wasteLength / stockTotal * 100.0, 2);
                 }
                 double weightTableData2 = DgvGJ.GetWeightTableData(jieGuo[l].JBZJ.Substring(1), StringTable.Get(16434));
-                dgv9[StringTable.Get(16442), summaryIndex].Value = Math.Round(stockTotal * weightTableData2 / 1000000.0, 3);
+                summary[StringTable.Get(16442), summaryIndex].Value = Math.Round(stockTotal * weightTableData2 / 1000000.0, 3);
                 // The accumulators are reset so the next size and length group starts from zero.
                 barCount = 0;
                 usedLength = 0;
@@ -769,30 +769,30 @@ namespace Etable
             // Overall rates are averages of the per-row percentages weighted by weight, so the
             // result is still in percent. Rows with an empty rate cell add weight but no rate. If
             // the total weight is 0, the division gives NaN.
-            for (int m = 0; m < dgv9.RowCount - 1; m++)
+            for (int m = 0; m < summary.RowCount - 1; m++)
             {
-                double weight = Dgv.TextToNum(dgv9[StringTable.Get(16458), m].Value?.ToString() ?? "", 0);
+                double weight = Dgv.TextToNum(summary[StringTable.Get(16458), m].Value?.ToString() ?? "", 0);
                 totalWeight += weight;
-                if ((dgv9[StringTable.Get(16474), m].Value?.ToString() ?? "") != "")
+                if ((summary[StringTable.Get(16474), m].Value?.ToString() ?? "") != "")
                 {
-                    usedWeighted += weight * Dgv.TextToNum(dgv9[StringTable.Get(16486), m].Value?.ToString() ?? "", 0);
+                    usedWeighted += weight * Dgv.TextToNum(summary[StringTable.Get(16486), m].Value?.ToString() ?? "", 0);
                 }
-                if ((dgv9[StringTable.Get(16498), m].Value?.ToString() ?? "") != "")
+                if ((summary[StringTable.Get(16498), m].Value?.ToString() ?? "") != "")
                 {
-                    remnantWeighted += weight * Dgv.TextToNum(dgv9[StringTable.Get(16510), m].Value?.ToString() ?? "", 0);
+                    remnantWeighted += weight * Dgv.TextToNum(summary[StringTable.Get(16510), m].Value?.ToString() ?? "", 0);
                 }
-                if ((dgv9[StringTable.Get(16522), m].Value?.ToString() ?? "") != "")
+                if ((summary[StringTable.Get(16522), m].Value?.ToString() ?? "") != "")
                 {
-                    wasteWeighted += weight * Dgv.TextToNum(dgv9[StringTable.Get(16534), m].Value?.ToString() ?? "", 0);
+                    wasteWeighted += weight * Dgv.TextToNum(summary[StringTable.Get(16534), m].Value?.ToString() ?? "", 0);
                 }
             }
-            dgv9.Rows.Add();
-            int totalRow = dgv9.RowCount - 2;
-            dgv9[StringTable.Get(16546), totalRow].Value = StringTable.Get(16558);
-            dgv9[StringTable.Get(16566), totalRow].Value = totalWeight.ToString() + StringTable.Get(16582);
-            dgv9[StringTable.Get(16590), totalRow].Value = Math.Round(usedWeighted / totalWeight, 2).ToString() + StringTable.Get(16602);
-            dgv9[StringTable.Get(16610), totalRow].Value = Math.Round(remnantWeighted / totalWeight, 2).ToString() + StringTable.Get(16622);
-            dgv9[StringTable.Get(16630), totalRow].Value = Math.Round(wasteWeighted / totalWeight, 2).ToString() + StringTable.Get(16642);
+            summary.Rows.Add();
+            int totalRow = summary.RowCount - 2;
+            summary[StringTable.Get(16546), totalRow].Value = StringTable.Get(16558);
+            summary[StringTable.Get(16566), totalRow].Value = totalWeight.ToString() + StringTable.Get(16582);
+            summary[StringTable.Get(16590), totalRow].Value = Math.Round(usedWeighted / totalWeight, 2).ToString() + StringTable.Get(16602);
+            summary[StringTable.Get(16610), totalRow].Value = Math.Round(remnantWeighted / totalWeight, 2).ToString() + StringTable.Get(16622);
+            summary[StringTable.Get(16630), totalRow].Value = Math.Round(wasteWeighted / totalWeight, 2).ToString() + StringTable.Get(16642);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
