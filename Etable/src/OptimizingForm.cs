@@ -203,7 +203,7 @@ namespace Etable
                     {
                         if ((pieces[StringTable.Get(14408), row].Value?.ToString() ?? "") != StringTable.Get(14416))
                         {
-                            double length = Dgv.TextToNum(pieces[StringTable.Get(14422), row].Value?.ToString() ?? "", 0) * (double)unitFactor;
+                            double length = Dgv.TextToNum(pieces[StringTable.Get(14422), row].Value?.ToString() ?? "", 0) * unitFactor;
                             // A length above 100000 after scaling stops the whole preparation
                             // before the flag is set and before any row is scaled, so the step
                             // can run again once the length is corrected.
@@ -263,8 +263,8 @@ namespace Etable
                 int factor = Dgv.TextToInt(pieces[StringTable.Get(14546), i].Value?.ToString() ?? "");
                 int value1 = Dgv.TextToInt(pieces[StringTable.Get(14554), i].Value?.ToString() ?? "");
                 int value2 = Dgv.TextToInt(pieces[StringTable.Get(14562), i].Value?.ToString() ?? "");
-                total1 += weightTableData * (double)factor * (double)value1;
-                total2 += weightTableData * (double)factor * (double)value2;
+                total1 += weightTableData * factor * value1;
+                total2 += weightTableData * factor * value2;
             }
             string[] result = new string[2];
             result[0] = StringTable.Get(14572) + Math.Round(total1 / 1000000.0, 3).ToString() + StringTable.Get(14592);
@@ -320,7 +320,7 @@ namespace Etable
                 DataGridViewTextBoxColumn dataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
                 dataGridViewTextBoxColumn.Name = headers[k];
                 dataGridViewTextBoxColumn.HeaderText = headers[k];
-                dataGridView.Columns.Add((DataGridViewColumn)dataGridViewTextBoxColumn);
+                dataGridView.Columns.Add(dataGridViewTextBoxColumn);
                 dataGridView.Columns[k].Width = widths[k];
             }
             Dgv.DataTableToDataGridView(sorted, dataGridView);
@@ -673,7 +673,7 @@ namespace Etable
                 double weightTableData = DgvGJ.GetWeightTableData(size.Substring(1), StringTable.Get(16142));
                 // Weight = total length × unit weight / 1,000,000, rounded to 3 places. For
                 // example, 90,000 in total at 0.888 per unit gives 0.08.
-                summary[StringTable.Get(16150), j].Value = Math.Round((double)totalLength * weightTableData / 1000000.0, 3);
+                summary[StringTable.Get(16150), j].Value = Math.Round(totalLength * weightTableData / 1000000.0, 3);
                 summary[StringTable.Get(16166), j].Value = 100;
             }
             JiSuan jiSuan = new JiSuan(dataTable, Table.setup.has_yccd);
@@ -723,14 +723,14 @@ namespace Etable
                 results[StringTable.Get(16254), rowIndex + 1].Value = StringTable.Get(16266);
                 results[StringTable.Get(16274), rowIndex + 1].Value = jieGuo[l].Len;
                 results[StringTable.Get(16286), rowIndex + 1].Value = barCount;
-                results[StringTable.Get(16298), rowIndex + 1].Value = (((float)usedLength / 1000f).ToString() + StringTable.Get(16314));
+                results[StringTable.Get(16298), rowIndex + 1].Value = ((usedLength / 1000f).ToString() + StringTable.Get(16314));
                 if (remnantLength > 0)
                 {
-                    results[StringTable.Get(16322), rowIndex + 1].Value = (((float)remnantLength / 1000f).ToString() + StringTable.Get(16334));
+                    results[StringTable.Get(16322), rowIndex + 1].Value = ((remnantLength / 1000f).ToString() + StringTable.Get(16334));
                 }
                 if (wasteLength > 0)
                 {
-                    results[StringTable.Get(16342), rowIndex + 1].Value = (((float)wasteLength / 1000f).ToString() + StringTable.Get(16354));
+                    results[StringTable.Get(16342), rowIndex + 1].Value = ((wasteLength / 1000f).ToString() + StringTable.Get(16354));
                 }
                 // A blank separator row follows each subtotal except the last.
                 if (l < jieGuo.Count - 1)
@@ -745,14 +745,14 @@ namespace Etable
                 double stockTotal = jieGuo[l].Len * barCount;
                 // Rates are percentages of the total stock length used. For example, stock 9000 ×
                 // 10 bars = 90000, so 85500 used gives 95 and 3000 of waste gives 3.33.
-                summary[StringTable.Get(16398), summaryIndex].Value = Math.Round((double)usedLength / stockTotal * 100.0, 2);
+                summary[StringTable.Get(16398), summaryIndex].Value = Math.Round(usedLength / stockTotal * 100.0, 2);
                 if (remnantLength > 0)
                 {
-                    summary[StringTable.Get(16410), summaryIndex].Value = Math.Round((double)remnantLength / stockTotal * 100.0, 2);
+                    summary[StringTable.Get(16410), summaryIndex].Value = Math.Round(remnantLength / stockTotal * 100.0, 2);
                 }
                 if (wasteLength > 0)
                 {
-                    summary[StringTable.Get(16422), summaryIndex].Value = Math.Round((double)wasteLength / stockTotal * 100.0, 2);
+                    summary[StringTable.Get(16422), summaryIndex].Value = Math.Round(wasteLength / stockTotal * 100.0, 2);
                 }
                 double weightTableData2 = DgvGJ.GetWeightTableData(jieGuo[l].JBZJ.Substring(1), StringTable.Get(16434));
                 summary[StringTable.Get(16442), summaryIndex].Value = Math.Round(stockTotal * weightTableData2 / 1000000.0, 3);
