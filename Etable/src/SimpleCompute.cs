@@ -20,7 +20,7 @@ public class SimpleCompute : Form
     Icon = new Icon(Application.StartupPath + $"\\{FileName.DataBaseName}");
   }
 
-  private void frmGTGJ_DisplayCutGJ_Load(object sender, EventArgs e)
+  private void SimpleCompute_Load(object sender, EventArgs e)
   {
     try
     {
@@ -48,17 +48,17 @@ public class SimpleCompute : Form
         cboMiddleLength.Items.Add(MiddleArray[i]);
       }
 
-      int[] HoleALLArray = new int[] { 10, 15, 20, 25 };
-      for (int i = 0; i < HoleALLArray.Length; i++)
+      int[] EdgeArray = new int[] { 10, 15, 20, 25 };
+      for (int i = 0; i < EdgeArray.Length; i++)
       {
-        cboEdgeDistance.Items.Add(HoleALLArray[i]);
+        cboEdgeDistance.Items.Add(EdgeArray[i]);
       }
       cboEdgeDistance.Text = 25+ "";
 
-      int[] LengthArray1 = new int[] { 300, 350, 400, 500, 600, 700, 800 };
-      for (int i = 0; i < LengthArray1.Length; i++)
+      int[] EndSumArray = new int[] { 300, 350, 400, 500, 600, 700, 800 };
+      for (int i = 0; i < EndSumArray.Length; i++)
       {
-        cboEndSum.Items.Add(LengthArray1[i]);
+        cboEndSum.Items.Add(EndSumArray[i]);
       }
       cboEndSum.Text = 400 + "";
 
@@ -69,10 +69,10 @@ public class SimpleCompute : Form
       }
       cboHoleLevel.Text = "M12";
 
-      string[] HoleArray1 = new string[] { "M20", "M22", "M24", "M24以上" };
-      for (int i = 0; i < HoleArray1.Length; i++)
+      string[] BoltArray = new string[] { "M20", "M22", "M24", "M24以上" };
+      for (int i = 0; i < BoltArray.Length; i++)
       {
-        cboBoltLevel.Items.Add(HoleArray1[i]);
+        cboBoltLevel.Items.Add(BoltArray[i]);
       }
       cboBoltLevel.Text = "M20";
 
@@ -90,9 +90,9 @@ public class SimpleCompute : Form
       MessageBox.Show(ex.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + ":" + MethodBase.GetCurrentMethod().Name);
     }
 
-    ToolTip ToolTip1 = new ToolTip();
+    ToolTip toolTip = new ToolTip();
     //设置提示按钮和提示信息
-    ToolTip1.SetToolTip(this.txtSplitChange, "@36=45【对角强度小于36则把长度改为45】");
+    toolTip.SetToolTip(this.txtSplitChange, "@36=45【对角强度小于36则把长度改为45】");
 
     // 处理系统常规简繁体
     if (Table.setup.FanTi)
@@ -109,7 +109,7 @@ public class SimpleCompute : Form
   /// <summary>
   /// These six settings are stored back into Table.setup and are read again in the Load handler.
   /// </summary>
-  private void frmGTGJ_DisplayCutGJ_FormClosing(object sender, FormClosingEventArgs e)
+  private void SimpleCompute_FormClosing(object sender, FormClosingEventArgs e)
   {
     Table.setup.ConnectCoefficient = cboConnectCoefficient.Text;
     Table.setup.ConnectStyle = cboConnectStyle.Text;
@@ -386,8 +386,8 @@ public class SimpleCompute : Form
         jsl = Dgv.Round(jsl * Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], p1].Value), 5);
       int zcd = Dgv.TextToInt(cboStartLength.Text);   //总长
       int jsc = Dgv.TextToInt(cboMiddleLength.Text);   //计算长度
-      DrawShape.common.Compute bb = new DrawShape.common.Compute();
-      ArrayList whole_area = bb.JDJS(gd, zcd, jsc, bhspl, jsl, Dgv.TextToInt(dgvGJ1["h_正面角度", p1].Value), Dgv.TextToInt(dgvGJ1["h_反面角度", p1].Value), chkSameAngle.Checked, lblSplitMode.Text == "外拆" ? true : false);
+      DrawShape.common.Compute compute = new DrawShape.common.Compute();
+      ArrayList whole_area = compute.JDJS(gd, zcd, jsc, bhspl, jsl, Dgv.TextToInt(dgvGJ1["h_正面角度", p1].Value), Dgv.TextToInt(dgvGJ1["h_反面角度", p1].Value), chkSameAngle.Checked, lblSplitMode.Text == "外拆" ? true : false);
 
       bool is_xfwlj = dgvGJ1[Form_zh.zh["根数"], p1].Value.ToString().Contains(DgvGJ.k_sszl);
       int zhx = 1;    //拆分连接构件行数
@@ -416,15 +416,15 @@ public class SimpleCompute : Form
           dgvGJ1[Form_zh.zh["名称"], p1 + 1].Value = dgvGJ1[Form_zh.zh["名称"], p1].Value;
           for (int i = 0; i < whole_area.Count; i++)
           {
-            object[] vv = (object[])whole_area[i];
-            JTU vv1 = vv[0] as JTU;
-            int yynumber = int.Parse(vv[2]?.ToString()??"");
+            object[] piece = (object[])whole_area[i];
+            JTU jtu = piece[0] as JTU;
+            int yynumber = int.Parse(piece[2]?.ToString()??"");
             int currpos = p1 + (is_xfwlj ? 1 + i : 0);
-            dgvGJ1[Form_zh.zh["字段2"], currpos].Value = JTU.WriteData(vv1);
+            dgvGJ1[Form_zh.zh["字段2"], currpos].Value = JTU.WriteData(jtu);
             dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
             dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
             dgvGJ1["h_文件名", currpos].Value = yynumber + ljcd2;
-            dgvGJ1[Form_zh.zh["补棒"], currpos].Value = (vv[1] as string) + "+" + bzxx;
+            dgvGJ1[Form_zh.zh["补棒"], currpos].Value = (piece[1] as string) + "+" + bzxx;
             dgvGJ1.Length_WeightCompute(currpos, 0, true);
           }
           dgvGJ1["Length", p1].Value = 0;
@@ -438,10 +438,10 @@ public class SimpleCompute : Form
           // Otherwise only the first piece is written back into the same row, and any other pieces
           // are not stored.
           dgvGJ1.SaveTemp(2);
-          object[] vv = (object[])whole_area[0];
-          JTU vv1 = vv[0] as JTU;
-          dgvGJ1[Form_zh.zh["字段2"], p1].Value = JTU.WriteData(vv1);
-          dgvGJ1[Form_zh.zh["补棒"], p1].Value = (vv[1] as string) + "+" + bzxx;
+          object[] piece = (object[])whole_area[0];
+          JTU jtu = piece[0] as JTU;
+          dgvGJ1[Form_zh.zh["字段2"], p1].Value = JTU.WriteData(jtu);
+          dgvGJ1[Form_zh.zh["补棒"], p1].Value = (piece[1] as string) + "+" + bzxx;
           dgvGJ1.Length_WeightCompute(p1, 0, true);
           dgvGJ1.Rows[p1].DefaultCellStyle.BackColor = dgvGJ1.BackgroundColor;
         }
@@ -483,10 +483,10 @@ public class SimpleCompute : Form
       Regex r = new Regex(d1 + "=" + d1);
       for (Match c = r.Match(txtSplitChange.Text); c.Success; c = c.NextMatch())
       {
-        string[] g = c.Value.Split('=');
-        if (g.Length > 1)
+        string[] parts = c.Value.Split('=');
+        if (parts.Length > 1)
         {
-          replaceTable[g[0]] = g[1];
+          replaceTable[parts[0]] = parts[1];
         }
       }
     }
@@ -535,9 +535,9 @@ public class SimpleCompute : Form
       dgvGJ1.Rows[p].Selected = true;
       dgvGJ1.FirstDisplayedScrollingRowIndex = p;
       //询问用户，确定才进行拆分操作.
-      DialogResult j = MessageBox.Show("标记名【" + dgvGJ1.Rows[p].HeaderCell.Value?.ToString() + "】值得合并吗？",
+      DialogResult answer = MessageBox.Show("标记名【" + dgvGJ1.Rows[p].HeaderCell.Value?.ToString() + "】值得合并吗？",
           "询问", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
-      if (j == DialogResult.Cancel)
+      if (answer == DialogResult.Cancel)
       {
         //当前单元格
         dgvGJ1.CurrentCell = dgvGJ1[0, Math.Min(dgvGJ1.RowCount - 2, p + 1)];
@@ -547,21 +547,21 @@ public class SimpleCompute : Form
       //角钢转换
       if (dandui2.Contains("/"))
       {
-        string[] qqq = dandui2.Split('/');
-        dandui = qqq[0];
-        dandui2 = qqq[1];
+        string[] parts = dandui2.Split('/');
+        dandui = parts[0];
+        dandui2 = parts[1];
       }
       dgvGJ1.SaveTemp(0);  //对拆分操作不记录无数据改变
       //保存被拆分那行信息.
-      string[] hh = DgvGJ.SplitNumber(dgvGJ1[Form_zh.zh["根数"], p].Value?.ToString() ?? "");
+      string[] counts = DgvGJ.SplitNumber(dgvGJ1[Form_zh.zh["根数"], p].Value?.ToString() ?? "");
       dgvGJ1.CopyRows();  //复制一行
       dgvGJ1.InsertCopyRows();   //插入复制行
       //替换右键行的角钢文件名.上组显示色
       dgvGJ1["h_文件名", p].Value = dandui;   //替换当前角钢文件名
-      dgvGJ1[Form_zh.zh["根数"], p].Value = hh[0];    //计算合并件数
+      dgvGJ1[Form_zh.zh["根数"], p].Value = counts[0];    //计算合并件数
       dgvGJ1.WeightCompute(p, false);
       //替换复制行的角钢文件名.
-      dgvGJ1[Form_zh.zh["根数"], p + 1].Value = hh[1];
+      dgvGJ1[Form_zh.zh["根数"], p + 1].Value = counts[1];
       dgvGJ1["h_文件名", p + 1].Value = dandui2;   //替换下面行的角钢文件名
       dgvGJ1[Form_zh.zh["补棒"], p + 1].Value = "";
       dgvGJ1.WeightCompute(p + 1, false);
@@ -1415,8 +1415,8 @@ public class SimpleCompute : Form
     this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
     this.Text = "碼單";
     this.TopMost = true;
-    this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmGTGJ_DisplayCutGJ_FormClosing);
-    this.Load += new System.EventHandler(this.frmGTGJ_DisplayCutGJ_Load);
+    this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SimpleCompute_FormClosing);
+    this.Load += new System.EventHandler(this.SimpleCompute_Load);
     this.tabMain.ResumeLayout(false);
     this.tabSplit.ResumeLayout(false);
     this.tabSplit.PerformLayout();
