@@ -49,12 +49,12 @@ namespace Etable
                 string[] foot = PrintSetup.Foote.Split('_');                              //拆分页脚
                 editor.PrintSetup(2, 2, -1, -1, PaperSize.A4_TRANSVERSE_PAPERSIZE, false, foot[0], foot.Length > 1 ? foot[1] : "",
                     "钢筋($./轴钢筋编码$/全部$/支$)共&P页 页脚位置" + (PrintSetup.PrintTime ? "($,$,LT $日 $年 TDATE)" : ""));            //设置 打印参数     
-                int colMaxAdd = list_colName.Count - 1, colMarkAdd = 0, rowMark = 0; //动态单元格列 获取DataTable列号码
+                int colMaxAdd = list_colName.Count - 1, colMarkAdd = 0, mergeLastCol = 0; //动态单元格列 获取DataTable列号码
                 List<int> list_hideCol = new List<int>();
                 for (int i = 0; i <= colMaxAdd; i++)
                 {
                     string colName = list_colName[i];
-                    if (colName == "Length") colMarkAdd = i; else if (colName == Form_zh.zh["补棒"]) rowMark = i;
+                    if (colName == "Length") colMarkAdd = i; else if (colName == Form_zh.zh["补棒"]) mergeLastCol = i;
                     else if (colName == "钢筋净长" || colName == "钢筋总长" || colName == "弯钩长度下"
                         || colName == "弯钩长度上" || colName == "图形编号" || colName == "钢筋级别" || colName == "分批信息F"
                         || colName == "分批信息G")
@@ -62,12 +62,12 @@ namespace Etable
                 }
                 //添加 项目说明文字
                 editor.SetCellValue(0, 0, PrintSetup.Title.Split('_')[0], 30, NPOI_Font.Microsoft_YaHei);
-                editor.MergedCells(0, 0, 0, rowMark);
+                editor.MergedCells(0, 0, 0, mergeLastCol);
                 //分别将 【图纸比例】 和 【打印日期】 单独放置一行
                 IRow rowAdd0 = editor.SetCellValue(1, 0, "图纸比例: " + ly, 30, NPOI_Font.Microsoft_YaHei);
                 editor.MergedCells(1, 1, 0, colMarkAdd - 1);
                 editor.SetCellValue(rowAdd0, colMarkAdd, "制表日期: " + pm + "构件层：" + bz, NPOI_Font.Microsoft_YaHei);
-                editor.MergedCells(1, 1, colMarkAdd, rowMark);
+                editor.MergedCells(1, 1, colMarkAdd, mergeLastCol);
                 //添加 标题行
                 IRow rowAdd1 = editor.CreateRow(2, 33);
                 for (int i = 0; i <= colMaxAdd; i++)
@@ -134,7 +134,7 @@ namespace Etable
                                     bm = Dgv.Base64ToBitmap(st1);
                                     bm.MakeTransparent(Color.White);
                                 }
-                                if (bm == null || !editor.AddPieChart(bm, 50, 2, 0, 0, 0, rowI, rowMark + 1, rowI + 1)) return;
+                                if (bm == null || !editor.AddPieChart(bm, 50, 2, 0, 0, 0, rowI, mergeLastCol + 1, rowI + 1)) return;
                                 detailRow.Height = (short)(bm.Height * 20 / 1.33);
                             }
                             catch (Exception ex)
@@ -151,7 +151,7 @@ namespace Etable
                             editor.SetCellValue(rowI, 0, st1, "居左");
                             detailRow.Height = (short)(row_prop.RowH * 20 / 1.33);
                         }
-                        editor.MergedCells(rowI, rowI, 0, rowMark);
+                        editor.MergedCells(rowI, rowI, 0, mergeLastCol);
                         rowI++;
                     }
                     else
