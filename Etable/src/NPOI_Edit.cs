@@ -270,8 +270,8 @@ namespace Etable
         //未改变参数默认为-1
         public void PrintSetup()
         {
-            // Passing -1 for all four range values skips the repeating rows, since the check at
-            // line 262 needs Srow + Scol > -2.
+            // Passing -1 for all four range values skips the repeating rows, since the check in the
+            // full overload needs Srow + Scol > -2.
             PrintSetup(-1, -1, -1, -1, PaperSize.A4, false, "", "", "");
         }
 
