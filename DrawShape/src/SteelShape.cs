@@ -1999,12 +1999,12 @@ namespace DrawShape
             int counter = 0;
             for (int i = 0; i < mVertexs.Length - 1; ++i)
             {
-                Vertex label1 = mVertexs[i];
-                Vertex label2 = mVertexs[i + 1];
-                if (label1.Bulge == 0)
+                Vertex v1 = mVertexs[i];
+                Vertex v2 = mVertexs[i + 1];
+                if (v1.Bulge == 0)
                 {
-                    float dx = label2.X - label1.X;
-                    float dy = label2.Y - label1.Y;
+                    float dx = v2.X - v1.X;
+                    float dy = v2.Y - v1.Y;
                     var angle = Math.Atan2(dy, dx);
                     int newAngle = (int)(angle / Math.PI * 180);
                     if ((newAngle > 80 && newAngle < 260) || (newAngle > -280 && newAngle < -100))
@@ -2015,19 +2015,19 @@ namespace DrawShape
                     }
 
                     //节头计数
-                    int jtCount = label1.JieTousCount;
-                    if (i == 0 && jtCount > 0 && label1.JieTous[0].LX == 1)
+                    int jtCount = v1.JieTousCount;
+                    if (i == 0 && jtCount > 0 && v1.JieTous[0].LX == 1)
                     {
                         //开始标标记不为线标注
                         --jtCount;
-                        label1.JieTous[0].Point = new PointF(label1.X, label1.Y);
-                        label1.JieTous[0].Angle = newAngle;
+                        v1.JieTous[0].Point = new PointF(v1.X, v1.Y);
+                        v1.JieTous[0].Angle = newAngle;
                     }
-                    if (i == mVertexs.Length - 2 && label2.JieTous.Count > 0 && label2.JieTous[0].LX == 1)
+                    if (i == mVertexs.Length - 2 && v2.JieTous.Count > 0 && v2.JieTous[0].LX == 1)
                     {
                         //下一节点为尾时也不为线标注
-                        label2.JieTous[0].Point = new PointF(label2.X, label2.Y);
-                        label2.JieTous[0].Angle = newAngle;
+                        v2.JieTous[0].Point = new PointF(v2.X, v2.Y);
+                        v2.JieTous[0].Angle = newAngle;
                     }
 
                     //线标记
@@ -2043,7 +2043,7 @@ namespace DrawShape
                         stepX = (float)dx / (jtCount + 1);
                         stepY = (float)dy / (jtCount + 1);
                     }
-                    PointF point = new PointF(label1.X, label1.Y);
+                    PointF point = new PointF(v1.X, v1.Y);
                     PointF c_PointF = new PointF(stepX + point.X, stepY + point.Y);
                     PointF xx = c_PointF;
                     if (jtCount > 0)
@@ -2053,24 +2053,24 @@ namespace DrawShape
 
                     int angle1 = newAngle;
                     //然后所有文字的mark都 counter++
-                    TextLable tl = label1.length;
+                    TextLable tl = v1.length;
                     if (tl.Text != null && !reg.Match(tl.Text).Success && tl.Text.IndexOf("+") == -1 && tl.Text.IndexOf("＋") == -1)
                     {
                         tl.Text = "L" + (counter + 1).ToString();
-                        label1.length = tl;
+                        v1.length = tl;
                     }
-                    label1.length.Angle = angle1;
-                    label1.length.Point = xx;
-                    label1.length.Sign = tu;
+                    v1.length.Angle = angle1;
+                    v1.length.Point = xx;
+                    v1.length.Sign = tu;
                     counter++;
 
                     if (jtCount > 0)
                     {
-                        for (int j = 0; j < label1.JieTous.Count; j++)
+                        for (int j = 0; j < v1.JieTous.Count; j++)
                         {
                             if (i == 0 && j == 0)
                                 continue;
-                            tl = label1.JieTous[j].length;
+                            tl = v1.JieTous[j].length;
                             if (tl.Text != null && tl.Text != "")
                             {
                                 tu = new Tuple<int, int>(1, counter);
@@ -2079,20 +2079,20 @@ namespace DrawShape
                                 // when the first length is larger, else at 40%. Non-numeric
                                 // lengths are replaced with 20 (first joint) or 21 (second joint)
                                 // so they can be parsed.
-                                if (label1.JieTous[j].Type == "$")
+                                if (v1.JieTous[j].Type == "$")
                                 {
                                     if (j == 1)
                                     {
-                                        PointF p = new PointF(label1.X, label1.Y);
+                                        PointF p = new PointF(v1.X, v1.Y);
                                         PointF p2 = new PointF(p.X + stepX * 2, p.Y + stepY * 2);
                                         //覆盖长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.length.Text, "^[0-9]"))
-                                            label1.length.Text = "20";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.length.Text, "^[0-9]"))
+                                            v1.length.Text = "20";
                                         //覆盖节头两端长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j].length.Text, "^[0-9]"))
-                                            label1.JieTous[j].length.Text = "20";
-                                        int length = int.Parse(label1.length.Text);
-                                        int length2 = int.Parse(label1.JieTous[j].length.Text);
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j].length.Text, "^[0-9]"))
+                                            v1.JieTous[j].length.Text = "20";
+                                        int length = int.Parse(v1.length.Text);
+                                        int length2 = int.Parse(v1.JieTous[j].length.Text);
                                         float _len1 = Tools.DistanceF(p, p2);
                                         if (length > length2)
                                             _len1 *= 0.6f;
@@ -2104,27 +2104,27 @@ namespace DrawShape
                                         Tools.Normalize(ref _x, ref _y);
                                         PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
 
-                                        label1.JieTous[j].Point = headerPoint;
-                                        label1.length.Point = new PointF((p.X + headerPoint.X) / 2, (p.Y + headerPoint.Y) / 2);
-                                        label1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].Point = headerPoint;
+                                        v1.length.Point = new PointF((p.X + headerPoint.X) / 2, (p.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
 
-                                        label1.JieTous[j].length.Angle = angle1;
-                                        label1.JieTous[j].length.Sign = tu;
-                                        label1.JieTous[j].Angle = angle1;
+                                        v1.JieTous[j].length.Angle = angle1;
+                                        v1.JieTous[j].length.Sign = tu;
+                                        v1.JieTous[j].Angle = angle1;
                                     }
                                     else if (j == 2)
                                     {
                                         PointF p = c_PointF;
                                         PointF p2 = new PointF(p.X + stepX * 2, p.Y + stepY * 2);
                                         //覆盖节头两端长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j - 1].length.Text, "^[0-9]"))
-                                            label1.JieTous[j - 1].length.Text = "21";
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j].length.Text, "^[0-9]"))
-                                            label1.JieTous[j].length.Text = "21";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j - 1].length.Text, "^[0-9]"))
+                                            v1.JieTous[j - 1].length.Text = "21";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j].length.Text, "^[0-9]"))
+                                            v1.JieTous[j].length.Text = "21";
 
 
-                                        int length = int.Parse(label1.JieTous[j - 1].length.Text);
-                                        int length2 = int.Parse(label1.JieTous[j].length.Text);
+                                        int length = int.Parse(v1.JieTous[j - 1].length.Text);
+                                        int length2 = int.Parse(v1.JieTous[j].length.Text);
                                         float _len1 = Tools.DistanceF(p, p2);
                                         if (length > length2)
                                             _len1 *= 0.6f;
@@ -2136,18 +2136,18 @@ namespace DrawShape
                                         Tools.Normalize(ref _x, ref _y);
                                         PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
 
-                                        label1.JieTous[j].Point = headerPoint;
-                                        label1.JieTous[j - 1].length.Point = new PointF((label1.JieTous[j - 1].Point.X + headerPoint.X) / 2, (label1.JieTous[j - 1].Point.Y + headerPoint.Y) / 2);
-                                        label1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].Point = headerPoint;
+                                        v1.JieTous[j - 1].length.Point = new PointF((v1.JieTous[j - 1].Point.X + headerPoint.X) / 2, (v1.JieTous[j - 1].Point.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
 
-                                        label1.JieTous[j].length.Angle = angle1;
-                                        label1.JieTous[j].length.Sign = tu;
-                                        label1.JieTous[j].Angle = angle1;
+                                        v1.JieTous[j].length.Angle = angle1;
+                                        v1.JieTous[j].length.Sign = tu;
+                                        v1.JieTous[j].Angle = angle1;
                                     }
                                 }
                                 else
                                 {
-                                    label1.JieTous[j].Point = c_PointF;
+                                    v1.JieTous[j].Point = c_PointF;
 
                                     point = c_PointF;
                                     c_PointF = new PointF(stepX + point.X, stepY + point.Y);
@@ -2157,12 +2157,12 @@ namespace DrawShape
                                     if (tl.Text != null && !reg.Match(tl.Text).Success && tl.Text.IndexOf("+") == -1 && tl.Text.IndexOf("＋") == -1)
                                     {
                                         tl.Text = "L" + (counter + 1).ToString();
-                                        label1.JieTous[j].length = tl;
+                                        v1.JieTous[j].length = tl;
                                     }
-                                    label1.JieTous[j].length.Angle = angle1;
-                                    label1.JieTous[j].length.Point = xx;
-                                    label1.JieTous[j].length.Sign = tu;
-                                    label1.JieTous[j].Angle = angle1;
+                                    v1.JieTous[j].length.Angle = angle1;
+                                    v1.JieTous[j].length.Point = xx;
+                                    v1.JieTous[j].length.Sign = tu;
+                                    v1.JieTous[j].Angle = angle1;
                                 }
                                 counter++;
                             }
@@ -2171,15 +2171,15 @@ namespace DrawShape
                 }
                 else
                 {
-                    PointF center = Tools.ArcCenter(label1.X, label1.Y, label2.X, label2.Y, label1.Bulge);
-                    float dx = label1.X - center.X, dy = label1.Y - center.Y;
+                    PointF center = Tools.ArcCenter(v1.X, v1.Y, v2.X, v2.Y, v1.Bulge);
+                    float dx = v1.X - center.X, dy = v1.Y - center.Y;
                     float radius = (float)Math.Sqrt(dx * dx + dy * dy);
                     float startAngle = (float)Math.Atan2(dy, dx);
 
                     //第二个点
-                    float dx2 = label2.X - center.X, dy2 = label2.Y - center.Y;
+                    float dx2 = v2.X - center.X, dy2 = v2.Y - center.Y;
                     float endAngle = (float)Math.Atan2(dy2, dx2);
-                    if (label1.Bulge > 0)
+                    if (v1.Bulge > 0)
                     {
                         // Both angles are unwrapped so the arc runs forward for a positive bulge
                         // and backward for a negative one.
@@ -2193,18 +2193,18 @@ namespace DrawShape
                     }
 
                     //节头计数
-                    int jtCount = label1.JieTousCount;
-                    if (i == 0 && jtCount > 0 && label1.JieTous[0].LX == 1)
+                    int jtCount = v1.JieTousCount;
+                    if (i == 0 && jtCount > 0 && v1.JieTous[0].LX == 1)
                         --jtCount;
 
                     //关键点
-                    TextLable arcLabel = label1.length;
+                    TextLable arcLabel = v1.length;
                     if (jtCount == 0)
                     {
                         //当为弧线时，没有存储点，必须重新新建点
                         var tu = new Tuple<int, int>(1, counter);
-                        PointF arcMid = Tools.ArcMidPoint(label1.X, label1.Y, label2.X, label2.Y, label1.Bulge);
-                        double chordAngle = Math.Atan2(label2.Y - label1.Y, label2.X - label1.X);
+                        PointF arcMid = Tools.ArcMidPoint(v1.X, v1.Y, v2.X, v2.Y, v1.Bulge);
+                        double chordAngle = Math.Atan2(v2.Y - v1.Y, v2.X - v1.X);
                         int ang = (int)(chordAngle / Math.PI * 180);
                         int ang1 = ang;
                         // The chord angle is folded into −90..90 so an arc label is never upside
@@ -2221,17 +2221,17 @@ namespace DrawShape
                         if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                         {
                             arcLabel.Text = "L" + (counter + 1).ToString();
-                            label1.length = arcLabel;
+                            v1.length = arcLabel;
                         }
-                        label1.length.Angle = ang1;
-                        label1.length.Point = arcMid;
-                        label1.length.Sign = tu;
+                        v1.length.Angle = ang1;
+                        v1.length.Point = arcMid;
+                        v1.length.Sign = tu;
 
                         //添加开始端节头
-                        if (i == 0 && label1.JieTous.Count > 0 && label1.JieTous[0].LX == 1)
+                        if (i == 0 && v1.JieTous.Count > 0 && v1.JieTous[0].LX == 1)
                         {
-                            label1.JieTous[0].Point = new PointF(label1.X, label1.Y);
-                            label1.JieTous[0].Angle = label1.Bulge * -2;
+                            v1.JieTous[0].Point = new PointF(v1.X, v1.Y);
+                            v1.JieTous[0].Angle = v1.Bulge * -2;
                         }
                         counter++;
                     }
@@ -2248,10 +2248,10 @@ namespace DrawShape
                         startX = center.X + startX * radius;
                         startY = center.Y + startY * radius;
                         //第一节点
-                        PointF c_PointF = new PointF(label1.X, label1.Y);
+                        PointF c_PointF = new PointF(v1.X, v1.Y);
                         //第二节点
-                        PointF c_PointF_2 = new PointF(label1.X, label1.Y);
-                        for (int j = 0; j < label1.JieTous.Count; j++)
+                        PointF c_PointF_2 = new PointF(v1.X, v1.Y);
+                        for (int j = 0; j < v1.JieTous.Count; j++)
                         {
                             //涉及到连折段部，最后特殊处理
                             var tu = new Tuple<int, int>(1, counter);
@@ -2281,18 +2281,18 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang2 = ang;
-                                arcLabel = label1.JieTous[j].length;
+                                arcLabel = v1.JieTous[j].length;
                                 if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                                 {
                                     arcLabel.Text = "L" + (counter + 1).ToString();
-                                    label1.JieTous[j].length = arcLabel;
+                                    v1.JieTous[j].length = arcLabel;
                                 }
-                                label1.length.Angle = (int)ang1;
-                                label1.length.Point = new PointF(labelX, labelY);
-                                label1.length.Sign = tu;
+                                v1.length.Angle = (int)ang1;
+                                v1.length.Point = new PointF(labelX, labelY);
+                                v1.length.Sign = tu;
 
-                                label1.JieTous[j].Point = c_PointF_2;
-                                label1.JieTous[j].Angle = (int)ang2;
+                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Angle = (int)ang2;
 
                                 c_PointF.X = labelX;
                                 c_PointF.Y = labelY;
@@ -2309,11 +2309,11 @@ namespace DrawShape
                                 var jointX = (float)(center.X + ((c_PointF_2.X - center.X) * Math.Cos(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Sin(-halfStep * 2)));
                                 var jointY = (float)(center.Y + (-(c_PointF_2.X - center.X) * Math.Sin(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Cos(-halfStep * 2)));
 
-                                arcLabel = label1.JieTous[j].length;
+                                arcLabel = v1.JieTous[j].length;
                                 if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                                 {
                                     arcLabel.Text = "L" + (counter + 1).ToString();
-                                    label1.JieTous[j].length = arcLabel;
+                                    v1.JieTous[j].length = arcLabel;
                                 }
 
                                 //根节头的角度
@@ -2325,9 +2325,9 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang1 = ang;
-                                label1.JieTous[j].length.Angle = (int)ang1;
-                                label1.JieTous[j].length.Point = new PointF(labelX, labelY);
-                                label1.JieTous[j].length.Sign = tu;
+                                v1.JieTous[j].length.Angle = (int)ang1;
+                                v1.JieTous[j].length.Point = new PointF(labelX, labelY);
+                                v1.JieTous[j].length.Sign = tu;
 
                                 ang = (startAngle + halfStep * (j * 2)) * 180f / Math.PI + 90;
                                 if ((ang > 80 && ang < 260) || (ang > -280 && ang < -100))
@@ -2337,8 +2337,8 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang2 = ang;
-                                label1.JieTous[j].Point = c_PointF_2;
-                                label1.JieTous[j].Angle = (int)ang2;
+                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Angle = (int)ang2;
 
                                 c_PointF.X = labelX;
                                 c_PointF.Y = labelY;
