@@ -1489,17 +1489,17 @@ namespace DrawShape
 
         public void AddJt(PointF p, string jtType)
         {
-            Vertex jt1 = mVertexs[0];
+            Vertex v1 = mVertexs[0];
             for (int i = 1; i < mVertexs.Length; i++)
             {
-                Vertex jt2 = mVertexs[i];
-                if (Tools.IsOnLine(Point.Round(p), new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y))
-                    || Tools.IsOnArc(new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y), jt1.Bulge, Point.Round(p)))
+                Vertex v2 = mVertexs[i];
+                if (Tools.IsOnLine(Point.Round(p), new Point(v1.X, v1.Y), new Point(v2.X, v2.Y))
+                    || Tools.IsOnArc(new Point(v1.X, v1.Y), new Point(v2.X, v2.Y), v1.Bulge, Point.Round(p)))
                 {
                     // A click near the first vertex on the first segment sets the start joint, and
                     // a click near the last vertex sets the end joint. Anywhere else on a segment,
                     // a split joint is added.
-                    if (Tools.IsNear(new PointF(jt1.X, jt1.Y), p) && i == 1)//节头在首部
+                    if (Tools.IsNear(new PointF(v1.X, v1.Y), p) && i == 1)//节头在首部
                     {
                         Joint j = new Joint(1, jtType, true);
                         if (j.Type == "2" || j.Type == "14" || j.Type == "3" || j.Type == "15")
@@ -1514,7 +1514,7 @@ namespace DrawShape
                         }
                         return;
                     }
-                    if (Tools.IsNear(new PointF(jt2.X, jt2.Y), p) && i == mVertexs.Length - 1)//节头在尾部
+                    if (Tools.IsNear(new PointF(v2.X, v2.Y), p) && i == mVertexs.Length - 1)//节头在尾部
                     {
                         Joint j = new Joint(1, jtType, true);
                         if (j.Type == "2" || j.Type == "14" || j.Type == "3" || j.Type == "15")
@@ -1535,7 +1535,7 @@ namespace DrawShape
                         return;
                     }
                     Joint jj = new Joint(1, jtType, true);
-                    TextLable tl = new TextLable("拆段" + i.ToString(), new PointF((jt2.X - jt1.X) / 2, (jt2.Y - jt1.Y) / 2), 0, 1, new Tuple<int, int>(1, mVertexs.Length), new PointF(), true, false);
+                    TextLable tl = new TextLable("拆段" + i.ToString(), new PointF((v2.X - v1.X) / 2, (v2.Y - v1.Y) / 2), 0, 1, new Tuple<int, int>(1, mVertexs.Length), new PointF(), true, false);
                     jj.length = tl;
 
                     // Split joints must start at index 1, so a vertex without joints first gets an
@@ -1551,21 +1551,21 @@ namespace DrawShape
                     }
                     return;
                 }
-                jt1 = jt2;
+                v1 = v2;
             }
         }
 
         public void changeArc(PointF p)
         {
 
-            Vertex jt1 = mVertexs[0];
+            Vertex v1 = mVertexs[0];
             for (int i = 1; i < mVertexs.Length; i++)
             {
-                Vertex jt2 = mVertexs[i];
+                Vertex v2 = mVertexs[i];
                 //变成半圆弧
-                if (jt1.Bulge == 0)
+                if (v1.Bulge == 0)
                 {
-                    if (Tools.IsOnLine(Point.Round(p), new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y)))
+                    if (Tools.IsOnLine(Point.Round(p), new Point(v1.X, v1.Y), new Point(v2.X, v2.Y)))
                     {
                         // Toggles a segment between a straight line and an arc with bulge 25,
                         // which BuildPath draws as a 100-degree sweep.
@@ -1575,13 +1575,13 @@ namespace DrawShape
                 }
                 else
                 {
-                    if (Tools.IsOnArc(new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y), jt1.Bulge, Point.Round(p)))
+                    if (Tools.IsOnArc(new Point(v1.X, v1.Y), new Point(v2.X, v2.Y), v1.Bulge, Point.Round(p)))
                     {
                         mVertexs[i - 1].Bulge = 0;
                         return;
                     }
                 }
-                jt1 = jt2;
+                v1 = v2;
             }
         }
 
