@@ -62,14 +62,14 @@ namespace DrawShape
         }
 
         /// <summary>
-        /// 节头标志：垂直于钢筋的短线；flag为真时加粗突出
+        /// 节头标志：垂直于钢筋的短线；highlighted为真时加粗突出
         /// </summary>
-        public void Draw(DrawContext g, Color color, bool flag)
+        public void Draw(DrawContext g, Color color, bool highlighted)
         {
             PointF p = Tools.AngleToVector(Angle);
             if (Tools.global_print)
                 color = Color.Black;
-            using (Pen pen = new Pen(flag ? Color.Red : color, flag ? 2 : 1))
+            using (Pen pen = new Pen(highlighted ? Color.Red : color, highlighted ? 2 : 1))
             {
                 g.DrawLine(pen, Point.X - p.Y * 4, Point.Y + p.X * 4, Point.X + p.Y * 4, Point.Y - p.X * 4, 0);
             }

@@ -410,28 +410,28 @@ namespace DrawShape
                 count--;
             if (count == 0)
             {
-                bool flag2 = false;
+                bool highlighted = false;
                 if (mk != null)
                 {
-                    flag2 = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
-                    if (flag2 && (mk.Item1 & 32768) == 32768)
+                    highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                    if (highlighted && (mk.Item1 & 32768) == 32768)
                     {
                         counter2++;
                         return;
                     }
                 }
-                v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, flag2, isDraw);
+                v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, highlighted, isDraw);
                 counter2++;
             }
             else
             {
                 for (int i = 0; i < v1.JieTous.Count; i++)
                 {
-                    bool flag2 = false;
+                    bool highlighted = false;
                     if (mk != null)
                     {
-                        flag2 = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
-                        if (flag2 && (mk.Item1 & 32768) == 32768)
+                        highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                        if (highlighted && (mk.Item1 & 32768) == 32768)
                         {
                             counter2++;
                             continue;
@@ -439,11 +439,11 @@ namespace DrawShape
                     }
                     if (i == 0)
                     {
-                        v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, flag2, isDraw);
+                        v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, highlighted, isDraw);
                     }
                     else
                     {
-                        v1.JieTous[i].length.Draw(g, font, v1.JieTous[i].length.Point, v1.JieTous[i].length.Point, v1.JieTous[i].length.Sign, flag2, isDraw);
+                        v1.JieTous[i].length.Draw(g, font, v1.JieTous[i].length.Point, v1.JieTous[i].length.Point, v1.JieTous[i].length.Sign, highlighted, isDraw);
                     }
                     counter2++;
                 }
