@@ -2508,16 +2508,16 @@ namespace DrawShape
             // right-angle end (-3) with the flag becomes 4. Load treats any value above 3 as
             // flagged and subtracts 7, so end types must stay within -3..3 for this encoding to
             // round-trip.
-            int i2 = mStartType;
+            int startType = mStartType;
             if (mSLineType == 7)
-                i2 += mSLineType;
-            stream.WriteInt32(i2);
+                startType += mSLineType;
+            stream.WriteInt32(startType);
             stream.WriteText(StartCD, System.Text.Encoding.UTF8);
             stream.WriteBool(StartCDDraw);
-            int i3 = mEndType;
+            int endType = mEndType;
             if (mELineType == 7)
-                i3 += mELineType;
-            stream.WriteInt32(i3);
+                endType += mELineType;
+            stream.WriteInt32(endType);
             stream.WriteText(EndCD, System.Text.Encoding.UTF8);
             stream.WriteBool(EndCDDraw);
             stream.WriteInt32(mDashLine);
@@ -2590,22 +2590,22 @@ namespace DrawShape
                 // Save.
                 if (version < 7)//legacy gjs
                 {
-                    int i = stream.ReadInt32();
-                    if (i == 1)
+                    int lineType = stream.ReadInt32();
+                    if (lineType == 1)
                         LineType = DashStyle.Solid;
-                    else if (i == 2)
+                    else if (lineType == 2)
                         LineType = DashStyle.Dash;
                     LineWidth = stream.ReadInt32();
                 }
                 else
                 {
-                    var i = stream.ReadBool();
-                    if (i)
+                    var solid = stream.ReadBool();
+                    if (solid)
                         LineType = DashStyle.Solid;
                     else
                         LineType = DashStyle.Dash;
-                    var j = stream.ReadBool();
-                    if (j)
+                    var thin = stream.ReadBool();
+                    if (thin)
                         LineWidth = 1;
                     else
                         LineWidth = 2;
@@ -2651,15 +2651,15 @@ namespace DrawShape
                     mDashLine = (byte)stream.ReadInt32();
                 }
 
-                int length_ = stream.ReadInt32();
+                int vertexCount = stream.ReadInt32();
 
                 // A shape needs at least one vertex. A zero or negative count fails the load
                 // rather than leaving mVertexs empty.
-                if (length_ <= 0)
+                if (vertexCount <= 0)
                     return false;
                 List<Vertex> ps = new List<Vertex>();
 
-                for (int i = 0; i < length_; i++)
+                for (int i = 0; i < vertexCount; i++)
                 {
                     Vertex v = new Vertex();
                     v.X = stream.ReadInt32();
@@ -2723,10 +2723,10 @@ namespace DrawShape
                     }
                     v.length.Color = System.Drawing.Color.Black;
 
-                    int l2 = stream.ReadInt32();
+                    int jointCount = stream.ReadInt32();
 
                     List<Joint> jts = new List<Joint>();
-                    for (int j = 0; j < l2; j++)
+                    for (int j = 0; j < jointCount; j++)
                     {
                         Joint jt = new Joint();
                         if (version > 7)
