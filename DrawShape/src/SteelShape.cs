@@ -391,7 +391,7 @@ namespace DrawShape
                 DrawLabel(g, font,mVertexs[i], mVertexs[i + 1], tuple, isDraw, ref counter);
             }
 
-            DrawAngleAndJoint(g, isDraw);
+            DrawJoints(g, isDraw);
             
         }
 
@@ -573,7 +573,7 @@ namespace DrawShape
         /// </summary>
         /// <param name="g"></param>
         /// <param name="isDraw"></param>
-        private void DrawAngleAndJoint(DrawContext g, bool isDraw)
+        private void DrawJoints(DrawContext g, bool isDraw)
         {
             Font font1 = new Font("宋体",8);
             for (int i = 0; i < mVertexs.Length; i++)
