@@ -887,7 +887,7 @@ namespace DrawShape
         /// Toggles whether segment and joint length labels follow their segment's direction. The
         /// state of the first vertex's label decides the direction of the toggle for all labels.
         /// </summary>
-        public void ASSS(Graphics g)
+        public void ToggleLabelRotation(Graphics g)
         {
             if (mVertexs[0].length.Rotate)
             {
