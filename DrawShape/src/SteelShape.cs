@@ -999,14 +999,14 @@ namespace DrawShape
                     ex.AngState = 0;
                     var angle = Math.Atan2(y, x);
                     int newAngle = (int)(angle / Math.PI * 180);
-                    int aa = 1;
+                    int alignment = 1;
                     // A drag direction roughly leftwards or upwards gives alignment 9 instead of 1
                     // for the new label.
                     if ((newAngle < 270 && newAngle > 60) || newAngle < -100)
                     {
-                        aa = 9;
+                        alignment = 9;
                     }
-                    ex.length = new TextLable("线长L=", new PointF(), 0, aa, new Tuple<int, int>(1, 0), new PointF(), true, true);
+                    ex.length = new TextLable("线长L=", new PointF(), 0, alignment, new Tuple<int, int>(1, 0), new PointF(), true, true);
                     Insert(0, ex);
                 }
                 else if (s == "end")
@@ -1017,12 +1017,12 @@ namespace DrawShape
                     ex.AngState = 0;
                     var angle = Math.Atan2(y, x);
                     int newAngle = (int)(angle / Math.PI * 180);
-                    int aa = 1;
+                    int alignment = 1;
                     if ((newAngle < 270 && newAngle > 60) || newAngle < -100)
                     {
-                        aa = 9;
+                        alignment = 9;
                     }
-                    mVertexs[mVertexs.Length - 1].length =new TextLable("线长L=", new PointF(), 0, aa, new Tuple<int, int>(1, 0), new PointF(), true, true);
+                    mVertexs[mVertexs.Length - 1].length =new TextLable("线长L=", new PointF(), 0, alignment, new Tuple<int, int>(1, 0), new PointF(), true, true);
                     Insert(mVertexs.Length, ex);
                 }
             }
@@ -1039,11 +1039,11 @@ namespace DrawShape
                 // is atan(|p| / half-chord) in degrees, negated on the positive side. For example,
                 // a 50-unit chord with the pointer 25 units off gives 45.
                 var p = (g.Position.X + x - linePointF1.X) * gj.X + (g.Position.Y + y - linePointF1.Y) * gj.Y;
-                var area = (float)(Math.Atan(Math.Abs(p) / len) / Math.PI * 180);
+                var bulge = (float)(Math.Atan(Math.Abs(p) / len) / Math.PI * 180);
                 if (p > 0)
-                    area = -area;
-                mVertexs[tu.Item1].Bulge =(int) area;
-                g.MidPoint = Tools.ArcMidPoint(linePointF1.X,  linePointF1.Y, linePointF2.X,  linePointF2.Y,area);
+                    bulge = -bulge;
+                mVertexs[tu.Item1].Bulge =(int) bulge;
+                g.MidPoint = Tools.ArcMidPoint(linePointF1.X,  linePointF1.Y, linePointF2.X,  linePointF2.Y,bulge);
             }
         }
 
