@@ -1853,16 +1853,16 @@ namespace DrawShape
         {
             // Dash modes need at least one split vertex (more than one joint). The walk in Draw
             // relies on one, so without it the call does nothing.
-            bool flag = true;//检测是否有节头
+            bool noSplitVertex = true;//检测是否有节头
             for (int i = 0; i < mVertexs.Length; i++)
             {
                 if (mVertexs[i].JieTous.Count > 1)
                 {
-                    flag = false;
+                    noSplitVertex = false;
                     break;
                 }
             }
-            if (flag)
+            if (noSplitVertex)
                 return;
 
             if (alongLine)
@@ -1967,15 +1967,15 @@ namespace DrawShape
                 return;
             for (int i = 0; i < mVertexs.Length - 1; ++i)
             {
-                Vertex temp = mVertexs[i];
-                if (temp.JieTous == null)
+                Vertex v = mVertexs[i];
+                if (v.JieTous == null)
                 {
                     continue;
                 }
-                for (int j = 0; j < temp.JieTous.Count; j++)
+                for (int j = 0; j < v.JieTous.Count; j++)
                 {
-                    if (temp.JieTous[j].LX == 1)
-                        JieTous.Add(temp.JieTous[j]);
+                    if (v.JieTous[j].LX == 1)
+                        JieTous.Add(v.JieTous[j]);
                 }
             }
 
