@@ -276,14 +276,14 @@ namespace DrawShape
                     }
                 }
 
-                if ((object)g is DebugDrawContext && (((object)g as DebugDrawContext).printbz))
+                if (g is DebugDrawContext && ((g as DebugDrawContext).printbz))
                 {
                     MessageBox.Show(string.Join(",", path.PathPoints));
                 }
                 g.DrawPath(pen, path);
                 // The white dotted overlay is skipped for debug contexts, so the debug dump
                 // reflects only the main outline.
-                if (dashPath.PointCount > 0 && !((object)g is DebugDrawContext))
+                if (dashPath.PointCount > 0 && !(g is DebugDrawContext))
                     g.DrawPath(dashPen, dashPath);
                 dashPath.Dispose();
 
@@ -1606,12 +1606,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)1;
+                    mStartType = 1;
                     StartCD = "F";
                 }
                 else
                 {
-                    mEndType = (sbyte)1;
+                    mEndType = 1;
                     EndCD = "F";
                 }
             }
@@ -1619,12 +1619,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)2;
+                    mStartType = 2;
                     StartCD = "C1";
                 }
                 else
                 {
-                    mEndType = (sbyte)2;
+                    mEndType = 2;
                     EndCD = "C2";
                 }
             }
@@ -1632,12 +1632,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)3;
+                    mStartType = 3;
                     StartCD = "R";
                 }
                 else
                 {
-                    mEndType = (sbyte)3;
+                    mEndType = 3;
                     EndCD = "R";
                 }
             }
@@ -1645,12 +1645,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)(0);
+                    mStartType = 0;
                     StartCD = "";
                 }
                 else
                 {
-                    mEndType = (sbyte)(0);
+                    mEndType = 0;
                     EndCD = "";
                 }
             }
@@ -1767,7 +1767,7 @@ namespace DrawShape
 
             for (int i = 0; i < mVertexs.Length; i++)
             {
-                var xx = (PointF)Tools.TransformPoint(matrix, new Point(mVertexs[i].X, mVertexs[i].Y));
+                var xx = Tools.TransformPoint(matrix, new Point(mVertexs[i].X, mVertexs[i].Y));
                 mVertexs[i].X = (int)xx.X;
                 mVertexs[i].Y = (int)xx.Y;
 
@@ -2040,8 +2040,8 @@ namespace DrawShape
                     // segment puts the joint at 150 and the label at 75.
                     if (jtCount > 0)
                     {
-                        stepX = (float)dx / (jtCount + 1);
-                        stepY = (float)dy / (jtCount + 1);
+                        stepX = dx / (jtCount + 1);
+                        stepY = dy / (jtCount + 1);
                     }
                     PointF point = new PointF(v1.X, v1.Y);
                     PointF c_PointF = new PointF(stepX + point.X, stepY + point.Y);
@@ -2241,7 +2241,7 @@ namespace DrawShape
                         // Each arc piece spans sweep / (n + 1). Labels sit at the odd half-steps
                         // and joints at the even ones. The rotations below step around the centre
                         // by these amounts.
-                        float halfStep = ((float)sweepAngle / ((float)(jtCount + 1) * 2));
+                        float halfStep = (sweepAngle / ((float)(jtCount + 1) * 2));
                         float startX = dx;
                         float startY = dy;
                         Tools.Normalize(ref startX, ref startY);
@@ -2537,7 +2537,7 @@ namespace DrawShape
                 stream.WriteInt32((int)v.length.dPoint.Y);
                 stream.WriteInt32(v.length.Angle);
                 stream.WriteBool(v.length.huansuan);
-                ((ArrayStream)stream).WriteByte((byte)v.length.Alignment);
+                stream.WriteByte((byte)v.length.Alignment);
                 stream.WriteBool(v.length.Rotate);
                 if (v.length.Mark != null)
                     stream.WriteInt32(v.length.Mark.Item2);
@@ -2559,7 +2559,7 @@ namespace DrawShape
                     stream.WriteInt32((int)v.JieTous[j].length.dPoint.Y);
                     stream.WriteInt32(v.JieTous[j].length.Angle);
                     stream.WriteBool(v.JieTous[j].length.huansuan);
-                    ((ArrayStream)stream).WriteByte((byte)v.JieTous[j].length.Alignment);
+                    stream.WriteByte((byte)v.JieTous[j].length.Alignment);
                     stream.WriteBool(v.JieTous[j].length.Rotate);
                     if (v.JieTous[j].length.Mark != null)
                         stream.WriteInt32(v.JieTous[j].length.Mark.Item2);
@@ -2698,8 +2698,8 @@ namespace DrawShape
                     // truncates points to int.
                     if (version < 7)
                     {
-                        v.length.Point = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
-                        v.length.dPoint = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
+                        v.length.Point = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
+                        v.length.dPoint = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
                     }
                     else
                     {
@@ -2712,7 +2712,7 @@ namespace DrawShape
                     if (version < 7)
                         v.length.Alignment = stream.ReadInt32();
                     else
-                        v.length.Alignment = ((ArrayStream)stream).ReadByte();
+                        v.length.Alignment = stream.ReadByte();
                     v.length.Rotate = stream.ReadBool();
                     // Only Item2 of a label mark is stored, with -1 meaning no mark. On reload the
                     // mark is rebuilt with Item1 fixed at 1, the length-label kind.
@@ -2759,8 +2759,8 @@ namespace DrawShape
                             jt.length.Text = Tools.ReadLegacyText(stream);
                         if (version < 7)
                         {
-                            jt.length.Point = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
-                            jt.length.dPoint = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
+                            jt.length.Point = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
+                            jt.length.dPoint = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
                         }
                         else
                         {
@@ -2773,7 +2773,7 @@ namespace DrawShape
                         if (version < 7)
                             jt.length.Alignment = stream.ReadInt32();
                         else
-                            jt.length.Alignment = ((ArrayStream)stream).ReadByte();
+                            jt.length.Alignment = stream.ReadByte();
                         jt.length.Rotate = stream.ReadBool();
                         int mark2 = stream.ReadInt32();
                         if (!(mark2 == -1))
@@ -2909,7 +2909,7 @@ namespace DrawShape
                 // The grip is drawn in pixels regardless of zoom, by scaling with the inverse of
                 // the current horizontal scale.
                 float size = 1 / g.Transform.Elements[0];
-                g.FillEllipse((Brush)(state == 1 ? Grip.ActiveFillBrush : Grip.NormalFillBrush), -size * 5, -size * 5, size * 10, size * 10);
+                g.FillEllipse((state == 1 ? Grip.ActiveFillBrush : Grip.NormalFillBrush), -size * 5, -size * 5, size * 10, size * 10);
                 if (state != 0)
                 {
                     using (Pen pen = new Pen(Color.Red, size))
@@ -2933,7 +2933,7 @@ namespace DrawShape
             public override void Draw(Graphics g, int state)
             {
                 float size = 1 / g.Transform.Elements[0];
-                Pen pen = new Pen((Brush)(state == 1 ? Grip.ActiveLineBrush : Grip.NormalLineBrush), size * 2);
+                Pen pen = new Pen((state == 1 ? Grip.ActiveLineBrush : Grip.NormalLineBrush), size * 2);
                 size *= 6;
                 //绘制十字
                 g.DrawLine(pen, -size, 0, size, 0);
