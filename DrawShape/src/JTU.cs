@@ -113,8 +113,7 @@ namespace DrawShape
 
         internal JTU Copy()
         {
-            JTU j = ReadData(WriteData(this), rect.X, rect.Y, rect.Width, rect.Height, zoom);
-            return j;
+            return ReadData(WriteData(this), rect.X, rect.Y, rect.Width, rect.Height, zoom);
         }
         #endregion
 

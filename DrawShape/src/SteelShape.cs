@@ -1362,8 +1362,7 @@ namespace DrawShape
                 Tuple<int, int, int> tup = (Tuple<int, int, int>)textMark.Mark;
                 if (tup.Item1 == 2)
                 {
-                    string newText = textMark.Text;
-                    Joint j = new Joint(newText);
+                    Joint j = new Joint(textMark.Text);
                     j.length = mVertexs[tup.Item2].JieTous[tup.Item3].length;
                     mVertexs[tup.Item2].JieTous[tup.Item3] = j;
                 }
