@@ -1323,13 +1323,13 @@ namespace DrawShape
                     {
                         if (textMark.Text.Length > 0)
                         {
-                            string s1 = textMark.Text;
+                            string angleText = textMark.Text;
                             // A trailing degree sign is stripped before parsing. Any other
                             // non-numeric text leaves the angle unchanged.
-                            if (s1.Contains("°"))
-                                s1 = s1.Substring(0, s1.Length - 1);
+                            if (angleText.Contains("°"))
+                                angleText = angleText.Substring(0, angleText.Length - 1);
                             int angle;
-                            if (int.TryParse(s1, out angle))
+                            if (int.TryParse(angleText, out angle))
                                 mVertexs[mk.Item2].Angle = angle;
                         }
                     }
@@ -1724,12 +1724,12 @@ namespace DrawShape
         /// <param name="index"></param>
         public void ChangeAngleState(int index)
         {
-            int i = mVertexs[index].AngState;
+            int state = mVertexs[index].AngState;
             // Cycles 0→1→2→3→4→1, so once shown, an angle never returns to hidden by this call.
             // ShowAngle is the toggle to hidden.
-            if (i < 4)
-                mVertexs[index].AngState = i + 1;
-            else if (i == 4)
+            if (state < 4)
+                mVertexs[index].AngState = state + 1;
+            else if (state == 4)
                 mVertexs[index].AngState = 1;
         }
 
@@ -2844,58 +2844,58 @@ namespace DrawShape
         public static string getDuanbuType(sbyte n, string cd)
         {
             string ret = "";
-            int b = 0;
+            int angle = 0;
             var a = Math.Abs(n);
             if (a == 3)
             {
-                b = -90;
+                angle = -90;
             }
             else if (a == 2)
             {
-                b = -135;
+                angle = -135;
             }
             else if (a == 1)
             {
-                b = -180;
+                angle = -180;
             }
             if (n < 0)
-                b = -1 * b;
+                angle = -1 * angle;
             if (a == 3 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else if (a == 2 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else if (a == 1 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else
-                ret = (b).ToString();
+                ret = (angle).ToString();
             return ret;
         }
 
         public static int getDuanbuAngle(sbyte n)
         {
-            int b = 0;
+            int angle = 0;
             var a = Math.Abs(n);
             if (a == 3)
             {
-                b = -90;
+                angle = -90;
             }
             else if (a == 2)
             {
-                b = -135;
+                angle = -135;
             }
             else if (a == 1)
             {
-                b = -180;
+                angle = -180;
             }
             if (n < 0)
-                b = -1 * b;
-            return b;
+                angle = -1 * angle;
+            return angle;
         }
 
         class CircleGrip : Grip
