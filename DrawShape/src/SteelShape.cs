@@ -824,14 +824,14 @@ namespace DrawShape
                             ep.Y = (int)(ep.Y - v.Y * 4);
                         }
                         //计算封弧坐标
-                        PointF pind = Tools.ArcCenter(cp.X, cp.Y, ep.X, ep.Y, p.Bulge);
-                        float a0 = cp.X - pind.X, b0 = cp.Y - pind.Y;
+                        PointF center = Tools.ArcCenter(cp.X, cp.Y, ep.X, ep.Y, p.Bulge);
+                        float a0 = cp.X - center.X, b0 = cp.Y - center.Y;
                         float r = (float)Math.Sqrt(a0 * a0 + b0 * b0);
-                        RectangleF rectf = new RectangleF(pind.X - r, pind.Y - r, r * 2, r * 2);
-                        float ab = (float)(Math.Atan2(b0, a0) * 180 / Math.PI);
+                        RectangleF rectf = new RectangleF(center.X - r, center.Y - r, r * 2, r * 2);
+                        float startAngle = (float)(Math.Atan2(b0, a0) * 180 / Math.PI);
                         // The sweep is Bulge × 4 degrees. For example, the half-circle value 25
                         // set by changeArc gives 100 degrees.
-                        path.AddArc(rectf, ab, p.Bulge * 4);
+                        path.AddArc(rectf, startAngle, p.Bulge * 4);
                         cp = new Point(ep.X, ep.Y);
                     }
                 }
