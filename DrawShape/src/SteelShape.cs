@@ -276,14 +276,14 @@ namespace DrawShape
                     }
                 }
 
-                if ((object)g is DebugDrawContext && (((object)g as DebugDrawContext).printbz))
+                if (g is DebugDrawContext && ((g as DebugDrawContext).printbz))
                 {
                     MessageBox.Show(string.Join(",", path.PathPoints));
                 }
                 g.DrawPath(pen, path);
                 // The white dotted overlay is skipped for debug contexts, so the debug dump
                 // reflects only the main outline.
-                if (dashPath.PointCount > 0 && !((object)g is DebugDrawContext))
+                if (dashPath.PointCount > 0 && !(g is DebugDrawContext))
                     g.DrawPath(dashPen, dashPath);
                 dashPath.Dispose();
 
@@ -391,7 +391,7 @@ namespace DrawShape
                 DrawLabel(g, font,mVertexs[i], mVertexs[i + 1], tuple, isDraw, ref counter);
             }
 
-            DrawAngleAndJoint(g, isDraw);
+            DrawJoints(g, isDraw);
             
         }
 
@@ -410,28 +410,28 @@ namespace DrawShape
                 count--;
             if (count == 0)
             {
-                bool flag2 = false;
+                bool highlighted = false;
                 if (mk != null)
                 {
-                    flag2 = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
-                    if (flag2 && (mk.Item1 & 32768) == 32768)
+                    highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                    if (highlighted && (mk.Item1 & 32768) == 32768)
                     {
                         counter2++;
                         return;
                     }
                 }
-                v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, flag2, isDraw);
+                v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, highlighted, isDraw);
                 counter2++;
             }
             else
             {
                 for (int i = 0; i < v1.JieTous.Count; i++)
                 {
-                    bool flag2 = false;
+                    bool highlighted = false;
                     if (mk != null)
                     {
-                        flag2 = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
-                        if (flag2 && (mk.Item1 & 32768) == 32768)
+                        highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                        if (highlighted && (mk.Item1 & 32768) == 32768)
                         {
                             counter2++;
                             continue;
@@ -439,11 +439,11 @@ namespace DrawShape
                     }
                     if (i == 0)
                     {
-                        v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, flag2, isDraw);
+                        v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, highlighted, isDraw);
                     }
                     else
                     {
-                        v1.JieTous[i].length.Draw(g, font, v1.JieTous[i].length.Point, v1.JieTous[i].length.Point, v1.JieTous[i].length.Sign, flag2, isDraw);
+                        v1.JieTous[i].length.Draw(g, font, v1.JieTous[i].length.Point, v1.JieTous[i].length.Point, v1.JieTous[i].length.Sign, highlighted, isDraw);
                     }
                     counter2++;
                 }
@@ -573,7 +573,7 @@ namespace DrawShape
         /// </summary>
         /// <param name="g"></param>
         /// <param name="isDraw"></param>
-        private void DrawAngleAndJoint(DrawContext g, bool isDraw)
+        private void DrawJoints(DrawContext g, bool isDraw)
         {
             Font font1 = new Font("宋体",8);
             for (int i = 0; i < mVertexs.Length; i++)
@@ -824,14 +824,14 @@ namespace DrawShape
                             ep.Y = (int)(ep.Y - v.Y * 4);
                         }
                         //计算封弧坐标
-                        PointF pind = Tools.ArcCenter(cp.X, cp.Y, ep.X, ep.Y, p.Bulge);
-                        float a0 = cp.X - pind.X, b0 = cp.Y - pind.Y;
+                        PointF center = Tools.ArcCenter(cp.X, cp.Y, ep.X, ep.Y, p.Bulge);
+                        float a0 = cp.X - center.X, b0 = cp.Y - center.Y;
                         float r = (float)Math.Sqrt(a0 * a0 + b0 * b0);
-                        RectangleF rectf = new RectangleF(pind.X - r, pind.Y - r, r * 2, r * 2);
-                        float ab = (float)(Math.Atan2(b0, a0) * 180 / Math.PI);
+                        RectangleF rectf = new RectangleF(center.X - r, center.Y - r, r * 2, r * 2);
+                        float startAngle = (float)(Math.Atan2(b0, a0) * 180 / Math.PI);
                         // The sweep is Bulge × 4 degrees. For example, the half-circle value 25
                         // set by changeArc gives 100 degrees.
-                        path.AddArc(rectf, ab, p.Bulge * 4);
+                        path.AddArc(rectf, startAngle, p.Bulge * 4);
                         cp = new Point(ep.X, ep.Y);
                     }
                 }
@@ -887,7 +887,7 @@ namespace DrawShape
         /// Toggles whether segment and joint length labels follow their segment's direction. The
         /// state of the first vertex's label decides the direction of the toggle for all labels.
         /// </summary>
-        public void ASSS(Graphics g)
+        public void ToggleLabelRotation(Graphics g)
         {
             if (mVertexs[0].length.Rotate)
             {
@@ -999,14 +999,14 @@ namespace DrawShape
                     ex.AngState = 0;
                     var angle = Math.Atan2(y, x);
                     int newAngle = (int)(angle / Math.PI * 180);
-                    int aa = 1;
+                    int alignment = 1;
                     // A drag direction roughly leftwards or upwards gives alignment 9 instead of 1
                     // for the new label.
                     if ((newAngle < 270 && newAngle > 60) || newAngle < -100)
                     {
-                        aa = 9;
+                        alignment = 9;
                     }
-                    ex.length = new TextLable("线长L=", new PointF(), 0, aa, new Tuple<int, int>(1, 0), new PointF(), true, true);
+                    ex.length = new TextLable("线长L=", new PointF(), 0, alignment, new Tuple<int, int>(1, 0), new PointF(), true, true);
                     Insert(0, ex);
                 }
                 else if (s == "end")
@@ -1017,12 +1017,12 @@ namespace DrawShape
                     ex.AngState = 0;
                     var angle = Math.Atan2(y, x);
                     int newAngle = (int)(angle / Math.PI * 180);
-                    int aa = 1;
+                    int alignment = 1;
                     if ((newAngle < 270 && newAngle > 60) || newAngle < -100)
                     {
-                        aa = 9;
+                        alignment = 9;
                     }
-                    mVertexs[mVertexs.Length - 1].length =new TextLable("线长L=", new PointF(), 0, aa, new Tuple<int, int>(1, 0), new PointF(), true, true);
+                    mVertexs[mVertexs.Length - 1].length =new TextLable("线长L=", new PointF(), 0, alignment, new Tuple<int, int>(1, 0), new PointF(), true, true);
                     Insert(mVertexs.Length, ex);
                 }
             }
@@ -1039,11 +1039,11 @@ namespace DrawShape
                 // is atan(|p| / half-chord) in degrees, negated on the positive side. For example,
                 // a 50-unit chord with the pointer 25 units off gives 45.
                 var p = (g.Position.X + x - linePointF1.X) * gj.X + (g.Position.Y + y - linePointF1.Y) * gj.Y;
-                var area = (float)(Math.Atan(Math.Abs(p) / len) / Math.PI * 180);
+                var bulge = (float)(Math.Atan(Math.Abs(p) / len) / Math.PI * 180);
                 if (p > 0)
-                    area = -area;
-                mVertexs[tu.Item1].Bulge =(int) area;
-                g.MidPoint = Tools.ArcMidPoint(linePointF1.X,  linePointF1.Y, linePointF2.X,  linePointF2.Y,area);
+                    bulge = -bulge;
+                mVertexs[tu.Item1].Bulge =(int) bulge;
+                g.MidPoint = Tools.ArcMidPoint(linePointF1.X,  linePointF1.Y, linePointF2.X,  linePointF2.Y,bulge);
             }
         }
 
@@ -1323,13 +1323,13 @@ namespace DrawShape
                     {
                         if (textMark.Text.Length > 0)
                         {
-                            string s1 = textMark.Text;
+                            string angleText = textMark.Text;
                             // A trailing degree sign is stripped before parsing. Any other
                             // non-numeric text leaves the angle unchanged.
-                            if (s1.Contains("°"))
-                                s1 = s1.Substring(0, s1.Length - 1);
+                            if (angleText.Contains("°"))
+                                angleText = angleText.Substring(0, angleText.Length - 1);
                             int angle;
-                            if (int.TryParse(s1, out angle))
+                            if (int.TryParse(angleText, out angle))
                                 mVertexs[mk.Item2].Angle = angle;
                         }
                     }
@@ -1362,8 +1362,7 @@ namespace DrawShape
                 Tuple<int, int, int> tup = (Tuple<int, int, int>)textMark.Mark;
                 if (tup.Item1 == 2)
                 {
-                    string newText = textMark.Text;
-                    Joint j = new Joint(newText);
+                    Joint j = new Joint(textMark.Text);
                     j.length = mVertexs[tup.Item2].JieTous[tup.Item3].length;
                     mVertexs[tup.Item2].JieTous[tup.Item3] = j;
                 }
@@ -1489,17 +1488,17 @@ namespace DrawShape
 
         public void AddJt(PointF p, string jtType)
         {
-            Vertex jt1 = mVertexs[0];
+            Vertex v1 = mVertexs[0];
             for (int i = 1; i < mVertexs.Length; i++)
             {
-                Vertex jt2 = mVertexs[i];
-                if (Tools.IsOnLine(Point.Round(p), new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y))
-                    || Tools.IsOnArc(new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y), jt1.Bulge, Point.Round(p)))
+                Vertex v2 = mVertexs[i];
+                if (Tools.IsOnLine(Point.Round(p), new Point(v1.X, v1.Y), new Point(v2.X, v2.Y))
+                    || Tools.IsOnArc(new Point(v1.X, v1.Y), new Point(v2.X, v2.Y), v1.Bulge, Point.Round(p)))
                 {
                     // A click near the first vertex on the first segment sets the start joint, and
                     // a click near the last vertex sets the end joint. Anywhere else on a segment,
                     // a split joint is added.
-                    if (Tools.IsNear(new PointF(jt1.X, jt1.Y), p) && i == 1)//节头在首部
+                    if (Tools.IsNear(new PointF(v1.X, v1.Y), p) && i == 1)//节头在首部
                     {
                         Joint j = new Joint(1, jtType, true);
                         if (j.Type == "2" || j.Type == "14" || j.Type == "3" || j.Type == "15")
@@ -1514,7 +1513,7 @@ namespace DrawShape
                         }
                         return;
                     }
-                    if (Tools.IsNear(new PointF(jt2.X, jt2.Y), p) && i == mVertexs.Length - 1)//节头在尾部
+                    if (Tools.IsNear(new PointF(v2.X, v2.Y), p) && i == mVertexs.Length - 1)//节头在尾部
                     {
                         Joint j = new Joint(1, jtType, true);
                         if (j.Type == "2" || j.Type == "14" || j.Type == "3" || j.Type == "15")
@@ -1535,7 +1534,7 @@ namespace DrawShape
                         return;
                     }
                     Joint jj = new Joint(1, jtType, true);
-                    TextLable tl = new TextLable("拆段" + i.ToString(), new PointF((jt2.X - jt1.X) / 2, (jt2.Y - jt1.Y) / 2), 0, 1, new Tuple<int, int>(1, mVertexs.Length), new PointF(), true, false);
+                    TextLable tl = new TextLable("拆段" + i.ToString(), new PointF((v2.X - v1.X) / 2, (v2.Y - v1.Y) / 2), 0, 1, new Tuple<int, int>(1, mVertexs.Length), new PointF(), true, false);
                     jj.length = tl;
 
                     // Split joints must start at index 1, so a vertex without joints first gets an
@@ -1551,21 +1550,21 @@ namespace DrawShape
                     }
                     return;
                 }
-                jt1 = jt2;
+                v1 = v2;
             }
         }
 
         public void changeArc(PointF p)
         {
 
-            Vertex jt1 = mVertexs[0];
+            Vertex v1 = mVertexs[0];
             for (int i = 1; i < mVertexs.Length; i++)
             {
-                Vertex jt2 = mVertexs[i];
+                Vertex v2 = mVertexs[i];
                 //变成半圆弧
-                if (jt1.Bulge == 0)
+                if (v1.Bulge == 0)
                 {
-                    if (Tools.IsOnLine(Point.Round(p), new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y)))
+                    if (Tools.IsOnLine(Point.Round(p), new Point(v1.X, v1.Y), new Point(v2.X, v2.Y)))
                     {
                         // Toggles a segment between a straight line and an arc with bulge 25,
                         // which BuildPath draws as a 100-degree sweep.
@@ -1575,13 +1574,13 @@ namespace DrawShape
                 }
                 else
                 {
-                    if (Tools.IsOnArc(new Point(jt1.X, jt1.Y), new Point(jt2.X, jt2.Y), jt1.Bulge, Point.Round(p)))
+                    if (Tools.IsOnArc(new Point(v1.X, v1.Y), new Point(v2.X, v2.Y), v1.Bulge, Point.Round(p)))
                     {
                         mVertexs[i - 1].Bulge = 0;
                         return;
                     }
                 }
-                jt1 = jt2;
+                v1 = v2;
             }
         }
 
@@ -1606,12 +1605,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)1;
+                    mStartType = 1;
                     StartCD = "F";
                 }
                 else
                 {
-                    mEndType = (sbyte)1;
+                    mEndType = 1;
                     EndCD = "F";
                 }
             }
@@ -1619,12 +1618,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)2;
+                    mStartType = 2;
                     StartCD = "C1";
                 }
                 else
                 {
-                    mEndType = (sbyte)2;
+                    mEndType = 2;
                     EndCD = "C2";
                 }
             }
@@ -1632,12 +1631,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)3;
+                    mStartType = 3;
                     StartCD = "R";
                 }
                 else
                 {
-                    mEndType = (sbyte)3;
+                    mEndType = 3;
                     EndCD = "R";
                 }
             }
@@ -1645,12 +1644,12 @@ namespace DrawShape
             {
                 if (start)
                 {
-                    mStartType = (sbyte)(0);
+                    mStartType = 0;
                     StartCD = "";
                 }
                 else
                 {
-                    mEndType = (sbyte)(0);
+                    mEndType = 0;
                     EndCD = "";
                 }
             }
@@ -1725,12 +1724,12 @@ namespace DrawShape
         /// <param name="index"></param>
         public void ChangeAngleState(int index)
         {
-            int i = mVertexs[index].AngState;
+            int state = mVertexs[index].AngState;
             // Cycles 0→1→2→3→4→1, so once shown, an angle never returns to hidden by this call.
             // ShowAngle is the toggle to hidden.
-            if (i < 4)
-                mVertexs[index].AngState = i + 1;
-            else if (i == 4)
+            if (state < 4)
+                mVertexs[index].AngState = state + 1;
+            else if (state == 4)
                 mVertexs[index].AngState = 1;
         }
 
@@ -1767,7 +1766,7 @@ namespace DrawShape
 
             for (int i = 0; i < mVertexs.Length; i++)
             {
-                var xx = (PointF)Tools.TransformPoint(matrix, new Point(mVertexs[i].X, mVertexs[i].Y));
+                var xx = Tools.TransformPoint(matrix, new Point(mVertexs[i].X, mVertexs[i].Y));
                 mVertexs[i].X = (int)xx.X;
                 mVertexs[i].Y = (int)xx.Y;
 
@@ -1853,16 +1852,16 @@ namespace DrawShape
         {
             // Dash modes need at least one split vertex (more than one joint). The walk in Draw
             // relies on one, so without it the call does nothing.
-            bool flag = true;//检测是否有节头
+            bool noSplitVertex = true;//检测是否有节头
             for (int i = 0; i < mVertexs.Length; i++)
             {
                 if (mVertexs[i].JieTous.Count > 1)
                 {
-                    flag = false;
+                    noSplitVertex = false;
                     break;
                 }
             }
-            if (flag)
+            if (noSplitVertex)
                 return;
 
             if (alongLine)
@@ -1967,15 +1966,15 @@ namespace DrawShape
                 return;
             for (int i = 0; i < mVertexs.Length - 1; ++i)
             {
-                Vertex temp = mVertexs[i];
-                if (temp.JieTous == null)
+                Vertex v = mVertexs[i];
+                if (v.JieTous == null)
                 {
                     continue;
                 }
-                for (int j = 0; j < temp.JieTous.Count; j++)
+                for (int j = 0; j < v.JieTous.Count; j++)
                 {
-                    if (temp.JieTous[j].LX == 1)
-                        JieTous.Add(temp.JieTous[j]);
+                    if (v.JieTous[j].LX == 1)
+                        JieTous.Add(v.JieTous[j]);
                 }
             }
 
@@ -1999,12 +1998,12 @@ namespace DrawShape
             int counter = 0;
             for (int i = 0; i < mVertexs.Length - 1; ++i)
             {
-                Vertex label1 = mVertexs[i];
-                Vertex label2 = mVertexs[i + 1];
-                if (label1.Bulge == 0)
+                Vertex v1 = mVertexs[i];
+                Vertex v2 = mVertexs[i + 1];
+                if (v1.Bulge == 0)
                 {
-                    float dx = label2.X - label1.X;
-                    float dy = label2.Y - label1.Y;
+                    float dx = v2.X - v1.X;
+                    float dy = v2.Y - v1.Y;
                     var angle = Math.Atan2(dy, dx);
                     int newAngle = (int)(angle / Math.PI * 180);
                     if ((newAngle > 80 && newAngle < 260) || (newAngle > -280 && newAngle < -100))
@@ -2015,19 +2014,19 @@ namespace DrawShape
                     }
 
                     //节头计数
-                    int jtCount = label1.JieTousCount;
-                    if (i == 0 && jtCount > 0 && label1.JieTous[0].LX == 1)
+                    int jtCount = v1.JieTousCount;
+                    if (i == 0 && jtCount > 0 && v1.JieTous[0].LX == 1)
                     {
                         //开始标标记不为线标注
                         --jtCount;
-                        label1.JieTous[0].Point = new PointF(label1.X, label1.Y);
-                        label1.JieTous[0].Angle = newAngle;
+                        v1.JieTous[0].Point = new PointF(v1.X, v1.Y);
+                        v1.JieTous[0].Angle = newAngle;
                     }
-                    if (i == mVertexs.Length - 2 && label2.JieTous.Count > 0 && label2.JieTous[0].LX == 1)
+                    if (i == mVertexs.Length - 2 && v2.JieTous.Count > 0 && v2.JieTous[0].LX == 1)
                     {
                         //下一节点为尾时也不为线标注
-                        label2.JieTous[0].Point = new PointF(label2.X, label2.Y);
-                        label2.JieTous[0].Angle = newAngle;
+                        v2.JieTous[0].Point = new PointF(v2.X, v2.Y);
+                        v2.JieTous[0].Angle = newAngle;
                     }
 
                     //线标记
@@ -2040,10 +2039,10 @@ namespace DrawShape
                     // segment puts the joint at 150 and the label at 75.
                     if (jtCount > 0)
                     {
-                        stepX = (float)dx / (jtCount + 1);
-                        stepY = (float)dy / (jtCount + 1);
+                        stepX = dx / (jtCount + 1);
+                        stepY = dy / (jtCount + 1);
                     }
-                    PointF point = new PointF(label1.X, label1.Y);
+                    PointF point = new PointF(v1.X, v1.Y);
                     PointF c_PointF = new PointF(stepX + point.X, stepY + point.Y);
                     PointF xx = c_PointF;
                     if (jtCount > 0)
@@ -2053,24 +2052,24 @@ namespace DrawShape
 
                     int angle1 = newAngle;
                     //然后所有文字的mark都 counter++
-                    TextLable tl = label1.length;
+                    TextLable tl = v1.length;
                     if (tl.Text != null && !reg.Match(tl.Text).Success && tl.Text.IndexOf("+") == -1 && tl.Text.IndexOf("＋") == -1)
                     {
                         tl.Text = "L" + (counter + 1).ToString();
-                        label1.length = tl;
+                        v1.length = tl;
                     }
-                    label1.length.Angle = angle1;
-                    label1.length.Point = xx;
-                    label1.length.Sign = tu;
+                    v1.length.Angle = angle1;
+                    v1.length.Point = xx;
+                    v1.length.Sign = tu;
                     counter++;
 
                     if (jtCount > 0)
                     {
-                        for (int j = 0; j < label1.JieTous.Count; j++)
+                        for (int j = 0; j < v1.JieTous.Count; j++)
                         {
                             if (i == 0 && j == 0)
                                 continue;
-                            tl = label1.JieTous[j].length;
+                            tl = v1.JieTous[j].length;
                             if (tl.Text != null && tl.Text != "")
                             {
                                 tu = new Tuple<int, int>(1, counter);
@@ -2079,20 +2078,20 @@ namespace DrawShape
                                 // when the first length is larger, else at 40%. Non-numeric
                                 // lengths are replaced with 20 (first joint) or 21 (second joint)
                                 // so they can be parsed.
-                                if (label1.JieTous[j].Type == "$")
+                                if (v1.JieTous[j].Type == "$")
                                 {
                                     if (j == 1)
                                     {
-                                        PointF p = new PointF(label1.X, label1.Y);
+                                        PointF p = new PointF(v1.X, v1.Y);
                                         PointF p2 = new PointF(p.X + stepX * 2, p.Y + stepY * 2);
                                         //覆盖长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.length.Text, "^[0-9]"))
-                                            label1.length.Text = "20";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.length.Text, "^[0-9]"))
+                                            v1.length.Text = "20";
                                         //覆盖节头两端长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j].length.Text, "^[0-9]"))
-                                            label1.JieTous[j].length.Text = "20";
-                                        int length = int.Parse(label1.length.Text);
-                                        int length2 = int.Parse(label1.JieTous[j].length.Text);
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j].length.Text, "^[0-9]"))
+                                            v1.JieTous[j].length.Text = "20";
+                                        int length = int.Parse(v1.length.Text);
+                                        int length2 = int.Parse(v1.JieTous[j].length.Text);
                                         float _len1 = Tools.DistanceF(p, p2);
                                         if (length > length2)
                                             _len1 *= 0.6f;
@@ -2104,27 +2103,27 @@ namespace DrawShape
                                         Tools.Normalize(ref _x, ref _y);
                                         PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
 
-                                        label1.JieTous[j].Point = headerPoint;
-                                        label1.length.Point = new PointF((p.X + headerPoint.X) / 2, (p.Y + headerPoint.Y) / 2);
-                                        label1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].Point = headerPoint;
+                                        v1.length.Point = new PointF((p.X + headerPoint.X) / 2, (p.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
 
-                                        label1.JieTous[j].length.Angle = angle1;
-                                        label1.JieTous[j].length.Sign = tu;
-                                        label1.JieTous[j].Angle = angle1;
+                                        v1.JieTous[j].length.Angle = angle1;
+                                        v1.JieTous[j].length.Sign = tu;
+                                        v1.JieTous[j].Angle = angle1;
                                     }
                                     else if (j == 2)
                                     {
                                         PointF p = c_PointF;
                                         PointF p2 = new PointF(p.X + stepX * 2, p.Y + stepY * 2);
                                         //覆盖节头两端长度文字
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j - 1].length.Text, "^[0-9]"))
-                                            label1.JieTous[j - 1].length.Text = "21";
-                                        if (!System.Text.RegularExpressions.Regex.IsMatch(label1.JieTous[j].length.Text, "^[0-9]"))
-                                            label1.JieTous[j].length.Text = "21";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j - 1].length.Text, "^[0-9]"))
+                                            v1.JieTous[j - 1].length.Text = "21";
+                                        if (!System.Text.RegularExpressions.Regex.IsMatch(v1.JieTous[j].length.Text, "^[0-9]"))
+                                            v1.JieTous[j].length.Text = "21";
 
 
-                                        int length = int.Parse(label1.JieTous[j - 1].length.Text);
-                                        int length2 = int.Parse(label1.JieTous[j].length.Text);
+                                        int length = int.Parse(v1.JieTous[j - 1].length.Text);
+                                        int length2 = int.Parse(v1.JieTous[j].length.Text);
                                         float _len1 = Tools.DistanceF(p, p2);
                                         if (length > length2)
                                             _len1 *= 0.6f;
@@ -2136,18 +2135,18 @@ namespace DrawShape
                                         Tools.Normalize(ref _x, ref _y);
                                         PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
 
-                                        label1.JieTous[j].Point = headerPoint;
-                                        label1.JieTous[j - 1].length.Point = new PointF((label1.JieTous[j - 1].Point.X + headerPoint.X) / 2, (label1.JieTous[j - 1].Point.Y + headerPoint.Y) / 2);
-                                        label1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].Point = headerPoint;
+                                        v1.JieTous[j - 1].length.Point = new PointF((v1.JieTous[j - 1].Point.X + headerPoint.X) / 2, (v1.JieTous[j - 1].Point.Y + headerPoint.Y) / 2);
+                                        v1.JieTous[j].length.Point = new PointF((p2.X + headerPoint.X) / 2, (p2.Y + headerPoint.Y) / 2);
 
-                                        label1.JieTous[j].length.Angle = angle1;
-                                        label1.JieTous[j].length.Sign = tu;
-                                        label1.JieTous[j].Angle = angle1;
+                                        v1.JieTous[j].length.Angle = angle1;
+                                        v1.JieTous[j].length.Sign = tu;
+                                        v1.JieTous[j].Angle = angle1;
                                     }
                                 }
                                 else
                                 {
-                                    label1.JieTous[j].Point = c_PointF;
+                                    v1.JieTous[j].Point = c_PointF;
 
                                     point = c_PointF;
                                     c_PointF = new PointF(stepX + point.X, stepY + point.Y);
@@ -2157,12 +2156,12 @@ namespace DrawShape
                                     if (tl.Text != null && !reg.Match(tl.Text).Success && tl.Text.IndexOf("+") == -1 && tl.Text.IndexOf("＋") == -1)
                                     {
                                         tl.Text = "L" + (counter + 1).ToString();
-                                        label1.JieTous[j].length = tl;
+                                        v1.JieTous[j].length = tl;
                                     }
-                                    label1.JieTous[j].length.Angle = angle1;
-                                    label1.JieTous[j].length.Point = xx;
-                                    label1.JieTous[j].length.Sign = tu;
-                                    label1.JieTous[j].Angle = angle1;
+                                    v1.JieTous[j].length.Angle = angle1;
+                                    v1.JieTous[j].length.Point = xx;
+                                    v1.JieTous[j].length.Sign = tu;
+                                    v1.JieTous[j].Angle = angle1;
                                 }
                                 counter++;
                             }
@@ -2171,15 +2170,15 @@ namespace DrawShape
                 }
                 else
                 {
-                    PointF center = Tools.ArcCenter(label1.X, label1.Y, label2.X, label2.Y, label1.Bulge);
-                    float dx = label1.X - center.X, dy = label1.Y - center.Y;
+                    PointF center = Tools.ArcCenter(v1.X, v1.Y, v2.X, v2.Y, v1.Bulge);
+                    float dx = v1.X - center.X, dy = v1.Y - center.Y;
                     float radius = (float)Math.Sqrt(dx * dx + dy * dy);
                     float startAngle = (float)Math.Atan2(dy, dx);
 
                     //第二个点
-                    float dx2 = label2.X - center.X, dy2 = label2.Y - center.Y;
+                    float dx2 = v2.X - center.X, dy2 = v2.Y - center.Y;
                     float endAngle = (float)Math.Atan2(dy2, dx2);
-                    if (label1.Bulge > 0)
+                    if (v1.Bulge > 0)
                     {
                         // Both angles are unwrapped so the arc runs forward for a positive bulge
                         // and backward for a negative one.
@@ -2193,18 +2192,18 @@ namespace DrawShape
                     }
 
                     //节头计数
-                    int jtCount = label1.JieTousCount;
-                    if (i == 0 && jtCount > 0 && label1.JieTous[0].LX == 1)
+                    int jtCount = v1.JieTousCount;
+                    if (i == 0 && jtCount > 0 && v1.JieTous[0].LX == 1)
                         --jtCount;
 
                     //关键点
-                    TextLable arcLabel = label1.length;
+                    TextLable arcLabel = v1.length;
                     if (jtCount == 0)
                     {
                         //当为弧线时，没有存储点，必须重新新建点
                         var tu = new Tuple<int, int>(1, counter);
-                        PointF arcMid = Tools.ArcMidPoint(label1.X, label1.Y, label2.X, label2.Y, label1.Bulge);
-                        double chordAngle = Math.Atan2(label2.Y - label1.Y, label2.X - label1.X);
+                        PointF arcMid = Tools.ArcMidPoint(v1.X, v1.Y, v2.X, v2.Y, v1.Bulge);
+                        double chordAngle = Math.Atan2(v2.Y - v1.Y, v2.X - v1.X);
                         int ang = (int)(chordAngle / Math.PI * 180);
                         int ang1 = ang;
                         // The chord angle is folded into −90..90 so an arc label is never upside
@@ -2221,17 +2220,17 @@ namespace DrawShape
                         if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                         {
                             arcLabel.Text = "L" + (counter + 1).ToString();
-                            label1.length = arcLabel;
+                            v1.length = arcLabel;
                         }
-                        label1.length.Angle = ang1;
-                        label1.length.Point = arcMid;
-                        label1.length.Sign = tu;
+                        v1.length.Angle = ang1;
+                        v1.length.Point = arcMid;
+                        v1.length.Sign = tu;
 
                         //添加开始端节头
-                        if (i == 0 && label1.JieTous.Count > 0 && label1.JieTous[0].LX == 1)
+                        if (i == 0 && v1.JieTous.Count > 0 && v1.JieTous[0].LX == 1)
                         {
-                            label1.JieTous[0].Point = new PointF(label1.X, label1.Y);
-                            label1.JieTous[0].Angle = label1.Bulge * -2;
+                            v1.JieTous[0].Point = new PointF(v1.X, v1.Y);
+                            v1.JieTous[0].Angle = v1.Bulge * -2;
                         }
                         counter++;
                     }
@@ -2241,17 +2240,17 @@ namespace DrawShape
                         // Each arc piece spans sweep / (n + 1). Labels sit at the odd half-steps
                         // and joints at the even ones. The rotations below step around the centre
                         // by these amounts.
-                        float halfStep = ((float)sweepAngle / ((float)(jtCount + 1) * 2));
+                        float halfStep = (sweepAngle / ((float)(jtCount + 1) * 2));
                         float startX = dx;
                         float startY = dy;
                         Tools.Normalize(ref startX, ref startY);
                         startX = center.X + startX * radius;
                         startY = center.Y + startY * radius;
                         //第一节点
-                        PointF c_PointF = new PointF(label1.X, label1.Y);
+                        PointF c_PointF = new PointF(v1.X, v1.Y);
                         //第二节点
-                        PointF c_PointF_2 = new PointF(label1.X, label1.Y);
-                        for (int j = 0; j < label1.JieTous.Count; j++)
+                        PointF c_PointF_2 = new PointF(v1.X, v1.Y);
+                        for (int j = 0; j < v1.JieTous.Count; j++)
                         {
                             //涉及到连折段部，最后特殊处理
                             var tu = new Tuple<int, int>(1, counter);
@@ -2281,18 +2280,18 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang2 = ang;
-                                arcLabel = label1.JieTous[j].length;
+                                arcLabel = v1.JieTous[j].length;
                                 if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                                 {
                                     arcLabel.Text = "L" + (counter + 1).ToString();
-                                    label1.JieTous[j].length = arcLabel;
+                                    v1.JieTous[j].length = arcLabel;
                                 }
-                                label1.length.Angle = (int)ang1;
-                                label1.length.Point = new PointF(labelX, labelY);
-                                label1.length.Sign = tu;
+                                v1.length.Angle = (int)ang1;
+                                v1.length.Point = new PointF(labelX, labelY);
+                                v1.length.Sign = tu;
 
-                                label1.JieTous[j].Point = c_PointF_2;
-                                label1.JieTous[j].Angle = (int)ang2;
+                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Angle = (int)ang2;
 
                                 c_PointF.X = labelX;
                                 c_PointF.Y = labelY;
@@ -2309,11 +2308,11 @@ namespace DrawShape
                                 var jointX = (float)(center.X + ((c_PointF_2.X - center.X) * Math.Cos(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Sin(-halfStep * 2)));
                                 var jointY = (float)(center.Y + (-(c_PointF_2.X - center.X) * Math.Sin(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Cos(-halfStep * 2)));
 
-                                arcLabel = label1.JieTous[j].length;
+                                arcLabel = v1.JieTous[j].length;
                                 if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
                                 {
                                     arcLabel.Text = "L" + (counter + 1).ToString();
-                                    label1.JieTous[j].length = arcLabel;
+                                    v1.JieTous[j].length = arcLabel;
                                 }
 
                                 //根节头的角度
@@ -2325,9 +2324,9 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang1 = ang;
-                                label1.JieTous[j].length.Angle = (int)ang1;
-                                label1.JieTous[j].length.Point = new PointF(labelX, labelY);
-                                label1.JieTous[j].length.Sign = tu;
+                                v1.JieTous[j].length.Angle = (int)ang1;
+                                v1.JieTous[j].length.Point = new PointF(labelX, labelY);
+                                v1.JieTous[j].length.Sign = tu;
 
                                 ang = (startAngle + halfStep * (j * 2)) * 180f / Math.PI + 90;
                                 if ((ang > 80 && ang < 260) || (ang > -280 && ang < -100))
@@ -2337,8 +2336,8 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang2 = ang;
-                                label1.JieTous[j].Point = c_PointF_2;
-                                label1.JieTous[j].Angle = (int)ang2;
+                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Angle = (int)ang2;
 
                                 c_PointF.X = labelX;
                                 c_PointF.Y = labelY;
@@ -2508,16 +2507,16 @@ namespace DrawShape
             // right-angle end (-3) with the flag becomes 4. Load treats any value above 3 as
             // flagged and subtracts 7, so end types must stay within -3..3 for this encoding to
             // round-trip.
-            int i2 = mStartType;
+            int startType = mStartType;
             if (mSLineType == 7)
-                i2 += mSLineType;
-            stream.WriteInt32(i2);
+                startType += mSLineType;
+            stream.WriteInt32(startType);
             stream.WriteText(StartCD, System.Text.Encoding.UTF8);
             stream.WriteBool(StartCDDraw);
-            int i3 = mEndType;
+            int endType = mEndType;
             if (mELineType == 7)
-                i3 += mELineType;
-            stream.WriteInt32(i3);
+                endType += mELineType;
+            stream.WriteInt32(endType);
             stream.WriteText(EndCD, System.Text.Encoding.UTF8);
             stream.WriteBool(EndCDDraw);
             stream.WriteInt32(mDashLine);
@@ -2537,7 +2536,7 @@ namespace DrawShape
                 stream.WriteInt32((int)v.length.dPoint.Y);
                 stream.WriteInt32(v.length.Angle);
                 stream.WriteBool(v.length.huansuan);
-                ((ArrayStream)stream).WriteByte((byte)v.length.Alignment);
+                stream.WriteByte((byte)v.length.Alignment);
                 stream.WriteBool(v.length.Rotate);
                 if (v.length.Mark != null)
                     stream.WriteInt32(v.length.Mark.Item2);
@@ -2559,7 +2558,7 @@ namespace DrawShape
                     stream.WriteInt32((int)v.JieTous[j].length.dPoint.Y);
                     stream.WriteInt32(v.JieTous[j].length.Angle);
                     stream.WriteBool(v.JieTous[j].length.huansuan);
-                    ((ArrayStream)stream).WriteByte((byte)v.JieTous[j].length.Alignment);
+                    stream.WriteByte((byte)v.JieTous[j].length.Alignment);
                     stream.WriteBool(v.JieTous[j].length.Rotate);
                     if (v.JieTous[j].length.Mark != null)
                         stream.WriteInt32(v.JieTous[j].length.Mark.Item2);
@@ -2590,22 +2589,22 @@ namespace DrawShape
                 // Save.
                 if (version < 7)//legacy gjs
                 {
-                    int i = stream.ReadInt32();
-                    if (i == 1)
+                    int lineType = stream.ReadInt32();
+                    if (lineType == 1)
                         LineType = DashStyle.Solid;
-                    else if (i == 2)
+                    else if (lineType == 2)
                         LineType = DashStyle.Dash;
                     LineWidth = stream.ReadInt32();
                 }
                 else
                 {
-                    var i = stream.ReadBool();
-                    if (i)
+                    var solid = stream.ReadBool();
+                    if (solid)
                         LineType = DashStyle.Solid;
                     else
                         LineType = DashStyle.Dash;
-                    var j = stream.ReadBool();
-                    if (j)
+                    var thin = stream.ReadBool();
+                    if (thin)
                         LineWidth = 1;
                     else
                         LineWidth = 2;
@@ -2651,15 +2650,15 @@ namespace DrawShape
                     mDashLine = (byte)stream.ReadInt32();
                 }
 
-                int length_ = stream.ReadInt32();
+                int vertexCount = stream.ReadInt32();
 
                 // A shape needs at least one vertex. A zero or negative count fails the load
                 // rather than leaving mVertexs empty.
-                if (length_ <= 0)
+                if (vertexCount <= 0)
                     return false;
                 List<Vertex> ps = new List<Vertex>();
 
-                for (int i = 0; i < length_; i++)
+                for (int i = 0; i < vertexCount; i++)
                 {
                     Vertex v = new Vertex();
                     v.X = stream.ReadInt32();
@@ -2698,8 +2697,8 @@ namespace DrawShape
                     // truncates points to int.
                     if (version < 7)
                     {
-                        v.length.Point = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
-                        v.length.dPoint = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
+                        v.length.Point = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
+                        v.length.dPoint = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
                     }
                     else
                     {
@@ -2712,7 +2711,7 @@ namespace DrawShape
                     if (version < 7)
                         v.length.Alignment = stream.ReadInt32();
                     else
-                        v.length.Alignment = ((ArrayStream)stream).ReadByte();
+                        v.length.Alignment = stream.ReadByte();
                     v.length.Rotate = stream.ReadBool();
                     // Only Item2 of a label mark is stored, with -1 meaning no mark. On reload the
                     // mark is rebuilt with Item1 fixed at 1, the length-label kind.
@@ -2723,10 +2722,10 @@ namespace DrawShape
                     }
                     v.length.Color = System.Drawing.Color.Black;
 
-                    int l2 = stream.ReadInt32();
+                    int jointCount = stream.ReadInt32();
 
                     List<Joint> jts = new List<Joint>();
-                    for (int j = 0; j < l2; j++)
+                    for (int j = 0; j < jointCount; j++)
                     {
                         Joint jt = new Joint();
                         if (version > 7)
@@ -2759,8 +2758,8 @@ namespace DrawShape
                             jt.length.Text = Tools.ReadLegacyText(stream);
                         if (version < 7)
                         {
-                            jt.length.Point = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
-                            jt.length.dPoint = new System.Drawing.PointF((float)stream.ReadFloat(), (float)stream.ReadFloat());
+                            jt.length.Point = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
+                            jt.length.dPoint = new System.Drawing.PointF(stream.ReadFloat(), stream.ReadFloat());
                         }
                         else
                         {
@@ -2773,7 +2772,7 @@ namespace DrawShape
                         if (version < 7)
                             jt.length.Alignment = stream.ReadInt32();
                         else
-                            jt.length.Alignment = ((ArrayStream)stream).ReadByte();
+                            jt.length.Alignment = stream.ReadByte();
                         jt.length.Rotate = stream.ReadBool();
                         int mark2 = stream.ReadInt32();
                         if (!(mark2 == -1))
@@ -2845,58 +2844,58 @@ namespace DrawShape
         public static string getDuanbuType(sbyte n, string cd)
         {
             string ret = "";
-            int b = 0;
+            int angle = 0;
             var a = Math.Abs(n);
             if (a == 3)
             {
-                b = -90;
+                angle = -90;
             }
             else if (a == 2)
             {
-                b = -135;
+                angle = -135;
             }
             else if (a == 1)
             {
-                b = -180;
+                angle = -180;
             }
             if (n < 0)
-                b = -1 * b;
+                angle = -1 * angle;
             if (a == 3 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else if (a == 2 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else if (a == 1 && cd != "" && cd != null)
             {
-                ret = cd + (b).ToString();
+                ret = cd + (angle).ToString();
             }
             else
-                ret = (b).ToString();
+                ret = (angle).ToString();
             return ret;
         }
 
         public static int getDuanbuAngle(sbyte n)
         {
-            int b = 0;
+            int angle = 0;
             var a = Math.Abs(n);
             if (a == 3)
             {
-                b = -90;
+                angle = -90;
             }
             else if (a == 2)
             {
-                b = -135;
+                angle = -135;
             }
             else if (a == 1)
             {
-                b = -180;
+                angle = -180;
             }
             if (n < 0)
-                b = -1 * b;
-            return b;
+                angle = -1 * angle;
+            return angle;
         }
 
         class CircleGrip : Grip
@@ -2909,7 +2908,7 @@ namespace DrawShape
                 // The grip is drawn in pixels regardless of zoom, by scaling with the inverse of
                 // the current horizontal scale.
                 float size = 1 / g.Transform.Elements[0];
-                g.FillEllipse((Brush)(state == 1 ? Grip.ActiveFillBrush : Grip.NormalFillBrush), -size * 5, -size * 5, size * 10, size * 10);
+                g.FillEllipse((state == 1 ? Grip.ActiveFillBrush : Grip.NormalFillBrush), -size * 5, -size * 5, size * 10, size * 10);
                 if (state != 0)
                 {
                     using (Pen pen = new Pen(Color.Red, size))
@@ -2933,7 +2932,7 @@ namespace DrawShape
             public override void Draw(Graphics g, int state)
             {
                 float size = 1 / g.Transform.Elements[0];
-                Pen pen = new Pen((Brush)(state == 1 ? Grip.ActiveLineBrush : Grip.NormalLineBrush), size * 2);
+                Pen pen = new Pen((state == 1 ? Grip.ActiveLineBrush : Grip.NormalLineBrush), size * 2);
                 size *= 6;
                 //绘制十字
                 g.DrawLine(pen, -size, 0, size, 0);
