@@ -48,21 +48,21 @@ namespace Etable
                         {
                             if (((LaPai_String1)Fm_list[a]).Text == "##备注信息##")
                             {
-                                string str = "";
+                                string lastModule = "";
                                 // Stops at RowCount - 1, so the grid's trailing new-row
                                 // placeholder is never read.
                                 for (int j = 0; j < Print_Base.dgv1.RowCount - 1; j++)
                                 {
-                                    string str_modeFlag = Print_Base.dgv1[PrintSetup.module, j].Value?.ToString() ?? "";
-                                    if ((Print_Base.dgv1[PrintSetup.printModeFlag, j].Value?.ToString() ?? "") == "" && str_modeFlag.Length > 1 && str_modeFlag.Length < 100)
+                                    string moduleText = Print_Base.dgv1[PrintSetup.module, j].Value?.ToString() ?? "";
+                                    if ((Print_Base.dgv1[PrintSetup.printModeFlag, j].Value?.ToString() ?? "") == "" && moduleText.Length > 1 && moduleText.Length < 100)
                                     {
-                                        int num3 = str_modeFlag.IndexOf("_合");
-                                        if (num3 > 0) { str_modeFlag = str_modeFlag.Substring(0, num3); } //如果有 '_合' ，删除
-                                        str = str_modeFlag;
+                                        int suffixIndex = moduleText.IndexOf("_合");
+                                        if (suffixIndex > 0) { moduleText = moduleText.Substring(0, suffixIndex); } //如果有 '_合' ，删除
+                                        lastModule = moduleText;
                                     }
                                     else
                                     {
-                                        if (str.Length > 1) Print_Base.dgv1[PrintSetup.userName, j].Tag = str;
+                                        if (lastModule.Length > 1) Print_Base.dgv1[PrintSetup.userName, j].Tag = lastModule;
                                     }
                                 }
                                 // Only the first remark field in the template triggers the
@@ -154,7 +154,7 @@ namespace Etable
                 MessageBox.Show("数据读取发生错误！" + err.Message + "\n" + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
         }
-        public override void DocumentPrintPage(object sende, PrintPageEventArgs e)
+        public override void DocumentPrintPage(object sender, PrintPageEventArgs e)
         {
             if (PrintSetup.PaperName == "质检卡片")
             {
@@ -177,14 +177,14 @@ namespace Etable
             {
                 if (currentPage < printDatas.Count)
                 {
-                    int num = 0;
+                    int cardIndex = 0;
                     List<int> Row = printDatas[currentPage].Row;
                     for (int i = 0; i < Row.Count; i++)
                     {
                         // Cards fill left to right, then top to bottom. With 3 columns the fifth
-                        // card (num = 4) lands in column 1, row 1.
-                        DrawCard(e.Graphics, paperLeft + (int)Lp_xy.width * (num % cardColumns), paperTop + (int)Lp_xy.height * (num / cardColumns), Row[i]);
-                        num++;
+                        // card (cardIndex = 4) lands in column 1, row 1.
+                        DrawCard(e.Graphics, paperLeft + (int)Lp_xy.width * (cardIndex % cardColumns), paperTop + (int)Lp_xy.height * (cardIndex / cardColumns), Row[i]);
+                        cardIndex++;
                     }
                 }
                 // The footer sits 230 units in from the right paper edge and 8 units below the top
@@ -230,21 +230,21 @@ namespace Etable
                                 // removed.
                                 if (value.Length > 10 && (value.Contains("【") || value.Contains("（") || value.Contains("利润】")))
                                 {
-                                    int num3 = value.IndexOf('#');
-                                    int num4 = value.IndexOf('@');
-                                    int num5 = value.IndexOf('(');
-                                    int num6 = value.IndexOf('\n');
-                                    // A newline at index 4 to 17 is the preferred cut point; num6
+                                    int hashIndex = value.IndexOf('#');
+                                    int atIndex = value.IndexOf('@');
+                                    int bracketIndex = value.IndexOf('(');
+                                    int end = value.IndexOf('\n');
+                                    // A newline at index 4 to 17 is the preferred cut point; end
                                     // is moved back one so the newline itself is dropped. For
-                                    // example, "ABCDE\n…" gives num6 = 4 and keeps "ABCDE".
-                                    if (num6 < 18 && num6 > 3) num6--;
-                                    else if (num5 < 18 && num5 > 3) num6 = num5 - 1;
-                                    else if (num4 < 18 && num4 > 5) num6 = num4 - 1;
-                                    else if (num3 > 0) num6 = num3;
-                                    else num6 = Math.Min(value.Length - 1, 15);
+                                    // example, "ABCDE\n…" gives end = 4 and keeps "ABCDE".
+                                    if (end < 18 && end > 3) end--;
+                                    else if (bracketIndex < 18 && bracketIndex > 3) end = bracketIndex - 1;
+                                    else if (atIndex < 18 && atIndex > 5) end = atIndex - 1;
+                                    else if (hashIndex > 0) end = hashIndex;
+                                    else end = Math.Min(value.Length - 1, 15);
 
-                                    // num6 is an inclusive end index, hence the + 1.
-                                    value = value.Substring(0, num6 + 1).Replace("（", "");
+                                    // end is an inclusive end index, hence the + 1.
+                                    value = value.Substring(0, end + 1).Replace("（", "");
                                 }
                                 else
                                 {
@@ -262,49 +262,49 @@ namespace Etable
                     strFormat.Alignment = StringAlignment.Far;
                     e.Graphics.DrawString(((j + 1)).ToString() + "、", new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, 30, intTop, strFormat);
                     strFormat.Alignment = StringAlignment.Near;
-                    string str4 = Print_Base.dgv1[PrintSetup.C_质检员, Row[j]].Value?.ToString() + "：" + Print_Base.dgv1[PrintSetup.userName, Row[j]].Value?.ToString();
-                    e.Graphics.DrawString(str4, new Font("微软雅黑", 14, FontStyle.Regular), solidBrush, 35, intTop, strFormat);
+                    string label = Print_Base.dgv1[PrintSetup.C_质检员, Row[j]].Value?.ToString() + "：" + Print_Base.dgv1[PrintSetup.userName, Row[j]].Value?.ToString();
+                    e.Graphics.DrawString(label, new Font("微软雅黑", 14, FontStyle.Regular), solidBrush, 35, intTop, strFormat);
                     // Width is estimated at 10 units per character from x = 32. A six-character
                     // label puts the colon at 92.
-                    int num7 = 32 + (str4.Length * 10);
-                    e.Graphics.DrawString("：", new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7, intTop, strFormat);
+                    int colonX = 32 + (label.Length * 10);
+                    e.Graphics.DrawString("：", new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX, intTop, strFormat);
                     #region 密度、含量
                     if (hasDensity)
                     {
-                        string str5 = Print_Base.dgv1[PrintSetup.userCount, Row[j]].Value?.ToString() ?? "";
-                        if (str5.Length > 1)
+                        string density = Print_Base.dgv1[PrintSetup.userCount, Row[j]].Value?.ToString() ?? "";
+                        if (density.Length > 1)
                         {
                             // Counts how many 9-unit characters fit between the colon and x = 200,
-                            // minus one, but at least one. With num7 = 92 that is 108 / 9 - 1 = 11.
-                            int num8 = Math.Max(1, (200 - num7) / 9 - 1);
-                            if (str5.Length > num8)
+                            // minus one, but at least one. With colonX = 92 that is 108 / 9 - 1 = 11.
+                            int maxChars = Math.Max(1, (200 - colonX) / 9 - 1);
+                            if (density.Length > maxChars)
                             {
-                                string[] strArray = str5.Split(new string[] { "（", "【", "(" }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] strArray = density.Split(new string[] { "（", "【", "(" }, StringSplitOptions.RemoveEmptyEntries);
                                 // If the text splits at a bracket into two parts that each fit, it
                                 // is drawn as two lines above and below the row line.
-                                if ((strArray.Length > 1) && (strArray[0].Length < num8) && (strArray[1].Length < num8))
+                                if ((strArray.Length > 1) && (strArray[0].Length < maxChars) && (strArray[1].Length < maxChars))
                                 {
-                                    e.Graphics.DrawString(strArray[0], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop - 8, strFormat);
-                                    e.Graphics.DrawString(strArray[1], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop + 5, strFormat);
+                                    e.Graphics.DrawString(strArray[0], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop - 8, strFormat);
+                                    e.Graphics.DrawString(strArray[1], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop + 5, strFormat);
                                 }
                                 else
                                 {
-                                    str5 = str5.Replace("（", "").Replace("【", "");
-                                    if (str5.Length < num8)
-                                        e.Graphics.DrawString(str5, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop, strFormat);
+                                    density = density.Replace("（", "").Replace("【", "");
+                                    if (density.Length < maxChars)
+                                        e.Graphics.DrawString(density, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop, strFormat);
                                     else
                                     {
-                                        e.Graphics.DrawString(str5.Substring(0, num8), new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop - 8, strFormat);
-                                        // The second line holds at most num8 characters, and
-                                        // anything past 2 * num8 is not drawn.
-                                        e.Graphics.DrawString(str5.Substring(num8, Math.Min(num8, str5.Length - num8)), new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop + 5, strFormat);
+                                        e.Graphics.DrawString(density.Substring(0, maxChars), new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop - 8, strFormat);
+                                        // The second line holds at most maxChars characters, and
+                                        // anything past 2 * maxChars is not drawn.
+                                        e.Graphics.DrawString(density.Substring(maxChars, Math.Min(maxChars, density.Length - maxChars)), new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop + 5, strFormat);
                                     }
                                 }
                             }
                             else
                             {
-                                str5 = str5.Replace("）", "");
-                                e.Graphics.DrawString(str5, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, num7 + 20, intTop, strFormat);
+                                density = density.Replace("）", "");
+                                e.Graphics.DrawString(density, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop, strFormat);
                             }
                         }
                     }
@@ -321,13 +321,13 @@ namespace Etable
                     strFormat.Alignment = StringAlignment.Center;
                     // Grid row heights are divided by the view zoom, so print size does not depend
                     // on the on-screen zoom.
-                    int num9 = (Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[Row[j]].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[Row[j]].Height;
-                    e.Graphics.DrawString(Print_Base.dgv1[PrintSetup.QR_CodeContent, Row[j]].Value?.ToString() ?? "", new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, 200, intTop + (num9 / 2), strFormat);
+                    int rowHeight = (Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[Row[j]].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[Row[j]].Height;
+                    e.Graphics.DrawString(Print_Base.dgv1[PrintSetup.QR_CodeContent, Row[j]].Value?.ToString() ?? "", new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, 200, intTop + (rowHeight / 2), strFormat);
                     // A barcode that fails is reported and skipped, and the rest of the row still
                     // prints.
                     try
                     {
-                        JTU jtu = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, Row[j]].Value, 5, intTop, jtuW, num9, 1f);
+                        JTU jtu = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, Row[j]].Value, 5, intTop, jtuW, rowHeight, 1f);
                         jtu.DrawJT(e.Graphics);
                     }
                     catch (Exception ex)
@@ -337,7 +337,7 @@ namespace Etable
                     // The refundID column is summed for the statistics QR code. TextToNum is given
                     // 0 as its second argument.
                     totalCount += Dgv.TextToNum(Print_Base.dgv1[PrintSetup.refundID, Row[j]].Value, 0);
-                    intTop += num9 + 12;
+                    intTop += rowHeight + 12;
                 }
 
                 // The statistics block is drawn only when the template's statistics field is
@@ -460,14 +460,14 @@ namespace Etable
                 if ((Print_Base.dgv1[PrintSetup.userName, n_row].Value?.ToString() ?? "").Length > 1)
                 {
                     PrintData pd = new PrintData { Row = new List<int>() };
-                    int num = 0;
+                    int height = 0;
                     do
                     {
                         // Only rows that have barcode content are added to the group and counted
                         // in its height.
                         if ((Print_Base.dgv1[PrintSetup.BarcodeContent, n_row].Value?.ToString() ?? "") != "")
                         {
-                            num += ((Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[n_row].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[n_row].Height) + 20;
+                            height += ((Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[n_row].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[n_row].Height) + 20;
                             pd.Row.Add(n_row);
                         }
                         n_row++;
@@ -478,7 +478,7 @@ namespace Etable
                     // company line and 15 extra. For example, two 40-high rows give 120; with
                     // remarkTop 110, statistics 60 and company info, the page is 120 + 110 + 60 +
                     // 25 + 15 = 330.
-                    pd.Height = num + remarkTop + statisticsHeight + (hasCompanyInfo ? 25 : 0) + 15;
+                    pd.Height = height + remarkTop + statisticsHeight + (hasCompanyInfo ? 25 : 0) + 15;
                     printDatas.Add(pd);
                 }
                 else
@@ -607,34 +607,34 @@ namespace Etable
         private void JisuanDan()
         {
             SetCenterFormat();
-            string str1 = "";
+            string lastUnit = "";
             for (int i = 0; i < Print_Base.dgv1.RowCount - 1; i++)
             {
-                string str2 = Print_Base.dgv1[PrintSetup.refundUnit, i].Value?.ToString() ?? "";
-                if ((Print_Base.dgv1[PrintSetup.printModeFlag, i].Value?.ToString() ?? "") == "" && str2.Length > 1 && str2.Length < 20)
+                string unitText = Print_Base.dgv1[PrintSetup.refundUnit, i].Value?.ToString() ?? "";
+                if ((Print_Base.dgv1[PrintSetup.printModeFlag, i].Value?.ToString() ?? "") == "" && unitText.Length > 1 && unitText.Length < 20)
                 {
-                    str1 = str2;
+                    lastUnit = unitText;
                 }
                 else
                 {
-                    if (str1 != "")
-                        Print_Base.dgv1[PrintSetup.彩印, i].Tag = str1;
+                    if (lastUnit != "")
+                        Print_Base.dgv1[PrintSetup.彩印, i].Tag = lastUnit;
                 }
             }
         }
 
-        private void DrawText(Graphics gra, LaPai_String g, int intX, int intY, int j, double countSum = 0)
+        private void DrawText(Graphics gra, LaPai_String field, int intX, int intY, int row, double countSum = 0)
         {
             string strText = "";
             // The QR text is built only from the tokens listed in QR_CodeContent. Each token
             // appends a labelled line.
             if (PrintSetup.QR_CodeContent.Contains("##彩印底图##"))
             {
-                if (Print_Base.dgv1[PrintSetup.彩印, j].Tag != null)
-                    strText += "\n【发泡珠绒】" + Print_Base.dgv1[PrintSetup.彩印, j].Tag.ToString() + "\n";
-                else if (Print_Base.dgv1[PrintSetup.刀糊, j].Value is byte[])
+                if (Print_Base.dgv1[PrintSetup.彩印, row].Tag != null)
+                    strText += "\n【发泡珠绒】" + Print_Base.dgv1[PrintSetup.彩印, row].Tag.ToString() + "\n";
+                else if (Print_Base.dgv1[PrintSetup.刀糊, row].Value is byte[])
                 {
-                    JTU jtuT = JTU.ReadData(Print_Base.dgv1[PrintSetup.刀糊, j].Value, 0, 0, 190, 45, 1f);
+                    JTU jtuT = JTU.ReadData(Print_Base.dgv1[PrintSetup.刀糊, row].Value, 0, 0, 190, 45, 1f);
                     strText += "\n【版径尺寸】" + jtuT.GetBJJG() + "\n";
                 }
             }
@@ -647,17 +647,17 @@ namespace Etable
                 strText += "\n【订号】" + B_dh + "\n【联次】" + B_lc + "\n【编号】" + B_lb;
 
             if (PrintSetup.QR_CodeContent.Contains("##流水明细##"))
-                strText += "\n【流水】" + Print_Base.dgv1[PrintSetup.userName, j].Value?.ToString();
+                strText += "\n【流水】" + Print_Base.dgv1[PrintSetup.userName, row].Value?.ToString();
             if (PrintSetup.QR_CodeContent.Contains("##地址##"))
-                strText += "\n【地址】" + Print_Base.dgv1[PrintSetup.refundID, j].Value?.ToString() + "\n";
+                strText += "\n【地址】" + Print_Base.dgv1[PrintSetup.refundID, row].Value?.ToString() + "\n";
             if (PrintSetup.QR_CodeContent.Contains("##质检人##"))
-                strText += "\n【质检】" + Print_Base.dgv1[PrintSetup.userCount, j].Value?.ToString() + "\n";
+                strText += "\n【质检】" + Print_Base.dgv1[PrintSetup.userCount, row].Value?.ToString() + "\n";
 
             if (PrintSetup.QR_CodeContent.Contains("##产品单价##"))
-                strText += "\n【金额】" + (countSum > 0 ? countSum : Print_Base.dgv1[PrintSetup.refundUnit, j].Value) + "\n";
+                strText += "\n【金额】" + (countSum > 0 ? countSum : Print_Base.dgv1[PrintSetup.refundUnit, row].Value) + "\n";
 
             if (PrintSetup.QR_CodeContent.Contains("##自定义##"))
-                strText += "\n【自定义】" + Print_Base.dgv1[PrintSetup.remark, j].Value?.ToString();
+                strText += "\n【自定义】" + Print_Base.dgv1[PrintSetup.remark, row].Value?.ToString();
 
             // Nothing is drawn unless at least one token added text.
             if (strText.Length > 2)
@@ -666,45 +666,45 @@ namespace Etable
                 // The 60x60 matrix is stretched into the field's rectangle, so the template
                 // controls the printed size.
                 ByteMatrix bit = writer.encode(strText, BarcodeFormat.QR_CODE, 60, 60);
-                RectangleF layoutRectangle = new RectangleF(intX + g.Spoint.X, intY + (countSum > 0 ? 0 : g.Spoint.Y), g.Width, g.Heigth);
+                RectangleF layoutRectangle = new RectangleF(intX + field.Spoint.X, intY + (countSum > 0 ? 0 : field.Spoint.Y), field.Width, field.Heigth);
                 gra.DrawImage(ConvertTo(bit), layoutRectangle);
             }
         }
 
         private static Bitmap ConvertTo(ByteMatrix mat)
         {
-            int Width = mat.Width;
-            int Height = mat.Height;
-            Bitmap map = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
-            for (int x = 0; x < Width; x++)
+            int width = mat.Width;
+            int height = mat.Height;
+            Bitmap map = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+            for (int x = 0; x < width; x++)
             {
-                for (int Y = 0; Y < Height; Y++)
+                for (int y = 0; y < height; y++)
                 {
                     // Any matrix value other than -1 is drawn black, and -1 is drawn white.
-                    map.SetPixel(x, Y, mat.get_Renamed(x, Y) != -1 ? System.Drawing.ColorTranslator.FromHtml("#000000") : System.Drawing.ColorTranslator.FromHtml("#FFFFFF"));
+                    map.SetPixel(x, y, mat.get_Renamed(x, y) != -1 ? System.Drawing.ColorTranslator.FromHtml("#000000") : System.Drawing.ColorTranslator.FromHtml("#FFFFFF"));
                 }
             }
             return map;
         }
 
-        private void DrawSingle_Text(Graphics gra, LaPai_String g, int intX, int intY, int j)
+        private void DrawSingle_Text(Graphics gra, LaPai_String field, int intX, int intY, int row)
         {
             // This rewrites the template item itself. After the first card, later cards and later
             // runs see the new token.
-            if (g.Text == "##名称信息1##") g.Text = "##品名##"; else if (g.Text == "##名称信息2##") g.Text = "##订单号##";
-            string strTmp = zifubianliangjiexi(g.Text, j);
+            if (field.Text == "##名称信息1##") field.Text = "##品名##"; else if (field.Text == "##名称信息2##") field.Text = "##订单号##";
+            string strTmp = zifubianliangjiexi(field.Text, row);
             if (strTmp.Length > 0)
             {
-                RectangleF layoutRectangle = new RectangleF(intX + g.Spoint.X, intY + g.Spoint.Y, g.Width, g.Heigth);
+                RectangleF layoutRectangle = new RectangleF(intX + field.Spoint.X, intY + field.Spoint.Y, field.Width, field.Heigth);
                 // The font size is half the field height. Fields other than the batch number drop
                 // to 12 once that size exceeds 14.
-                int fzSize = (int)Math.Round((double)(g.Heigth / 2f));
+                int fzSize = (int)Math.Round(field.Heigth / 2f);
                 Font font;
-                if (g.Text == "##批号##")
+                if (field.Text == "##批号##")
                 {
                     font = new Font("微软雅黑", fzSize, FontStyle.Regular);
                 }
-                else if (g.Text == "##正文##" || g.Text == "##备注信息##")
+                else if (field.Text == "##正文##" || field.Text == "##备注信息##")
                 {
                     if (strTmp.Length > 20) gra.DrawString(strTmp, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty);
                     else gra.DrawString(strTmp, new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty); return;
