@@ -102,10 +102,10 @@ namespace Etable
                 {
                     if (PrintSetup.CardStyle == "质检卡片1")
                     {
-                        UpData();
+                        SetQualityPages();
                         printDocument.DefaultPageSettings.Landscape = false;
                         // The first page's height comes from the first group's Height, which
-                        // UpData computed.
+                        // SetQualityPages computed.
                         printDocument.DefaultPageSettings.PaperSize = new PaperSize("", (int)Lp_xy.width, printDatas[0].Height);
                     }
                     else
@@ -141,7 +141,7 @@ namespace Etable
                 }
                 else if (Regex.IsMatch(PrintSetup.CardLayout, "\\d+x\\d"))
                 {
-                    UpData1();
+                    SetCardPages();
                 }
                 // Runs after printDatas is built, since the page count depends on it.
                 SetPages();
@@ -315,7 +315,7 @@ namespace Etable
                     }
                     #endregion
                     // Together with the + 12 below, each row advances by its height plus 20, the
-                    // same allowance UpData used for page height.
+                    // same allowance SetQualityPages used for page height.
                     intTop += 8;
 
                     strFormat.Alignment = StringAlignment.Center;
@@ -381,7 +381,7 @@ namespace Etable
             }
         }
 
-        private void UpData1()
+        private void SetCardPages()
         {
             // Reads the columns and rows from a layout such as "2x3 10x-5". Only one digit is
             // allowed for rows. If the layout does not match this pattern, the earlier values, 1x1
@@ -419,7 +419,7 @@ namespace Etable
                 printDatas.Add(pd);
             }
         }
-        private void UpData()
+        private void SetQualityPages()
         {
             // Scans the template for layout facts. The body starts 10 below the remark field,
             // density is shown when the remark field also holds "##密度含量", and the statistics
