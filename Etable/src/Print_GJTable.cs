@@ -16,9 +16,9 @@ namespace Etable
 	/// </summary>
 	public class Print_GJTable : Print_GJ
 	{
-		string[] rght = null;
+		string[] separators = null;
 		RectangleF rect;
-		List<ColumnProp> icp;
+		List<ColumnProp> columns;
 		Font font = new Font("宋体", 9f);
 		RowProp rowProp;
 
@@ -33,11 +33,11 @@ namespace Etable
 
 			// Separator is split on commas; each piece is a substring that, when found in a cell's
 			// text, draws that cell's top border.
-			rght = PrintSetup.Separator.Split(',');
-			icp = DgvGJ.columnProps.OrderBy(p => p.DisplayIndex).ToList();
+			separators = PrintSetup.Separator.Split(',');
+			columns = DgvGJ.columnProps.OrderBy(p => p.DisplayIndex).ToList();
 			int tabWidth = 0;//打印数据表的宽度
 
-			foreach (ColumnProp cp in icp)
+			foreach (ColumnProp cp in columns)
 			{
 				// Only columns with Visible 1 or 3 add to the table width; 0 and 2 are skipped in
 				// every drawing loop too.
@@ -69,7 +69,7 @@ namespace Etable
 		///逐页打印内容
 		///</summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override void DocumentPrintPage(object sende, PrintPageEventArgs e)
+		public override void DocumentPrintPage(object sender, PrintPageEventArgs e)
 		{
 			// A negative currentPage marks the start of a print run, so the cover is drawn once
 			// and needs more than one row in dgv3.
@@ -102,7 +102,7 @@ namespace Etable
 					e.Graphics.RotateTransform(-15.0f); //旋转图形
 					int x = paperWidth / 2 - 70;
 					int y = paperHeigh / 2 - 200;
-					for (int i = 0; i < 3; i++) e.Graphics.DrawString("印证文件", new Font("微软雅黑", 48), new SolidBrush(Color.Silver), (float)(x - 66 * i), (float)(y + 250 * i), strFormat);
+					for (int i = 0; i < 3; i++) e.Graphics.DrawString("印证文件", new Font("微软雅黑", 48), new SolidBrush(Color.Silver), x - 66 * i, y + 250 * i, strFormat);
 					e.Graphics.RotateTransform(15.0f); //方向恢复 
 				}
 
@@ -171,13 +171,13 @@ namespace Etable
 						}
 						else
 						{
-							for (int ci = 0; ci < icp.Count; ci++)
+							for (int ci = 0; ci < columns.Count; ci++)
 							{
-								if (icp[ci].Visible == 0 || icp[ci].Visible == 2) continue;
-								string txt = dgv1[icp[ci].Name, row].Value?.ToString() ?? "";
+								if (columns[ci].Visible == 0 || columns[ci].Visible == 2) continue;
+								string txt = dgv1[columns[ci].Name, row].Value?.ToString() ?? "";
 								if (txt.Length > 0)
 								{
-									if (icp[ci].Name == Form_zh.zh["字段2"])
+									if (columns[ci].Name == Form_zh.zh["字段2"])
 									{
 										try
 										{
@@ -205,32 +205,32 @@ namespace Etable
 											MessageBox.Show(me.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + " --> " + MethodBase.GetCurrentMethod().Name);
 										}
 									}
-									else if (icp[ci].Visible == 1)
+									else if (columns[ci].Visible == 1)
 									{
-										rect = new RectangleF(tem_left, y_temp + 2, icp[ci].Width, heigh);
-										e.Graphics.DrawString(txt, icp[ci].font, solidBrush, rect, strFormat);
+										rect = new RectangleF(tem_left, y_temp + 2, columns[ci].Width, heigh);
+										e.Graphics.DrawString(txt, columns[ci].font, solidBrush, rect, strFormat);
 									}
 								}
 								// Cell top borders are drawn by default; for the special column
 								// they are drawn only when the cell text holds one of the
 								// separator pieces.
-								if (icp[ci].Name != Form_zh.zh["字段2"] || B_lb.Contains("扯艹校对单> ") || PrintSetup.Separator.Length < 2)
+								if (columns[ci].Name != Form_zh.zh["字段2"] || B_lb.Contains("扯艹校对单> ") || PrintSetup.Separator.Length < 2)
 								{
-									e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left + icp[ci].Width, y_temp);
+									e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left + columns[ci].Width, y_temp);
 								}
 								else if (txt.Length > 0)
 								{
-									for (int i = 0; i < rght.Length; i++)
+									for (int i = 0; i < separators.Length; i++)
 									{
-										if (txt.Contains(rght[i]))
+										if (txt.Contains(separators[i]))
 										{
-											e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left + icp[ci].Width, y_temp);
+											e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left + columns[ci].Width, y_temp);
 											break;
 										}
 									}
 								}
 								e.Graphics.DrawLine(pen, tem_left, y_temp, tem_left, y_temp + heigh);
-								tem_left += icp[ci].Width;
+								tem_left += columns[ci].Width;
 							}
 							// The row header value is printed as an index to the right of the
 							// table, in grey.
@@ -309,13 +309,13 @@ namespace Etable
 			// the 129 reserved in SetPagingBound.
 			int heigh = 45;
 			int tem_left = intLeft;
-			for (int ci = 0; ci < icp.Count; ci++)
+			for (int ci = 0; ci < columns.Count; ci++)
 			{
-				if (icp[ci].Visible == 0 || icp[ci].Visible == 2) continue;
-				rect = new RectangleF(tem_left, outTop + 2, icp[ci].Width, heigh);
-				using (Font font = new Font("宋体", 10.5f)) e.Graphics.DrawString(icp[ci].Text, font, solidBrush, rect, strFormat);
+				if (columns[ci].Visible == 0 || columns[ci].Visible == 2) continue;
+				rect = new RectangleF(tem_left, outTop + 2, columns[ci].Width, heigh);
+				using (Font font = new Font("宋体", 10.5f)) e.Graphics.DrawString(columns[ci].Text, font, solidBrush, rect, strFormat);
 				e.Graphics.DrawLine(pen, tem_left, outTop, tem_left, outTop + heigh);
-				tem_left += icp[ci].Width;
+				tem_left += columns[ci].Width;
 			}
 			e.Graphics.DrawLine(pen, intRight, outTop, intRight, outTop + heigh);
 			e.Graphics.DrawLine(pen, intLeft, outTop, intRight, outTop);
@@ -374,8 +374,8 @@ namespace Etable
 					dgv1.Rows[i].Height = Math.Min(935, paperHeigh - paperBottom - outTop);
 				}
 
-				PrintData tt = new PrintData();
-				tt.Row = new List<int>();
+				PrintData page = new PrintData();
+				page.Row = new List<int>();
 				// This loop has no bounds check and relies on a visible row existing further down
 				// the grid.
 				while (!dgv1.Rows[i].Visible) { i++; }
@@ -386,7 +386,7 @@ namespace Etable
 					{
 						if (!PrintSetup.SelectionRows || dgv1.Rows[i].Selected)
 						{
-							tt.Row.Add(i);
+							page.Row.Add(i);
 							outTop += heigh;//页面打印高度累加
 						}
 					}
@@ -397,22 +397,22 @@ namespace Etable
 					// space left.
 					if (IsNeedPage(i, outTop)) break;
 				}
-				tt.Page = printDatas.Count + 1;
-				printDatas.Add(tt);
+				page.Page = printDatas.Count + 1;
+				printDatas.Add(page);
 			}
 		}
 
-		int ControlHeight(int h, string Ay, string FKhs)
+		int ControlHeight(int h, string shapeText, string nameText)
 		{
 			// Returns the height unscaled at zoom 1, or for image rows (under two characters in
 			// the first column and over 100 in the second); otherwise divides by fZoom, e.g. 60 at
 			// zoom 1.5 gives 40.
-			if (Dgv.fZoom == 1 || (Ay.Length < 2 && FKhs.Length > 100)) return h;
+			if (Dgv.fZoom == 1 || (shapeText.Length < 2 && nameText.Length > 100)) return h;
 			else return Dgv.Round(h / Dgv.fZoom, 1);
 		}
 
 		//检查是否为分页处=是否【附加曲线】以及新起页面记录;黑色-分页位置
-		bool IsNeedPage(int row, int ho)
+		bool IsNeedPage(int row, int outTop)
 		{
 			bool need = false;
 			if (PrintSetup.PagingPrint)
@@ -430,7 +430,7 @@ namespace Etable
 						}
 						heigh += ControlHeight(dgv1.Rows[i].Height, dgv1[Form_zh.zh["字段2"], i].Value?.ToString() ?? "", dgv1[Form_zh.zh["名称"], i].Value?.ToString() ?? "");
 					}
-					if (ho + heigh > paperHeigh - paperBottom) need = true;
+					if (outTop + heigh > paperHeigh - paperBottom) need = true;
 				}
 			}
 			return need;
