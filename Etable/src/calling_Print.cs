@@ -117,7 +117,7 @@ namespace Etable
             if (PrintSetup.PaperName == "纸条") SetParameters(0, null);  //按图片大小设置纸张
             #endregion
         }
-        public override void DocumentPrintPage(Object sende, PrintPageEventArgs e)   //具体的打印文档中的内容及页面格式
+        public override void DocumentPrintPage(Object sender, PrintPageEventArgs e)   //具体的打印文档中的内容及页面格式
         {
             #region ****打印内容****
             if (PrintSetup.PaperName == "纸条") PrintPage_Bangs(e);  //纸条处理
@@ -131,13 +131,13 @@ namespace Etable
                     {
                         try
                         {
-                            int[] ss = DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), paperWidth, 0, DingB + 5, "", "", Print_GJ.list3[ImageIndex]);
+                            int[] size = DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), paperWidth, 0, DingB + 5, "", "", Print_GJ.list3[ImageIndex]);
                             HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
-                            e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + ss[1] + 10));
-                            e.Graphics.DrawRectangle(pen, paperLeft, DingB, paperWidth - paperLeft * 2, ss[1] + 30);
+                            e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + size[1] + 10));
+                            e.Graphics.DrawRectangle(pen, paperLeft, DingB, paperWidth - paperLeft * 2, size[1] + 30);
                             // Each picture block takes its height plus 60: 30 for the caption
                             // inside the frame and 30 of spacing before the next block.
-                            DingB += (ss[1] + 60);
+                            DingB += (size[1] + 60);
                         }
                         catch (Exception ex) { MessageBox.Show("程序出错：" + ex.Message + "\r\n" + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + System.Reflection.MethodBase.GetCurrentMethod().Name); }
 
@@ -182,7 +182,7 @@ namespace Etable
 
                 //设置页页脚
 
-                e.Graphics.DrawString(B_dh + "　" + B_lc + "　" + B_lb + "　页码：" + currentPage.ToString() + "　" + time, new Font("微软雅黑", 12), solidBrush, 100.0f, (float)(paperHeigh - intBottom + 5));
+                e.Graphics.DrawString(B_dh + "　" + B_lc + "　" + B_lb + "　页码：" + currentPage.ToString() + "　" + time, new Font("微软雅黑", 12), solidBrush, 100.0f, paperHeigh - intBottom + 5);
 
 
 
@@ -227,8 +227,8 @@ namespace Etable
                         HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
                         // The caption sits 30 above the picture bottom relative to the current
                         // slice, but never higher than 15 from the top.
-                        float ww = (ImageHigh - 30 - 210 * GaoduChanged);
-                        e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (JingXiang / 2 - HeadSize.Width / 2), (ww < 15.0f ? 15.0f : ww));
+                        float captionY = (ImageHigh - 30 - 210 * GaoduChanged);
+                        e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (JingXiang / 2 - HeadSize.Width / 2), (captionY < 15.0f ? 15.0f : captionY));
 
                     }
                 }
@@ -273,18 +273,18 @@ namespace Etable
 
 
         #region ****读取窗口中的设计****
-        private void SetParameters(Int32 kk, PrintPageEventArgs evt = null)  //取得图片的参数，以便根据图片大小。
+        private void SetParameters(Int32 index, PrintPageEventArgs evt = null)  //取得图片的参数，以便根据图片大小。
         {
             if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
             {
-                int[] ss = DgvGJ.Draw(null, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), 0, 0, 0, "", PrintSetup.PaperName, 60);
-                JingXiang = ss[0] + 70;
-                ImageHigh = ss[1] + 50;
+                int[] size = DgvGJ.Draw(null, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), 0, 0, 0, "", PrintSetup.PaperName, 60);
+                JingXiang = size[0] + 70;
+                ImageHigh = size[1] + 50;
             }
             else
             {
-                JingXiang = Dgv.Base64ToBitmap(Print_GJ.list1[kk]).Width + 50;
-                ImageHigh = Dgv.Base64ToBitmap(Print_GJ.list1[kk]).Height + 50;
+                JingXiang = Dgv.Base64ToBitmap(Print_GJ.list1[index]).Width + 50;
+                ImageHigh = Dgv.Base64ToBitmap(Print_GJ.list1[index]).Height + 50;
             }
 
             if (PrintSetup.PaperVertical)     //竖向
@@ -346,7 +346,7 @@ namespace Etable
 
             // The document name is capped at the first 15 characters of the title; an empty title
             // gives an empty name.
-            documentName = BiaoTi.Substring(0, Math.Min((int)15, BiaoTi.Length));
+            documentName = BiaoTi.Substring(0, Math.Min(15, BiaoTi.Length));
 
 
             if (paperWidth != 827 || paperHeigh != 1169)
@@ -399,7 +399,7 @@ namespace Etable
             }
             #endregion
         }
-        public override void DocumentPrintPage(Object sende, PrintPageEventArgs e)
+        public override void DocumentPrintPage(Object sender, PrintPageEventArgs e)
         {
             #region ****表格数据打印****
             if (isPrint)
@@ -410,7 +410,7 @@ namespace Etable
             }
             int recordX = paperLeft;            //页头左侧
             int recordY = paperTop + 10;
-            int RowN;
+            int rowHeight;
             #region ****表头****
             // Only the page that starts at row 0 gets the title and date, so continuation pages
             // begin directly with the header row.
@@ -424,13 +424,13 @@ namespace Etable
             // The header height is the larger of the header height and the current row's height,
             // so a tall first row on the page still fits inside the header frame. Category 50028
             // always uses a fixed 30.
-            RowN = (category == "50028") ? 30 : Math.Max(dgv.ColumnHeadersHeight, dgv.Rows[RowIndex].Height);   //如果是姓名表格要先写打印的标准高度，否则默认的行高自动获取
+            rowHeight = (category == "50028") ? 30 : Math.Max(dgv.ColumnHeadersHeight, dgv.Rows[RowIndex].Height);   //如果是姓名表格要先写打印的标准高度，否则默认的行高自动获取
             #region ****画表头****
-            e.Graphics.DrawLine(pen, recordX, recordY, recordX, recordY + RowN);//左侧第一条表头的边线的竖线
+            e.Graphics.DrawLine(pen, recordX, recordY, recordX, recordY + rowHeight);//左侧第一条表头的边线的竖线
             for (int i = 0; i <= dgv.Columns.Count - 1; i++)
             {
                 e.Graphics.DrawLine(pen, recordX, recordY, recordX + ColumnWidth[i], recordY);//表头的上横线
-                e.Graphics.DrawLine(pen, recordX + ColumnWidth[i], recordY, recordX + ColumnWidth[i], recordY + RowN);//每栏的竖线
+                e.Graphics.DrawLine(pen, recordX + ColumnWidth[i], recordY, recordX + ColumnWidth[i], recordY + rowHeight);//每栏的竖线
                 recBounds = new Rectangle(recordX, recordY + 5, ColumnWidth[i], dgv.ColumnHeadersHeight);//每一列表头的大小限制
                 if (Regex.IsMatch(dgv.Columns[i].HeaderText, "主券|赠送券|号码|串号|生肖"))
                     using (Font font = new Font(HeadFont.Name, HeadFont.Size * 0.9f, FontStyle.Regular)) e.Graphics.DrawString(dgv.Columns[i].HeaderText, font, solidBrush, recBounds, strFormat);//表头的名字
@@ -441,23 +441,23 @@ namespace Etable
             #endregion
             #endregion
 
-            recordY += RowN;
+            recordY += rowHeight;
             // The loop stops at RowCount - 1, so the last grid row is never printed; with
             // AllowUserToAddRows on, that row is the empty new-row placeholder. The bottom guard
             // reserves room for one more row of the previous height plus intBottom.
-            while (recordY < e.PageBounds.Height - (intBottom + RowN) && RowIndex < dgv.RowCount - 1)  //打印内容
+            while (recordY < e.PageBounds.Height - (intBottom + rowHeight) && RowIndex < dgv.RowCount - 1)  //打印内容
             {
 
                 recordX = paperLeft; //每循环一次列表回归到一开始的位置
-                RowN = (category == "50028") ? 35 : dgv.Rows[RowIndex].Height;//如果是姓名表格要先写打印的标准高度，否则默认的行高自动获取
+                rowHeight = (category == "50028") ? 35 : dgv.Rows[RowIndex].Height;//如果是姓名表格要先写打印的标准高度，否则默认的行高自动获取
 
                 #region ****画表格内容****
-                e.Graphics.DrawLine(pen, recordX, recordY, recordX, recordY + RowN);//画左侧第一条表格的边线的竖线
+                e.Graphics.DrawLine(pen, recordX, recordY, recordX, recordY + rowHeight);//画左侧第一条表格的边线的竖线
                 for (int j = 0; j <= dgv.Columns.Count - 1; j++)
                 {
                     #region ****先绘制矩形框****
                     e.Graphics.DrawLine(pen, recordX, recordY, recordX + ColumnWidth[j], recordY);
-                    e.Graphics.DrawLine(pen, recordX + ColumnWidth[j], recordY, recordX + ColumnWidth[j], recordY + RowN);
+                    e.Graphics.DrawLine(pen, recordX + ColumnWidth[j], recordY, recordX + ColumnWidth[j], recordY + rowHeight);
                     #endregion
 
                     if ((dgv[j, RowIndex].Value?.ToString() ?? "") != "")  //有内容才写入字符（单元格内容不为空）
@@ -470,17 +470,17 @@ namespace Etable
                         if (category == "40013" && dgv.Columns[j].Name == "num1") SpecialColumn = ((dgv["num2", RowIndex].Value?.ToString() ?? "").Length > 3) && ((dgv["num3", RowIndex].Value?.ToString() ?? "") != "(新)");
                         if (SpecialColumn)
                         {
-                            int kdgv = Dgv.TextToInt(dgv["t_eprice", RowIndex].Value); //总长度
-                            int L_Cds = 0;  //记录总共画了几格
-                            int lxMove_R = recordX + ((kdgv > 9000) ? 5 : 12);
+                            int totalLength = Dgv.TextToInt(dgv["t_eprice", RowIndex].Value); //总长度
+                            int drawnLength = 0;  //记录总共画了几格
+                            int lxMove_R = recordX + ((totalLength > 9000) ? 5 : 12);
                             int tagHight = recordY + 26;
                             int hy = 0;//控制每个标签名称是否要上下分行
                             float bili = 40.0f;  //绘图比例
-                            if (kdgv > 9000) bili = 50.0f;
+                            if (totalLength > 9000) bili = 50.0f;
                             // Bars are drawn at 1/bili of the real length. For example, 12000 is
                             // over 9000, so bili is 50 and the total bar is 240 wide; 8000 uses
                             // bili 40 and gives 200.
-                            kdgv = Dgv.Round((kdgv / bili), 1);//前景画笔长度  本例使用全长的1/bili  进行绘图
+                            totalLength = Dgv.Round((totalLength / bili), 1);//前景画笔长度  本例使用全长的1/bili  进行绘图
 
                             string strTT = dgv["tagNameLength", RowIndex].Value.ToString();
 
@@ -504,24 +504,24 @@ namespace Etable
                                     twidth += thisTWidth;
                                 }
 
-                                using (Font font = new Font("黑体", (float)(twidth * bili > 3000 ? 10 : 9))) e.Graphics.DrawString(T_Name[jt], font, solidBrush, lxMove_R + twidth / 2, tagHight - 9 - 6 * (hy % 2), strFormat);
+                                using (Font font = new Font("黑体", twidth * bili > 3000 ? 10 : 9)) e.Graphics.DrawString(T_Name[jt], font, solidBrush, lxMove_R + twidth / 2, tagHight - 9 - 6 * (hy % 2), strFormat);
                                 // Labels of short parts (real length under 1300) alternate between
                                 // two heights 6 apart so neighbouring captions do not overlap;
                                 // long parts keep the current level.
                                 if (twidth * bili < 1300) hy += 1;
-                                L_Cds += twidth;
+                                drawnLength += twidth;
                                 lxMove_R += twidth;
                             }
 
-                            // The tail covers whatever total length the parts did not use (kdgv -
-                            // L_Cds); if the parts exceed the total, the tail runs backwards.
-                            if (dgv["tagStatus", RowIndex].Value != null) e.Graphics.DrawLine(penBlue, lxMove_R, tagHight, (lxMove_R + kdgv - L_Cds + 2), tagHight);//画前景画笔 （零件长度）
-                            if (dgv["sarmName", RowIndex].Value != null) e.Graphics.DrawLine(penRed, lxMove_R, tagHight, (lxMove_R + kdgv - L_Cds + 2), tagHight);//画前景画笔 （零件长度）
+                            // The tail covers whatever total length the parts did not use (totalLength -
+                            // drawnLength); if the parts exceed the total, the tail runs backwards.
+                            if (dgv["tagStatus", RowIndex].Value != null) e.Graphics.DrawLine(penBlue, lxMove_R, tagHight, (lxMove_R + totalLength - drawnLength + 2), tagHight);//画前景画笔 （零件长度）
+                            if (dgv["sarmName", RowIndex].Value != null) e.Graphics.DrawLine(penRed, lxMove_R, tagHight, (lxMove_R + totalLength - drawnLength + 2), tagHight);//画前景画笔 （零件长度）
                         }
                         #endregion
                         else   //默认情况都打印数据
                         {
-                            recBounds = new Rectangle(recordX, recordY, ColumnWidth[j], RowN);
+                            recBounds = new Rectangle(recordX, recordY, ColumnWidth[j], rowHeight);
                             if (Regex.IsMatch(dgv.Columns[j].HeaderText, "主券|赠送券|号码|串号|异常原因"))
                                 using (Font font = new Font(ColumnFonts[j].Name, ColumnFonts[j].Size * 0.9f, FontStyle.Regular)) e.Graphics.DrawString(dgv[j, RowIndex].Value.ToString(), font, solidBrush, recBounds, strFormat);
                             else e.Graphics.DrawString(dgv[j, RowIndex].Value.ToString(), ColumnFonts[j], solidBrush, recBounds, strFormat);
@@ -538,7 +538,7 @@ namespace Etable
                 }
                 #endregion
 
-                recordY += RowN;
+                recordY += rowHeight;
                 RowIndex += 1;
             }
             //最后一行关闭边框
