@@ -26,7 +26,7 @@ namespace Etable
 		///逐页打印内容
 		///</summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override void DocumentPrintPage(object sende, PrintPageEventArgs e)
+		public override void DocumentPrintPage(object sender, PrintPageEventArgs e)
 		{
             // For a real print the graphics are shifted by the hard margins moveLeft_ and
             // moveTop_.
