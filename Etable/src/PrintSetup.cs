@@ -251,16 +251,16 @@ namespace Etable
         /// <summary>
         /// 解析例子数据 需要点击生成例子数据时 判断为 true
         /// </summary>
-        /// <param name="xx"></param>
+        /// <param name="kind"></param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool SetExampleData(string xx)
+        public static bool SetExampleData(string kind)
         {
             // FileTree is split on back and forward slashes and on the tree's "_", and empty segments
-            // are removed. For "A/B/C/D" the result is ss = {A, B, C, D}.
-            string[] ss = Print_Base.dgv1.e_Table.FileTree.Split(new string[] { "\\", @"/", "_" }, StringSplitOptions.RemoveEmptyEntries);
-            // At least three segments are needed, because ss[0], ss[1] and ss[2] are all read
+            // are removed. For "A/B/C/D" the result is parts = {A, B, C, D}.
+            string[] parts = Print_Base.dgv1.e_Table.FileTree.Split(new string[] { "\\", @"/", "_" }, StringSplitOptions.RemoveEmptyEntries);
+            // At least three segments are needed, because parts[0], parts[1] and parts[2] are all read
             // below.
-            if (ss.Length < 3)
+            if (parts.Length < 3)
             {
                 MessageBox.Show("请先选择正确的数据表", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
@@ -270,21 +270,21 @@ namespace Etable
             // now selected.
             if (CoverForm.HasExampleData == null)
             {
-                // With ss = {A, B, C, D}, the area becomes "C\D". With only {A, B, C}, it is just
+                // With parts = {A, B, C, D}, the area becomes "C\D". With only {A, B, C}, it is just
                 // "C".
-                string s = ss[2] + (ss.Length > 3 ? "\\" + ss[3] : "");
+                string area = parts[2] + (parts.Length > 3 ? "\\" + parts[3] : "");
                 CoverForm.HasExampleData = new Hashtable();
                 CoverForm.HasExampleData.Add("编码__CodeNumber", Print_Base.dgv1.e_Table.TableOrderID);
                 CoverForm.HasExampleData.Add("项目名称__ProjectName", Print_Base.dgv1.e_Table.ProjectName);
                 // The first path segment is used both as editor and as proofreader. The second
                 // segment is used as both companies.
-                CoverForm.HasExampleData.Add("编制__Editor", ss[0]);
-                CoverForm.HasExampleData.Add("编制单位__OutfitEditor", ss[1]);
-                CoverForm.HasExampleData.Add("复核__Proofreading", ss[0]);
-                CoverForm.HasExampleData.Add("复核单位__ReviewerCompany", ss[1]);
-                CoverForm.HasExampleData.Add("所属区域__InArea", s);
+                CoverForm.HasExampleData.Add("编制__Editor", parts[0]);
+                CoverForm.HasExampleData.Add("编制单位__OutfitEditor", parts[1]);
+                CoverForm.HasExampleData.Add("复核__Proofreading", parts[0]);
+                CoverForm.HasExampleData.Add("复核单位__ReviewerCompany", parts[1]);
+                CoverForm.HasExampleData.Add("所属区域__InArea", area);
             }
-            if (xx == "原价预算" && CoverForm.HasExampleData["审核__Checker"] == null)
+            if (kind == "原价预算" && CoverForm.HasExampleData["审核__Checker"] == null)
             {
                 CoverForm.HasExampleData.Add("审核__Checker", "审核人");
                 // The date is fixed when the entry is first added, as "yyyy-MM-dd", for example
@@ -292,7 +292,7 @@ namespace Etable
                 CoverForm.HasExampleData.Add("编制日期__BuildDate", DateTime.Now.ToString("yyyy-MM-dd"));
                 CoverForm.HasExampleData.Add("备注__Note", Print_Base.dgv1.e_Table.Remind);
             }
-            if (xx == "工程结算" && CoverForm.HasExampleData["单项工程量__ProjectSubtotal"] == null)
+            if (kind == "工程结算" && CoverForm.HasExampleData["单项工程量__ProjectSubtotal"] == null)
             {
                 CoverForm.HasExampleData.Add("单项工程量__ProjectSubtotal", "888888.88");
                 CoverForm.HasExampleData.Add("预留金__SpareMoney", "888888.88");
@@ -354,21 +354,21 @@ namespace Etable
                 {
                     foreach (string item in list)
                     {
-                        int ii = item.IndexOf('=');
+                        int equalsIndex = item.IndexOf('=');
                         // A line is used only when it has a non-empty name before the first '='
                         // and at least one character after it. An empty value such as
                         // "PrinterName=" is skipped, so that property keeps its built-in default
                         // instead of becoming empty.
-                        if (ii > 0 && item.Length > ii + 1)
+                        if (equalsIndex > 0 && item.Length > equalsIndex + 1)
                         {
                             // The first line in the file whose name matches wins, because of the
                             // break. Later duplicates of the same name are ignored.
-                            if (pi.Name == item.Substring(0, ii))
+                            if (pi.Name == item.Substring(0, equalsIndex))
                             {
                                 // Convert.ChangeType parses bools and ints from the stored text. A
                                 // value that cannot be parsed, for example "abc" for PaperWidth,
                                 // throws, and every property after it keeps its current value.
-                                pi.SetValue(env, Convert.ChangeType(item.Substring(ii + 1).Replace("\\r\\n", "\r\n"), pi.PropertyType), null);
+                                pi.SetValue(env, Convert.ChangeType(item.Substring(equalsIndex + 1).Replace("\\r\\n", "\r\n"), pi.PropertyType), null);
                                 break;
                             }
                         }
