@@ -14,7 +14,7 @@ namespace liaopai
         /// <summary>
         /// Example values by placeholder name ("编码__CodeNumber" …), filled by PrintSetup.SetExampleData.
         /// </summary>
-        public static Hashtable HasExampleData;
+        public static Hashtable ExampleData;
 
         private PictureBox pictureBox1;
         private ListView listView1;
@@ -41,12 +41,12 @@ namespace liaopai
             listView1.GridLines = true;
             listView1.Columns.Add("占位符", 170);
             listView1.Columns.Add("例子数据", 170);
-            if (HasExampleData != null)
+            if (ExampleData != null)
             {
-                ArrayList keys = new ArrayList(HasExampleData.Keys);
+                ArrayList keys = new ArrayList(ExampleData.Keys);
                 keys.Sort();
                 foreach (object key in keys)
-                    listView1.Items.Add(new ListViewItem(new string[] { key.ToString(), HasExampleData[key]?.ToString() ?? "" }));
+                    listView1.Items.Add(new ListViewItem(new string[] { key.ToString(), ExampleData[key]?.ToString() ?? "" }));
             }
 
             Controls.Add(listView1);

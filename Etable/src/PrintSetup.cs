@@ -265,48 +265,48 @@ namespace Etable
                 MessageBox.Show("请先选择正确的数据表", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
-            // The table-derived entries are filled only once. While HasExampleData stays non-null,
+            // The table-derived entries are filled only once. While ExampleData stays non-null,
             // later calls keep the values taken from the first table even if a different table is
             // now selected.
-            if (CoverForm.HasExampleData == null)
+            if (CoverForm.ExampleData == null)
             {
                 // With parts = {A, B, C, D}, the area becomes "C\D". With only {A, B, C}, it is just
                 // "C".
                 string area = parts[2] + (parts.Length > 3 ? "\\" + parts[3] : "");
-                CoverForm.HasExampleData = new Hashtable();
-                CoverForm.HasExampleData.Add("编码__CodeNumber", Print_Base.dgv1.e_Table.TableOrderID);
-                CoverForm.HasExampleData.Add("项目名称__ProjectName", Print_Base.dgv1.e_Table.ProjectName);
+                CoverForm.ExampleData = new Hashtable();
+                CoverForm.ExampleData.Add("编码__CodeNumber", Print_Base.dgv1.e_Table.TableOrderID);
+                CoverForm.ExampleData.Add("项目名称__ProjectName", Print_Base.dgv1.e_Table.ProjectName);
                 // The first path segment is used both as editor and as proofreader. The second
                 // segment is used as both companies.
-                CoverForm.HasExampleData.Add("编制__Editor", parts[0]);
-                CoverForm.HasExampleData.Add("编制单位__OutfitEditor", parts[1]);
-                CoverForm.HasExampleData.Add("复核__Proofreading", parts[0]);
-                CoverForm.HasExampleData.Add("复核单位__ReviewerCompany", parts[1]);
-                CoverForm.HasExampleData.Add("所属区域__InArea", area);
+                CoverForm.ExampleData.Add("编制__Editor", parts[0]);
+                CoverForm.ExampleData.Add("编制单位__OutfitEditor", parts[1]);
+                CoverForm.ExampleData.Add("复核__Proofreading", parts[0]);
+                CoverForm.ExampleData.Add("复核单位__ReviewerCompany", parts[1]);
+                CoverForm.ExampleData.Add("所属区域__InArea", area);
             }
-            if (kind == "原价预算" && CoverForm.HasExampleData["审核__Checker"] == null)
+            if (kind == "原价预算" && CoverForm.ExampleData["审核__Checker"] == null)
             {
-                CoverForm.HasExampleData.Add("审核__Checker", "审核人");
+                CoverForm.ExampleData.Add("审核__Checker", "审核人");
                 // The date is fixed when the entry is first added, as "yyyy-MM-dd", for example
                 // "2024-03-05".
-                CoverForm.HasExampleData.Add("编制日期__BuildDate", DateTime.Now.ToString("yyyy-MM-dd"));
-                CoverForm.HasExampleData.Add("备注__Note", Print_Base.dgv1.e_Table.Remind);
+                CoverForm.ExampleData.Add("编制日期__BuildDate", DateTime.Now.ToString("yyyy-MM-dd"));
+                CoverForm.ExampleData.Add("备注__Note", Print_Base.dgv1.e_Table.Remind);
             }
-            if (kind == "工程结算" && CoverForm.HasExampleData["单项工程量__ProjectSubtotal"] == null)
+            if (kind == "工程结算" && CoverForm.ExampleData["单项工程量__ProjectSubtotal"] == null)
             {
-                CoverForm.HasExampleData.Add("单项工程量__ProjectSubtotal", "888888.88");
-                CoverForm.HasExampleData.Add("预留金__SpareMoney", "888888.88");
-                CoverForm.HasExampleData.Add("工程费用__BuildMoney", "888888.88");
-                CoverForm.HasExampleData.Add("规管费__GMoney", "888888.88");
-                CoverForm.HasExampleData.Add("总价汇总__TotalPrice", "888888.88");
-                CoverForm.HasExampleData.Add("设计等级__Grade", "K");
-                CoverForm.HasExampleData.Add("结构类型__ShapeType", "钢筋混凝土");
-                CoverForm.HasExampleData.Add("建筑结构__ArchitectureShape", "长方形");
-                CoverForm.HasExampleData.Add("层数__ConstructLayer", "12");
-                CoverForm.HasExampleData.Add("单位造价__MoneyPerSquareMetre", "5566.77");
+                CoverForm.ExampleData.Add("单项工程量__ProjectSubtotal", "888888.88");
+                CoverForm.ExampleData.Add("预留金__SpareMoney", "888888.88");
+                CoverForm.ExampleData.Add("工程费用__BuildMoney", "888888.88");
+                CoverForm.ExampleData.Add("规管费__GMoney", "888888.88");
+                CoverForm.ExampleData.Add("总价汇总__TotalPrice", "888888.88");
+                CoverForm.ExampleData.Add("设计等级__Grade", "K");
+                CoverForm.ExampleData.Add("结构类型__ShapeType", "钢筋混凝土");
+                CoverForm.ExampleData.Add("建筑结构__ArchitectureShape", "长方形");
+                CoverForm.ExampleData.Add("层数__ConstructLayer", "12");
+                CoverForm.ExampleData.Add("单位造价__MoneyPerSquareMetre", "5566.77");
                 // CompanyInfo is read at the moment this is called, so it reflects any value
                 // already loaded by ReadSetup.
-                CoverForm.HasExampleData.Add("工程量清单报价__ProjectListPrice", CompanyInfo);
+                CoverForm.ExampleData.Add("工程量清单报价__ProjectListPrice", CompanyInfo);
             }
             return true;
         }

@@ -191,7 +191,7 @@ namespace Etable.Tests
             grid.e_Table.FileTree = "工程A_1号楼_》0";
             grid.e_Table.TableOrderID = "D-1";
             Print_Base.dgv1 = grid;
-            CoverForm.HasExampleData = null;
+            CoverForm.ExampleData = null;
             try
             {
                 bool made = false;
@@ -200,11 +200,11 @@ namespace Etable.Tests
                 // asked for a second time, the entries already there are kept
                 Assert.True(PrintSetup.SetExampleData("原价预算") && PrintSetup.SetExampleData("工程结算"));
                 Assert.Equal(new object[] { "D-1", "工程A", "1号楼", "》0", "审核人", "888888.88" }, new[] { "编码__CodeNumber", "编制__Editor",
-                    "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.HasExampleData[k]));
+                    "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.ExampleData[k]));
             }
             finally
             {
-                CoverForm.HasExampleData = null;
+                CoverForm.ExampleData = null;
                 Print_Base.dgv1 = null;
             }
         }
