@@ -25,15 +25,14 @@ namespace Etable
         private void TableCoverForm_Load(object sender, EventArgs e)
         {
             base.Icon = new Icon(Application.StartupPath + "\\ico7.ico");
-            int height3 = SystemInformation.PrimaryMonitorSize.Height;
+            int screenHeight = SystemInformation.PrimaryMonitorSize.Height;
             // Width follows screen height so the window keeps a portrait shape, e.g. height 1080
             // gives about 734 by 1050.
-            base.Size = new Size(Dgv.Round((double)height3 * 0.68, 1), height3 - 30);
+            base.Size = new Size(Dgv.Round(screenHeight * 0.68, 1), screenHeight - 30);
             base.Location = new Point(CommonSetup.FormLocationX + 260, CommonSetup.FormLocationY);
             base.BackgroundImage = this.printGJ.GetCoverBitmap();
             this.CheckBox1.Checked = Table.setup.TonShow;
-            bool fanTi = Table.setup.FanTi;
-            if (fanTi)
+            if (Table.setup.FanTi)
             {
                 base.Text = Strings.StrConv(base.Text, VbStrConv.TraditionalChinese, 0);
                 // Only top-level controls get their text converted here;
@@ -51,8 +50,7 @@ namespace Etable
             Print_GJ.dgv3 = DgvGJ.GetCoverTable(Print_Base.dgv1);
             // The preview is redrawn only when the rebuilt table has more than one row; otherwise
             // the previous bitmap stays.
-            bool flag = Print_GJ.dgv3 != null && Print_GJ.dgv3.RowCount > 1;
-            if (flag)
+            if (Print_GJ.dgv3 != null && Print_GJ.dgv3.RowCount > 1)
             {
                 base.BackgroundImage = this.printGJ.GetCoverBitmap();
             }
@@ -69,35 +67,30 @@ namespace Etable
         {
             // Sample data must be set up before a template is chosen; if that fails, nothing else
             // happens.
-            bool flag = PrintSetup.SetExampleData("封面实例");
-            if (flag)
+            if (PrintSetup.SetExampleData("封面实例"))
             {
-                string text = "";
+                string path = "";
                 // A CoverStyle of zero or one character is skipped, leaving the path empty, which
                 // File.Exists reports as missing.
-                bool flag2 = Print_Base.dgv1.e_Table.CoverStyle.Length > 1;
-                if (flag2)
+                if (Print_Base.dgv1.e_Table.CoverStyle.Length > 1)
                 {
-                    text = Application.StartupPath + "\\CoverTable\\" + Print_Base.dgv1.e_Table.CoverStyle + ".png";
+                    path = Application.StartupPath + "\\CoverTable\\" + Print_Base.dgv1.e_Table.CoverStyle + ".png";
                 }
                 // The template is looked up in order: the table's own style, then the global
                 // style, then 封面竖版.png.
-                bool flag3 = !File.Exists(text);
-                if (flag3)
+                if (!File.Exists(path))
                 {
-                    text = Application.StartupPath + "\\CoverTable\\" + PrintSetup.CoverStyle + ".png";
+                    path = Application.StartupPath + "\\CoverTable\\" + PrintSetup.CoverStyle + ".png";
                 }
-                bool flag4 = !File.Exists(text);
-                if (flag4)
+                if (!File.Exists(path))
                 {
-                    text = Application.StartupPath + "\\CoverTable\\封面竖版.png";
+                    path = Application.StartupPath + "\\CoverTable\\封面竖版.png";
                 }
-                bool flag5 = !File.Exists(text);
                 // If none of these files exist, the window stays open and no cover form is shown.
-                if (!flag5)
+                if (File.Exists(path))
                 {
                     base.Close();
-                    CoverForm coverForm = new CoverForm(text, 59f);
+                    CoverForm coverForm = new CoverForm(path, 59f);
                     coverForm.TopMost = true;
                     coverForm.Show(base.Parent);
                 }
@@ -112,8 +105,7 @@ namespace Etable
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
