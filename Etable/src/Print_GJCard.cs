@@ -525,16 +525,16 @@ namespace Etable
                         try
                         {
                             #region 条形码绘制
-                            float intZoom = 1.0f;
+                            float zoom = 1.0f;
                             int JTU_height = (Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[row].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[row].Height;
                             // A statistics field wider than 190 draws the barcode 1.2 times larger
                             // in both width and height.
                             if (str.Width > 190)
                             {
-                                intZoom = 1.2f;
-                                JTU_height = Dgv.Round(JTU_height * intZoom, 1);
+                                zoom = 1.2f;
+                                JTU_height = Dgv.Round(JTU_height * zoom, 1);
                             }
-                            JTU entity = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, row].Value, x + (int)str.Spoint.X, y + (int)str.Spoint.Y, Dgv.Round(jtuW * intZoom, 1), JTU_height, intZoom);
+                            JTU entity = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, row].Value, x + (int)str.Spoint.X, y + (int)str.Spoint.Y, Dgv.Round(jtuW * zoom, 1), JTU_height, zoom);
                             entity.DrawJT(gra);
                             #endregion
                         }
