@@ -112,14 +112,14 @@ namespace Etable
         /// </summary>
         void PrintIndex()
         {
-            Print_GJ.list1.Clear();
-            Print_GJ.list2.Clear();
+            Print_GJ.entries.Clear();
+            Print_GJ.captions.Clear();
             for (int r = 0; r < dgv1.RowCount - 1; r++)
             {
                 string name = dgv1[zh["名称"], r].Value as string ?? "";
                 if (name.Length == 0 || name.Length > 100) continue;
-                Print_GJ.list1.Add(name);
-                Print_GJ.list2.Add(dgv1.Rows[r].HeaderCell.Value?.ToString() ?? "");
+                Print_GJ.entries.Add(name);
+                Print_GJ.captions.Add(dgv1.Rows[r].HeaderCell.Value?.ToString() ?? "");
             }
             new Print_Index().PrintDialog();
         }
@@ -129,18 +129,18 @@ namespace Etable
         /// </summary>
         void PrintPictures()
         {
-            Print_GJ.list1.Clear();
-            Print_GJ.list2.Clear();
-            Print_GJ.list3.Clear();
+            Print_GJ.entries.Clear();
+            Print_GJ.captions.Clear();
+            Print_GJ.heights.Clear();
             for (int r = 0; r < dgv1.RowCount - 1; r++)
             {
                 string data = dgv1[zh["名称"], r].Value as string ?? "";
                 if (data.Length <= 100) continue;
-                Print_GJ.list1.Add(data);
-                Print_GJ.list2.Add(dgv1[zh["补棒"], r].Value?.ToString() ?? "");
-                Print_GJ.list3.Add(dgv1.Rows[r].Height);
+                Print_GJ.entries.Add(data);
+                Print_GJ.captions.Add(dgv1[zh["补棒"], r].Value?.ToString() ?? "");
+                Print_GJ.heights.Add(dgv1.Rows[r].Height);
             }
-            if (Print_GJ.list1.Count == 0)
+            if (Print_GJ.entries.Count == 0)
             {
                 MessageBox.Show("当前构件单元没有构造图", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;

@@ -29,15 +29,15 @@ namespace Etable
         /// <summary>
         /// 打印的图片（Base64，或 "Chart1ˇ" + Base64 图形数据）；目录打印时为各行文字
         /// </summary>
-        public static List<string> list1 = new List<string>();
+        public static List<string> entries = new List<string>();
         /// <summary>
         /// 图片标题；目录打印时为右侧文字
         /// </summary>
-        public static List<string> list2 = new List<string>();
+        public static List<string> captions = new List<string>();
         /// <summary>
         /// 图片高度
         /// </summary>
-        public static List<int> list3 = new List<int>();
+        public static List<int> heights = new List<int>();
 
         /// <summary>
         /// 单号、联次（部位）、品名（构件）、工程、项目名称

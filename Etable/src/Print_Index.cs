@@ -43,14 +43,14 @@ namespace Etable
 			for (int k = 0; k < 2; k++)
 			{
 				int y = yy;
-				// Items are spaced 35 units apart; list2 shares its index with list1 and so must
+				// Items are spaced 35 units apart; captions share their index with entries and so must
 				// be at least as long.
-				while (y <= paperHeigh - paperBottom && list_index < list1.Count)
+				while (y <= paperHeigh - paperBottom && list_index < entries.Count)
 				{
-					e.Graphics.DrawString(list1[list_index], list_font, solidBrush, left, y);
-					if (list2[list_index] != "")
+					e.Graphics.DrawString(entries[list_index], list_font, solidBrush, left, y);
+					if (captions[list_index] != "")
 					{	
-						e.Graphics.DrawString(list2[list_index], list_font, solidBrush, left + w - 50, y + 10, strFormat);
+						e.Graphics.DrawString(captions[list_index], list_font, solidBrush, left + w - 50, y + 10, strFormat);
 					}
 					y += 35;
 					list_index++;
@@ -60,7 +60,7 @@ namespace Etable
 				if (k < 1) e.Graphics.DrawLine(pen, left - 10, yy, left - 10, paperHeigh - intBottom);
 			}
 
-			if (list_index < list1.Count)
+			if (list_index < entries.Count)
 			{
 				e.HasMorePages = true;
 			}

@@ -125,15 +125,15 @@ namespace Etable
             {
                 int DingB = paperTop;
 
-                if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
+                if (Print_GJ.entries[ImageIndex].Substring(0, 7) == "Chart1ˇ")
                 {
                     do
                     {
                         try
                         {
-                            int[] size = DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), paperWidth, 0, DingB + 5, "", "", Print_GJ.list3[ImageIndex]);
-                            HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
-                            e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + size[1] + 10));
+                            int[] size = DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.entries[ImageIndex].Substring(7)), paperWidth, 0, DingB + 5, "", "", Print_GJ.heights[ImageIndex]);
+                            HeadSize = e.Graphics.MeasureString(Print_GJ.captions[ImageIndex], HeadFont);
+                            e.Graphics.DrawString(Print_GJ.captions[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + size[1] + 10));
                             e.Graphics.DrawRectangle(pen, paperLeft, DingB, paperWidth - paperLeft * 2, size[1] + 30);
                             // Each picture block takes its height plus 60: 30 for the caption
                             // inside the frame and 30 of spacing before the next block.
@@ -144,16 +144,16 @@ namespace Etable
 
 
                         ImageIndex += 1;
-                        if (ImageIndex >= Print_GJ.list1.Count) break;
+                        if (ImageIndex >= Print_GJ.entries.Count) break;
 
-                    } while (Print_GJ.list3[ImageIndex] + DingB + 20 < paperHeigh - paperBottom);  //新图片比页面还高时打印不出来
+                    } while (Print_GJ.heights[ImageIndex] + DingB + 20 < paperHeigh - paperBottom);  //新图片比页面还高时打印不出来
 
 
                 }
                 else
                 {
 
-                    Bitmap objImage = Dgv.Base64ToBitmap(Print_GJ.list1[ImageIndex]);
+                    Bitmap objImage = Dgv.Base64ToBitmap(Print_GJ.entries[ImageIndex]);
                     do
                     {
                         try
@@ -163,18 +163,18 @@ namespace Etable
                             if (objImage.Height > 930) { Bitmap zoomed = Dgv.ZoomPicture(objImage, 720, 930); objImage.Dispose(); objImage = zoomed; }  //做图片大小限制
 
                             e.Graphics.DrawImage(objImage, (paperWidth - objImage.Width) / 2, DingB + 5, objImage.Width, objImage.Height);
-                            HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
-                            e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + objImage.Height + 5));
+                            HeadSize = e.Graphics.MeasureString(Print_GJ.captions[ImageIndex], HeadFont);
+                            e.Graphics.DrawString(Print_GJ.captions[ImageIndex], HeadFont, solidBrush, (paperWidth / 2 - HeadSize.Width / 2), (DingB + objImage.Height + 5));
                             e.Graphics.DrawRectangle(pen, paperLeft, DingB, paperWidth - paperLeft * 2, objImage.Height + 30);
 
                             DingB += (objImage.Height + 60);
                         }
                         catch (Exception exp) { MessageBox.Show(exp.Message + "\r\n" + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + System.Reflection.MethodBase.GetCurrentMethod().Name); }
                         ImageIndex += 1;
-                        if (ImageIndex >= Print_GJ.list1.Count) break;
+                        if (ImageIndex >= Print_GJ.entries.Count) break;
 
                         objImage.Dispose();
-                        objImage = Dgv.Base64ToBitmap(Print_GJ.list1[ImageIndex]);
+                        objImage = Dgv.Base64ToBitmap(Print_GJ.entries[ImageIndex]);
                     } while (objImage.Height + DingB + 20 < paperHeigh - paperBottom); //新图片比页面还高时打印不出来
                     objImage.Dispose();
                 }
@@ -187,7 +187,7 @@ namespace Etable
 
 
                 //打印直到没有图片
-                if (ImageIndex < Print_GJ.list1.Count)
+                if (ImageIndex < Print_GJ.entries.Count)
                 {
                     currentPage += 1;
                     e.HasMorePages = true;
@@ -210,25 +210,25 @@ namespace Etable
 
         private void PrintPage_Bangs(PrintPageEventArgs e)
         {
-            if (ImageIndex < Print_GJ.list1.Count)   //前提是有图片，否则不往下打印了
+            if (ImageIndex < Print_GJ.entries.Count)   //前提是有图片，否则不往下打印了
             {
 
                 try
                 {
-                    if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
+                    if (Print_GJ.entries[ImageIndex].Substring(0, 7) == "Chart1ˇ")
                     {
-                        DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), JingXiang, 20, 15 - 210 * GaoduChanged, "", PrintSetup.PaperName, 60);
+                        DgvGJ.Draw(e.Graphics, Convert.FromBase64String(Print_GJ.entries[ImageIndex].Substring(7)), JingXiang, 20, 15 - 210 * GaoduChanged, "", PrintSetup.PaperName, 60);
                     }
-                    else e.Graphics.DrawImage(Dgv.Base64ToBitmap(Print_GJ.list1[ImageIndex]), 15, 15 - 210 * GaoduChanged, JingXiang - 40, ImageHigh - 50);
+                    else e.Graphics.DrawImage(Dgv.Base64ToBitmap(Print_GJ.entries[ImageIndex]), 15, 15 - 210 * GaoduChanged, JingXiang - 40, ImageHigh - 50);
 
                     //判断图片留白的位置要不要写标题
                     if (ImageHigh < 250 || GaoduChanged > (ImageHigh - 10) / 210 - 1)  //图片太小还是留白的A5页
                     {
-                        HeadSize = e.Graphics.MeasureString(Print_GJ.list2[ImageIndex], HeadFont);
+                        HeadSize = e.Graphics.MeasureString(Print_GJ.captions[ImageIndex], HeadFont);
                         // The caption sits 30 above the picture bottom relative to the current
                         // slice, but never higher than 15 from the top.
                         float captionY = (ImageHigh - 30 - 210 * GaoduChanged);
-                        e.Graphics.DrawString(Print_GJ.list2[ImageIndex], HeadFont, solidBrush, (JingXiang / 2 - HeadSize.Width / 2), (captionY < 15.0f ? 15.0f : captionY));
+                        e.Graphics.DrawString(Print_GJ.captions[ImageIndex], HeadFont, solidBrush, (JingXiang / 2 - HeadSize.Width / 2), (captionY < 15.0f ? 15.0f : captionY));
 
                     }
                 }
@@ -247,7 +247,7 @@ namespace Etable
 
             else GaoduChanged += 1;
 
-            if (ImageIndex < Print_GJ.list1.Count)
+            if (ImageIndex < Print_GJ.entries.Count)
             {
                 //另一张图片的大小
 
@@ -275,16 +275,16 @@ namespace Etable
         #region ****读取窗口中的设计****
         private void SetParameters(Int32 index, PrintPageEventArgs evt = null)  //取得图片的参数，以便根据图片大小。
         {
-            if (Print_GJ.list1[ImageIndex].Substring(0, 7) == "Chart1ˇ")
+            if (Print_GJ.entries[ImageIndex].Substring(0, 7) == "Chart1ˇ")
             {
-                int[] size = DgvGJ.Draw(null, Convert.FromBase64String(Print_GJ.list1[ImageIndex].Substring(7)), 0, 0, 0, "", PrintSetup.PaperName, 60);
+                int[] size = DgvGJ.Draw(null, Convert.FromBase64String(Print_GJ.entries[ImageIndex].Substring(7)), 0, 0, 0, "", PrintSetup.PaperName, 60);
                 JingXiang = size[0] + 70;
                 ImageHigh = size[1] + 50;
             }
             else
             {
-                JingXiang = Dgv.Base64ToBitmap(Print_GJ.list1[index]).Width + 50;
-                ImageHigh = Dgv.Base64ToBitmap(Print_GJ.list1[index]).Height + 50;
+                JingXiang = Dgv.Base64ToBitmap(Print_GJ.entries[index]).Width + 50;
+                ImageHigh = Dgv.Base64ToBitmap(Print_GJ.entries[index]).Height + 50;
             }
 
             if (PrintSetup.PaperVertical)     //竖向

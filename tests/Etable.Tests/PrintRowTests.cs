@@ -91,9 +91,9 @@ namespace Etable.Tests
         public void ASketchRowPrintsAsAConstructionPicture()
         {
             byte[] bar = JTU.WriteData(CreateJtu.CreateJtu_ZY(null, null, new[] { "3000", "1200" }, null, null));
-            Print_GJ.list1 = new List<string> { JTU.ReadData(bar, 0, 0, 190, 45).GetStr() };
-            Print_GJ.list2 = new List<string> { "节点详图" };
-            Print_GJ.list3 = new List<int> { 150 };
+            Print_GJ.entries = new List<string> { JTU.ReadData(bar, 0, 0, 190, 45).GetStr() };
+            Print_GJ.captions = new List<string> { "节点详图" };
+            Print_GJ.heights = new List<int> { 150 };
             try
             {
                 Print_ColumnPictures job = new Print_ColumnPictures();
@@ -103,9 +103,9 @@ namespace Etable.Tests
             }
             finally
             {
-                Print_GJ.list1 = new List<string>();
-                Print_GJ.list2 = new List<string>();
-                Print_GJ.list3 = new List<int>();
+                Print_GJ.entries = new List<string>();
+                Print_GJ.captions = new List<string>();
+                Print_GJ.heights = new List<int>();
             }
         }
     }

@@ -73,8 +73,8 @@ namespace Etable.Tests
         public void IndexFillsTwoColumnsAPageThenGoesOn()
         {
             Print_Index job = new Print_Index();
-            Print_GJ.list1 = Enumerable.Range(1, 80).Select(i => "检测项目 " + i).ToList();
-            Print_GJ.list2 = Enumerable.Range(1, 80).Select(i => i % 10 == 0 ? "合格" : "").ToList();
+            Print_GJ.entries = Enumerable.Range(1, 80).Select(i => "检测项目 " + i).ToList();
+            Print_GJ.captions = Enumerable.Range(1, 80).Select(i => i % 10 == 0 ? "合格" : "").ToList();
             try
             {
                 // ExtractData reads only the title of the grid; the pages come from the lists.
@@ -88,8 +88,8 @@ namespace Etable.Tests
             }
             finally
             {
-                Print_GJ.list1 = new List<string>();
-                Print_GJ.list2 = new List<string>();
+                Print_GJ.entries = new List<string>();
+                Print_GJ.captions = new List<string>();
             }
         }
 
@@ -99,9 +99,9 @@ namespace Etable.Tests
             Print_ColumnPictures job = new Print_ColumnPictures();
             Bitmap picture = new Bitmap(300, 400);
             using (Graphics g = Graphics.FromImage(picture)) g.Clear(Color.DarkBlue);
-            Print_GJ.list1 = Enumerable.Repeat(Dgv.BitmapToBase64(picture), 3).ToList();
-            Print_GJ.list2 = new List<string> { "图一", "图二", "图三" };
-            Print_GJ.list3 = new List<int> { 400, 400, 400 };
+            Print_GJ.entries = Enumerable.Repeat(Dgv.BitmapToBase64(picture), 3).ToList();
+            Print_GJ.captions = new List<string> { "图一", "图二", "图三" };
+            Print_GJ.heights = new List<int> { 400, 400, 400 };
             try
             {
                 Assert.False(job.isPrint);
@@ -115,9 +115,9 @@ namespace Etable.Tests
             }
             finally
             {
-                Print_GJ.list1 = new List<string>();
-                Print_GJ.list2 = new List<string>();
-                Print_GJ.list3 = new List<int>();
+                Print_GJ.entries = new List<string>();
+                Print_GJ.captions = new List<string>();
+                Print_GJ.heights = new List<int>();
             }
         }
 
