@@ -73,8 +73,8 @@ namespace Etable.Tests
         public void IndexFillsTwoColumnsAPageThenGoesOn()
         {
             Print_Index job = new Print_Index();
-            Print_GJ.list1 = Enumerable.Range(1, 80).Select(i => "检测项目 " + i).ToList();
-            Print_GJ.list2 = Enumerable.Range(1, 80).Select(i => i % 10 == 0 ? "合格" : "").ToList();
+            Print_GJ.entries = Enumerable.Range(1, 80).Select(i => "检测项目 " + i).ToList();
+            Print_GJ.captions = Enumerable.Range(1, 80).Select(i => i % 10 == 0 ? "合格" : "").ToList();
             try
             {
                 // ExtractData reads only the title of the grid; the pages come from the lists.
@@ -88,8 +88,8 @@ namespace Etable.Tests
             }
             finally
             {
-                Print_GJ.list1 = new List<string>();
-                Print_GJ.list2 = new List<string>();
+                Print_GJ.entries = new List<string>();
+                Print_GJ.captions = new List<string>();
             }
         }
 
@@ -99,9 +99,9 @@ namespace Etable.Tests
             Print_ColumnPictures job = new Print_ColumnPictures();
             Bitmap picture = new Bitmap(300, 400);
             using (Graphics g = Graphics.FromImage(picture)) g.Clear(Color.DarkBlue);
-            Print_GJ.list1 = Enumerable.Repeat(Dgv.BitmapToBase64(picture), 3).ToList();
-            Print_GJ.list2 = new List<string> { "图一", "图二", "图三" };
-            Print_GJ.list3 = new List<int> { 400, 400, 400 };
+            Print_GJ.entries = Enumerable.Repeat(Dgv.BitmapToBase64(picture), 3).ToList();
+            Print_GJ.captions = new List<string> { "图一", "图二", "图三" };
+            Print_GJ.heights = new List<int> { 400, 400, 400 };
             try
             {
                 Assert.False(job.isPrint);
@@ -115,9 +115,9 @@ namespace Etable.Tests
             }
             finally
             {
-                Print_GJ.list1 = new List<string>();
-                Print_GJ.list2 = new List<string>();
-                Print_GJ.list3 = new List<int>();
+                Print_GJ.entries = new List<string>();
+                Print_GJ.captions = new List<string>();
+                Print_GJ.heights = new List<int>();
             }
         }
 
@@ -191,7 +191,7 @@ namespace Etable.Tests
             grid.e_Table.FileTree = "工程A_1号楼_》0";
             grid.e_Table.TableOrderID = "D-1";
             Print_Base.dgv1 = grid;
-            CoverForm.HasExampleData = null;
+            CoverForm.ExampleData = null;
             try
             {
                 bool made = false;
@@ -200,11 +200,11 @@ namespace Etable.Tests
                 // asked for a second time, the entries already there are kept
                 Assert.True(PrintSetup.SetExampleData("原价预算") && PrintSetup.SetExampleData("工程结算"));
                 Assert.Equal(new object[] { "D-1", "工程A", "1号楼", "》0", "审核人", "888888.88" }, new[] { "编码__CodeNumber", "编制__Editor",
-                    "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.HasExampleData[k]));
+                    "编制单位__OutfitEditor", "所属区域__InArea", "审核__Checker", "总价汇总__TotalPrice" }.Select(k => CoverForm.ExampleData[k]));
             }
             finally
             {
-                CoverForm.HasExampleData = null;
+                CoverForm.ExampleData = null;
                 Print_Base.dgv1 = null;
             }
         }
