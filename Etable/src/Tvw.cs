@@ -158,9 +158,9 @@ namespace Etable
                     string[] sItems = new string[] { "新增工程", "新增顺序", "新增分组" };
                     foreach (string s in sItems)
                     {
-                        ToolStripMenuItem OpenburstToolStripMenuItem = new ToolStripMenuItem();
-                        OpenburstToolStripMenuItem.Text = s;
-                        MY_REF_TVWMENUSTRIP.Items.Add(OpenburstToolStripMenuItem);
+                        ToolStripMenuItem menuItem = new ToolStripMenuItem();
+                        menuItem.Text = s;
+                        MY_REF_TVWMENUSTRIP.Items.Add(menuItem);
                     }
                     MY_REF_TVWMENUSTRIP.Show(MousePosition.X, MousePosition.Y);
                     this.SelectedNode = null;
@@ -499,11 +499,11 @@ namespace Etable
             }
             // The smallest suffix from 1 up that has no folder yet; for example, if "新增顺序1"
             // exists, "新增顺序2" is used.
-            int name0 = GetFolderIndex(root + sname);     //不与已有文件夹重复的自然数
-            string name = root + sname + name0.ToString();
+            int number = GetFolderIndex(root + sname);     //不与已有文件夹重复的自然数
+            string name = root + sname + number.ToString();
             Directory.CreateDirectory(name);
             TreeNode node = new TreeNode();
-            node.Text = sname + name0.ToString();               //新生成树形菜单名称，
+            node.Text = sname + number.ToString();               //新生成树形菜单名称，
             node.Name = name;
             node.ImageIndex = imgint;
             node.SelectedImageIndex = imgint + 1;
@@ -868,10 +868,10 @@ namespace Etable
         /// <summary>
         /// 树节点遍历(含文件夹)
         /// </summary>
-        /// <param name="refreeRote">根节点</param>
+        /// <param name="parentNode">根节点</param>
         /// <param name="path">根节点路径</param>
         /// <returns></returns>
-        private bool TvwTreeviewScan(TreeNode refreeRote, string path)
+        private bool TvwTreeviewScan(TreeNode parentNode, string path)
         {
             if (!Directory.Exists(path))
             {
@@ -882,7 +882,7 @@ namespace Etable
             {
                 return false;
             }
-            int iLevel = refreeRote.Level;
+            int iLevel = parentNode.Level;
             int Index = -1;
             foreach (DirectoryInfo item in localDirectoryInfo.GetDirectories())
             {
@@ -893,10 +893,10 @@ namespace Etable
                 tvn.ToolTipText = item.Name;
                 tvn.ImageIndex = iLevel * 2 + 2;
                 tvn.SelectedImageIndex = iLevel * 2 + 3;
-                refreeRote.Nodes.Add(tvn);
+                parentNode.Nodes.Add(tvn);
                 // Nodes[Index] is the node just added, because folder nodes come first and are
                 // numbered in order.
-                TvwTreeviewScan(refreeRote.Nodes[Index], path + @"\" + item.Name);
+                TvwTreeviewScan(parentNode.Nodes[Index], path + @"\" + item.Name);
             }
             foreach (FileInfo item in localDirectoryInfo.GetFiles("*.UNIDATA"))   //搜索文件夹下有构件文件(.UNIDATA)的文件
             {
@@ -909,7 +909,7 @@ namespace Etable
                     node.Expand();
                     node.ImageIndex = 6;
                     node.SelectedImageIndex = 7;
-                    refreeRote.Nodes.Add(node);
+                    parentNode.Nodes.Add(node);
                 }
             }
             return true;
@@ -1002,20 +1002,20 @@ namespace Etable
         /// </summary>
         /// <param name="treeview"></param>
         /// <param name="CbxS"></param>
-        private void GetNodePath(TreeView treeview, TreeNode CbxS)
+        private void GetNodePath(TreeView treeview, TreeNode node)
         {
-            TreeNode Tn = new TreeNode();
-            Tn = CbxS.Parent;
-            if (Tn == null)
+            TreeNode parent = new TreeNode();
+            parent = node.Parent;
+            if (parent == null)
             {
-                sRoot = sRoot.Insert(0, CbxS.Text);
+                sRoot = sRoot.Insert(0, node.Text);
             }
             else
             {
                 // Builds the path with '\' from the root down; callers must clear sRoot first,
                 // because this method only prepends.
-                sRoot = sRoot.Insert(0, @"\" + CbxS.Text);
-                GetNodePath(treeview, Tn);
+                sRoot = sRoot.Insert(0, @"\" + node.Text);
+                GetNodePath(treeview, parent);
             }
 
         }
@@ -1023,17 +1023,17 @@ namespace Etable
         /// 节点向上查找，得到父节点路径
         /// </summary>
         /// <param name="treeview"></param>
-        /// <param name="CbxS"></param>
-        private void GetParentPath(TreeView treeview, TreeNode CbxS)
+        /// <param name="node"></param>
+        private void GetParentPath(TreeView treeview, TreeNode node)
         {
-            TreeNode Tn = new TreeNode();
-            Tn = CbxS.Parent;
-            if (Tn != null)
+            TreeNode parent = new TreeNode();
+            parent = node.Parent;
+            if (parent != null)
             {
                 // The result ends with '\' and leaves out the node itself; callers clear sRoot0
                 // first.
-                sRoot0 = sRoot0.Insert(0, Tn.Text + @"\");
-                GetParentPath(treeview, Tn);
+                sRoot0 = sRoot0.Insert(0, parent.Text + @"\");
+                GetParentPath(treeview, parent);
             }
         }
 
@@ -1286,14 +1286,14 @@ namespace Etable
         /// <summary>
         /// 构件差异统计
         /// </summary>
-        /// <param name="s">选中节点层级</param>
-        private void DifferenceStatistics(int s)
+        /// <param name="level">选中节点层级</param>
+        private void DifferenceStatistics(int level)
         {
             SumTable = new DataTable();
             SumCount = 0;
             if (Table.setup.Checks)
             {
-                if (s == 0)
+                if (level == 0)
                 {
                     foreach (TreeNode Node1 in Nodes) if (!toExcelAll(Node1.Nodes)) break;
                 }
@@ -1316,19 +1316,19 @@ namespace Etable
         /// <summary>
         /// 遍历打开
         /// </summary>
-        /// <param name="s"></param>
+        /// <param name="nodes"></param>
         /// <returns></returns>
-        private bool toExcelAll(TreeNodeCollection s)
+        private bool toExcelAll(TreeNodeCollection nodes)
         {
             int k = 0;
-            for (; k < s.Count; k++)
+            for (; k < nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s[k].Checked)
+                if (!Table.setup.Checks || nodes[k].Checked)
                 {
-                    if (s[k].Name.Contains(".UNIDATA"))
+                    if (nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, s[k]);
+                        GetNodePath(this, nodes[k]);
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
                         // Statistics stop after 201 units; the false return also ends the outer
@@ -1359,7 +1359,7 @@ namespace Etable
                             }
                         }
                     }
-                    else if (!toExcelAll(s[k].Nodes)) return false;
+                    else if (!toExcelAll(nodes[k].Nodes)) return false;
                 }
             }
             return true;
@@ -1480,23 +1480,23 @@ namespace Etable
         /// <summary>
         /// 钢筋号数量合计
         /// </summary>
-        /// <param name="s"></param>
-        /// <param name="b"></param>
-        private void SumRebarCount(TreeNode s, string b = "统计")
+        /// <param name="node"></param>
+        /// <param name="sType"></param>
+        private void SumRebarCount(TreeNode node, string sType = "统计")
         {
             int k = 0;
-            for (; k < s.Nodes.Count; k++)
+            for (; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s.Nodes[k].Checked)
+                if (!Table.setup.Checks || node.Nodes[k].Checked)
                 {
-                    if (s.Nodes[k].Name.Contains(".UNIDATA"))
+                    if (node.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, s.Nodes[k]);
+                        GetNodePath(this, node.Nodes[k]);
                         DataTable dtms = null;
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
-                        if (b == "按顺序统计")
+                        if (sType == "按顺序统计")
                         {
                             dtms = TableToTJSJ(ET1.dt, "按工程钢筋类型统计", ET1.SameCount, "");
                         }
@@ -1519,7 +1519,7 @@ namespace Etable
                             }
                         }
                     }
-                    else SumRebarCount(s.Nodes[k], b);
+                    else SumRebarCount(node.Nodes[k], sType);
                 }
             }
         }
@@ -1572,24 +1572,24 @@ namespace Etable
         /// <summary>
         /// 第一级汇总
         /// </summary>
-        /// <param name="s">工程节点</param>
-        /// <param name="b">统计类型</param>
+        /// <param name="node">工程节点</param>
+        /// <param name="sType">统计类型</param>
         /// <returns></returns>
-        private DataTable ProjectCollect(TreeNode s, string b = "统计")
+        private DataTable ProjectCollect(TreeNode node, string sType = "统计")
         {
             DataTable dtM = new DataTable();
-            for (int k = 0; k < s.Nodes.Count; k++)
+            for (int k = 0; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s.Nodes[k].Checked)       //Checks是否可勾选
+                if (!Table.setup.Checks || node.Nodes[k].Checked)       //Checks是否可勾选
                 {
                     // dtAll is a shared field that SumRebarCount fills, so it is reset for each
                     // child.
                     dtAll = new DataTable();
-                    SumRebarCount(s.Nodes[k], b);
+                    SumRebarCount(node.Nodes[k], sType);
                     if (dtAll.Rows.Count > 0)
                     {
                         DataTable dtms = null;
-                        if (b == "按工程钢筋统计") dtms = dgv1.WeightStatistics(s.Text + @"\" + s.Nodes[k].Text, dtAll, "");        //计算求和，求重量
+                        if (sType == "按工程钢筋统计") dtms = dgv1.WeightStatistics(node.Text + @"\" + node.Nodes[k].Text, dtAll, "");        //计算求和，求重量
                         else dtms = dtAll.DefaultView.ToTable();
                         if (dtM.Rows.Count == 0)
                         {
@@ -1669,25 +1669,25 @@ namespace Etable
         /// <summary>
         /// 楼层统计，单位工程钢筋类型统计
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void FloorCollect(TreeNode a, string b = "统计")
+        /// <param name="node"></param>
+        /// <param name="sType"></param>
+        private void FloorCollect(TreeNode node, string sType = "统计")
         {
-            for (int k = 0; k < a.Nodes.Count; k++)
+            for (int k = 0; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || a.Nodes[k].Checked)
+                if (!Table.setup.Checks || node.Nodes[k].Checked)
                 {
-                    if (a.Nodes[k].Name.Contains(".UNIDATA"))
+                    if (node.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, a.Nodes[k]);
+                        GetNodePath(this, node.Nodes[k]);
                         DataTable dtms = null;
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
-                        if (b == "按工程钢筋统计")
+                        if (sType == "按工程钢筋统计")
                         {
                             DataTable dtm = TableToTJSJ(ET1.dt, "按工程钢筋类型统计", ET1.SameCount, ET1.ComponentClassify);
-                            if (dtm.Rows.Count > 0) dtms = dgv1.WeightStatistics((winText == a.Text ? a.Text : winText + @"\" + a.Text) + @"\" + a.Nodes[k].Text, dtm, "");
+                            if (dtm.Rows.Count > 0) dtms = dgv1.WeightStatistics((winText == node.Text ? node.Text : winText + @"\" + node.Text) + @"\" + node.Nodes[k].Text, dtm, "");
                             else continue;
                         }
                         else
@@ -1709,7 +1709,7 @@ namespace Etable
                             }
                         }
                     }
-                    else FloorCollect(a.Nodes[k], b);
+                    else FloorCollect(node.Nodes[k], sType);
                 }
             }
         }
@@ -1926,34 +1926,34 @@ namespace Etable
         {
             // Sorting by name and size lets the loop merge equal neighbours.
             dt.DefaultView.Sort = "WGSX asc,B1 asc";  //排序     NAME文件目录  GUIGE钢筋类目
-            DataTable s = dt.DefaultView.ToTable();
-            for (int i = s.Rows.Count - 1; i >= 0; i--)       //删除行
+            DataTable sorted = dt.DefaultView.ToTable();
+            for (int i = sorted.Rows.Count - 1; i >= 0; i--)       //删除行
             {
-                if (s.Rows[i][0].ToString().Length == 0 || Dgv.TextToInt(s.Rows[i][3]) == 0)
+                if (sorted.Rows[i][0].ToString().Length == 0 || Dgv.TextToInt(sorted.Rows[i][3]) == 0)
                 {
-                    s.Rows.RemoveAt(i);
+                    sorted.Rows.RemoveAt(i);
                 }
                 else if (i > 0)
                 {
                     // Sizes with ".5" are never merged; their count is taken from column 2.
-                    if (!s.Rows[i][1].ToString().Contains(".5"))
+                    if (!sorted.Rows[i][1].ToString().Contains(".5"))
                     {
                         // Running from the end, each duplicate is added into the row above and
                         // then removed.
-                        if (string.Equals(s.Rows[i][0]?.ToString() + s.Rows[i][1]?.ToString(), s.Rows[i - 1][0]?.ToString() + s.Rows[i - 1][1]?.ToString()))   //名称和规格相同
+                        if (string.Equals(sorted.Rows[i][0]?.ToString() + sorted.Rows[i][1]?.ToString(), sorted.Rows[i - 1][0]?.ToString() + sorted.Rows[i - 1][1]?.ToString()))   //名称和规格相同
                         {
-                            s.Rows[i - 1][3] = Dgv.TextToInt(s.Rows[i - 1][3]) + Dgv.TextToInt(s.Rows[i][3]);  //合计
-                            s.Rows.RemoveAt(i);
+                            sorted.Rows[i - 1][3] = Dgv.TextToInt(sorted.Rows[i - 1][3]) + Dgv.TextToInt(sorted.Rows[i][3]);  //合计
+                            sorted.Rows.RemoveAt(i);
                         }
                     }
                     else
                     {
-                        s.Rows[i][3] = s.Rows[i][2].ToString();
+                        sorted.Rows[i][3] = sorted.Rows[i][2].ToString();
                     }
                 }
             }
             OptimizingForm frm = new OptimizingForm();
-            frm.dtSource = s;
+            frm.dtSource = sorted;
             frm.Show(this);
         }
         #endregion
@@ -2025,21 +2025,21 @@ namespace Etable
             }
             else
             {
-                string[] s1 = (string[])e.Data.GetData(DataFormats.FileDrop);   //获取拖动的文件或文件夹全路径
+                string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop);   //获取拖动的文件或文件夹全路径
 
-                if (s1 != null)
+                if (paths != null)
                 {
-                    bool bPrint = false;
-                    for (int i = 0; i < s1.Length; i++)
+                    bool copied = false;
+                    for (int i = 0; i < paths.Length; i++)
                     {
                         // The extension is compared in upper case, so ".dwg" counts as a drawing
                         // too; a path shorter than four characters would throw here.
-                        if (s1[i].Substring(s1[i].Length - 4).ToUpper() == ".DWG")    //构造图
+                        if (paths[i].Substring(paths[i].Length - 4).ToUpper() == ".DWG")    //构造图
                         {
                             if (clickedNode != null && clickedNode.Level > 0)
                             {
                                 string strPath01 = "";
-                                string strPath2 = s1[i].Substring(s1[i].LastIndexOf('\\'));    //传输的文件名
+                                string strPath2 = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
                                 // The target folder is the node's path in the tree, as the node key
                                 // differs between a scanned tree, a saved list and a new node.
@@ -2055,17 +2055,17 @@ namespace Etable
                                     GetNodePath(this, clickedNode);
                                     strPath01 = sRoot + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
                                 }
-                                bool btg = false;
-                                // btg records that the drawing was overwritten, so no second tree
+                                bool overwritten = false;
+                                // overwritten records that an existing drawing was replaced, so no second tree
                                 // node is added for the same file.
                                 if (File.Exists(sBookstructure + strPath01))
                                 {
-                                    btg = true;
+                                    overwritten = true;
                                     if (MessageBox.Show("图文件已经存在，是否要重复替换	！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No) return;
                                 }
-                                File.Copy(s1[i], sBookstructure + strPath01, true);     //重写
+                                File.Copy(paths[i], sBookstructure + strPath01, true);     //重写
 
-                                if (!btg)        //不覆盖图
+                                if (!overwritten)        //不覆盖图
                                 {
                                     TreeNode tvn = new TreeNode();
                                     tvn.Text = strPath2.Substring(1, strPath2.Length - 5);
@@ -2083,14 +2083,14 @@ namespace Etable
                             }
 
                         }
-                        else if (Directory.Exists(s1[i]))     //拖动文件夹
+                        else if (Directory.Exists(paths[i]))     //拖动文件夹
                         {
 
                             List<string> sLt = new List<string>();
-                            Dgv.FindFiles(s1[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
+                            Dgv.FindFiles(paths[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
                             if (sLt.Count > 0)    //含有 .UNIDATA
                             {
-                                string s11 = sLt[0].Replace(s1[i], "");
+                                string s11 = sLt[0].Replace(paths[i], "");
                                 // c11 is the number of '\'-separated parts in the path of the
                                 // first data file found, measured from the dropped folder; because
                                 // the relative path starts with '\', it counts one more than the
@@ -2098,13 +2098,13 @@ namespace Etable
                                 int c11 = s11.Split(new char[] { '\\' }).Length;
                                 // A dropped folder named "set(testfiles)" is taken as a full list:
                                 // each project folder inside it is copied separately.
-                                if (s1[i].Substring(s1[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
+                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
                                 {
-                                    DirectoryInfo drt = new DirectoryInfo(s1[i]);
+                                    DirectoryInfo drt = new DirectoryInfo(paths[i]);
                                     DirectoryInfo[] dirt = drt.GetDirectories();
                                     for (int j1 = 0; j1 < dirt.Length; j1++)
                                     {
-                                        DirectoryAdds(dirt[j1].FullName, sBookstructure + dirt[j1].FullName.Substring(dirt[j1].FullName.LastIndexOf('\\') + 1), ref bPrint);
+                                        DirectoryAdds(dirt[j1].FullName, sBookstructure + dirt[j1].FullName.Substring(dirt[j1].FullName.LastIndexOf('\\') + 1), ref copied);
                                     }
                                 }
                                 else
@@ -2119,14 +2119,14 @@ namespace Etable
                                     // empty space (c11 == 3), is copied straight under the
                                     // structure root.
                                     if (c11 == 4 || clickedNode == null && c11 == 3)
-                                        DirectoryAdds(s1[i], sBookstructure + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
+                                        DirectoryAdds(paths[i], sBookstructure + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                     else if (clickedNode != null && c11 < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
                                     {
                                         if (clickedNode.Level == 0 && (c11 == 3 || c11 == 2))
-                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
+                                            DirectoryAdds(paths[i], sBookstructure + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                         else if (clickedNode.Level == 1 && c11 == 2)
-                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
-                                        else MessageBox.Show("“" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                            DirectoryAdds(paths[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
+                                        else MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                     else if (clickedNode != null && clickedNode.Level > 1)
                                     {
@@ -2134,7 +2134,7 @@ namespace Etable
                                     }
                                     else
                                     {
-                                        MessageBox.Show("“" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1) + "”文件夹等级不符合当前工程", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                        MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”文件夹等级不符合当前工程", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                 }
                             }
@@ -2145,7 +2145,7 @@ namespace Etable
                             }
 
                         }
-                        else if (s1[i].Substring(s1[i].Length - 4) == ".DLL")
+                        else if (paths[i].Substring(paths[i].Length - 4) == ".DLL")
                         {
                             MessageBox.Show("请搜索更新dll文件，并下载到安装目录bin文件夹（建议直接替换原有数据文件），再重新启动软件", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
@@ -2156,7 +2156,7 @@ namespace Etable
                         }
                     }
                     // The tree is saved and rebuilt only if at least one folder was copied.
-                    if (bPrint)
+                    if (copied)
                     {
                         ToDatatable(0);
                         RefreshTreeView();
@@ -2169,15 +2169,15 @@ namespace Etable
         /// </summary>
         /// <param name="path0"></param>
         /// <param name="path1"></param>
-        /// <param name="e"></param>
-        private void DirectoryAdds(string path0, string path1, ref bool e)
+        /// <param name="copied"></param>
+        private void DirectoryAdds(string path0, string path1, ref bool copied)
         {
             // An existing folder is never merged into or overwritten; the user is told the name is
             // taken.
             if (!Directory.Exists(path1))   //已有文件夹无此命名
             {
                 Dgv.CopyDirectory(path0, path1, "");
-                e = true;
+                copied = true;
             }
             else MessageBox.Show("树结构文件夹\"" + path0.Substring(path0.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -2495,18 +2495,18 @@ namespace Etable
         /// 递归视图转化成表格；树目录第0层记为工程
         /// </summary>
         /// <param name="dt"></param>
-        /// <param name="dir_p"></param>
+        /// <param name="dir"></param>
         /// <param name="level"></param>
-        public void GetDirs(ref DataTable dt, DirectoryInfo dir_p, int level)
+        public void GetDirs(ref DataTable dt, DirectoryInfo dir, int level)
         {
             level++;
-            DirectoryInfo[] parentDirs = dir_p.GetDirectories();   //返回当前目录下的子目录
+            DirectoryInfo[] subDirs = dir.GetDirectories();   //返回当前目录下的子目录
             // A folder with no subfolders ends a path and becomes one row of its own, even if it
             // has no data files.
-            if (parentDirs.Length == 0)     //是最终文件夹
+            if (subDirs.Length == 0)     //是最终文件夹
             {
                 DataRow dr = dt.NewRow();
-                DirectoryInfo child = dir_p;
+                DirectoryInfo child = dir;
                 for (int i = 0; i < level; i++)
                 {
                     // The row is filled from the deepest folder upward: with level 3, the folder
@@ -2519,16 +2519,16 @@ namespace Etable
             }
             else        //不是最底层级目录
             {
-                for (int i = 0; i < parentDirs.Length; i++)
+                for (int i = 0; i < subDirs.Length; i++)
                 {
-                    DirectoryInfo dirsub = parentDirs[i];
+                    DirectoryInfo dirsub = subDirs[i];
                     if (level == 0)     //;工程
                     {
                         FileInfo[] files = dirsub.GetFiles("*.UNIDATA");    //找到特定格式文件
                         // Data files directly under a project folder do not go into the table; the
                         // user is only warned.
                         if (files.Length != 0) MessageBox.Show("该工程\"" + files[0].Name + "\"被放在第二级文件，请重新选择：\r\n\"" + dirsub.Name + "\"", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                        GetDirs(ref dt, parentDirs[i], level);
+                        GetDirs(ref dt, subDirs[i], level);
                     }
                     else if (level == 1)     //;类目
                     {
@@ -2556,7 +2556,7 @@ namespace Etable
                                 }
                             }
                         }
-                        GetDirs(ref dt, parentDirs[i], level);
+                        GetDirs(ref dt, subDirs[i], level);
                     }
                     else if (level == 2)    //构件层级 
                     {
@@ -2630,7 +2630,7 @@ namespace Etable
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        public object BinaryDeserialize(string fileName, string xx)
+        public object BinaryDeserialize(string fileName, string errorText)
         {
             object obj = null; //声明obj类型为object
 
@@ -2646,7 +2646,7 @@ namespace Etable
             }
             catch (System.Exception ce)
             {
-                MessageBox.Show(xx + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(errorText + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
             }
             finally
             {
