@@ -137,7 +137,7 @@ namespace Etable
                 }
                 if (rtn == DialogResult.Yes) SaveTable();
             }
-            tvw.ToDatatable();
+            tvw.SaveTreeList();
             if (WindowState == FormWindowState.Normal)
             {
                 CommonSetup.FormLocationX = Left;

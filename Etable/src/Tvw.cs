@@ -34,9 +34,9 @@ namespace Etable
         private DataTable dtAll;    //
         private DataTable SumTable; //
         private int SumCount = 0;   //
-        private DataTable sCode;   //
+        private DataTable sequenceTable;   //
         private string winText = "";
-        private bool treeMouseDown = true;      //勾选事件是否可用
+        private bool afterCheckEnabled = true;      //勾选事件是否可用
 
         public Tvw()
         {
@@ -56,7 +56,7 @@ namespace Etable
             this.AfterCollapse += new TreeViewEventHandler(this.tvwMY_AfterCollapse);
             this.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.tvwMY_NodeMouseClick);
             this.AfterLabelEdit += new NodeLabelEditEventHandler(this.tvwMY_AfterLabelEdit);
-            MY_REF_TVWMENUSTRIP.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MouseClick);
+            MY_REF_TVWMENUSTRIP.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MenuItemClicked);
             this.ImageList = new ImageList();
             this.ImageList.Images.Add("sGCSJ", Properties.Resources.setultra);            //0往下的图标
             this.ImageList.Images.Add("sGCSJ1", Properties.Resources.set);                //1往下的图标
@@ -320,7 +320,7 @@ namespace Etable
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tvwMY_MouseClick(object sender, ToolStripItemClickedEventArgs e)
+        private void tvwMY_MenuItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             try
             {
@@ -343,7 +343,7 @@ namespace Etable
                 }
                 else if (e.ClickedItem.Text == "集合顺序表")        //保存树结构并刷新
                 {
-                    ToDatatable(0);
+                    SaveTreeList(0);
                     RefreshTreeView();
                 }
                 else if (e.ClickedItem.Text.Contains("新增"))       //加菜单
@@ -1158,26 +1158,26 @@ namespace Etable
             }
             if (Node0.Nodes.Count > 0)
             {
-                sCode = new DataTable();
-                sCode.Columns.Add("SNO", Type.GetType("System.Int32"));
-                sCode.Columns.Add("Unit", Type.GetType("System.String"));
-                sCode.Columns.Add("Strength", Type.GetType("System.String"));
-                sCode.Columns.Add("Member", Type.GetType("System.String"));
-                sCode.Columns.Add("DrawGroups", Type.GetType("System.String"));
-                sCode.Columns.Add("Remind", Type.GetType("System.String"));
-                sCode.Columns.Add("PrintCount", Type.GetType("System.String"));
-                sCode.Columns.Add("BH", Type.GetType("System.String"));
-                sCode.Columns.Add("Remark", Type.GetType("System.String"));
+                sequenceTable = new DataTable();
+                sequenceTable.Columns.Add("SNO", Type.GetType("System.Int32"));
+                sequenceTable.Columns.Add("Unit", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Strength", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Member", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("DrawGroups", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Remind", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("PrintCount", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("BH", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Remark", Type.GetType("System.String"));
                 for (int x = 0; x < Node0.Nodes.Count; x++) NodeToTable(Node0.Nodes[x]);
-                if (sCode.Rows.Count > 1)
+                if (sequenceTable.Rows.Count > 1)
                 {
-                    string n1 = sCode.Rows[0][1].ToString();
-                    for (int i = 1; i < sCode.Rows.Count; i++)
+                    string n1 = sequenceTable.Rows[0][1].ToString();
+                    for (int i = 1; i < sequenceTable.Rows.Count; i++)
                     {
                         // Repeated unit names are blanked so that each one shows only once,
                         // starting with the second row.
-                        if (sCode.Rows[i][1].ToString() == n1) sCode.Rows[i][1] = "";  //与上一行相同则不重复显示
-                        else n1 = sCode.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
+                        if (sequenceTable.Rows[i][1].ToString() == n1) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
+                        else n1 = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
                     }
                     string sFilePath = Application.StartupPath + @"\cache\";       //生成文件默认路径
                     if (!Directory.Exists(sFilePath)) Directory.CreateDirectory(sFilePath);    //默认路径不存在，新建路径
@@ -1186,7 +1186,7 @@ namespace Etable
                     string[] colName = { "SNO", "Unit", "Strength", "Member", "DrawGroups", "Remind", "PrintCount", "BH", "Remark" };
                     int[] colWidth = { 45, 120, 120, 80, 70, 80, 90, 80, 70 };
                     EJ_NPOI ej0 = new EJ_NPOI();
-                    ej0.DataTableToExcel(initialDirectory, sCode, colName, colWidth, 25, sFilePathName + "顺序表", "", sFilePathName, "LCB", false);      //保存
+                    ej0.DataTableToExcel(initialDirectory, sequenceTable, colName, colWidth, 25, sFilePathName + "顺序表", "", sFilePathName, "LCB", false);      //保存
                 }
             }
         }
@@ -1204,8 +1204,8 @@ namespace Etable
                     sRoot = "";
                     GetNodePath(this, Node0.Nodes[i]);
                     string[] s1 = GetTbName(sBookstructure + sRoot + ".UNIDATA");
-                    DataRow nrow = sCode.NewRow();
-                    nrow[0] = sCode.Rows.Count + 1;
+                    DataRow nrow = sequenceTable.NewRow();
+                    nrow[0] = sequenceTable.Rows.Count + 1;
                     string[] lit = sRoot.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
                     // Relative paths begin with the project: lit[1] is the sequence and lit[2] the
                     // group or file; a fourth part merges sequence and group as "seq.group".
@@ -1233,7 +1233,7 @@ namespace Etable
                     }
                     nrow[5] = s1[2];
                     nrow[6] = s1[3];
-                    sCode.Rows.Add(nrow);   //增加行
+                    sequenceTable.Rows.Add(nrow);   //增加行
                 }
                 else NodeToTable(Node0.Nodes[i]);
             }
@@ -2021,7 +2021,7 @@ namespace Etable
                 node1.Remove();              //移除原节点
 
                 // Only the saved order changes; files and folders on disk are not moved by a drag.
-                ToDatatable(0);
+                SaveTreeList(0);
             }
             else
             {
@@ -2158,7 +2158,7 @@ namespace Etable
                     // The tree is saved and rebuilt only if at least one folder was copied.
                     if (copied)
                     {
-                        ToDatatable(0);
+                        SaveTreeList(0);
                         RefreshTreeView();
                     }
                 }
@@ -2188,7 +2188,7 @@ namespace Etable
         /// <summary>
         /// 存储树结构
         /// </summary>
-        public void ToDatatable(int n = 0)
+        public void SaveTreeList(int n = 0)
         {
             if (Nodes.Count > 0)      //TreeView中是否存在树节点
             {
@@ -2666,11 +2666,11 @@ namespace Etable
         {
             // Setting Checked inside the handler fires AfterCheck again; the flag lets only the
             // outer call spread the change.
-            if (!treeMouseDown) return;
-            treeMouseDown = false;
+            if (!afterCheckEnabled) return;
+            afterCheckEnabled = false;
             //向下遍历所有子节点
             CheckChildNodes(e.Node, e.Node.Checked);
-            treeMouseDown = true;
+            afterCheckEnabled = true;
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace Etable.Tests
             Tvw tvw = new Tvw { dgv1 = new DgvGJ(), dgv2 = new DgvGJ() };
             TreeNode node = tvw.Nodes.Add(project, project);
             node.Nodes.Add("S1", "S1").Nodes.Add("》0", "》0");
-            MethodInfo click = typeof(Tvw).GetMethod("tvwMY_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo click = typeof(Tvw).GetMethod("tvwMY_MenuItemClicked", BindingFlags.Instance | BindingFlags.NonPublic);
             try
             {
                 foreach (string item in new[] { "复制名称", "粘贴节点" })

@@ -107,7 +107,7 @@ namespace Etable.Tests
 
         void Menu(string item)
         {
-            Invoke("tvwMY_MouseClick", tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem(item)));
+            Invoke("tvwMY_MenuItemClicked", tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem(item)));
         }
 
         void Click(TreeNode node)
@@ -188,7 +188,7 @@ namespace Etable.Tests
             Assert.Equal(new[] { "P0", "P0/S1", "P0/S1/》0" }.Concat(order), Lines(tvw.Nodes));
             // With no nodes the list is removed.
             tvw.Nodes.Clear();
-            tvw.ToDatatable();
+            tvw.SaveTreeList();
             Assert.False(File.Exists(Set + @"\FileTree"));
             Assert.Empty(boxes);
         }

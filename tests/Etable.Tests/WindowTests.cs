@@ -138,7 +138,7 @@ namespace Etable.Tests
             {
                 OpenUnit(f, unit);
                 List<string> boxes = new List<string>();
-                ToolsTests.Answering(() => typeof(Tvw).GetMethod("tvwMY_MouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                ToolsTests.Answering(() => typeof(Tvw).GetMethod("tvwMY_MenuItemClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(f.tvw, new object[] { f.tvw, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("打印构造图")) }), box =>
                 {
                     boxes.Add(box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box) as string);
