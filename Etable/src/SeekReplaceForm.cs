@@ -39,7 +39,7 @@ namespace Etable
             dataGridView = dgv;
         }
 
-        private void SeekReplaceForm_Load(object a, EventArgs b)
+        private void SeekReplaceForm_Load(object sender, EventArgs e)
         {
             this.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"\Data\window.ico");  //圖示設定
 
@@ -63,9 +63,9 @@ namespace Etable
             if (Table.setup.Replace.Length > 0)
             {
                 string[] replaces = Table.setup.Replace.Split(';');
-                for (int e = 0; e < replaces.Length; e++)
+                for (int x = 0; x < replaces.Length; x++)
                 {
-                    if (replaces[e].Length > 0) cboReplace.Items.Add(replaces[e]);
+                    if (replaces[x].Length > 0) cboReplace.Items.Add(replaces[x]);
                 }
             }
 
@@ -89,7 +89,7 @@ namespace Etable
         }
 
         // 開始找
-        private void btnSeek_Click(object a, EventArgs b)
+        private void btnSeek_Click(object sender, EventArgs e)
         {
             cboSeek.Text = cboSeek.Text.Trim();
             if (cboSeek.Text.Length == 0) MessageBox.Show("搜尋字串不可空白", "搜尋", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -150,43 +150,43 @@ namespace Etable
         }
 
         // 拆字法
-        private bool IsFound(int a, int b, string e)
+        private bool IsFound(int column, int row, string text)
         {
             // Shape cells hold serialized drawings, not text, so matching goes by label or
             // dimension inside the drawing; a Shape cell whose value is not a byte array never
             // matches.
-            if (dataGridView.Columns[a].Name == Form_zh.zh["字段2"])
+            if (dataGridView.Columns[column].Name == Form_zh.zh["字段2"])
             {
-                if (dataGridView[a, b].Value is byte[])
+                if (dataGridView[column, row].Value is byte[])
                 {
-                    JTU shape = JTU.ReadData(dataGridView[a, b].Value, 0, 0, 190, 45, 1f);
+                    JTU shape = JTU.ReadData(dataGridView[column, row].Value, 0, 0, 190, 45, 1f);
                     // This is a substring test on the letter list, so any contiguous run such as
                     // "abc" or "GFE" also passes, and each label is then compared whole.
-                    if ("GFEDCBAabchelmsruvx".Contains(e))   // 中文
+                    if ("GFEDCBAabchelmsruvx".Contains(text))   // 中文
                     {
                         string[] labels = shape.GetJT();
                         for (int n = 0; n < labels.Length; n++)
                         {
-                            if (labels[n] == e) return true;
+                            if (labels[n] == text) return true;
                         }
                     }
-                    else if (Regex.IsMatch(e, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
+                    else if (Regex.IsMatch(text, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
                     {
                         string[] lengths = shape.GetCD();
                         for (int n = 0; n < lengths.Length; n++)
                         {
-                            if (lengths[n] == e + lengthMark) return true;
+                            if (lengths[n] == text + lengthMark) return true;
                         }
                     }
                 }
             }
-            else if (dataGridView[a, b].Value != null && dataGridView[a, b].Value.ToString().Contains(e)) return true;
+            else if (dataGridView[column, row].Value != null && dataGridView[column, row].Value.ToString().Contains(text)) return true;
 
             return false;
         }
 
         // 取代
-        private void btnReplace_Click(object a, EventArgs b)
+        private void btnReplace_Click(object sender, EventArgs e)
         {
             if (CheckInput() == false) return;
             // Both replace actions stop silently when the current cell is hidden.
@@ -197,7 +197,7 @@ namespace Etable
         }
 
         // 全部取代
-        private void btnReplaceAll_Click(object a, EventArgs b)
+        private void btnReplaceAll_Click(object sender, EventArgs e)
         {
             if (CheckInput() == false) return;
             if (dataGridView.CurrentCell.Visible == false) return;
@@ -225,63 +225,63 @@ namespace Etable
         }
 
         // 執行取代
-        private bool DoReplace(int a, int b, string e, string f)
+        private bool DoReplace(int column, int row, string seek, string replacement)
         {
             bool replaced = false;
-            if (dataGridView.Columns[a].Name == Form_zh.zh["字段2"])
+            if (dataGridView.Columns[column].Name == Form_zh.zh["字段2"])
             {
-                if (dataGridView[a, b].Value is byte[])
+                if (dataGridView[column, row].Value is byte[])
                 {
-                    JTU shape = JTU.ReadData(dataGridView[a, b].Value, 0, 0, 190, 45, 1f);
+                    JTU shape = JTU.ReadData(dataGridView[column, row].Value, 0, 0, 190, 45, 1f);
                     // Both strings must be in this list before labels are swapped. It differs from
                     // the search list: it has "m" but not "b".
                     string shapeLetters = "ABCDEFGmaelchsruvx";  //因為會換字卡積,所以有換字才取代
-                    if (shapeLetters.Contains(f) && shapeLetters.Contains(e))   // 中文
+                    if (shapeLetters.Contains(replacement) && shapeLetters.Contains(seek))   // 中文
                     {
                         string[] labels = shape.GetJT();
                         for (int n = 0; n < labels.Length; n++)
                         {
-                            if (labels[n] == e)
+                            if (labels[n] == seek)
                             {
-                                labels[n] = f;
+                                labels[n] = replacement;
                                 replaced = true;
                             }
                         }
                         if (replaced)
                         {
                             shape.SetJT(labels);
-                            dataGridView[a, b].Value = JTU.WriteData(shape);
+                            dataGridView[column, row].Value = JTU.WriteData(shape);
                         }
                     }
-                    else if (Regex.IsMatch(e, @"^[1-9]\d*\D*$") && Regex.IsMatch(f, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
+                    else if (Regex.IsMatch(seek, @"^[1-9]\d*\D*$") && Regex.IsMatch(replacement, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
                     {
                         string[] lengths = shape.GetCD();
                         for (int n = 0; n < lengths.Length; n++)
                         {
-                            if (lengths[n] == e + lengthMark)
+                            if (lengths[n] == seek + lengthMark)
                             {
-                                lengths[n] = f + lengthMark;
+                                lengths[n] = replacement + lengthMark;
                                 replaced = true;
                             }
                         }
                         if (replaced)
                         {
                             shape.SetCD(lengths);
-                            dataGridView[a, b].Value = JTU.WriteData(shape);
+                            dataGridView[column, row].Value = JTU.WriteData(shape);
                         }
                     }
 
                     // Recompute length and weight only after the shape was rewritten. dgvGJ is set
                     // only when the grid name contains "dgvGJ", so a Shape column in any other
                     // grid reaches this call with it null.
-                    if (replaced) dgvGJ.Length_WeightCompute(b, 0, true);
+                    if (replaced) dgvGJ.Length_WeightCompute(row, 0, true);
                 }
             }
-            else if (dataGridView[a, b].Value != null && dataGridView[a, b].Value.ToString().Contains(e))
+            else if (dataGridView[column, row].Value != null && dataGridView[column, row].Value.ToString().Contains(seek))
             {
                 // String.Replace changes every occurrence in the cell. The cell value ends up a
                 // string even if it held another type.
-                dataGridView[a, b].Value = dataGridView[a, b].Value.ToString().Replace(e, f);
+                dataGridView[column, row].Value = dataGridView[column, row].Value.ToString().Replace(seek, replacement);
                 replaced = true;
             }
             return replaced;
@@ -305,7 +305,7 @@ namespace Etable
         }
 
         // 存入歷史
-        private void cboSeek_Validating(object Q, System.ComponentModel.CancelEventArgs i)
+        private void cboSeek_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (cboSeek.Text.Length > 0)
             {
@@ -317,7 +317,7 @@ namespace Etable
             }
         }
 
-        private void cboReplace_Validating(object Q, System.ComponentModel.CancelEventArgs i)
+        private void cboReplace_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (cboReplace.Text.Length > 0)
             {
