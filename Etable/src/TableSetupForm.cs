@@ -45,18 +45,18 @@ namespace Etable
 			dgvWeight.MouseUp +=new MouseEventHandler(dgvWeight_MouseUp);
 		}
 
-		private void dgvWeight_MouseMove( object a, MouseEventArgs b )
+		private void dgvWeight_MouseMove( object sender, MouseEventArgs e )
 		{
 			if ( dgvWeight.SelectedCells.Count == 1 )
 			{
 				int r = dgvWeight.SelectedCells[ 0 ].RowIndex;
 				int c = dgvWeight.SelectedCells[ 0 ].ColumnIndex;
-				Rectangle ff = this.dgvWeight.GetCellDisplayRectangle( c, r, false );
-				int x = ff.X + ff.Width;
-				int y = ff.Y + ff.Height;
+				Rectangle cellRect = this.dgvWeight.GetCellDisplayRectangle( c, r, false );
+				int x = cellRect.X + cellRect.Width;
+				int y = cellRect.Y + cellRect.Height;
 				// The drag-fill hot zone is within 10 px horizontally and 7 px vertically of the
 				// bottom-right corner of the single selected cell.
-				if ( Math.Abs( b.X - x ) < 10 && Math.Abs( b.Y - y ) < 7 )
+				if ( Math.Abs( e.X - x ) < 10 && Math.Abs( e.Y - y ) < 7 )
 				{
 					dgvWeight.Cursor = Cursors.Cross;
 					isDragFill = true;
@@ -70,7 +70,7 @@ namespace Etable
 		}
 
 		/// <summary> 拖拽填充：把最后选中单元格的值复制到其余选中单元格 </summary>
-		void dgvWeight_MouseUp( object a, MouseEventArgs b )
+		void dgvWeight_MouseUp( object sender, MouseEventArgs e )
 		{
 			if ( isDragFill )
 			{
@@ -108,21 +108,21 @@ namespace Etable
 		{
 			originalSetup = Table.setup;
 			Display();
-			ToolTip ebdigTp = new ToolTip();
-			ebdigTp.SetToolTip( txtElongationGroups, "共6组参数：适用直径\n8~12、14~16、18~20、22~25、28~32、34~40，间距用空格分隔" );
-			ebdigTp.SetToolTip( txtGJFH, "若直径数小于5则标记失效，要求英文字母开头连续的字符都是钢筋直径数字（含小数），直径数≥5字母前缀如 T225 方可认定高强度钢筋\n因尚未实现两根钢筋共用吊索的设计，故暂把这种情况视为失效" );
-			ebdigTp.SetToolTip( label3, "务必使用半角分号,凡小数位超设定要求部分舍弃,若只有分号则表示文本框清空,而 XLS 文件名用于指定历史合并单元格起始行，需与原子表同名" );
-			ebdigTp.SetToolTip( txtTensileParam, "区间：10 ~ 28 \n 主要作高强度钢筋拉伸计算中验算伸长率时可以调控的参数，重量计算不用它\n 钢筋直径 D ≥ 18mm 时，依据需要可调为 16mm 以下，\n 钢筋直径 D ＜ 18mm 时，依据需要可调为 20mm 以上" );
-			ebdigTp.SetToolTip( txtYStep, "区间：8 ～ 18 \n 在吨势图中作为纵轴最大值（去千为单位，去取舍方法：遇零舍弃、逢非零进1）" );
-			ebdigTp.SetToolTip( checkBox16, "\n 当整盘钢筋长度远小于闲散钢筋长度时可以剔除其伸长影响，否则会使伸长变大 2 ～ 3% 成为不合格钢筋特征" );
-			ebdigTp.SetToolTip( checkBox17, "\n 对示例钢筋厂钢筋存在 24mm 和 30mm 处系统性误差特征说明\n 龙门锯锯口本身翘曲使锯口直线难以在多次旋转后复原" );
-			ebdigTp.SetToolTip( checkBox3, "吨势图上把最低吨数以下数据不统计，使不够一吨的部分作零计入并忽略。\n 这项设置用于排除大多数小于一吨的零星捆把记录，保证钢筋进场吨数对吨" );
-			ebdigTp.SetToolTip( checkBox1, "只对计算用钢筋吨数生效，对传送到数据中的吨数无效\n减轻库存账目与入厂、入库钢筋来源去向管理的数字规划压力" );
-			ebdigTp.SetToolTip( btnRecalcAll, "简约钢筋室洗牌 并对所有 XLS 文件直方图和钢筋重量表进行重新计算" );
-			ebdigTp.SetToolTip( cmbXLCD_Round1, "保留长度标注位数，数字越小、长度标注越粗糙；\n143 的四舍五入" );
-			ebdigTp.SetToolTip( cmbXLCD_Round2, "四舍五入" );
-			ebdigTp.SetToolTip( txtLengthLimit, "重计算影响长度间隔统计、重量表和标记" );
-			ebdigTp.SetToolTip( checkBox10, "并非计算数据中指向情怀之志，E设定没有被那么深入认知，E列用 E.xls 作文件名" );
+			ToolTip toolTip = new ToolTip();
+			toolTip.SetToolTip( txtElongationGroups, "共6组参数：适用直径\n8~12、14~16、18~20、22~25、28~32、34~40，间距用空格分隔" );
+			toolTip.SetToolTip( txtGJFH, "若直径数小于5则标记失效，要求英文字母开头连续的字符都是钢筋直径数字（含小数），直径数≥5字母前缀如 T225 方可认定高强度钢筋\n因尚未实现两根钢筋共用吊索的设计，故暂把这种情况视为失效" );
+			toolTip.SetToolTip( label3, "务必使用半角分号,凡小数位超设定要求部分舍弃,若只有分号则表示文本框清空,而 XLS 文件名用于指定历史合并单元格起始行，需与原子表同名" );
+			toolTip.SetToolTip( txtTensileParam, "区间：10 ~ 28 \n 主要作高强度钢筋拉伸计算中验算伸长率时可以调控的参数，重量计算不用它\n 钢筋直径 D ≥ 18mm 时，依据需要可调为 16mm 以下，\n 钢筋直径 D ＜ 18mm 时，依据需要可调为 20mm 以上" );
+			toolTip.SetToolTip( txtYStep, "区间：8 ～ 18 \n 在吨势图中作为纵轴最大值（去千为单位，去取舍方法：遇零舍弃、逢非零进1）" );
+			toolTip.SetToolTip( checkBox16, "\n 当整盘钢筋长度远小于闲散钢筋长度时可以剔除其伸长影响，否则会使伸长变大 2 ～ 3% 成为不合格钢筋特征" );
+			toolTip.SetToolTip( checkBox17, "\n 对示例钢筋厂钢筋存在 24mm 和 30mm 处系统性误差特征说明\n 龙门锯锯口本身翘曲使锯口直线难以在多次旋转后复原" );
+			toolTip.SetToolTip( checkBox3, "吨势图上把最低吨数以下数据不统计，使不够一吨的部分作零计入并忽略。\n 这项设置用于排除大多数小于一吨的零星捆把记录，保证钢筋进场吨数对吨" );
+			toolTip.SetToolTip( checkBox1, "只对计算用钢筋吨数生效，对传送到数据中的吨数无效\n减轻库存账目与入厂、入库钢筋来源去向管理的数字规划压力" );
+			toolTip.SetToolTip( btnRecalcAll, "简约钢筋室洗牌 并对所有 XLS 文件直方图和钢筋重量表进行重新计算" );
+			toolTip.SetToolTip( cmbXLCD_Round1, "保留长度标注位数，数字越小、长度标注越粗糙；\n143 的四舍五入" );
+			toolTip.SetToolTip( cmbXLCD_Round2, "四舍五入" );
+			toolTip.SetToolTip( txtLengthLimit, "重计算影响长度间隔统计、重量表和标记" );
+			toolTip.SetToolTip( checkBox10, "并非计算数据中指向情怀之志，E设定没有被那么深入认知，E列用 E.xls 作文件名" );
 			if ( Table.setup.FanTi )
 			{
 				this.Text = Strings.StrConv( this.Text, VbStrConv.TraditionalChinese, 0 );
@@ -145,7 +145,7 @@ namespace Etable
 		void SaveSettings()
 		{
 			#region 需要改变的设置
-			bool baer22 = false;
+			bool needsRecalc = false;
 			// This flag must be computed before the reflection loop below overwrites Table.setup
 			// with the form values. Comparisons are done as strings, so "2" against "2.0" counts
 			// as a change and triggers a recalculation.
@@ -160,7 +160,7 @@ namespace Etable
 			}
 			else
 			{
-				baer22 = true;
+				needsRecalc = true;
 			}
 			#endregion
 			controlValues = new Hashtable(); // 收集表单数据存入哈希表
@@ -207,7 +207,7 @@ namespace Etable
 				}
 			}
 			//  系数或单位改变才重算
-			if ( baer22 )Recalculate();
+			if ( needsRecalc )Recalculate();
 			// Saving comes after Recalculate so that a JTCD_Round clamped there is the value
 			// persisted.
 			Table.SaveSetup();
@@ -270,15 +270,15 @@ namespace Etable
 		/// <summary> 刷新计算钢筋重量 </summary>
 		void btnRecalcAll_Click( object sender, EventArgs e )
 		{
-			DialogResult eFsSwreRrD3 = MessageBox.Show( "因某些重新计算（已知有异径钢筋信息而影响，见示例参考）与历史记录出入较大，很影响钢筋来源与去向账目管理\n\n 确认重新计算所有 XLS 历史文件吗？\n参考图样：qrcode.da*", "说明", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk );
-			if ( eFsSwreRrD3 == DialogResult.Yes )
+			DialogResult answer = MessageBox.Show( "因某些重新计算（已知有异径钢筋信息而影响，见示例参考）与历史记录出入较大，很影响钢筋来源与去向账目管理\n\n 确认重新计算所有 XLS 历史文件吗？\n参考图样：qrcode.da*", "说明", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk );
+			if ( answer == DialogResult.Yes )
 			{
 				// Settings are saved first so that the recomputed files use the new values. Only
 				// the FileTree segment before '》' is used as the folder under "day".
 				SaveSettings(); // 先保存
 				List< string > FileNames=new List< string >();
 				Dgv.FindFiles( Application.StartupPath + "\\day\\" + dgvGJ1.e_Table.FileTree.Split( '》' )[ 0 ], "*.xls", FileNames ); // 取文件列表
-				for ( int ydb = 0; ydb < FileNames.Count; ydb ++ )DgvGJ.Length_WeightCompute( FileNames[ ydb ] );
+				for ( int i = 0; i < FileNames.Count; i ++ )DgvGJ.Length_WeightCompute( FileNames[ i ] );
 				this.Close();
 			}
 		}
@@ -286,15 +286,15 @@ namespace Etable
 		/// <summary> 直径序列检查 </summary>
 		void txtDiameters_Validating( object sender, CancelEventArgs e )
 		{
-			List< string > rrUnsDWGg=new List< string >();
+			List< string > diameters=new List< string >();
 			// Runs of digits and dots are kept and any other separator is dropped. For example,
 			// "10，12;14" becomes "10 12 14".
 			Regex rr = new Regex( @"[\d\.]+", RegexOptions.Singleline );
 			for ( Match mm = rr.Match( txtDiameters.Text ); mm.Success; mm = mm.NextMatch() )
 			{
-				rrUnsDWGg.Add( mm.Value );
+				diameters.Add( mm.Value );
 			}
-			if ( rrUnsDWGg.Count > 0 )txtDiameters.Text = string.Join( " ", rrUnsDWGg );
+			if ( diameters.Count > 0 )txtDiameters.Text = string.Join( " ", diameters );
 			else
 			{
 				MessageBox.Show( "必须输入至少1个数字，\n 以空格分隔，可用任何字符如，和、、顿、逗号、空格等连接、\n分隔的格式必须是：10 12， 14 16 18 ， 20 22 25 显示为：\n10 12 14 16 18 20 22 25", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
@@ -318,53 +318,53 @@ namespace Etable
 		/// <summary> 范围约束设置检查 </summary>
 		void txtTensileParam_Validating( object sender, CancelEventArgs e )
 		{
-			TextBox a = ( TextBox )sender;
+			TextBox box = ( TextBox )sender;
 			// Text that is out of range is replaced with the default shown below. Each of the
 			// range checks that follow works the same way with its own bounds.
-			if ( Dgv.TextToInt( a.Text ) < 10 || Dgv.TextToInt( a.Text ) > 28 )
+			if ( Dgv.TextToInt( box.Text ) < 10 || Dgv.TextToInt( box.Text ) > 28 )
 			{
 				MessageBox.Show( "取值区间：10 ～ 28，\n 主要作 HRB335 级钢筋拉伸计算中验算伸长率时可以调控的参数，其他计算不用它，\n 公称直径 D ≥ 18mm 时，如你需要可调为 16mm 以上低强度钢筋的效果，可选范围是 15 ～ 18\n 主要用于评估修订雷钢表的准确性", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
-				a.Text = "25";
+				box.Text = "25";
 			}
 		}
 		/// <summary> 范围约束设置检查 横坐标 </summary>
 		void txtChartMaxX_Validating( object sender, CancelEventArgs e )
 		{
-			TextBox a = ( TextBox )sender;
-			if ( Dgv.TextToInt( a.Text ) < 500 || Dgv.TextToInt( a.Text ) > 1999 )
+			TextBox box = ( TextBox )sender;
+			if ( Dgv.TextToInt( box.Text ) < 500 || Dgv.TextToInt( box.Text ) > 1999 )
 			{
 				MessageBox.Show( "取值区间：500 ～ 1999，\n在吨势图中作为横轴最大值使用，\n只有一位数时，显示时以千为单位", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
-				a.Text = "1500";
+				box.Text = "1500";
 			}
 		}
 		/// <summary> 范围约束设置检查 纵坐标 </summary>
 		void txtChartMaxY_Validating( object sender, CancelEventArgs e )
 		{
-			TextBox a = ( TextBox )sender;
-			if ( Dgv.TextToInt( a.Text ) < 50 || Dgv.TextToInt( a.Text ) > 999 )
+			TextBox box = ( TextBox )sender;
+			if ( Dgv.TextToInt( box.Text ) < 50 || Dgv.TextToInt( box.Text ) > 999 )
 			{
 				MessageBox.Show( "取值区间：50 ～ 999（单位 米）\n在吨势图中作为纵轴最大值（去千为单位，去取舍方法：遇零舍弃、逢非零进1）", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
-				a.Text = "60";
+				box.Text = "60";
 			}
 		}
 		/// <summary> 范围约束设置检查 </summary>
 		void txtLengthLimit_Validating( object sender, CancelEventArgs e )
 		{
-			TextBox a = ( TextBox )sender;
-			if ( Dgv.TextToInt( a.Text ) < 100 || Dgv.TextToInt( a.Text ) > 4999 )
+			TextBox box = ( TextBox )sender;
+			if ( Dgv.TextToInt( box.Text ) < 100 || Dgv.TextToInt( box.Text ) > 4999 )
 			{
 				MessageBox.Show( "取值区间：100 ～ 4999，\n重计算影响长度间隔统计、重量表和标记", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
-				a.Text = "2999";
+				box.Text = "2999";
 			}
 		}
 		/// <summary> 范围约束设置检查 </summary>
 		void txtYStep_Validating( object sender, CancelEventArgs e )
 		{
-			TextBox a = ( TextBox )sender;
-			if ( Dgv.TextToInt( a.Text ) < 8 || Dgv.TextToInt( a.Text ) > 18 )
+			TextBox box = ( TextBox )sender;
+			if ( Dgv.TextToInt( box.Text ) < 8 || Dgv.TextToInt( box.Text ) > 18 )
 			{
 				MessageBox.Show( "取值区间：8 ～ 18\n 在吨势图中作为横轴最大值使用", "警告", MessageBoxButtons.OK, MessageBoxIcon.Hand );
-				a.Text = "13";
+				box.Text = "13";
 			}
 		}
 		/// <summary> 段落数字组设置检查 </summary>
@@ -374,19 +374,19 @@ namespace Etable
 			// number, such as "1.2.3" or a lone ".", is not counted.
 			if ( txtElongationGroups.TextLength > 10 )
 			{
-				List< float > fDeRcprde=new List< float >();
+				List< float > values=new List< float >();
 				Regex rr = new Regex( @"[\d\.]+", RegexOptions.Singleline );
 				for ( Match mm = rr.Match( txtElongationGroups.Text ); mm.Success; mm = mm.NextMatch() )
 				{
 					float f;
-					if ( float.TryParse( mm.Value, out f ) )fDeRcprde.Add( f );
+					if ( float.TryParse( mm.Value, out f ) )values.Add( f );
 				}
 				// Exactly six numbers are required. Example: "8,9.5、11 13.7 15.5 18" is normalised
 				// to "8 9.5 11 13.7 15.5 18" and copied into Yslxs.
-				if ( fDeRcprde.Count == 6 )
+				if ( values.Count == 6 )
 				{
-					for ( int ydb = 0; ydb < fDeRcprde.Count; ydb++ )Table.setup.Yslxs[ ydb ] = fDeRcprde[ ydb ];
-					txtElongationGroups.Text = string.Join( " ", fDeRcprde );
+					for ( int i = 0; i < values.Count; i++ )Table.setup.Yslxs[ i ] = values[ i ];
+					txtElongationGroups.Text = string.Join( " ", values );
 				}
 				else
 				{
@@ -530,10 +530,10 @@ namespace Etable
 			// OrderBy is stable, so duplicate order numbers keep their column position. Example:
 			// orders 5,1,1,9 in columns 0..3 are renumbered as col1 = 0, col2 = 1, col0 = 2, col3
 			// = 3. Every column always ends up with a unique 0-based order.
-			List< ColumnArray > l = listColumnArray.OrderBy( f => f.Column2 ).ToList();
+			List< ColumnArray > sorted = listColumnArray.OrderBy( f => f.Column2 ).ToList();
 			for ( int i = 0; i < columnCount; i++ )
 			{
-				dgvColumns[ l[ i ].Column1, 0].Value = i;
+				dgvColumns[ sorted[ i ].Column1, 0].Value = i;
 			}
 			// If either ordering rule fails (column 2 placed first, or column 8 placed before
 			// column 4), only a message is shown. Nothing is applied to columnProps or the main
