@@ -92,25 +92,25 @@ public class huizongForm : Form
 		{
 			Table.setup.SeparateStatistics = false;
 		}
-		string text = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19740);
-		int num = 0;
+		string label = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19740);
+		int sinceLabel = 0;
 		// Stops one short of RowCount, so the grid's last row is never read or tagged.
 		for (int i = 0; i < dgv1.RowCount - 1; i++)
 		{
 			if (Dgv.TextToInt(dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19752), i].Value) != 0 && (dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19762), i].Value?.ToString() ?? "").Length > 1)
 			{
-				if ((dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19774), i].Value?.ToString() ?? "").Length > 1 && (!(num == 1 && !dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19786), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19798)) && !dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19804), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19816))) || dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19822), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19834))))
+				if ((dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19774), i].Value?.ToString() ?? "").Length > 1 && (!(sinceLabel == 1 && !dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19786), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19798)) && !dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19804), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19816))) || dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19822), i].Value.ToString().Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19834))))
 				{
 					// Only the first line of a multi-line cell is used as the label.
-					text = dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19840), i].Value.ToString().Split('\n')[0];
-					if (!text.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19852)))
+					label = dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19840), i].Value.ToString().Split('\n')[0];
+					if (!label.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19852)))
 					{
-						text = text.Split('\n')[0];
+						label = label.Split('\n')[0];
 					}
-					num = 0;
+					sinceLabel = 0;
 				}
-				num++;
-				dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19858), i].Tag = text;
+				sinceLabel++;
+				dgv1[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19858), i].Tag = label;
 			}
 		}
 		// The list holds pairs: a label string at each even index and its DataTable at the next
@@ -131,102 +131,102 @@ public class huizongForm : Form
 			DataTable dataTable = (DataTable)gJTableArrayLiat[i + 1];
 			// Each removal loop runs backwards, so RemoveAt never shifts a row that has not been
 			// visited yet.
-			for (int num2 = dataTable.Rows.Count - 1; num2 >= 0; num2--)
+			for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 			{
-				if (dataTable.Rows[num2][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19896)].ToString().Trim().Length < 2 || string.IsNullOrEmpty(dataTable.Rows[num2][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19908)]?.ToString() ?? ""))
+				if (dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19896)].ToString().Trim().Length < 2 || string.IsNullOrEmpty(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19908)]?.ToString() ?? ""))
 				{
-					dataTable.Rows.RemoveAt(num2);
+					dataTable.Rows.RemoveAt(r);
 				}
 			}
 			// Typed text takes priority over every checkbox. The checkbox branches below run only
 			// when the box is empty after trimming.
 			if (TextBox1.Text.Trim().Length > 0)
 			{
-				string text2 = TextBox1.Text.Trim();
+				string typed = TextBox1.Text.Trim();
 				// This is written once per group with the same text, so the last write wins.
-				Table.setup.MergeMode = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19918) + text2.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19924), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19930)).Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19938), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19944)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19952);
-				bool flag = false;
-				if (Regex.IsMatch(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19962)))
+				Table.setup.MergeMode = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19918) + typed.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19924), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19930)).Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19938), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19944)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19952);
+				bool filtered = false;
+				if (Regex.IsMatch(typed, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19962)))
 				{
 					// Substring(1) drops the leading symbol before parsing. Rows at or below the
 					// number are removed, so the bound is exclusive: the number 5 keeps 6 and up.
-					int num3 = Dgv.TextToInt(text2.Substring(1));
-					for (int num4 = dataTable.Rows.Count - 1; num4 >= 0; num4--)
+					int limit = Dgv.TextToInt(typed.Substring(1));
+					for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 					{
-						if (Dgv.TextToInt(dataTable.Rows[num4][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19978)]) <= num3)
+						if (Dgv.TextToInt(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19978)]) <= limit)
 						{
-							dataTable.Rows.RemoveAt(num4);
+							dataTable.Rows.RemoveAt(r);
 						}
 					}
-					flag = true;
+					filtered = true;
 				}
-				else if (Regex.IsMatch(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19990)))
+				else if (Regex.IsMatch(typed, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19990)))
 				{
 					// Same form, the other direction: rows at or above the number are removed, so
 					// 5 keeps 4 and below.
-					int num5 = Dgv.TextToInt(text2.Substring(1));
-					for (int num6 = dataTable.Rows.Count - 1; num6 >= 0; num6--)
+					int limit = Dgv.TextToInt(typed.Substring(1));
+					for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 					{
-						if (Dgv.TextToInt(dataTable.Rows[num6][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20006)]) >= num5)
+						if (Dgv.TextToInt(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20006)]) >= limit)
 						{
-							dataTable.Rows.RemoveAt(num6);
+							dataTable.Rows.RemoveAt(r);
 						}
 					}
-					flag = true;
+					filtered = true;
 				}
-				else if (Regex.IsMatch(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20018)))
+				else if (Regex.IsMatch(typed, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20018)))
 				{
 					// The range is inclusive at both ends. "3-7" keeps rows whose value is 3
 					// through 7.
-					string[] array = text2.Split('-');
-					int num7 = Dgv.TextToInt(array[0]);
-					int num8 = Dgv.TextToInt(array[1]);
-					for (int num9 = dataTable.Rows.Count - 1; num9 >= 0; num9--)
+					string[] bounds = typed.Split('-');
+					int low = Dgv.TextToInt(bounds[0]);
+					int high = Dgv.TextToInt(bounds[1]);
+					for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 					{
-						if (Dgv.TextToInt(dataTable.Rows[num9][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20042)]) > num8 || Dgv.TextToInt(dataTable.Rows[num9][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20054)]) < num7)
+						if (Dgv.TextToInt(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20042)]) > high || Dgv.TextToInt(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20054)]) < low)
 						{
-							dataTable.Rows.RemoveAt(num9);
+							dataTable.Rows.RemoveAt(r);
 						}
 					}
-					flag = true;
+					filtered = true;
 				}
-				if (!flag)
+				if (!filtered)
 				{
 					// This chooses how list tokens are matched. In one form each cell is compared
 					// without its first character. In the other the cell is trimmed and compared
 					// whole.
-					bool num10 = Regex.IsMatch(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20066));
+					bool dropFirstChar = Regex.IsMatch(typed, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20066));
 					List<string> list = new List<string>();
-					string pattern = (num10 ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20154) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20114));
+					string pattern = (dropFirstChar ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20154) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20114));
 					Regex regex = new Regex(pattern);
-					Match match = regex.Match(text2);
+					Match match = regex.Match(typed);
 					while (match.Success)
 					{
 						list.Add(match.Value);
 						match = match.NextMatch();
 					}
-					// If no token is found, flag stays false and the warning below fires.
+					// If no token is found, filtered stays false and the warning below fires.
 					if (list.Count > 0)
 					{
-						for (int num11 = dataTable.Rows.Count - 1; num11 >= 0; num11--)
+						for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 						{
-							if (num10)
+							if (dropFirstChar)
 							{
-								if (!list.Contains(dataTable.Rows[num11][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20164)].ToString().Substring(1)))
+								if (!list.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20164)].ToString().Substring(1)))
 								{
-									dataTable.Rows.RemoveAt(num11);
+									dataTable.Rows.RemoveAt(r);
 								}
 								continue;
 							}
-							if (!list.Contains(dataTable.Rows[num11][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20176)].ToString().Trim()))
+							if (!list.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20176)].ToString().Trim()))
 							{
-								dataTable.Rows.RemoveAt(num11);
+								dataTable.Rows.RemoveAt(r);
 							}
 						}
-						flag = true;
+						filtered = true;
 					}
 				}
-				if (!flag)
+				if (!filtered)
 				{
 					MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20188), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20282), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					// break abandons the remaining groups. Groups merged in earlier passes stay in
@@ -237,23 +237,23 @@ public class huizongForm : Form
 			else if (CheckBox4.Checked)
 			{
 				Table.setup.MergeMode = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20294);
-				for (int num12 = dataTable.Rows.Count - 1; num12 >= 0; num12--)
+				for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 				{
-					if ((dataTable.Rows[num12][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20310)]?.ToString() ?? "") != "" && VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20322).Contains(dataTable.Rows[num12][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20330)]?.ToString() ?? ""))
+					if ((dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20310)]?.ToString() ?? "") != "" && VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20322).Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20330)]?.ToString() ?? ""))
 					{
-						dataTable.Rows.RemoveAt(num12);
+						dataTable.Rows.RemoveAt(r);
 					}
 				}
 			}
 			else if (!(!CheckBox2.Checked && !CheckBox3.Checked) || CheckBox8.Checked)
 			{
 				Table.setup.MergeMode = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20342) + (CheckBox2.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20348) : "") + (CheckBox3.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20356) : "") + (CheckBox8.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20364) : "") + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20374);
-				string text3 = ((CheckBox2.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20384) : "") + (CheckBox3.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20390) : "") + (CheckBox8.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20396) : ""));
-				for (int num13 = dataTable.Rows.Count - 1; num13 >= 0; num13--)
+				string allowed = ((CheckBox2.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20384) : "") + (CheckBox3.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20390) : "") + (CheckBox8.Checked ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20396) : ""));
+				for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 				{
-					if ((dataTable.Rows[num13][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20402)]?.ToString() ?? "") == "" || !text3.Contains(dataTable.Rows[num13][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20414)]?.ToString() ?? ""))
+					if ((dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20402)]?.ToString() ?? "") == "" || !allowed.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20414)]?.ToString() ?? ""))
 					{
-						dataTable.Rows.RemoveAt(num13);
+						dataTable.Rows.RemoveAt(r);
 					}
 				}
 			}
