@@ -34,7 +34,7 @@ namespace Etable
       ryt0i06Y3TW1TQ3u8q.hW01twJxGtrBVCldlY.a3ry2EJzQdbiO();
       this.templateDir = Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18350);
       this.contextMenu = new ContextMenuStrip();
-      this.components = (IContainer) null;
+      this.components = null;
       this.InitializeComponent();
       this.Icon = new Icon(Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18366));
     }
@@ -115,9 +115,9 @@ namespace Etable
       // With the box checked, the phrase is appended after the cell's current text and a
       // separator. A null cell then yields just the separator and the phrase.
       if (this.checkBox1.Checked)
-        this.dgvGJ1[columnIndex, index1].Value = (object) (this.dgvGJ1[columnIndex, index1].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18446) + str);
+        this.dgvGJ1[columnIndex, index1].Value = this.dgvGJ1[columnIndex, index1].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18446) + str;
       else
-        this.dgvGJ1[columnIndex, index1].Value = (object) str;
+        this.dgvGJ1[columnIndex, index1].Value = str;
       // Moves the caret one row down so repeated double-clicks fill a column; Math.Min keeps it on
       // the last row when already at the bottom.
       this.dgvGJ1.CurrentCell = this.dgvGJ1[columnIndex, Math.Min(index1 + 1, this.dgvGJ1.RowCount - 1)];
@@ -141,7 +141,7 @@ namespace Etable
       {
         ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
         toolStripMenuItem.Text = text;
-        this.contextMenu.Items.Add((ToolStripItem) toolStripMenuItem);
+        this.contextMenu.Items.Add(toolStripMenuItem);
       }
       this.contextMenu.Show(Control.MousePosition.X, Control.MousePosition.Y);
     }
@@ -158,7 +158,7 @@ namespace Etable
       {
         if (!File.Exists(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18522)))
           return;
-        E_Table e_Table = E_Table.Read(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18534), "", (string) null);
+        E_Table e_Table = E_Table.Read(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18534), "", null);
         if (e_Table.dt.Rows.Count <= 0 || this.dgvGJ1.CurrentRow == null)
           return;
         int index1 = this.dgvGJ1.CurrentRow.Index;
@@ -199,17 +199,17 @@ namespace Etable
         if (File.Exists(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18654)))
         {
           File.Move(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18666), this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18678));
-          E_Table e_Table = E_Table.Read(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18690), "", (string) null);
+          E_Table e_Table = E_Table.Read(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18690), "", null);
           // The template is rewritten only when the remark actually changed, which avoids a
           // needless save after a name-only rename.
           if (e_Table.Remind != strArray[1])
           {
             e_Table.Remind = strArray[1];
-            E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18702), e_Table, (string) null, "");
+            E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18702), e_Table, null, "");
           }
         }
-        this.dataGridView1[0, this.clickedRow].Value = (object) strArray[0];
-        this.dataGridView1[1, this.clickedRow].Value = (object) strArray[1];
+        this.dataGridView1[0, this.clickedRow].Value = strArray[0];
+        this.dataGridView1[1, this.clickedRow].Value = strArray[1];
       }
       else
       {
@@ -264,12 +264,12 @@ namespace Etable
         {
           if (file.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18888)))
           {
-            E_Table e_Table = E_Table.Read(file, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18900), (string) null);
+            E_Table e_Table = E_Table.Read(file, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18900), null);
             this.dataGridView1.Rows.Add();
             // RowCount - 2 addresses the row just added, because the grid keeps its empty new-row
             // placeholder last.
-            this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = (object) Path.GetFileNameWithoutExtension(file);
-            this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = (object) e_Table.Remind;
+            this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = Path.GetFileNameWithoutExtension(file);
+            this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = e_Table.Remind;
           }
         }
         // Once the list is filled, renaming goes only through the context menu, which keeps grid
@@ -340,10 +340,10 @@ namespace Etable
             row[columnIndex] = this.dgvGJ1[columnIndex, fromDgvRow].Value;
           e_Table.dt.Rows.Add(row);
         }
-        E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19016), e_Table, (string) null, "");
+        E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19016), e_Table, null, "");
         this.dataGridView1.Rows.Add();
-        this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = (object) strArray[0];
-        this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = (object) strArray[1];
+        this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = strArray[0];
+        this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = strArray[1];
       }
     }
 
@@ -386,16 +386,16 @@ namespace Etable
       this.checkBox1.TabIndex = 11;
       this.checkBox1.Text = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19090);
       this.checkBox1.UseVisualStyleBackColor = true;
-      this.tabControl1.Controls.Add((Control) this.tabPage1);
-      this.tabControl1.Controls.Add((Control) this.tabPage2);
+      this.tabControl1.Controls.Add(this.tabPage1);
+      this.tabControl1.Controls.Add(this.tabPage2);
       this.tabControl1.Dock = DockStyle.Fill;
       this.tabControl1.Location = new Point(0, 0);
       this.tabControl1.Name = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19104);
       this.tabControl1.SelectedIndex = 0;
       this.tabControl1.Size = new Size(298, 511);
       this.tabControl1.TabIndex = 15;
-      this.tabPage1.Controls.Add((Control) this.dgvTY1);
-      this.tabPage1.Controls.Add((Control) this.checkBox1);
+      this.tabPage1.Controls.Add(this.dgvTY1);
+      this.tabPage1.Controls.Add(this.checkBox1);
       this.tabPage1.Location = new Point(4, 22);
       this.tabPage1.Name = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19130);
       this.tabPage1.Padding = new Padding(3);
@@ -403,8 +403,8 @@ namespace Etable
       this.tabPage1.TabIndex = 0;
       this.tabPage1.Text = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19142);
       this.tabPage1.UseVisualStyleBackColor = true;
-      this.tabPage2.Controls.Add((Control) this.dataGridView1);
-      this.tabPage2.Controls.Add((Control) this.button1);
+      this.tabPage2.Controls.Add(this.dataGridView1);
+      this.tabPage2.Controls.Add(this.button1);
       this.tabPage2.Location = new Point(4, 22);
       this.tabPage2.Name = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19154);
       this.tabPage2.Padding = new Padding(3);
@@ -432,7 +432,7 @@ namespace Etable
       dataGridViewCellStyle1.WrapMode = DataGridViewTriState.True;
       this.dataGridView1.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
       this.dataGridView1.ColumnHeadersHeight = 25;
-      this.dataGridView1.Columns.AddRange((DataGridViewColumn) this.Column1, (DataGridViewColumn) this.Column2);
+      this.dataGridView1.Columns.AddRange(this.Column1, this.Column2);
       this.dataGridView1.Location = new Point(6, 35);
       this.dataGridView1.Name = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19210);
       this.dataGridView1.RowHeadersWidth = 30;
@@ -487,7 +487,7 @@ namespace Etable
       this.AutoScaleDimensions = new SizeF(6f, 12f);
       this.AutoScaleMode = AutoScaleMode.Font;
       this.ClientSize = new Size(298, 511);
-      this.Controls.Add((Control) this.tabControl1);
+      this.Controls.Add(this.tabControl1);
       this.Icon = (Icon) componentResourceManager.GetObject(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19322));
       this.MaximizeBox = false;
       this.MinimizeBox = false;
