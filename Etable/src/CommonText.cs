@@ -104,23 +104,23 @@ namespace Etable
       // A double-click on a header gives a negative row or column and no phrase.
       if (e.RowIndex < 0 || e.ColumnIndex < 0)
         return;
-      string str = this.dgvTY1[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? "";
-      if (str.Length == 0)
+      string phrase = this.dgvTY1[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? "";
+      if (phrase.Length == 0)
         return;
       // With no current cell in the editor both indexes are -1 and the check below returns.
-      int index1 = this.dgvGJ1.CurrentRow?.Index ?? -1;
+      int rowIndex = this.dgvGJ1.CurrentRow?.Index ?? -1;
       int columnIndex = this.dgvGJ1.CurrentCell?.ColumnIndex ?? -1;
-      if (index1 <= -1 || columnIndex <= -1)
+      if (rowIndex <= -1 || columnIndex <= -1)
         return;
       // With the box checked, the phrase is appended after the cell's current text and a
       // separator. A null cell then yields just the separator and the phrase.
       if (this.checkBox1.Checked)
-        this.dgvGJ1[columnIndex, index1].Value = this.dgvGJ1[columnIndex, index1].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18446) + str;
+        this.dgvGJ1[columnIndex, rowIndex].Value = this.dgvGJ1[columnIndex, rowIndex].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18446) + phrase;
       else
-        this.dgvGJ1[columnIndex, index1].Value = str;
+        this.dgvGJ1[columnIndex, rowIndex].Value = phrase;
       // Moves the caret one row down so repeated double-clicks fill a column; Math.Min keeps it on
       // the last row when already at the bottom.
-      this.dgvGJ1.CurrentCell = this.dgvGJ1[columnIndex, Math.Min(index1 + 1, this.dgvGJ1.RowCount - 1)];
+      this.dgvGJ1.CurrentCell = this.dgvGJ1[columnIndex, Math.Min(rowIndex + 1, this.dgvGJ1.RowCount - 1)];
     }
 
     private void dataGridView1_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
@@ -161,20 +161,20 @@ namespace Etable
         E_Table e_Table = E_Table.Read(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18534), "", null);
         if (e_Table.dt.Rows.Count <= 0 || this.dgvGJ1.CurrentRow == null)
           return;
-        int index1 = this.dgvGJ1.CurrentRow.Index;
+        int rowIndex = this.dgvGJ1.CurrentRow.Index;
         // The template rows are inserted above the current row, pushing it down. The filled rows
         // are tinted so the inserted block stands out.
-        this.dgvGJ1.Rows.Insert(index1, e_Table.dt.Rows.Count);
-        for (int index2 = 0; index2 < e_Table.dt.Rows.Count; ++index2)
+        this.dgvGJ1.Rows.Insert(rowIndex, e_Table.dt.Rows.Count);
+        for (int i = 0; i < e_Table.dt.Rows.Count; ++i)
         {
-          for (int index3 = 0; index3 < e_Table.dt.Columns.Count; ++index3)
-            this.dgvGJ1[index3, index2 + index1].Value = e_Table.dt.Rows[index2][index3];
-          this.dgvGJ1.Rows[index2 + index1].DefaultCellStyle.BackColor = Color.LightCyan;
+          for (int j = 0; j < e_Table.dt.Columns.Count; ++j)
+            this.dgvGJ1[j, i + rowIndex].Value = e_Table.dt.Rows[i][j];
+          this.dgvGJ1.Rows[i + rowIndex].DefaultCellStyle.BackColor = Color.LightCyan;
         }
       }
       else if (text == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18546))
       {
-        string[] strArray = new string[2]
+        string[] nameAndRemark = new string[2]
         {
           this.dataGridView1[0, this.clickedRow].Value?.ToString() ?? "",
           this.dataGridView1[1, this.clickedRow].Value?.ToString() ?? ""
@@ -182,34 +182,34 @@ namespace Etable
         string input;
         while (true)
         {
-          input = InputBox.ShowInputBox(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18560), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18574), strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18604) + strArray[1]);
+          input = InputBox.ShowInputBox(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18560), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18574), nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18604) + nameAndRemark[1]);
           // Input shorter than two characters, including an empty result from a cancelled box,
           // abandons the rename with no change.
           if (input.Length < 2)
             return;
-          strArray = this.SplitNameAndRemark(input);
+          nameAndRemark = this.SplitNameAndRemark(input);
           // The loop repeats until the name matches no existing template file, so a rename can
           // never overwrite another template. Keeping the same name also counts as a clash.
-          if (!this.TemplateExists(strArray[0]))
+          if (!this.TemplateExists(nameAndRemark[0]))
             break;
-          MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18610) + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18616), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18646), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+          MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18610) + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18616), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18646), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         // The file is moved before it is reread, so the remark is saved under the new name. When
         // no file exists, only the grid row is renamed.
         if (File.Exists(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18654)))
         {
-          File.Move(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18666), this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18678));
-          E_Table e_Table = E_Table.Read(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18690), "", null);
+          File.Move(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18666), this.templateDir + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18678));
+          E_Table e_Table = E_Table.Read(this.templateDir + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18690), "", null);
           // The template is rewritten only when the remark actually changed, which avoids a
           // needless save after a name-only rename.
-          if (e_Table.Remind != strArray[1])
+          if (e_Table.Remind != nameAndRemark[1])
           {
-            e_Table.Remind = strArray[1];
-            E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18702), e_Table, null, "");
+            e_Table.Remind = nameAndRemark[1];
+            E_Table.Save(this.templateDir + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18702), e_Table, null, "");
           }
         }
-        this.dataGridView1[0, this.clickedRow].Value = strArray[0];
-        this.dataGridView1[1, this.clickedRow].Value = strArray[1];
+        this.dataGridView1[0, this.clickedRow].Value = nameAndRemark[0];
+        this.dataGridView1[1, this.clickedRow].Value = nameAndRemark[1];
       }
       else
       {
@@ -225,19 +225,19 @@ namespace Etable
       }
     }
 
-    private string[] SplitNameAndRemark(string str)
+    private string[] SplitNameAndRemark(string text)
     {
-      string[] strArray = new string[2]{ "", "" };
-      Match match = Regex.Match(str, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18796));
-      strArray[0] = match.Groups[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18846)].Value;
+      string[] nameAndRemark = new string[2]{ "", "" };
+      Match match = Regex.Match(text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18796));
+      nameAndRemark[0] = match.Groups[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18846)].Value;
       // The remark is left empty unless the pattern captured one, so a name given alone saves with
       // no remark.
       if (match.Groups[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18852)].Value != string.Empty)
-        strArray[1] = match.Groups[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18858)].Value;
-      return strArray;
+        nameAndRemark[1] = match.Groups[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18858)].Value;
+      return nameAndRemark;
     }
 
-    private bool TemplateExists(string str)
+    private bool TemplateExists(string name)
     {
       // Directory.GetFiles throws if the template folder is missing; it is created when the
       // template tab is first opened.
@@ -245,7 +245,7 @@ namespace Etable
       {
         // Both the extension and the exact file name must match, so files of other types never
         // block a name.
-        if (file.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18864)) && Path.GetFileNameWithoutExtension(file) == str)
+        if (file.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18864)) && Path.GetFileNameWithoutExtension(file) == name)
           return true;
       }
       return false;
@@ -282,7 +282,7 @@ namespace Etable
 
     private void Button1_Click(object sender, EventArgs e)
     {
-      int rowNumber = 0;
+      int firstRow = 0;
       // This default is overwritten whenever a save proceeds, since the range is always rebuilt
       // from the sorted visible selection.
       int toDgvRow = this.dgvGJ1.RowCount - 2;
@@ -294,56 +294,56 @@ namespace Etable
       }
       else
       {
-        List<int> intList = new List<int>();
+        List<int> rows = new List<int>();
         foreach (DataGridViewRow selectedRow in this.dgvGJ1.SelectedRows)
         {
           // Hidden rows that are still selected are left out, but the saved range still runs from
           // the lowest to the highest visible index, so hidden rows lying between them are copied
           // too.
           if (this.dgvGJ1.Rows[selectedRow.Index].Visible)
-            intList.Add(selectedRow.Index);
+            rows.Add(selectedRow.Index);
         }
-        if (intList.Count <= 0)
+        if (rows.Count <= 0)
           return;
         // SelectedRows comes back in selection order, not index order, so sorting is what makes
         // the first and last entries the range bounds.
-        intList.Sort();
-        rowNumber = intList[0];
-        toDgvRow = intList[intList.Count - 1];
+        rows.Sort();
+        firstRow = rows[0];
+        toDgvRow = rows[rows.Count - 1];
         // The suggested template name is the text after the last '》' in FileTree; when there is
         // none, LastIndexOf gives -1 and the whole FileTree is used.
-        int num1 = this.dgvGJ1.e_Table.FileTree.LastIndexOf('》');
-        string[] strArray = new string[2]
+        int lastMark = this.dgvGJ1.e_Table.FileTree.LastIndexOf('》');
+        string[] nameAndRemark = new string[2]
         {
-          this.dgvGJ1.e_Table.FileTree.Substring(num1 + 1),
+          this.dgvGJ1.e_Table.FileTree.Substring(lastMark + 1),
           VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18912)
         };
         string input;
         while (true)
         {
-          input = InputBox.ShowInputBox(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18924), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18936), strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18966) + strArray[1]);
+          input = InputBox.ShowInputBox(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18924), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18936), nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18966) + nameAndRemark[1]);
           if (input.Length < 2)
             return;
-          strArray = this.SplitNameAndRemark(input);
-          if (!this.TemplateExists(strArray[0]))
+          nameAndRemark = this.SplitNameAndRemark(input);
+          if (!this.TemplateExists(nameAndRemark[0]))
             break;
-          MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18972) + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18978), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19008), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+          MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18972) + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18978), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19008), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         E_Table e_Table = new E_Table();
         e_Table.FileTree = this.dgvGJ1.e_Table.FileTree;
-        e_Table.Remind = strArray[1];
+        e_Table.Remind = nameAndRemark[1];
         e_Table.dt = DgvGJ.CreateDataTable();
-        for (int fromDgvRow = rowNumber; fromDgvRow <= toDgvRow; ++fromDgvRow)
+        for (int fromDgvRow = firstRow; fromDgvRow <= toDgvRow; ++fromDgvRow)
         {
           DataRow row = e_Table.dt.NewRow();
           for (int columnIndex = 0; columnIndex < this.dgvGJ1.ColumnCount; ++columnIndex)
             row[columnIndex] = this.dgvGJ1[columnIndex, fromDgvRow].Value;
           e_Table.dt.Rows.Add(row);
         }
-        E_Table.Save(this.templateDir + strArray[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19016), e_Table, null, "");
+        E_Table.Save(this.templateDir + nameAndRemark[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(19016), e_Table, null, "");
         this.dataGridView1.Rows.Add();
-        this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = strArray[0];
-        this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = strArray[1];
+        this.dataGridView1[0, this.dataGridView1.RowCount - 2].Value = nameAndRemark[0];
+        this.dataGridView1[1, this.dataGridView1.RowCount - 2].Value = nameAndRemark[1];
       }
     }
 
