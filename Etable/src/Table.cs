@@ -133,7 +133,7 @@ namespace Etable
                 if (arr.Length == 6) { for (int i = 0; i < arr.Length; i++) setup.Yslxs[i] = Dgv.TextToNum(arr[i], 0); }
                 StringToRebarLength(setup.RebarLengthStr);
                 GJFHChangeArr(setup.GJFHChangeStr);
-                StringToLabTable(setup.LaeTableStr);
+                StringToLaeTable(setup.LaeTableStr);
                 SetSteelContent(setup.SteelContentStr);
                 // With FanTi set, the column header texts are converted to Traditional Chinese
                 // after every read.
@@ -341,7 +341,7 @@ namespace Etable
         /// 把锚固搭接字符串转成表格
         /// </summary>
         /// <param name="str"></param>
-        public static void StringToLabTable(string str)
+        public static void StringToLaeTable(string str)
         {
             JavaScriptSerializer json = new JavaScriptSerializer();
             json.MaxJsonLength = Int32.MaxValue;

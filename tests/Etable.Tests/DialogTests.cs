@@ -13,7 +13,7 @@ namespace Etable.Tests
         public void Dispose()
         {
             Table.setup = new TableSetup();
-            Table.StringToLabTable("");
+            Table.StringToLaeTable("");
         }
 
         static T Find<T>(Form form, string name) where T : Control
@@ -25,7 +25,7 @@ namespace Etable.Tests
         public void LaeFormEditOfACellIsInTheTableAndItsSettingAfterOk()
         {
             Table.setup = new TableSetup();
-            Table.StringToLabTable("");
+            Table.StringToLaeTable("");
             LaeForm form = new LaeForm();
             form.Show();
             DataGridView grid = Find<DataGridView>(form, "dgvLae");
@@ -38,7 +38,7 @@ namespace Etable.Tests
             Assert.Equal("HRB400/500(III级钢)", TableSetup.LaeTable[3][1]);
             // The setting reads back into the same table.
             TableSetup.LaeTable = null;
-            Table.StringToLabTable(Table.setup.LaeTableStr);
+            Table.StringToLaeTable(Table.setup.LaeTableStr);
             Assert.Equal(10, TableSetup.LaeTable.Count);
             Assert.Equal("33", TableSetup.LaeTable[3][4]);
         }
