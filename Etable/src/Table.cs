@@ -57,7 +57,6 @@ namespace Etable
             StreamWriter sw = new StreamWriter(filePath, false, Encoding.UTF8);
             foreach (PropertyInfo p in setupType.GetProperties())
             {
-                string vs = p.GetValue(setup, null)?.ToString() ?? "";
                 sw.WriteLine(p.Name + "=" + (p.GetValue(setup, null)?.ToString()));
             }
             sw.Close();
@@ -232,10 +231,10 @@ namespace Etable
             {
                 JavaScriptSerializer json = new JavaScriptSerializer();
                 json.MaxJsonLength = Int32.MaxValue;
-                List<string[]> l = json.Deserialize<List<string[]>>(str);
+                List<string[]> rows = json.Deserialize<List<string[]>>(str);
                 // Each saved row is a string array added in column order. Its length must not
                 // exceed the eight columns.
-                for (int i = 0; i < l.Count; i++) dt.Rows.Add(l[i]);
+                for (int i = 0; i < rows.Count; i++) dt.Rows.Add(rows[i]);
             }
             // The table is accepted only when the seventh row's diameter is below 13. In the
             // default table that row is 8. With fewer than seven rows, Rows[6] throws, and the
@@ -249,16 +248,16 @@ namespace Etable
         /// <param name="table"></param>
         static void DataTableToWeightStr(DataTable table)
         {
-            List<string[]> L = new List<string[]>();
+            List<string[]> rows = new List<string[]>();
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                string[] str = new string[table.Columns.Count];
-                for (int j = 0; j < str.Length; j++) str[j] = table.Rows[i][j].ToString();
-                L.Add(str);
+                string[] cells = new string[table.Columns.Count];
+                for (int j = 0; j < cells.Length; j++) cells[j] = table.Rows[i][j].ToString();
+                rows.Add(cells);
             }
             JavaScriptSerializer js = new JavaScriptSerializer();
             js.MaxJsonLength = Int32.MaxValue;
-            setup.WeightStr = js.Serialize(L);
+            setup.WeightStr = js.Serialize(rows);
         }
         /// <summary>
         /// 把字符串切割成数组
