@@ -347,12 +347,12 @@ namespace Etable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string PublicSetup(string[] arrStr)
         {
-            string text = Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21014);
+            string setupFilePath = Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21014);
             List<string> list = new List<string>();
-            bool flag = false;
-            if (File.Exists(text))
+            bool found = false;
+            if (File.Exists(setupFilePath))
             {
-                using (StreamReader streamReader = new StreamReader(text, Encoding.UTF8))
+                using (StreamReader streamReader = new StreamReader(setupFilePath, Encoding.UTF8))
                 {
                     string item;
                     while ((item = streamReader.ReadLine()) != null)
@@ -367,17 +367,17 @@ namespace Etable
                 {
                     for (int i = 0; i < list.Count; i++)
                     {
-                        int num = list[i].IndexOf('=');
-                        if (num > 0)
+                        int index = list[i].IndexOf('=');
+                        if (index > 0)
                         {
-                            if (arrStr[0] == list[i].Substring(0, num))
+                            if (arrStr[0] == list[i].Substring(0, index))
                             {
                                 if (arrStr.Length == 1)
                                 {
-                                    return list[i].Substring(num + 1);
+                                    return list[i].Substring(index + 1);
                                 }
                                 list[i] = arrStr[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21054) + arrStr[1];
-                                flag = true;
+                                found = true;
                                 break;
                             }
                         }
@@ -386,9 +386,9 @@ namespace Etable
             }
             if (arrStr.Length > 1)
             {
-                if (!flag)
+                if (!found)
                     list.Add(arrStr[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21060) + arrStr[1]);
-                StreamWriter streamWriter = new StreamWriter(text, false, Encoding.UTF8);
+                StreamWriter streamWriter = new StreamWriter(setupFilePath, false, Encoding.UTF8);
                 foreach (string item2 in list)
                     streamWriter.WriteLine(item2);
                 streamWriter.Close();
@@ -399,12 +399,12 @@ namespace Etable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CopySetup(string oriPath, string curPath)
         {
-            string text = Application.StartupPath + oriPath;
-            string text2 = Application.StartupPath + curPath;
-            if (Directory.Exists(text) && !Directory.Exists(text2))
+            string fromDir = Application.StartupPath + oriPath;
+            string toDir = Application.StartupPath + curPath;
+            if (Directory.Exists(fromDir) && !Directory.Exists(toDir))
             {
-                Directory.CreateDirectory(text2);
-                Dgv.CopyDirectory(text, text2, "");
+                Directory.CreateDirectory(toDir);
+                Dgv.CopyDirectory(fromDir, toDir, "");
             }
             Table.setup.SetupPath = curPath;
             PublicSetup(new string[] { VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21066), curPath });
@@ -558,11 +558,11 @@ namespace Etable
                 using (Stream fs = new FileStream(filename, FileMode.Create))
                 {
                     byte[] bArr = new byte[1024];
-                    int size = responseStream.Read(bArr, 0, (int)bArr.Length);
+                    int size = responseStream.Read(bArr, 0, bArr.Length);
                     while (size > 0)
                     {
                         fs.Write(bArr, 0, size);
-                        size = responseStream.Read(bArr, 0, (int)bArr.Length);
+                        size = responseStream.Read(bArr, 0, bArr.Length);
                     }
                     fs.Close();
                     responseStream.Close();
