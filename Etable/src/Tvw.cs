@@ -25,7 +25,7 @@ namespace Etable
         private string sFileTree = Application.StartupPath + @"\set\FileTree";  //清单文件
         private string[] sCopy = new string[] { "", "", "", "" };    //被复制的树项
         private bool httshow = false;   //钢筋求和表是否显示
-        private DgvTY nwtty;    //统计构件总数用的表格
+        private DgvTY statisticsGrid;    //统计构件总数用的表格
         private string sRoot = "";  //节点的完整路径
         private string sRoot0 = ""; //节点的上一级路径
         private List<DataTable> boTableOut;     //查询的钢筋外部单信息
@@ -339,7 +339,7 @@ namespace Etable
                 }
                 else if (e.ClickedItem.Text == "打开文件夹")        //已有文件夹名称可打开
                 {
-                    TvwDBClick(SelectedNode);      //弹出文件夹
+                    OpenNodeFolder(SelectedNode);      //弹出文件夹
                 }
                 else if (e.ClickedItem.Text == "集合顺序表")        //保存树结构并刷新
                 {
@@ -373,7 +373,7 @@ namespace Etable
                             dgv1.Rows.Clear();
                             dgv1.Enabled = false;
                             // A FileTree starting with '^' marks the grid as emptied after a
-                            // delete; clsDt refuses to export a unit whose UniqueID starts with
+                            // delete; CollectUnitTables refuses to export a unit whose UniqueID starts with
                             // '^'.
                             dgv1.e_Table.FileTree = "^cc*删除文件夹后返回::清空此中数据://请重新选择构件单元cc";
                             dgv1.SetCommand("Save");
@@ -426,7 +426,7 @@ namespace Etable
                     // level.
                     FloorStatistics("钢筋求和", SelectedNode.Level == 2 ? "栋号" : "楼层");
                     ArrayList COLdgvs = new ArrayList();
-                    COLdgvs.Add(nwtty);    //不是datatable而是datagridview
+                    COLdgvs.Add(statisticsGrid);    //不是datatable而是datagridview
                     ToExcel(null, COLdgvs);
                 }
             }
@@ -441,7 +441,7 @@ namespace Etable
         /// 右键菜单中，已有文件夹双击名称打开
         /// </summary>
         /// <param name="SelectedNode"></param>
-        private void TvwDBClick(TreeNode SelectedNode)
+        private void OpenNodeFolder(TreeNode SelectedNode)
         {
             string str = "";
             if (SelectedNode != null)
@@ -918,13 +918,13 @@ namespace Etable
         /// <summary>
         /// 节点着色
         /// </summary>
-        /// <param name="s1">节点名称</param>
-        /// <param name="s2">得到新名称</param>
-        private void TreeNodeColor(string s1, string s2)
+        /// <param name="oldPath">节点名称</param>
+        /// <param name="newPath">得到新名称</param>
+        private void TreeNodeColor(string oldPath, string newPath)
         {
-            string[] ary1 = s1.Split(new char[] { '\\' });
+            string[] ary1 = oldPath.Split(new char[] { '\\' });
             int[] aint = new int[ary1.Length];
-            string[] ary2 = s2.Split(new char[] { '\\' });
+            string[] ary2 = newPath.Split(new char[] { '\\' });
             int[] bint = new int[ary2.Length];
 
             try
@@ -1081,7 +1081,7 @@ namespace Etable
                         boTableOut = new List<DataTable>();
                         boPathOut = new List<string>();
                         positionsOut = new List<string>();
-                        clsDt(Node0);
+                        CollectUnitTables(Node0);
                         ej0.gangjinmingxibiao(boTableOut, boPathOut, colName, colHeadName, colWidth, arrL, positionsOut);   //添加钢筋表
                     }
                 }
@@ -1099,7 +1099,7 @@ namespace Etable
                 }
                 else
                 {   //获取所有构件信息
-                    clsDt(SelectedNode);
+                    CollectUnitTables(SelectedNode);
                 }
                 if (boTableOut.Count > 0) ej0.gangjinmingxibiao(boTableOut, boPathOut, colName, colHeadName, colWidth, arrL, positionsOut);   //添加钢筋表
             }
@@ -1107,7 +1107,7 @@ namespace Etable
         /// <summary>
         /// 收集节点下构件单元的钢筋表
         /// </summary>
-        private void clsDt(TreeNode Node0)
+        private void CollectUnitTables(TreeNode Node0)
         {
             for (int i = 0; i < Node0.Nodes.Count; i++)
             {
@@ -1136,7 +1136,7 @@ namespace Etable
                             positionsOut.Add(str1);
                         }
                     }
-                    else clsDt(Node0.Nodes[i]);
+                    else CollectUnitTables(Node0.Nodes[i]);
                 }
             }
         }
@@ -1203,7 +1203,7 @@ namespace Etable
                 {
                     sRoot = "";
                     GetNodePath(this, Node0.Nodes[i]);
-                    string[] s1 = GetTbName(sBookstructure + sRoot + ".UNIDATA");
+                    string[] info = GetUnitInfo(sBookstructure + sRoot + ".UNIDATA");
                     DataRow nrow = sequenceTable.NewRow();
                     nrow[0] = sequenceTable.Rows.Count + 1;
                     string[] lit = sRoot.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
@@ -1218,21 +1218,21 @@ namespace Etable
                     }
                     nrow[1] = s2;
                     nrow[2] = s3;
-                    nrow[3] = s1[0] ?? "";
-                    if (s1[1] != "" && s1[1] != "0")
+                    nrow[3] = info[0] ?? "";
+                    if (info[1] != "" && info[1] != "0")
                     {
-                        if (s1[1].Contains("＊"))
+                        if (info[1].Contains("＊"))
                         {
-                            string[] St = s1[1].Split(new char[] { '＊' });
+                            string[] St = info[1].Split(new char[] { '＊' });
                             // Counts are divided by 1000 and shown with three decimals; the 0.0001
                             // pushes exact halves upward, for example 2500 gives "2.500" and 1234
                             // gives "1.234".
                             nrow[4] = Math.Round(int.Parse(St[0]) / 1000.0f + 0.0001, 3).ToString("0.000") + "(" + St[1];
                         }
-                        else nrow[4] = Math.Round(int.Parse(s1[1]) / 1000.0f + 0.0001, 3).ToString("0.000");
+                        else nrow[4] = Math.Round(int.Parse(info[1]) / 1000.0f + 0.0001, 3).ToString("0.000");
                     }
-                    nrow[5] = s1[2];
-                    nrow[6] = s1[3];
+                    nrow[5] = info[2];
+                    nrow[6] = info[3];
                     sequenceTable.Rows.Add(nrow);   //增加行
                 }
                 else NodeToTable(Node0.Nodes[i]);
@@ -1244,18 +1244,18 @@ namespace Etable
         /// </summary>
         /// <param name="sPath">构件单元文件路径</param>
         /// <returns></returns>
-        private string[] GetTbName(string sPath)
+        private string[] GetUnitInfo(string sPath)
         {
-            string[] S4 = new string[] { "", "", "", "" };
+            string[] info = new string[] { "", "", "", "" };
 
             try
             {
                 // Reads the file from the shared sRoot, not from sPath; the caller sets both to
                 // the same file.
                 E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "钢筋统计转Excel出错", null);
-                S4[0] = ET1.TableOrderID;
-                S4[2] = ET1.Remind;
-                S4[3] = ET1.PrintCount;
+                info[0] = ET1.TableOrderID;
+                info[2] = ET1.Remind;
+                info[3] = ET1.PrintCount;
                 if (ET1.dt != null)
                 {
                     int l = ET1.dt.Rows.Count;
@@ -1270,9 +1270,9 @@ namespace Etable
                                 sGJ += Dgv.TextToNum(ET1.dt.Rows[i][Form_zh.zh["根数"]], 0);
                             }
                         }
-                        S4[0] += (S4[0] != "" ? "，" : "") + l + "种钢筋";
+                        info[0] += (info[0] != "" ? "，" : "") + l + "种钢筋";
                         // The total is suffixed with "＊n" when the same-component count is not 1.
-                        S4[1] = Math.Round(sGJ) + (ET1.SameCount != "1" ? "＊" + ET1.SameCount : "");   //总数量
+                        info[1] = Math.Round(sGJ) + (ET1.SameCount != "1" ? "＊" + ET1.SameCount : "");   //总数量
                     }
                 }
             }
@@ -1280,7 +1280,7 @@ namespace Etable
             {
                 MessageBox.Show(sPath + "钢筋统计转Excel出错" + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
             }
-            return S4;
+            return info;
         }
 
         /// <summary>
@@ -1722,9 +1722,9 @@ namespace Etable
         private void ShowStatistics(DataTable dtM, string sType)
         {
             StatisticalForm frm = new StatisticalForm();
-            nwtty = frm.dgv;
+            statisticsGrid = frm.dgv;
             BuildStatisticsTable(dtM, sType);
-            SumData(nwtty);
+            SumData(statisticsGrid);
             // The table is always built and summed, but only shown when httshow is set; "钢筋求和"
             // exports it instead.
             if (httshow) frm.Show(this);
@@ -1811,7 +1811,7 @@ namespace Etable
                     dt1.Rows.Add(dr2);
                 }
             }
-            nwtty.Columns.Clear();
+            statisticsGrid.Columns.Clear();
             int m = dt1.Columns.Count;
             // Column width is spread over 650 px, or 980 px for more than 14 columns, with at
             // least 50.
@@ -1824,21 +1824,21 @@ namespace Etable
                 tileH[i] = dt1.Columns[i].ColumnName;
                 widthA[i] = Math.Max(50, w);
             }
-            nwtty.NewTable(tileH, tileH, widthA, 30, 0, 0);
-            nwtty.Columns[0].Width = 45;
-            if (sType == "") nwtty.Columns[1].Width = 80; else nwtty.Columns[1].Width = 150;
-            nwtty.Columns[2].Width = 65;
-            nwtty.Columns[3].Width = 45;
-            nwtty.Columns[nwtty.ColumnCount - 1].Width = Math.Max(70, w);
+            statisticsGrid.NewTable(tileH, tileH, widthA, 30, 0, 0);
+            statisticsGrid.Columns[0].Width = 45;
+            if (sType == "") statisticsGrid.Columns[1].Width = 80; else statisticsGrid.Columns[1].Width = 150;
+            statisticsGrid.Columns[2].Width = 65;
+            statisticsGrid.Columns[3].Width = 45;
+            statisticsGrid.Columns[statisticsGrid.ColumnCount - 1].Width = Math.Max(70, w);
             dt1.DefaultView.Sort = "LH asc,GJZL desc";
             DataTable dt2 = dt1.DefaultView.ToTable();
             for (int i = 0; i < dt2.Rows.Count; i++)
             {
-                nwtty.Rows.Add();
-                nwtty[0, i].Value = i + 1;    //赋值
+                statisticsGrid.Rows.Add();
+                statisticsGrid[0, i].Value = i + 1;    //赋值
                 for (int j = 1; j < dt2.Columns.Count; j++)
                 {
-                    if (dt2.Rows[i][j].ToString() != "0") nwtty[j, i].Value = dt2.Rows[i][j];
+                    if (dt2.Rows[i][j].ToString() != "0") statisticsGrid[j, i].Value = dt2.Rows[i][j];
                 }
             }
         }
@@ -1999,26 +1999,26 @@ namespace Etable
 
             Point p = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
             TreeNode clickedNode = this.GetNodeAt(p);          //鼠标位置的节点
-            TreeNode node1 = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
-            if (node1 != null)          //拖动到节点区域
+            TreeNode draggedNode = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
+            if (draggedNode != null)          //拖动到节点区域
             {
-                TreeNode node2 = (TreeNode)node1.Clone();        //克隆当前选中节点
+                TreeNode clone = (TreeNode)draggedNode.Clone();        //克隆当前选中节点
                 // Nodes can only be reordered among siblings; a drop on a node with a different
                 // parent, or on empty space, does nothing.
-                if (clickedNode == null || clickedNode.Parent != node1.Parent) return;  //不是相同工程下
-                if (node1.Level == 0)       //顶层级节点；此处仅允许工程改变顺序
+                if (clickedNode == null || clickedNode.Parent != draggedNode.Parent) return;  //不是相同工程下
+                if (draggedNode.Level == 0)       //顶层级节点；此处仅允许工程改变顺序
                 {
                     // The clone is inserted before the target and the original is removed
                     // afterwards, so the target index is still valid at insert time and the
                     // dragged node ends up just in front of the drop target.
-                    Nodes.Insert(clickedNode.Index, node2);  //插入新节点
+                    Nodes.Insert(clickedNode.Index, clone);  //插入新节点
                 }
                 else
                 {
-                    clickedNode.Parent.Nodes.Insert(clickedNode.Index, node2);
+                    clickedNode.Parent.Nodes.Insert(clickedNode.Index, clone);
                 }
-                this.SelectedNode = node2;    //当前点击节点选中
-                node1.Remove();              //移除原节点
+                this.SelectedNode = clone;    //当前点击节点选中
+                draggedNode.Remove();              //移除原节点
 
                 // Only the saved order changes; files and folders on disk are not moved by a drag.
                 SaveTreeList(0);
