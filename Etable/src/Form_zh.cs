@@ -95,12 +95,12 @@ namespace Etable
         /// <summary>
         /// 表格发出的命令 (DgvGJ.SetCommand); the hidden command words are not served here
         /// </summary>
-        void Command(string xx)
+        void Command(string command)
         {
-            if (xx == "Save") SaveTable();
-            else if (xx == "ToExcel") tvw.ToExcel(null, new ArrayList { dgv2 });
-            else if (xx == "打印预览") BeginInvoke(new MethodInvoker(() => new Print_GJTable().PrintDialog()));
-            else if (xx == "打印构造图") PrintPictures();
+            if (command == "Save") SaveTable();
+            else if (command == "ToExcel") tvw.ToExcel(null, new ArrayList { dgv2 });
+            else if (command == "打印预览") BeginInvoke(new MethodInvoker(() => new Print_GJTable().PrintDialog()));
+            else if (command == "打印构造图") PrintPictures();
         }
 
         /// <summary>
