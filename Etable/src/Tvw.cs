@@ -19,7 +19,7 @@ namespace Etable
         public DgvGJ dgv1;       //构件表
         public DgvGJ dgv2;       //统计表
 
-        private ContextMenuStrip MY_REF_TVWMENUSTRIP = new ContextMenuStrip();       //Treeview右键菜单
+        private ContextMenuStrip tvwMenuStrip = new ContextMenuStrip();       //Treeview右键菜单
 
         private string sBookstructure = Application.StartupPath + @"\set\BOOKSTRUCTURE\";  //结构文件
         private string sFileTree = Application.StartupPath + @"\set\FileTree";  //清单文件
@@ -56,7 +56,7 @@ namespace Etable
             this.AfterCollapse += new TreeViewEventHandler(this.tvwMY_AfterCollapse);
             this.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.tvwMY_NodeMouseClick);
             this.AfterLabelEdit += new NodeLabelEditEventHandler(this.tvwMY_AfterLabelEdit);
-            MY_REF_TVWMENUSTRIP.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MenuItemClicked);
+            tvwMenuStrip.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MenuItemClicked);
             this.ImageList = new ImageList();
             this.ImageList.Images.Add("sGCSJ", Properties.Resources.setultra);            //0往下的图标
             this.ImageList.Images.Add("sGCSJ1", Properties.Resources.set);                //1往下的图标
@@ -154,15 +154,15 @@ namespace Etable
             {
                 if (e.Button == MouseButtons.Right)
                 {
-                    MY_REF_TVWMENUSTRIP.Items.Clear();
+                    tvwMenuStrip.Items.Clear();
                     string[] sItems = new string[] { "新增工程", "新增顺序", "新增分组" };
                     foreach (string s in sItems)
                     {
                         ToolStripMenuItem menuItem = new ToolStripMenuItem();
                         menuItem.Text = s;
-                        MY_REF_TVWMENUSTRIP.Items.Add(menuItem);
+                        tvwMenuStrip.Items.Add(menuItem);
                     }
-                    MY_REF_TVWMENUSTRIP.Show(MousePosition.X, MousePosition.Y);
+                    tvwMenuStrip.Show(MousePosition.X, MousePosition.Y);
                     this.SelectedNode = null;
                 }
             }
@@ -207,7 +207,7 @@ namespace Etable
             }
             if (e.Button == MouseButtons.Right)
             {
-                MY_REF_TVWMENUSTRIP.Items.Clear();
+                tvwMenuStrip.Items.Clear();
                 string[] sItems = null;
                 // The menu depends on tree depth: 0 project, 1 sequence, 2 group or unit, 3 unit.
                 if (e.Node.Level == 0) sItems = new string[] { "复制名称", "新增顺序", "新增分组", "新增栋号", "新增楼层", "粘贴节点", "删除节点", "打开文件夹", "重命名", "定位构件", "集合工程数量", "装饰处理" };
@@ -231,10 +231,10 @@ namespace Etable
                         else if (s == "集合顺序表") MenuItem0.Image = Properties.Resources.统计;
                         else if (s == "打印构造图") MenuItem0.Image = Properties.Resources.打印预览;
                         MenuItem0.Text = s;
-                        MY_REF_TVWMENUSTRIP.Items.Add(MenuItem0);
+                        tvwMenuStrip.Items.Add(MenuItem0);
                     }
                 }
-                MY_REF_TVWMENUSTRIP.Show(clickX, clickY);
+                tvwMenuStrip.Show(clickX, clickY);
             }
         }
 
@@ -326,7 +326,7 @@ namespace Etable
             {
                 // The menu is closed first so that a dialog opened by a command does not appear
                 // under it.
-                MY_REF_TVWMENUSTRIP.Close();
+                tvwMenuStrip.Close();
                 if (e.ClickedItem.Text == "重命名")                 //重命名
                 {
                     SelectedNode.BeginEdit();
@@ -1773,7 +1773,7 @@ namespace Etable
                     dr2[0] = dt1.Rows.Count + 1;
                     dr2[1] = sName;
                     dr2[2] = Table.setup.TotalItems[j0];   //统计项目
-                    double s2 = 0;
+                    double total = 0;
                     for (int j1 = 0; j1 < dtn.Rows.Count; j1++)   //每个钢筋号
                     {
                         for (int j2 = 0; j2 < dtM.Rows.Count; j2++)
@@ -1784,30 +1784,30 @@ namespace Etable
                             {
                                 dr2[3] = dtM.Rows[j2]["WGSX"].ToString();
                                 if (sType == "" && Table.setup.IsComponentClassify) dr2["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
-                                double s1;
+                                double value;
                                 if (j0 == 2)        //重量
                                 {
                                     // The weight is raised by the table factor for this diameter;
                                     // for example, 0.05 gives ×1.05.
-                                    double s0 = 1.0d + DgvGJ.GetWeightTableData(dtM.Rows[j2][1].ToString().Substring(1), "乘");
-                                    if (s0 != 1) s1 = Dgv.TextToNum(dtM.Rows[j2][j0], 0) * s0;
-                                    else s1 = Dgv.TextToNum(dtM.Rows[j2][j0], 0);
-                                    if (Table.setup.TonShow) s1 = Math.Round(s1, 3);
-                                    else s1 = Dgv.Round(s1, 1);
+                                    double factor = 1.0d + DgvGJ.GetWeightTableData(dtM.Rows[j2][1].ToString().Substring(1), "乘");
+                                    if (factor != 1) value = Dgv.TextToNum(dtM.Rows[j2][j0], 0) * factor;
+                                    else value = Dgv.TextToNum(dtM.Rows[j2][j0], 0);
+                                    if (Table.setup.TonShow) value = Math.Round(value, 3);
+                                    else value = Dgv.Round(value, 1);
                                 }
-                                else s1 = Dgv.TextToInt(dtM.Rows[j2][j0]);
-                                dr2[4 + j1] = s1;
-                                s2 += s1;
+                                else value = Dgv.TextToInt(dtM.Rows[j2][j0]);
+                                dr2[4 + j1] = value;
+                                total += value;
                                 break;
                             }
                         }
                     }
                     // Rows whose total is zero are left out.
-                    if (s2 == 0) continue;
+                    if (total == 0) continue;
                     // Without ton display, the weight total is turned from kg to t; for example,
                     // 2345.6 becomes 2.346.
-                    if (j0 == 2 && !Table.setup.TonShow) s2 = Math.Round(s2 / 1000.0d, 3);
-                    dr2["BH"] = s2;    //合计
+                    if (j0 == 2 && !Table.setup.TonShow) total = Math.Round(total / 1000.0d, 3);
+                    dr2["BH"] = total;    //合计
                     dt1.Rows.Add(dr2);
                 }
             }
@@ -1817,14 +1817,14 @@ namespace Etable
             // least 50.
             int w = 650 / m;
             if (m > 14) w = 980 / m;
-            string[] tileH = new string[m];      //定义表头
-            int[] widthA = new int[m];       //定义表单元格宽度
+            string[] headers = new string[m];      //定义表头
+            int[] widths = new int[m];       //定义表单元格宽度
             for (int i = 0; i < m; i++)
             {
-                tileH[i] = dt1.Columns[i].ColumnName;
-                widthA[i] = Math.Max(50, w);
+                headers[i] = dt1.Columns[i].ColumnName;
+                widths[i] = Math.Max(50, w);
             }
-            statisticsGrid.NewTable(tileH, tileH, widthA, 30, 0, 0);
+            statisticsGrid.NewTable(headers, headers, widths, 30, 0, 0);
             statisticsGrid.Columns[0].Width = 45;
             if (sType == "") statisticsGrid.Columns[1].Width = 80; else statisticsGrid.Columns[1].Width = 150;
             statisticsGrid.Columns[2].Width = 65;
@@ -1858,16 +1858,16 @@ namespace Etable
                     dgv.Rows.RemoveAt(i);  //移除空行
                 }
             }
-            List<double[]> DSAR = new List<double[]>();     //所有工程总量
+            List<double[]> totals = new List<double[]>();     //所有工程总量
             // One value per bar column; the last slot stores the item number instead of a total.
-            int n1 = dgv.ColumnCount - 3;
+            int slotCount = dgv.ColumnCount - 3;
             if (dgv.Columns[dgv.ColumnCount - 1].HeaderText == "备注")
-                n1--;
+                slotCount--;
             for (int i = 0; i < 10; i++)
             {
-                double[] n2 = new double[n1];
+                double[] sums = new double[slotCount];
                 // The loop stops one short, so the last slot is free for the item number.
-                for (int j = 0; j < n2.Length - 1; j++)
+                for (int j = 0; j < sums.Length - 1; j++)
                 {
                     double n = 0;
                     for (int j1 = 0; j1 < dgv.RowCount - 1; j1++)
@@ -1878,32 +1878,32 @@ namespace Etable
                             n += double.Parse(dgv[j + 4, j1].Value?.ToString() ?? "");
                         }
                     }
-                    n2[j] = n;
+                    sums[j] = n;
 
                 }
-                if (n2.Sum() > 0)
+                if (sums.Sum() > 0)
                 {
-                    n2[n2.Length - 1] = i + 2;   //记录统计项目编号
-                    DSAR.Add(n2);
+                    sums[sums.Length - 1] = i + 2;   //记录统计项目编号
+                    totals.Add(sums);
                 }
             }
             // An empty row separates the data rows from the total rows.
             dgv.Rows.Add();
             string s1 = "";
-            for (int i = 0; i < DSAR.Count; i++)
+            for (int i = 0; i < totals.Count; i++)
             {
                 dgv.Rows.Add();
                 int n = dgv.RowCount - 2;
-                double[] n2 = DSAR[i];
-                string s = Table.setup.TotalItems[(int)n2[n2.Length - 1]];
+                double[] sums = totals[i];
+                string s = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
                 dgv[1, n].Value = s + "约计";
-                for (int j = 0; j < n2.Length - 1; j++)
+                for (int j = 0; j < sums.Length - 1; j++)
                 {
-                    if (n2[j] != 0) dgv[j + 4, n].Value = n2[j];
+                    if (sums[j] != 0) dgv[j + 4, n].Value = sums[j];
                 }
                 //为统计文字写入内存
-                if (s == "钢筋总重") s1 = s + n2[n2.Length - 2].ToString() + "Kg";
-                else s1 = s1 + "，" + s + n2[n2.Length - 2].ToString();
+                if (s == "钢筋总重") s1 = s + sums[sums.Length - 2].ToString() + "Kg";
+                else s1 = s1 + "，" + s + sums[sums.Length - 2].ToString();
             }
             if (Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
             {
