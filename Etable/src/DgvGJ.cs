@@ -397,7 +397,7 @@ namespace Etable
             // The row is scrolled into view before the dialog so the user can see which entry the
             // warning refers to.
             FirstDisplayedScrollingRowIndex = a;
-            DialogResult dr = MessageBox.Show(text + "?", Table.textJis.WarningWeigth, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
+            DialogResult dr = MessageBox.Show(text + "?", Table.textJis.WarningTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
             if (dr == DialogResult.No) return 0;//false;
             if (dr == DialogResult.Yes) return 1; //true;
             else return 2;
@@ -433,7 +433,7 @@ namespace Etable
 
                             DialogResult dr = MessageBox.Show(Table.textGJ.CheckRebarCountWarning1 +
                                Rows[r].HeaderCell.Value?.ToString() + Table.textGJ.CheckRebarCountWarning2,
-                                Table.textGJ.WarningWeigth, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
+                                Table.textGJ.WarningTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
                             // Yes accepts this row and goes on. No fails the check. Cancel stops
                             // checking but keeps the result true.
                             if (dr == DialogResult.Yes) continue;
@@ -455,7 +455,7 @@ namespace Etable
 
                                 DialogResult dr = MessageBox.Show(Table.textGJ.CheckRebarLengthWarning1 +
                                     Rows[r].HeaderCell.Value?.ToString() + Table.textGJ.CheckRebarLengthWarning2,
-                                    Table.textGJ.WarningWeigth, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
+                                    Table.textGJ.WarningTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
                                 if (dr == DialogResult.Yes) continue;
                                 else
                                 {

@@ -13,7 +13,7 @@ namespace Etable
     /// </summary>
     public class TableText
     {
-        public string WarningWeigth = "检查提示";
+        public string WarningTitle = "检查提示";
         public string CheckRebarCountWarning1 = "第 ";
         public string CheckRebarCountWarning2 = " 行钢筋根数超过设定的最大根数，是否继续？";
         public string CheckRebarLengthWarning1 = "第 ";
