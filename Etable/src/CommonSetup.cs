@@ -411,9 +411,9 @@ namespace Etable
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ChangeLanguage(Control conts)
+        public static void ChangeLanguage(Control parent)
         {
-            foreach (Control control in conts.Controls)
+            foreach (Control control in parent.Controls)
             {
                 if (control.Text.Length > 0)
                 {
