@@ -122,7 +122,6 @@ namespace Etable
                 // matches a part, the walk stays on the deepest node found, and the "》" variant of
                 // a key is tried second.
                 string[] ary = sName.Split('\\');
-                int[] aint = new int[ary.Length];
                 string s1 = ary[0];
                 TreeNode Tnnode = Nodes[s1];
                 if (Tnnode == null) return;
