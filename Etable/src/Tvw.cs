@@ -122,18 +122,18 @@ namespace Etable
                 // matches a part, the walk stays on the deepest node found, and the "》" variant of
                 // a key is tried second.
                 string[] ary = sName.Split('\\');
-                string s1 = ary[0];
-                TreeNode Tnnode = Nodes[s1];
-                if (Tnnode == null) return;
+                string key = ary[0];
+                TreeNode node = Nodes[key];
+                if (node == null) return;
                 for (int i = 1; i < ary.Length; i++)
                 {
-                    s1 = s1 + "\\" + ary[i];
+                    key = key + "\\" + ary[i];
                     // Each key is looked up in the child collection, so a missing name leaves
-                    // Tnnode unchanged instead of throwing.
-                    if (Tnnode.Nodes[s1] != null) Tnnode = Tnnode.Nodes[s1];
-                    else if (Tnnode.Nodes[s1 + "》"] != null) Tnnode = Tnnode.Nodes[s1 + "》"];
+                    // node unchanged instead of throwing.
+                    if (node.Nodes[key] != null) node = node.Nodes[key];
+                    else if (node.Nodes[key + "》"] != null) node = node.Nodes[key + "》"];
                 }
-                this.SelectedNode = Tnnode;
+                this.SelectedNode = node;
             }
             catch
             {
