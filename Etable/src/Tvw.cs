@@ -2533,8 +2533,8 @@ namespace Etable
                     {
                         string wgsx = dirsub.Parent.Name;
                         string WGMC = dirsub.Name;
-                        FileInfo[] CW0 = dirsub.GetFiles("*.UNIDATA");    //含有.UNIDATA的文件集合
-                        if (CW0.Length == 0)
+                        FileInfo[] files = dirsub.GetFiles("*.UNIDATA");    //含有.UNIDATA的文件集合
+                        if (files.Length == 0)
                         {
                             DataRow dr = dt.NewRow();
                             dr[0] = wgsx;
@@ -2543,14 +2543,14 @@ namespace Etable
                         }
                         else
                         {
-                            for (int i1 = 0; i1 < CW0.Length; i1++)
+                            for (int i1 = 0; i1 < files.Length; i1++)
                             {
-                                if (CW0[i1].Name.ToLower().EndsWith(".unidata"))
+                                if (files[i1].Name.ToLower().EndsWith(".unidata"))
                                 {
                                     DataRow dr = dt.NewRow();
                                     dr[0] = wgsx;
                                     dr[1] = WGMC;
-                                    dr[2] = CW0[i1].Name;
+                                    dr[2] = files[i1].Name;
                                     dt.Rows.Add(dr);
                                 }
                             }
@@ -2682,11 +2682,11 @@ namespace Etable
             // Checking a node also checks all its ancestors; unchecking leaves them as they are.
             if (sChecked == true && treenode.Level > 0)
             {
-                TreeNode ssn1 = treenode;
-                for (int i = ssn1.Level; i > 0; i--)
+                TreeNode current = treenode;
+                for (int i = current.Level; i > 0; i--)
                 {
-                    ssn1.Parent.Checked = true;
-                    ssn1 = ssn1.Parent;
+                    current.Parent.Checked = true;
+                    current = current.Parent;
                 }
             }
             foreach (TreeNode tn in treenode.Nodes)         //向下
