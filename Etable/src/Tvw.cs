@@ -19,13 +19,13 @@ namespace Etable
         public DgvGJ dgv1;       //构件表
         public DgvGJ dgv2;       //统计表
 
-        private ContextMenuStrip MY_REF_TVWMENUSTRIP = new ContextMenuStrip();       //Treeview右键菜单
+        private ContextMenuStrip tvwMenuStrip = new ContextMenuStrip();       //Treeview右键菜单
 
         private string sBookstructure = Application.StartupPath + @"\set\BOOKSTRUCTURE\";  //结构文件
         private string sFileTree = Application.StartupPath + @"\set\FileTree";  //清单文件
         private string[] sCopy = new string[] { "", "", "", "" };    //被复制的树项
         private bool httshow = false;   //钢筋求和表是否显示
-        private DgvTY nwtty;    //统计构件总数用的表格
+        private DgvTY statisticsGrid;    //统计构件总数用的表格
         private string sRoot = "";  //节点的完整路径
         private string sRoot0 = ""; //节点的上一级路径
         private List<DataTable> boTableOut;     //查询的钢筋外部单信息
@@ -34,9 +34,9 @@ namespace Etable
         private DataTable dtAll;    //
         private DataTable SumTable; //
         private int SumCount = 0;   //
-        private DataTable sCode;   //
+        private DataTable sequenceTable;   //
         private string winText = "";
-        private bool treeMouseDown = true;      //勾选事件是否可用
+        private bool afterCheckEnabled = true;      //勾选事件是否可用
 
         public Tvw()
         {
@@ -56,7 +56,7 @@ namespace Etable
             this.AfterCollapse += new TreeViewEventHandler(this.tvwMY_AfterCollapse);
             this.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.tvwMY_NodeMouseClick);
             this.AfterLabelEdit += new NodeLabelEditEventHandler(this.tvwMY_AfterLabelEdit);
-            MY_REF_TVWMENUSTRIP.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MouseClick);
+            tvwMenuStrip.ItemClicked += new ToolStripItemClickedEventHandler(this.tvwMY_MenuItemClicked);
             this.ImageList = new ImageList();
             this.ImageList.Images.Add("sGCSJ", Properties.Resources.setultra);            //0往下的图标
             this.ImageList.Images.Add("sGCSJ1", Properties.Resources.set);                //1往下的图标
@@ -122,19 +122,18 @@ namespace Etable
                 // matches a part, the walk stays on the deepest node found, and the "》" variant of
                 // a key is tried second.
                 string[] ary = sName.Split('\\');
-                int[] aint = new int[ary.Length];
-                string s1 = ary[0];
-                TreeNode Tnnode = Nodes[s1];
-                if (Tnnode == null) return;
+                string key = ary[0];
+                TreeNode node = Nodes[key];
+                if (node == null) return;
                 for (int i = 1; i < ary.Length; i++)
                 {
-                    s1 = s1 + "\\" + ary[i];
+                    key = key + "\\" + ary[i];
                     // Each key is looked up in the child collection, so a missing name leaves
-                    // Tnnode unchanged instead of throwing.
-                    if (Tnnode.Nodes[s1] != null) Tnnode = Tnnode.Nodes[s1];
-                    else if (Tnnode.Nodes[s1 + "》"] != null) Tnnode = Tnnode.Nodes[s1 + "》"];
+                    // node unchanged instead of throwing.
+                    if (node.Nodes[key] != null) node = node.Nodes[key];
+                    else if (node.Nodes[key + "》"] != null) node = node.Nodes[key + "》"];
                 }
-                this.SelectedNode = Tnnode;
+                this.SelectedNode = node;
             }
             catch
             {
@@ -154,15 +153,15 @@ namespace Etable
             {
                 if (e.Button == MouseButtons.Right)
                 {
-                    MY_REF_TVWMENUSTRIP.Items.Clear();
+                    tvwMenuStrip.Items.Clear();
                     string[] sItems = new string[] { "新增工程", "新增顺序", "新增分组" };
                     foreach (string s in sItems)
                     {
-                        ToolStripMenuItem OpenburstToolStripMenuItem = new ToolStripMenuItem();
-                        OpenburstToolStripMenuItem.Text = s;
-                        MY_REF_TVWMENUSTRIP.Items.Add(OpenburstToolStripMenuItem);
+                        ToolStripMenuItem menuItem = new ToolStripMenuItem();
+                        menuItem.Text = s;
+                        tvwMenuStrip.Items.Add(menuItem);
                     }
-                    MY_REF_TVWMENUSTRIP.Show(MousePosition.X, MousePosition.Y);
+                    tvwMenuStrip.Show(MousePosition.X, MousePosition.Y);
                     this.SelectedNode = null;
                 }
             }
@@ -207,7 +206,7 @@ namespace Etable
             }
             if (e.Button == MouseButtons.Right)
             {
-                MY_REF_TVWMENUSTRIP.Items.Clear();
+                tvwMenuStrip.Items.Clear();
                 string[] sItems = null;
                 // The menu depends on tree depth: 0 project, 1 sequence, 2 group or unit, 3 unit.
                 if (e.Node.Level == 0) sItems = new string[] { "复制名称", "新增顺序", "新增分组", "新增栋号", "新增楼层", "粘贴节点", "删除节点", "打开文件夹", "重命名", "定位构件", "集合工程数量", "装饰处理" };
@@ -231,10 +230,10 @@ namespace Etable
                         else if (s == "集合顺序表") MenuItem0.Image = Properties.Resources.统计;
                         else if (s == "打印构造图") MenuItem0.Image = Properties.Resources.打印预览;
                         MenuItem0.Text = s;
-                        MY_REF_TVWMENUSTRIP.Items.Add(MenuItem0);
+                        tvwMenuStrip.Items.Add(MenuItem0);
                     }
                 }
-                MY_REF_TVWMENUSTRIP.Show(clickX, clickY);
+                tvwMenuStrip.Show(clickX, clickY);
             }
         }
 
@@ -320,13 +319,13 @@ namespace Etable
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tvwMY_MouseClick(object sender, ToolStripItemClickedEventArgs e)
+        private void tvwMY_MenuItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             try
             {
                 // The menu is closed first so that a dialog opened by a command does not appear
                 // under it.
-                MY_REF_TVWMENUSTRIP.Close();
+                tvwMenuStrip.Close();
                 if (e.ClickedItem.Text == "重命名")                 //重命名
                 {
                     SelectedNode.BeginEdit();
@@ -339,11 +338,11 @@ namespace Etable
                 }
                 else if (e.ClickedItem.Text == "打开文件夹")        //已有文件夹名称可打开
                 {
-                    TvwDBClick(SelectedNode);      //弹出文件夹
+                    OpenNodeFolder(SelectedNode);      //弹出文件夹
                 }
                 else if (e.ClickedItem.Text == "集合顺序表")        //保存树结构并刷新
                 {
-                    ToDatatable(0);
+                    SaveTreeList(0);
                     RefreshTreeView();
                 }
                 else if (e.ClickedItem.Text.Contains("新增"))       //加菜单
@@ -373,7 +372,7 @@ namespace Etable
                             dgv1.Rows.Clear();
                             dgv1.Enabled = false;
                             // A FileTree starting with '^' marks the grid as emptied after a
-                            // delete; clsDt refuses to export a unit whose UniqueID starts with
+                            // delete; CollectUnitTables refuses to export a unit whose UniqueID starts with
                             // '^'.
                             dgv1.e_Table.FileTree = "^cc*删除文件夹后返回::清空此中数据://请重新选择构件单元cc";
                             dgv1.SetCommand("Save");
@@ -426,7 +425,7 @@ namespace Etable
                     // level.
                     FloorStatistics("钢筋求和", SelectedNode.Level == 2 ? "栋号" : "楼层");
                     ArrayList COLdgvs = new ArrayList();
-                    COLdgvs.Add(nwtty);    //不是datatable而是datagridview
+                    COLdgvs.Add(statisticsGrid);    //不是datatable而是datagridview
                     ToExcel(null, COLdgvs);
                 }
             }
@@ -441,7 +440,7 @@ namespace Etable
         /// 右键菜单中，已有文件夹双击名称打开
         /// </summary>
         /// <param name="SelectedNode"></param>
-        private void TvwDBClick(TreeNode SelectedNode)
+        private void OpenNodeFolder(TreeNode SelectedNode)
         {
             string str = "";
             if (SelectedNode != null)
@@ -499,11 +498,11 @@ namespace Etable
             }
             // The smallest suffix from 1 up that has no folder yet; for example, if "新增顺序1"
             // exists, "新增顺序2" is used.
-            int name0 = GetFolderIndex(root + sname);     //不与已有文件夹重复的自然数
-            string name = root + sname + name0.ToString();
+            int number = GetFolderIndex(root + sname);     //不与已有文件夹重复的自然数
+            string name = root + sname + number.ToString();
             Directory.CreateDirectory(name);
             TreeNode node = new TreeNode();
-            node.Text = sname + name0.ToString();               //新生成树形菜单名称，
+            node.Text = sname + number.ToString();               //新生成树形菜单名称，
             node.Name = name;
             node.ImageIndex = imgint;
             node.SelectedImageIndex = imgint + 1;
@@ -868,10 +867,10 @@ namespace Etable
         /// <summary>
         /// 树节点遍历(含文件夹)
         /// </summary>
-        /// <param name="refreeRote">根节点</param>
+        /// <param name="parentNode">根节点</param>
         /// <param name="path">根节点路径</param>
         /// <returns></returns>
-        private bool TvwTreeviewScan(TreeNode refreeRote, string path)
+        private bool TvwTreeviewScan(TreeNode parentNode, string path)
         {
             if (!Directory.Exists(path))
             {
@@ -882,7 +881,7 @@ namespace Etable
             {
                 return false;
             }
-            int iLevel = refreeRote.Level;
+            int iLevel = parentNode.Level;
             int Index = -1;
             foreach (DirectoryInfo item in localDirectoryInfo.GetDirectories())
             {
@@ -893,10 +892,10 @@ namespace Etable
                 tvn.ToolTipText = item.Name;
                 tvn.ImageIndex = iLevel * 2 + 2;
                 tvn.SelectedImageIndex = iLevel * 2 + 3;
-                refreeRote.Nodes.Add(tvn);
+                parentNode.Nodes.Add(tvn);
                 // Nodes[Index] is the node just added, because folder nodes come first and are
                 // numbered in order.
-                TvwTreeviewScan(refreeRote.Nodes[Index], path + @"\" + item.Name);
+                TvwTreeviewScan(parentNode.Nodes[Index], path + @"\" + item.Name);
             }
             foreach (FileInfo item in localDirectoryInfo.GetFiles("*.UNIDATA"))   //搜索文件夹下有构件文件(.UNIDATA)的文件
             {
@@ -909,7 +908,7 @@ namespace Etable
                     node.Expand();
                     node.ImageIndex = 6;
                     node.SelectedImageIndex = 7;
-                    refreeRote.Nodes.Add(node);
+                    parentNode.Nodes.Add(node);
                 }
             }
             return true;
@@ -918,13 +917,13 @@ namespace Etable
         /// <summary>
         /// 节点着色
         /// </summary>
-        /// <param name="s1">节点名称</param>
-        /// <param name="s2">得到新名称</param>
-        private void TreeNodeColor(string s1, string s2)
+        /// <param name="oldPath">节点名称</param>
+        /// <param name="newPath">得到新名称</param>
+        private void TreeNodeColor(string oldPath, string newPath)
         {
-            string[] ary1 = s1.Split(new char[] { '\\' });
+            string[] ary1 = oldPath.Split(new char[] { '\\' });
             int[] aint = new int[ary1.Length];
-            string[] ary2 = s2.Split(new char[] { '\\' });
+            string[] ary2 = newPath.Split(new char[] { '\\' });
             int[] bint = new int[ary2.Length];
 
             try
@@ -1002,20 +1001,20 @@ namespace Etable
         /// </summary>
         /// <param name="treeview"></param>
         /// <param name="CbxS"></param>
-        private void GetNodePath(TreeView treeview, TreeNode CbxS)
+        private void GetNodePath(TreeView treeview, TreeNode node)
         {
-            TreeNode Tn = new TreeNode();
-            Tn = CbxS.Parent;
-            if (Tn == null)
+            TreeNode parent = new TreeNode();
+            parent = node.Parent;
+            if (parent == null)
             {
-                sRoot = sRoot.Insert(0, CbxS.Text);
+                sRoot = sRoot.Insert(0, node.Text);
             }
             else
             {
                 // Builds the path with '\' from the root down; callers must clear sRoot first,
                 // because this method only prepends.
-                sRoot = sRoot.Insert(0, @"\" + CbxS.Text);
-                GetNodePath(treeview, Tn);
+                sRoot = sRoot.Insert(0, @"\" + node.Text);
+                GetNodePath(treeview, parent);
             }
 
         }
@@ -1023,17 +1022,17 @@ namespace Etable
         /// 节点向上查找，得到父节点路径
         /// </summary>
         /// <param name="treeview"></param>
-        /// <param name="CbxS"></param>
-        private void GetParentPath(TreeView treeview, TreeNode CbxS)
+        /// <param name="node"></param>
+        private void GetParentPath(TreeView treeview, TreeNode node)
         {
-            TreeNode Tn = new TreeNode();
-            Tn = CbxS.Parent;
-            if (Tn != null)
+            TreeNode parent = new TreeNode();
+            parent = node.Parent;
+            if (parent != null)
             {
                 // The result ends with '\' and leaves out the node itself; callers clear sRoot0
                 // first.
-                sRoot0 = sRoot0.Insert(0, Tn.Text + @"\");
-                GetParentPath(treeview, Tn);
+                sRoot0 = sRoot0.Insert(0, parent.Text + @"\");
+                GetParentPath(treeview, parent);
             }
         }
 
@@ -1081,7 +1080,7 @@ namespace Etable
                         boTableOut = new List<DataTable>();
                         boPathOut = new List<string>();
                         positionsOut = new List<string>();
-                        clsDt(Node0);
+                        CollectUnitTables(Node0);
                         ej0.gangjinmingxibiao(boTableOut, boPathOut, colName, colHeadName, colWidth, arrL, positionsOut);   //添加钢筋表
                     }
                 }
@@ -1099,7 +1098,7 @@ namespace Etable
                 }
                 else
                 {   //获取所有构件信息
-                    clsDt(SelectedNode);
+                    CollectUnitTables(SelectedNode);
                 }
                 if (boTableOut.Count > 0) ej0.gangjinmingxibiao(boTableOut, boPathOut, colName, colHeadName, colWidth, arrL, positionsOut);   //添加钢筋表
             }
@@ -1107,7 +1106,7 @@ namespace Etable
         /// <summary>
         /// 收集节点下构件单元的钢筋表
         /// </summary>
-        private void clsDt(TreeNode Node0)
+        private void CollectUnitTables(TreeNode Node0)
         {
             for (int i = 0; i < Node0.Nodes.Count; i++)
             {
@@ -1136,7 +1135,7 @@ namespace Etable
                             positionsOut.Add(str1);
                         }
                     }
-                    else clsDt(Node0.Nodes[i]);
+                    else CollectUnitTables(Node0.Nodes[i]);
                 }
             }
         }
@@ -1158,26 +1157,26 @@ namespace Etable
             }
             if (Node0.Nodes.Count > 0)
             {
-                sCode = new DataTable();
-                sCode.Columns.Add("SNO", Type.GetType("System.Int32"));
-                sCode.Columns.Add("Unit", Type.GetType("System.String"));
-                sCode.Columns.Add("Strength", Type.GetType("System.String"));
-                sCode.Columns.Add("Member", Type.GetType("System.String"));
-                sCode.Columns.Add("DrawGroups", Type.GetType("System.String"));
-                sCode.Columns.Add("Remind", Type.GetType("System.String"));
-                sCode.Columns.Add("PrintCount", Type.GetType("System.String"));
-                sCode.Columns.Add("BH", Type.GetType("System.String"));
-                sCode.Columns.Add("Remark", Type.GetType("System.String"));
+                sequenceTable = new DataTable();
+                sequenceTable.Columns.Add("SNO", Type.GetType("System.Int32"));
+                sequenceTable.Columns.Add("Unit", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Strength", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Member", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("DrawGroups", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Remind", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("PrintCount", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("BH", Type.GetType("System.String"));
+                sequenceTable.Columns.Add("Remark", Type.GetType("System.String"));
                 for (int x = 0; x < Node0.Nodes.Count; x++) NodeToTable(Node0.Nodes[x]);
-                if (sCode.Rows.Count > 1)
+                if (sequenceTable.Rows.Count > 1)
                 {
-                    string n1 = sCode.Rows[0][1].ToString();
-                    for (int i = 1; i < sCode.Rows.Count; i++)
+                    string n1 = sequenceTable.Rows[0][1].ToString();
+                    for (int i = 1; i < sequenceTable.Rows.Count; i++)
                     {
                         // Repeated unit names are blanked so that each one shows only once,
                         // starting with the second row.
-                        if (sCode.Rows[i][1].ToString() == n1) sCode.Rows[i][1] = "";  //与上一行相同则不重复显示
-                        else n1 = sCode.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
+                        if (sequenceTable.Rows[i][1].ToString() == n1) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
+                        else n1 = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
                     }
                     string sFilePath = Application.StartupPath + @"\cache\";       //生成文件默认路径
                     if (!Directory.Exists(sFilePath)) Directory.CreateDirectory(sFilePath);    //默认路径不存在，新建路径
@@ -1186,7 +1185,7 @@ namespace Etable
                     string[] colName = { "SNO", "Unit", "Strength", "Member", "DrawGroups", "Remind", "PrintCount", "BH", "Remark" };
                     int[] colWidth = { 45, 120, 120, 80, 70, 80, 90, 80, 70 };
                     EJ_NPOI ej0 = new EJ_NPOI();
-                    ej0.DataTableToExcel(initialDirectory, sCode, colName, colWidth, 25, sFilePathName + "顺序表", "", sFilePathName, "LCB", false);      //保存
+                    ej0.DataTableToExcel(initialDirectory, sequenceTable, colName, colWidth, 25, sFilePathName + "顺序表", "", sFilePathName, "LCB", false);      //保存
                 }
             }
         }
@@ -1203,9 +1202,9 @@ namespace Etable
                 {
                     sRoot = "";
                     GetNodePath(this, Node0.Nodes[i]);
-                    string[] s1 = GetTbName(sBookstructure + sRoot + ".UNIDATA");
-                    DataRow nrow = sCode.NewRow();
-                    nrow[0] = sCode.Rows.Count + 1;
+                    string[] info = GetUnitInfo(sBookstructure + sRoot + ".UNIDATA");
+                    DataRow nrow = sequenceTable.NewRow();
+                    nrow[0] = sequenceTable.Rows.Count + 1;
                     string[] lit = sRoot.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
                     // Relative paths begin with the project: lit[1] is the sequence and lit[2] the
                     // group or file; a fourth part merges sequence and group as "seq.group".
@@ -1218,22 +1217,22 @@ namespace Etable
                     }
                     nrow[1] = s2;
                     nrow[2] = s3;
-                    nrow[3] = s1[0] ?? "";
-                    if (s1[1] != "" && s1[1] != "0")
+                    nrow[3] = info[0] ?? "";
+                    if (info[1] != "" && info[1] != "0")
                     {
-                        if (s1[1].Contains("＊"))
+                        if (info[1].Contains("＊"))
                         {
-                            string[] St = s1[1].Split(new char[] { '＊' });
+                            string[] St = info[1].Split(new char[] { '＊' });
                             // Counts are divided by 1000 and shown with three decimals; the 0.0001
                             // pushes exact halves upward, for example 2500 gives "2.500" and 1234
                             // gives "1.234".
                             nrow[4] = Math.Round(int.Parse(St[0]) / 1000.0f + 0.0001, 3).ToString("0.000") + "(" + St[1];
                         }
-                        else nrow[4] = Math.Round(int.Parse(s1[1]) / 1000.0f + 0.0001, 3).ToString("0.000");
+                        else nrow[4] = Math.Round(int.Parse(info[1]) / 1000.0f + 0.0001, 3).ToString("0.000");
                     }
-                    nrow[5] = s1[2];
-                    nrow[6] = s1[3];
-                    sCode.Rows.Add(nrow);   //增加行
+                    nrow[5] = info[2];
+                    nrow[6] = info[3];
+                    sequenceTable.Rows.Add(nrow);   //增加行
                 }
                 else NodeToTable(Node0.Nodes[i]);
             }
@@ -1244,18 +1243,18 @@ namespace Etable
         /// </summary>
         /// <param name="sPath">构件单元文件路径</param>
         /// <returns></returns>
-        private string[] GetTbName(string sPath)
+        private string[] GetUnitInfo(string sPath)
         {
-            string[] S4 = new string[] { "", "", "", "" };
+            string[] info = new string[] { "", "", "", "" };
 
             try
             {
                 // Reads the file from the shared sRoot, not from sPath; the caller sets both to
                 // the same file.
                 E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "钢筋统计转Excel出错", null);
-                S4[0] = ET1.TableOrderID;
-                S4[2] = ET1.Remind;
-                S4[3] = ET1.PrintCount;
+                info[0] = ET1.TableOrderID;
+                info[2] = ET1.Remind;
+                info[3] = ET1.PrintCount;
                 if (ET1.dt != null)
                 {
                     int l = ET1.dt.Rows.Count;
@@ -1270,9 +1269,9 @@ namespace Etable
                                 sGJ += Dgv.TextToNum(ET1.dt.Rows[i][Form_zh.zh["根数"]], 0);
                             }
                         }
-                        S4[0] += (S4[0] != "" ? "，" : "") + l + "种钢筋";
+                        info[0] += (info[0] != "" ? "，" : "") + l + "种钢筋";
                         // The total is suffixed with "＊n" when the same-component count is not 1.
-                        S4[1] = Math.Round(sGJ) + (ET1.SameCount != "1" ? "＊" + ET1.SameCount : "");   //总数量
+                        info[1] = Math.Round(sGJ) + (ET1.SameCount != "1" ? "＊" + ET1.SameCount : "");   //总数量
                     }
                 }
             }
@@ -1280,20 +1279,20 @@ namespace Etable
             {
                 MessageBox.Show(sPath + "钢筋统计转Excel出错" + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
             }
-            return S4;
+            return info;
         }
 
         /// <summary>
         /// 构件差异统计
         /// </summary>
-        /// <param name="s">选中节点层级</param>
-        private void DifferenceStatistics(int s)
+        /// <param name="level">选中节点层级</param>
+        private void DifferenceStatistics(int level)
         {
             SumTable = new DataTable();
             SumCount = 0;
             if (Table.setup.Checks)
             {
-                if (s == 0)
+                if (level == 0)
                 {
                     foreach (TreeNode Node1 in Nodes) if (!toExcelAll(Node1.Nodes)) break;
                 }
@@ -1316,19 +1315,19 @@ namespace Etable
         /// <summary>
         /// 遍历打开
         /// </summary>
-        /// <param name="s"></param>
+        /// <param name="nodes"></param>
         /// <returns></returns>
-        private bool toExcelAll(TreeNodeCollection s)
+        private bool toExcelAll(TreeNodeCollection nodes)
         {
             int k = 0;
-            for (; k < s.Count; k++)
+            for (; k < nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s[k].Checked)
+                if (!Table.setup.Checks || nodes[k].Checked)
                 {
-                    if (s[k].Name.Contains(".UNIDATA"))
+                    if (nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, s[k]);
+                        GetNodePath(this, nodes[k]);
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
                         // Statistics stop after 201 units; the false return also ends the outer
@@ -1359,7 +1358,7 @@ namespace Etable
                             }
                         }
                     }
-                    else if (!toExcelAll(s[k].Nodes)) return false;
+                    else if (!toExcelAll(nodes[k].Nodes)) return false;
                 }
             }
             return true;
@@ -1480,23 +1479,23 @@ namespace Etable
         /// <summary>
         /// 钢筋号数量合计
         /// </summary>
-        /// <param name="s"></param>
-        /// <param name="b"></param>
-        private void SumRebarCount(TreeNode s, string b = "统计")
+        /// <param name="node"></param>
+        /// <param name="sType"></param>
+        private void SumRebarCount(TreeNode node, string sType = "统计")
         {
             int k = 0;
-            for (; k < s.Nodes.Count; k++)
+            for (; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s.Nodes[k].Checked)
+                if (!Table.setup.Checks || node.Nodes[k].Checked)
                 {
-                    if (s.Nodes[k].Name.Contains(".UNIDATA"))
+                    if (node.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, s.Nodes[k]);
+                        GetNodePath(this, node.Nodes[k]);
                         DataTable dtms = null;
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
-                        if (b == "按顺序统计")
+                        if (sType == "按顺序统计")
                         {
                             dtms = TableToTJSJ(ET1.dt, "按工程钢筋类型统计", ET1.SameCount, "");
                         }
@@ -1519,7 +1518,7 @@ namespace Etable
                             }
                         }
                     }
-                    else SumRebarCount(s.Nodes[k], b);
+                    else SumRebarCount(node.Nodes[k], sType);
                 }
             }
         }
@@ -1572,24 +1571,24 @@ namespace Etable
         /// <summary>
         /// 第一级汇总
         /// </summary>
-        /// <param name="s">工程节点</param>
-        /// <param name="b">统计类型</param>
+        /// <param name="node">工程节点</param>
+        /// <param name="sType">统计类型</param>
         /// <returns></returns>
-        private DataTable ProjectCollect(TreeNode s, string b = "统计")
+        private DataTable ProjectCollect(TreeNode node, string sType = "统计")
         {
             DataTable dtM = new DataTable();
-            for (int k = 0; k < s.Nodes.Count; k++)
+            for (int k = 0; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || s.Nodes[k].Checked)       //Checks是否可勾选
+                if (!Table.setup.Checks || node.Nodes[k].Checked)       //Checks是否可勾选
                 {
                     // dtAll is a shared field that SumRebarCount fills, so it is reset for each
                     // child.
                     dtAll = new DataTable();
-                    SumRebarCount(s.Nodes[k], b);
+                    SumRebarCount(node.Nodes[k], sType);
                     if (dtAll.Rows.Count > 0)
                     {
                         DataTable dtms = null;
-                        if (b == "按工程钢筋统计") dtms = dgv1.WeightStatistics(s.Text + @"\" + s.Nodes[k].Text, dtAll, "");        //计算求和，求重量
+                        if (sType == "按工程钢筋统计") dtms = dgv1.WeightStatistics(node.Text + @"\" + node.Nodes[k].Text, dtAll, "");        //计算求和，求重量
                         else dtms = dtAll.DefaultView.ToTable();
                         if (dtM.Rows.Count == 0)
                         {
@@ -1669,25 +1668,25 @@ namespace Etable
         /// <summary>
         /// 楼层统计，单位工程钢筋类型统计
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void FloorCollect(TreeNode a, string b = "统计")
+        /// <param name="node"></param>
+        /// <param name="sType"></param>
+        private void FloorCollect(TreeNode node, string sType = "统计")
         {
-            for (int k = 0; k < a.Nodes.Count; k++)
+            for (int k = 0; k < node.Nodes.Count; k++)
             {
-                if (!Table.setup.Checks || a.Nodes[k].Checked)
+                if (!Table.setup.Checks || node.Nodes[k].Checked)
                 {
-                    if (a.Nodes[k].Name.Contains(".UNIDATA"))
+                    if (node.Nodes[k].Name.Contains(".UNIDATA"))
                     {
                         sRoot = "";
-                        GetNodePath(this, a.Nodes[k]);
+                        GetNodePath(this, node.Nodes[k]);
                         DataTable dtms = null;
                         E_Table ET1 = E_Table.Read(sBookstructure + sRoot + ".UNIDATA", "构建差异化统计提取数据出错", null);
                         if (ET1.dt == null) continue;
-                        if (b == "按工程钢筋统计")
+                        if (sType == "按工程钢筋统计")
                         {
                             DataTable dtm = TableToTJSJ(ET1.dt, "按工程钢筋类型统计", ET1.SameCount, ET1.ComponentClassify);
-                            if (dtm.Rows.Count > 0) dtms = dgv1.WeightStatistics((winText == a.Text ? a.Text : winText + @"\" + a.Text) + @"\" + a.Nodes[k].Text, dtm, "");
+                            if (dtm.Rows.Count > 0) dtms = dgv1.WeightStatistics((winText == node.Text ? node.Text : winText + @"\" + node.Text) + @"\" + node.Nodes[k].Text, dtm, "");
                             else continue;
                         }
                         else
@@ -1709,7 +1708,7 @@ namespace Etable
                             }
                         }
                     }
-                    else FloorCollect(a.Nodes[k], b);
+                    else FloorCollect(node.Nodes[k], sType);
                 }
             }
         }
@@ -1722,9 +1721,9 @@ namespace Etable
         private void ShowStatistics(DataTable dtM, string sType)
         {
             StatisticalForm frm = new StatisticalForm();
-            nwtty = frm.dgv;
+            statisticsGrid = frm.dgv;
             BuildStatisticsTable(dtM, sType);
-            SumData(nwtty);
+            SumData(statisticsGrid);
             // The table is always built and summed, but only shown when httshow is set; "钢筋求和"
             // exports it instead.
             if (httshow) frm.Show(this);
@@ -1773,7 +1772,7 @@ namespace Etable
                     dr2[0] = dt1.Rows.Count + 1;
                     dr2[1] = sName;
                     dr2[2] = Table.setup.TotalItems[j0];   //统计项目
-                    double s2 = 0;
+                    double total = 0;
                     for (int j1 = 0; j1 < dtn.Rows.Count; j1++)   //每个钢筋号
                     {
                         for (int j2 = 0; j2 < dtM.Rows.Count; j2++)
@@ -1784,61 +1783,61 @@ namespace Etable
                             {
                                 dr2[3] = dtM.Rows[j2]["WGSX"].ToString();
                                 if (sType == "" && Table.setup.IsComponentClassify) dr2["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
-                                double s1;
+                                double value;
                                 if (j0 == 2)        //重量
                                 {
                                     // The weight is raised by the table factor for this diameter;
                                     // for example, 0.05 gives ×1.05.
-                                    double s0 = 1.0d + DgvGJ.GetWeightTableData(dtM.Rows[j2][1].ToString().Substring(1), "乘");
-                                    if (s0 != 1) s1 = Dgv.TextToNum(dtM.Rows[j2][j0], 0) * s0;
-                                    else s1 = Dgv.TextToNum(dtM.Rows[j2][j0], 0);
-                                    if (Table.setup.TonShow) s1 = Math.Round(s1, 3);
-                                    else s1 = Dgv.Round(s1, 1);
+                                    double factor = 1.0d + DgvGJ.GetWeightTableData(dtM.Rows[j2][1].ToString().Substring(1), "乘");
+                                    if (factor != 1) value = Dgv.TextToNum(dtM.Rows[j2][j0], 0) * factor;
+                                    else value = Dgv.TextToNum(dtM.Rows[j2][j0], 0);
+                                    if (Table.setup.TonShow) value = Math.Round(value, 3);
+                                    else value = Dgv.Round(value, 1);
                                 }
-                                else s1 = Dgv.TextToInt(dtM.Rows[j2][j0]);
-                                dr2[4 + j1] = s1;
-                                s2 += s1;
+                                else value = Dgv.TextToInt(dtM.Rows[j2][j0]);
+                                dr2[4 + j1] = value;
+                                total += value;
                                 break;
                             }
                         }
                     }
                     // Rows whose total is zero are left out.
-                    if (s2 == 0) continue;
+                    if (total == 0) continue;
                     // Without ton display, the weight total is turned from kg to t; for example,
                     // 2345.6 becomes 2.346.
-                    if (j0 == 2 && !Table.setup.TonShow) s2 = Math.Round(s2 / 1000.0d, 3);
-                    dr2["BH"] = s2;    //合计
+                    if (j0 == 2 && !Table.setup.TonShow) total = Math.Round(total / 1000.0d, 3);
+                    dr2["BH"] = total;    //合计
                     dt1.Rows.Add(dr2);
                 }
             }
-            nwtty.Columns.Clear();
+            statisticsGrid.Columns.Clear();
             int m = dt1.Columns.Count;
             // Column width is spread over 650 px, or 980 px for more than 14 columns, with at
             // least 50.
             int w = 650 / m;
             if (m > 14) w = 980 / m;
-            string[] tileH = new string[m];      //定义表头
-            int[] widthA = new int[m];       //定义表单元格宽度
+            string[] headers = new string[m];      //定义表头
+            int[] widths = new int[m];       //定义表单元格宽度
             for (int i = 0; i < m; i++)
             {
-                tileH[i] = dt1.Columns[i].ColumnName;
-                widthA[i] = Math.Max(50, w);
+                headers[i] = dt1.Columns[i].ColumnName;
+                widths[i] = Math.Max(50, w);
             }
-            nwtty.NewTable(tileH, tileH, widthA, 30, 0, 0);
-            nwtty.Columns[0].Width = 45;
-            if (sType == "") nwtty.Columns[1].Width = 80; else nwtty.Columns[1].Width = 150;
-            nwtty.Columns[2].Width = 65;
-            nwtty.Columns[3].Width = 45;
-            nwtty.Columns[nwtty.ColumnCount - 1].Width = Math.Max(70, w);
+            statisticsGrid.NewTable(headers, headers, widths, 30, 0, 0);
+            statisticsGrid.Columns[0].Width = 45;
+            if (sType == "") statisticsGrid.Columns[1].Width = 80; else statisticsGrid.Columns[1].Width = 150;
+            statisticsGrid.Columns[2].Width = 65;
+            statisticsGrid.Columns[3].Width = 45;
+            statisticsGrid.Columns[statisticsGrid.ColumnCount - 1].Width = Math.Max(70, w);
             dt1.DefaultView.Sort = "LH asc,GJZL desc";
             DataTable dt2 = dt1.DefaultView.ToTable();
             for (int i = 0; i < dt2.Rows.Count; i++)
             {
-                nwtty.Rows.Add();
-                nwtty[0, i].Value = i + 1;    //赋值
+                statisticsGrid.Rows.Add();
+                statisticsGrid[0, i].Value = i + 1;    //赋值
                 for (int j = 1; j < dt2.Columns.Count; j++)
                 {
-                    if (dt2.Rows[i][j].ToString() != "0") nwtty[j, i].Value = dt2.Rows[i][j];
+                    if (dt2.Rows[i][j].ToString() != "0") statisticsGrid[j, i].Value = dt2.Rows[i][j];
                 }
             }
         }
@@ -1858,16 +1857,16 @@ namespace Etable
                     dgv.Rows.RemoveAt(i);  //移除空行
                 }
             }
-            List<double[]> DSAR = new List<double[]>();     //所有工程总量
+            List<double[]> totals = new List<double[]>();     //所有工程总量
             // One value per bar column; the last slot stores the item number instead of a total.
-            int n1 = dgv.ColumnCount - 3;
+            int slotCount = dgv.ColumnCount - 3;
             if (dgv.Columns[dgv.ColumnCount - 1].HeaderText == "备注")
-                n1--;
+                slotCount--;
             for (int i = 0; i < 10; i++)
             {
-                double[] n2 = new double[n1];
+                double[] sums = new double[slotCount];
                 // The loop stops one short, so the last slot is free for the item number.
-                for (int j = 0; j < n2.Length - 1; j++)
+                for (int j = 0; j < sums.Length - 1; j++)
                 {
                     double n = 0;
                     for (int j1 = 0; j1 < dgv.RowCount - 1; j1++)
@@ -1878,32 +1877,32 @@ namespace Etable
                             n += double.Parse(dgv[j + 4, j1].Value?.ToString() ?? "");
                         }
                     }
-                    n2[j] = n;
+                    sums[j] = n;
 
                 }
-                if (n2.Sum() > 0)
+                if (sums.Sum() > 0)
                 {
-                    n2[n2.Length - 1] = i + 2;   //记录统计项目编号
-                    DSAR.Add(n2);
+                    sums[sums.Length - 1] = i + 2;   //记录统计项目编号
+                    totals.Add(sums);
                 }
             }
             // An empty row separates the data rows from the total rows.
             dgv.Rows.Add();
             string s1 = "";
-            for (int i = 0; i < DSAR.Count; i++)
+            for (int i = 0; i < totals.Count; i++)
             {
                 dgv.Rows.Add();
                 int n = dgv.RowCount - 2;
-                double[] n2 = DSAR[i];
-                string s = Table.setup.TotalItems[(int)n2[n2.Length - 1]];
+                double[] sums = totals[i];
+                string s = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
                 dgv[1, n].Value = s + "约计";
-                for (int j = 0; j < n2.Length - 1; j++)
+                for (int j = 0; j < sums.Length - 1; j++)
                 {
-                    if (n2[j] != 0) dgv[j + 4, n].Value = n2[j];
+                    if (sums[j] != 0) dgv[j + 4, n].Value = sums[j];
                 }
                 //为统计文字写入内存
-                if (s == "钢筋总重") s1 = s + n2[n2.Length - 2].ToString() + "Kg";
-                else s1 = s1 + "，" + s + n2[n2.Length - 2].ToString();
+                if (s == "钢筋总重") s1 = s + sums[sums.Length - 2].ToString() + "Kg";
+                else s1 = s1 + "，" + s + sums[sums.Length - 2].ToString();
             }
             if (Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
             {
@@ -1926,34 +1925,34 @@ namespace Etable
         {
             // Sorting by name and size lets the loop merge equal neighbours.
             dt.DefaultView.Sort = "WGSX asc,B1 asc";  //排序     NAME文件目录  GUIGE钢筋类目
-            DataTable s = dt.DefaultView.ToTable();
-            for (int i = s.Rows.Count - 1; i >= 0; i--)       //删除行
+            DataTable sorted = dt.DefaultView.ToTable();
+            for (int i = sorted.Rows.Count - 1; i >= 0; i--)       //删除行
             {
-                if (s.Rows[i][0].ToString().Length == 0 || Dgv.TextToInt(s.Rows[i][3]) == 0)
+                if (sorted.Rows[i][0].ToString().Length == 0 || Dgv.TextToInt(sorted.Rows[i][3]) == 0)
                 {
-                    s.Rows.RemoveAt(i);
+                    sorted.Rows.RemoveAt(i);
                 }
                 else if (i > 0)
                 {
                     // Sizes with ".5" are never merged; their count is taken from column 2.
-                    if (!s.Rows[i][1].ToString().Contains(".5"))
+                    if (!sorted.Rows[i][1].ToString().Contains(".5"))
                     {
                         // Running from the end, each duplicate is added into the row above and
                         // then removed.
-                        if (string.Equals(s.Rows[i][0]?.ToString() + s.Rows[i][1]?.ToString(), s.Rows[i - 1][0]?.ToString() + s.Rows[i - 1][1]?.ToString()))   //名称和规格相同
+                        if (string.Equals(sorted.Rows[i][0]?.ToString() + sorted.Rows[i][1]?.ToString(), sorted.Rows[i - 1][0]?.ToString() + sorted.Rows[i - 1][1]?.ToString()))   //名称和规格相同
                         {
-                            s.Rows[i - 1][3] = Dgv.TextToInt(s.Rows[i - 1][3]) + Dgv.TextToInt(s.Rows[i][3]);  //合计
-                            s.Rows.RemoveAt(i);
+                            sorted.Rows[i - 1][3] = Dgv.TextToInt(sorted.Rows[i - 1][3]) + Dgv.TextToInt(sorted.Rows[i][3]);  //合计
+                            sorted.Rows.RemoveAt(i);
                         }
                     }
                     else
                     {
-                        s.Rows[i][3] = s.Rows[i][2].ToString();
+                        sorted.Rows[i][3] = sorted.Rows[i][2].ToString();
                     }
                 }
             }
             OptimizingForm frm = new OptimizingForm();
-            frm.dtSource = s;
+            frm.dtSource = sorted;
             frm.Show(this);
         }
         #endregion
@@ -1999,47 +1998,47 @@ namespace Etable
 
             Point p = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
             TreeNode clickedNode = this.GetNodeAt(p);          //鼠标位置的节点
-            TreeNode node1 = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
-            if (node1 != null)          //拖动到节点区域
+            TreeNode draggedNode = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
+            if (draggedNode != null)          //拖动到节点区域
             {
-                TreeNode node2 = (TreeNode)node1.Clone();        //克隆当前选中节点
+                TreeNode clone = (TreeNode)draggedNode.Clone();        //克隆当前选中节点
                 // Nodes can only be reordered among siblings; a drop on a node with a different
                 // parent, or on empty space, does nothing.
-                if (clickedNode == null || clickedNode.Parent != node1.Parent) return;  //不是相同工程下
-                if (node1.Level == 0)       //顶层级节点；此处仅允许工程改变顺序
+                if (clickedNode == null || clickedNode.Parent != draggedNode.Parent) return;  //不是相同工程下
+                if (draggedNode.Level == 0)       //顶层级节点；此处仅允许工程改变顺序
                 {
                     // The clone is inserted before the target and the original is removed
                     // afterwards, so the target index is still valid at insert time and the
                     // dragged node ends up just in front of the drop target.
-                    Nodes.Insert(clickedNode.Index, node2);  //插入新节点
+                    Nodes.Insert(clickedNode.Index, clone);  //插入新节点
                 }
                 else
                 {
-                    clickedNode.Parent.Nodes.Insert(clickedNode.Index, node2);
+                    clickedNode.Parent.Nodes.Insert(clickedNode.Index, clone);
                 }
-                this.SelectedNode = node2;    //当前点击节点选中
-                node1.Remove();              //移除原节点
+                this.SelectedNode = clone;    //当前点击节点选中
+                draggedNode.Remove();              //移除原节点
 
                 // Only the saved order changes; files and folders on disk are not moved by a drag.
-                ToDatatable(0);
+                SaveTreeList(0);
             }
             else
             {
-                string[] s1 = (string[])e.Data.GetData(DataFormats.FileDrop);   //获取拖动的文件或文件夹全路径
+                string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop);   //获取拖动的文件或文件夹全路径
 
-                if (s1 != null)
+                if (paths != null)
                 {
-                    bool bPrint = false;
-                    for (int i = 0; i < s1.Length; i++)
+                    bool copied = false;
+                    for (int i = 0; i < paths.Length; i++)
                     {
                         // The extension is compared in upper case, so ".dwg" counts as a drawing
                         // too; a path shorter than four characters would throw here.
-                        if (s1[i].Substring(s1[i].Length - 4).ToUpper() == ".DWG")    //构造图
+                        if (paths[i].Substring(paths[i].Length - 4).ToUpper() == ".DWG")    //构造图
                         {
                             if (clickedNode != null && clickedNode.Level > 0)
                             {
                                 string strPath01 = "";
-                                string strPath2 = s1[i].Substring(s1[i].LastIndexOf('\\'));    //传输的文件名
+                                string strPath2 = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
                                 // The target folder is the node's path in the tree, as the node key
                                 // differs between a scanned tree, a saved list and a new node.
@@ -2055,17 +2054,17 @@ namespace Etable
                                     GetNodePath(this, clickedNode);
                                     strPath01 = sRoot + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
                                 }
-                                bool btg = false;
-                                // btg records that the drawing was overwritten, so no second tree
+                                bool overwritten = false;
+                                // overwritten records that an existing drawing was replaced, so no second tree
                                 // node is added for the same file.
                                 if (File.Exists(sBookstructure + strPath01))
                                 {
-                                    btg = true;
+                                    overwritten = true;
                                     if (MessageBox.Show("图文件已经存在，是否要重复替换	！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No) return;
                                 }
-                                File.Copy(s1[i], sBookstructure + strPath01, true);     //重写
+                                File.Copy(paths[i], sBookstructure + strPath01, true);     //重写
 
-                                if (!btg)        //不覆盖图
+                                if (!overwritten)        //不覆盖图
                                 {
                                     TreeNode tvn = new TreeNode();
                                     tvn.Text = strPath2.Substring(1, strPath2.Length - 5);
@@ -2083,14 +2082,14 @@ namespace Etable
                             }
 
                         }
-                        else if (Directory.Exists(s1[i]))     //拖动文件夹
+                        else if (Directory.Exists(paths[i]))     //拖动文件夹
                         {
 
                             List<string> sLt = new List<string>();
-                            Dgv.FindFiles(s1[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
+                            Dgv.FindFiles(paths[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
                             if (sLt.Count > 0)    //含有 .UNIDATA
                             {
-                                string s11 = sLt[0].Replace(s1[i], "");
+                                string s11 = sLt[0].Replace(paths[i], "");
                                 // c11 is the number of '\'-separated parts in the path of the
                                 // first data file found, measured from the dropped folder; because
                                 // the relative path starts with '\', it counts one more than the
@@ -2098,13 +2097,13 @@ namespace Etable
                                 int c11 = s11.Split(new char[] { '\\' }).Length;
                                 // A dropped folder named "set(testfiles)" is taken as a full list:
                                 // each project folder inside it is copied separately.
-                                if (s1[i].Substring(s1[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
+                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
                                 {
-                                    DirectoryInfo drt = new DirectoryInfo(s1[i]);
+                                    DirectoryInfo drt = new DirectoryInfo(paths[i]);
                                     DirectoryInfo[] dirt = drt.GetDirectories();
                                     for (int j1 = 0; j1 < dirt.Length; j1++)
                                     {
-                                        DirectoryAdds(dirt[j1].FullName, sBookstructure + dirt[j1].FullName.Substring(dirt[j1].FullName.LastIndexOf('\\') + 1), ref bPrint);
+                                        DirectoryAdds(dirt[j1].FullName, sBookstructure + dirt[j1].FullName.Substring(dirt[j1].FullName.LastIndexOf('\\') + 1), ref copied);
                                     }
                                 }
                                 else
@@ -2119,14 +2118,14 @@ namespace Etable
                                     // empty space (c11 == 3), is copied straight under the
                                     // structure root.
                                     if (c11 == 4 || clickedNode == null && c11 == 3)
-                                        DirectoryAdds(s1[i], sBookstructure + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
+                                        DirectoryAdds(paths[i], sBookstructure + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                     else if (clickedNode != null && c11 < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
                                     {
                                         if (clickedNode.Level == 0 && (c11 == 3 || c11 == 2))
-                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
+                                            DirectoryAdds(paths[i], sBookstructure + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                         else if (clickedNode.Level == 1 && c11 == 2)
-                                            DirectoryAdds(s1[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1), ref bPrint);
-                                        else MessageBox.Show("“" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                            DirectoryAdds(paths[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
+                                        else MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                     else if (clickedNode != null && clickedNode.Level > 1)
                                     {
@@ -2134,7 +2133,7 @@ namespace Etable
                                     }
                                     else
                                     {
-                                        MessageBox.Show("“" + s1[i].Substring(s1[i].LastIndexOf('\\') + 1) + "”文件夹等级不符合当前工程", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                        MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”文件夹等级不符合当前工程", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                 }
                             }
@@ -2145,7 +2144,7 @@ namespace Etable
                             }
 
                         }
-                        else if (s1[i].Substring(s1[i].Length - 4) == ".DLL")
+                        else if (paths[i].Substring(paths[i].Length - 4) == ".DLL")
                         {
                             MessageBox.Show("请搜索更新dll文件，并下载到安装目录bin文件夹（建议直接替换原有数据文件），再重新启动软件", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
@@ -2156,9 +2155,9 @@ namespace Etable
                         }
                     }
                     // The tree is saved and rebuilt only if at least one folder was copied.
-                    if (bPrint)
+                    if (copied)
                     {
-                        ToDatatable(0);
+                        SaveTreeList(0);
                         RefreshTreeView();
                     }
                 }
@@ -2169,15 +2168,15 @@ namespace Etable
         /// </summary>
         /// <param name="path0"></param>
         /// <param name="path1"></param>
-        /// <param name="e"></param>
-        private void DirectoryAdds(string path0, string path1, ref bool e)
+        /// <param name="copied"></param>
+        private void DirectoryAdds(string path0, string path1, ref bool copied)
         {
             // An existing folder is never merged into or overwritten; the user is told the name is
             // taken.
             if (!Directory.Exists(path1))   //已有文件夹无此命名
             {
                 Dgv.CopyDirectory(path0, path1, "");
-                e = true;
+                copied = true;
             }
             else MessageBox.Show("树结构文件夹\"" + path0.Substring(path0.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -2188,7 +2187,7 @@ namespace Etable
         /// <summary>
         /// 存储树结构
         /// </summary>
-        public void ToDatatable(int n = 0)
+        public void SaveTreeList(int n = 0)
         {
             if (Nodes.Count > 0)      //TreeView中是否存在树节点
             {
@@ -2495,18 +2494,18 @@ namespace Etable
         /// 递归视图转化成表格；树目录第0层记为工程
         /// </summary>
         /// <param name="dt"></param>
-        /// <param name="dir_p"></param>
+        /// <param name="dir"></param>
         /// <param name="level"></param>
-        public void GetDirs(ref DataTable dt, DirectoryInfo dir_p, int level)
+        public void GetDirs(ref DataTable dt, DirectoryInfo dir, int level)
         {
             level++;
-            DirectoryInfo[] parentDirs = dir_p.GetDirectories();   //返回当前目录下的子目录
+            DirectoryInfo[] subDirs = dir.GetDirectories();   //返回当前目录下的子目录
             // A folder with no subfolders ends a path and becomes one row of its own, even if it
             // has no data files.
-            if (parentDirs.Length == 0)     //是最终文件夹
+            if (subDirs.Length == 0)     //是最终文件夹
             {
                 DataRow dr = dt.NewRow();
-                DirectoryInfo child = dir_p;
+                DirectoryInfo child = dir;
                 for (int i = 0; i < level; i++)
                 {
                     // The row is filled from the deepest folder upward: with level 3, the folder
@@ -2519,23 +2518,23 @@ namespace Etable
             }
             else        //不是最底层级目录
             {
-                for (int i = 0; i < parentDirs.Length; i++)
+                for (int i = 0; i < subDirs.Length; i++)
                 {
-                    DirectoryInfo dirsub = parentDirs[i];
+                    DirectoryInfo dirsub = subDirs[i];
                     if (level == 0)     //;工程
                     {
                         FileInfo[] files = dirsub.GetFiles("*.UNIDATA");    //找到特定格式文件
                         // Data files directly under a project folder do not go into the table; the
                         // user is only warned.
                         if (files.Length != 0) MessageBox.Show("该工程\"" + files[0].Name + "\"被放在第二级文件，请重新选择：\r\n\"" + dirsub.Name + "\"", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                        GetDirs(ref dt, parentDirs[i], level);
+                        GetDirs(ref dt, subDirs[i], level);
                     }
                     else if (level == 1)     //;类目
                     {
                         string wgsx = dirsub.Parent.Name;
                         string WGMC = dirsub.Name;
-                        FileInfo[] CW0 = dirsub.GetFiles("*.UNIDATA");    //含有.UNIDATA的文件集合
-                        if (CW0.Length == 0)
+                        FileInfo[] files = dirsub.GetFiles("*.UNIDATA");    //含有.UNIDATA的文件集合
+                        if (files.Length == 0)
                         {
                             DataRow dr = dt.NewRow();
                             dr[0] = wgsx;
@@ -2544,19 +2543,19 @@ namespace Etable
                         }
                         else
                         {
-                            for (int i1 = 0; i1 < CW0.Length; i1++)
+                            for (int i1 = 0; i1 < files.Length; i1++)
                             {
-                                if (CW0[i1].Name.ToLower().EndsWith(".unidata"))
+                                if (files[i1].Name.ToLower().EndsWith(".unidata"))
                                 {
                                     DataRow dr = dt.NewRow();
                                     dr[0] = wgsx;
                                     dr[1] = WGMC;
-                                    dr[2] = CW0[i1].Name;
+                                    dr[2] = files[i1].Name;
                                     dt.Rows.Add(dr);
                                 }
                             }
                         }
-                        GetDirs(ref dt, parentDirs[i], level);
+                        GetDirs(ref dt, subDirs[i], level);
                     }
                     else if (level == 2)    //构件层级 
                     {
@@ -2630,7 +2629,7 @@ namespace Etable
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        public object BinaryDeserialize(string fileName, string xx)
+        public object BinaryDeserialize(string fileName, string errorText)
         {
             object obj = null; //声明obj类型为object
 
@@ -2646,7 +2645,7 @@ namespace Etable
             }
             catch (System.Exception ce)
             {
-                MessageBox.Show(xx + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(errorText + ce.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "\r\n" + MethodBase.GetCurrentMethod().Name);
             }
             finally
             {
@@ -2666,11 +2665,11 @@ namespace Etable
         {
             // Setting Checked inside the handler fires AfterCheck again; the flag lets only the
             // outer call spread the change.
-            if (!treeMouseDown) return;
-            treeMouseDown = false;
+            if (!afterCheckEnabled) return;
+            afterCheckEnabled = false;
             //向下遍历所有子节点
             CheckChildNodes(e.Node, e.Node.Checked);
-            treeMouseDown = true;
+            afterCheckEnabled = true;
         }
 
         /// <summary>
@@ -2683,11 +2682,11 @@ namespace Etable
             // Checking a node also checks all its ancestors; unchecking leaves them as they are.
             if (sChecked == true && treenode.Level > 0)
             {
-                TreeNode ssn1 = treenode;
-                for (int i = ssn1.Level; i > 0; i--)
+                TreeNode current = treenode;
+                for (int i = current.Level; i > 0; i--)
                 {
-                    ssn1.Parent.Checked = true;
-                    ssn1 = ssn1.Parent;
+                    current.Parent.Checked = true;
+                    current = current.Parent;
                 }
             }
             foreach (TreeNode tn in treenode.Nodes)         //向下
