@@ -6,7 +6,7 @@ namespace Etable
     public partial class Form_zh
     {
         /// <summary>
-        /// 界面文字 (DgvGJ.3.cs): menu texts, grid column names, message texts and SetRowStyle
+        /// 界面文字 (DgvGJ.Commands.cs): menu texts, grid column names, message texts and SetRowStyle
         /// options; each key stands for its own text.
         /// </summary>
         public static Dictionary<string, string> zh = new string[]
