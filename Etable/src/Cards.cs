@@ -1,4 +1,4 @@
-// using Cards; (DgvGJ.OpenAndReceive.cs, Print_GJCard.cs, RowCompute.jb.cs): no type of it is used.
+// using Cards; (DgvGJ.OpenAndReceive.cs, Print_GJCard.cs, RowCompute.cs): no type of it is used.
 namespace Cards
 {
 }
