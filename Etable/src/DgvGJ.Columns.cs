@@ -21,9 +21,9 @@ namespace Etable
         Rectangle selRange;
 
         /// <summary>行、左、上 of the cell the overlay editor tex belongs to</summary>
-        int RRvJY7gr98 = -1;
-        int Qm5J0tjp6r;
-        int TSfJ28Dii4;
+        int editRow = -1;
+        int editLeft;
+        int editTop;
 
         /// <summary>
         /// 构件表的数据结构: one object column per entry of columnProps, in grid order (enum 列名), so

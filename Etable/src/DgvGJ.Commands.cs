@@ -407,10 +407,10 @@ namespace Etable
 		{
 			if (Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])
 			{
-				Qm5J0tjp6r = GetCellDisplayRectangle(1, intCurrentRow, true).Left;
-				TSfJ28Dii4 = GetCellDisplayRectangle(1, intCurrentRow, true).Top;
+				editLeft = GetCellDisplayRectangle(1, intCurrentRow, true).Left;
+				editTop = GetCellDisplayRectangle(1, intCurrentRow, true).Top;
 				tex.Tag = null;
-				jTU = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, Qm5J0tjp6r, TSfJ28Dii4, Columns[Form_zh.zh["字段2"]].Width, Rows[intCurrentRow].Height, fZoom);
+				jTU = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, editLeft, editTop, Columns[Form_zh.zh["字段2"]].Width, Rows[intCurrentRow].Height, fZoom);
 				int[] 双线伸长 = Wait_Lw(Rows[intCurrentRow].Cells[Form_zh.zh["双线"]].Value?.ToString() ?? "");
 				if (双线伸长[0] > 0 || 双线伸长[1] > 0)
 				{
@@ -441,7 +441,7 @@ namespace Etable
 				//显示输入框
 				jTU.KeyDown(tex);
 			}
-			RRvJY7gr98 = intCurrentRow;
+			editRow = intCurrentRow;
 		}
 		#endregion
 

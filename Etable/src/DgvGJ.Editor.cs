@@ -14,9 +14,9 @@ namespace Etable
         {
             // The sketch path runs only when the row holds property bytes and the other cell has
             // more than one character. Every other case falls through to a plain text write below.
-            if (this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30202), RRvJY7gr98].Value is byte[] && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30214), RRvJY7gr98].Value?.ToString().Length > 1)
+            if (this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30202), editRow].Value is byte[] && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30214), editRow].Value?.ToString().Length > 1)
             {
-                XTHPHBtuLm(RRvJY7gr98);
+                XTHPHBtuLm(editRow);
                 string str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30226);
                 // The text needs more than two characters, and a leading marker means the rest is
                 // treated as an expression and replaced by its evaluated result before anything
@@ -35,7 +35,7 @@ namespace Etable
                     // When the setup provides a model list, the code comes from the row's numeric
                     // value. Only its first character is kept unless it equals the specific value
                     // tested below.
-                    string str2 = GetModelByValue((double)TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), RRvJY7gr98].Value, 0), Etable.Table.setup.ConnectModels);
+                    string str2 = GetModelByValue((double)TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), editRow].Value, 0), Etable.Table.setup.ConnectModels);
                     str =  str2 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30306) ? str2 : str2.Substring(0,1);
                 }
                 if (jTU != null)
@@ -49,12 +49,12 @@ namespace Etable
             {
                 // Text is written back only when both cells are shorter than two characters, so
                 // rows that carry data in those cells are not overwritten.
-                if (((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30314), RRvJY7gr98].Value?.ToString() ?? "").Length  <  2) && ((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30326), RRvJY7gr98].Value?.ToString() ?? "").Length < 2))
+                if (((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30314), editRow].Value?.ToString() ?? "").Length  <  2) && ((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30326), editRow].Value?.ToString() ?? "").Length < 2))
                 {
                     // The stored text is capped: input of 100 characters or more is cut to its
                     // first 99. Trimming is skipped for text of length 0 or 1.
-                    if (tex.TextLength < 100) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30334), RRvJY7gr98].Value = tex.TextLength > 1 ? tex.Text.Trim() : tex.Text;
-                    else this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30346), RRvJY7gr98].Value = tex.Text.Substring(0, 99); 
+                    if (tex.TextLength < 100) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30334), editRow].Value = tex.TextLength > 1 ? tex.Text.Trim() : tex.Text;
+                    else this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30346), editRow].Value = tex.Text.Substring(0, 99); 
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace Etable
         public void ToDgv(DrawShape.JTU jtu,int n)
         {
             int num = 0;
-            if(RRvJY7gr98 > -1)num = RRvJY7gr98;
+            if(editRow > -1)num = editRow;
             // Only a row with an empty code cell gets a code here. An empty sketch code is
             // replaced by a default, and any length other than 5 is rejected with no change to the
             // row.
@@ -230,11 +230,11 @@ namespace Etable
                     this.tex.Multiline = false;
                     // The top of the clicked cell is stored here because both the merged-row
                     // editor and the sketch editor below position themselves from it.
-                    this.TSfJ28Dii4 = this.GetCellDisplayRectangle(this.intCurrentColumn, this.intCurrentRow, true).Top;
+                    this.editTop = this.GetCellDisplayRectangle(this.intCurrentColumn, this.intCurrentRow, true).Top;
                     // Validating reads the row from this field rather than from the current row,
                     // so it must be set before the editor gets focus; otherwise validation would
                     // write into whichever row the grid moved to.
-                    this.RRvJY7gr98 = this.intCurrentRow;
+                    this.editRow = this.intCurrentRow;
                     // A merged title row is made read-only so the grid's own cell editor stays
                     // closed, and the overlaid text box is used instead.
                     if (rowProp != null && rowProp.Merge)
@@ -257,7 +257,7 @@ namespace Etable
                                     break;
                                 }
                             }
-                            this.Qm5J0tjp6r = this.GetCellDisplayRectangle(num, this.intCurrentRow, true).Left;
+                            this.editLeft = this.GetCellDisplayRectangle(num, this.intCurrentRow, true).Left;
                             // This counts only when the match is past the first character, so a
                             // marker at position 0 does not switch on multi-line mode.
                             if (text.IndexOf(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31146)) > 0)
@@ -282,14 +282,14 @@ namespace Etable
                                 // The left-aligned and centred cases use different offsets from
                                 // the first column's left edge (33 px and 19 px) to line up with
                                 // where the row text is painted.
-                                this.tex.Left = this.Qm5J0tjp6r + 33;
+                                this.tex.Left = this.editLeft + 33;
                             }
                             else
                             {
                                 this.tex.TextAlign = HorizontalAlignment.Center;
-                                this.tex.Left = this.Qm5J0tjp6r + 19;
+                                this.tex.Left = this.editLeft + 19;
                             }
-                            this.tex.Top = this.TSfJ28Dii4 + 10;
+                            this.tex.Top = this.editTop + 10;
                             this.tex.Width = this.TableWidth - 80;
                             this.tex.Visible = true;
                             this.tex.Focus();
@@ -302,11 +302,11 @@ namespace Etable
                         // click handler.
                         try
                         {
-                            this.Qm5J0tjp6r = this.GetCellDisplayRectangle(this.intCurrentColumn, this.intCurrentRow, true).Left;
+                            this.editLeft = this.GetCellDisplayRectangle(this.intCurrentColumn, this.intCurrentRow, true).Left;
                             // The sketch editor object is rebuilt on every click from the stored
                             // bytes and the current cell geometry, scaled by the zoom. Validating
                             // and TextChanged then act on this same instance.
-                            this.jTU = JTU.ReadData(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31196), this.intCurrentRow].Value, this.Qm5J0tjp6r, this.TSfJ28Dii4, this.Columns[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31208)].Width, this.Rows[this.intCurrentRow].Height, Dgv.fZoom);
+                            this.jTU = JTU.ReadData(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31196), this.intCurrentRow].Value, this.editLeft, this.editTop, this.Columns[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31208)].Width, this.Rows[this.intCurrentRow].Height, Dgv.fZoom);
 
                             this.jTU.MouseDown(b.Location, tex);
                         }
