@@ -31,7 +31,7 @@ namespace Etable
                     this[Form_zh.zh["补棒"], r].Tag = bjjg;
                     if (rc == null) continue;
                     this["Length", r].Value = rc.Length;
-                    uTGPhnjToj(r, rc.Count, rc.Weigh, rc.Incremental);
+                    SetComputeResult(r, rc.Count, rc.Weigh, rc.Incremental);
                     if (rc.Height > Rows[r].Height) Rows[r].Height = rc.Height;
                 }
                 catch (Exception e)
@@ -89,13 +89,13 @@ namespace Etable
             bool update = isUpdate;
             isUpdate = false;
             RowCompute rc = new RowCompute(Table.setup.Coefficient, this[DefaultColumns[2], row].Value?.ToString() ?? "", gg, this[DefaultColumns[5], row].Value?.ToString() ?? "");
-            uTGPhnjToj(row, rc.Count, rc.Weigh, rc.Incremental);
+            SetComputeResult(row, rc.Count, rc.Weigh, rc.Incremental);
             isUpdate = update;
         }
 
         /// <summary>计算结果 into a row: the weight; the total pieces on the 根数 cell and the step of a
         /// tapered bar on the length cell, as their tags.</summary>
-        void uTGPhnjToj(int row, int count, double weight, int incremental)
+        void SetComputeResult(int row, int count, double weight, int incremental)
         {
             this[Form_zh.zh["根数"], row].Tag = count;
             this["Weight", row].Value = weight.ToString(CultureInfo.InvariantCulture);
@@ -233,7 +233,7 @@ namespace Etable
         /// as the lower of itself and its mirror (hooks swapped), so a bar drawn from the other end
         /// gets the same name.
         /// </summary>
-        string eI2PGjhG66(string barName)
+        string NormalizeBarName(string barName)
         {
             return Regex.Replace(barName, @"\d{5}", m =>
             {
@@ -246,7 +246,7 @@ namespace Etable
         /// The segments "x,y" of a bar name, a segment with "#NN" written out NN times; mode 1 gives
         /// the x parts in reverse order (the bar read from its other end), the y parts in place.
         /// </summary>
-        string[] GrAPbKNNFN(string barName, int mode)
+        string[] BarSegments(string barName, int mode)
         {
             List<string> seg = new List<string>();
             foreach (string s in barName.Split(';'))

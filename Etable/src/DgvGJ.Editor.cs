@@ -16,7 +16,7 @@ namespace Etable
             // more than one character. Every other case falls through to a plain text write below.
             if (this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30202), editRow].Value is byte[] && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30214), editRow].Value?.ToString().Length > 1)
             {
-                XTHPHBtuLm(editRow);
+                SaveRowTemp(editRow);
                 string str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30226);
                 // The text needs more than two characters, and a leading marker means the rest is
                 // treated as an expression and replaced by its evaluated result before anything

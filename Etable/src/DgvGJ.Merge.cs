@@ -225,7 +225,7 @@ namespace Etable
 					if(gJs[i].GJJT!=null||gJs[i].GSJS.Length>0)
 					{
 						RowCompute rowCompute=new RowCompute(Table.setup.Coefficient,gJs[i].XLCD,gJs[i].JBZJ,gJs[i].GSJS);
-						uTGPhnjToj(H,rowCompute.Count,rowCompute.Weigh,rowCompute.Incremental);
+						SetComputeResult(H,rowCompute.Count,rowCompute.Weigh,rowCompute.Incremental);
 					}
 				}
 				catch (System.Exception e) {
@@ -410,10 +410,10 @@ namespace Etable
 			}
 			
 			if(Regex.IsMatch(a, @"(?!\#\d?)\d{5}")) {
-				a=eI2PGjhG66(a);
+				a=NormalizeBarName(a);
 			}
 			if(Regex.IsMatch(b, @"(?!\#\d?)\d{5}")) {
-				b=eI2PGjhG66(b);
+				b=NormalizeBarName(b);
 			}
 
 			if(a==b)
@@ -453,9 +453,9 @@ namespace Etable
 				}
 			}else if(Regex.IsMatch(a,@"#\d{2}")&&Regex.IsMatch(b,@"#\d{2}"))
 			{
-				// Names containing "#" followed by two digits are compared through GrAPbKNNFN,
+				// Names containing "#" followed by two digits are compared through BarSegments,
 				// with mode 0 for a and mode 1 for b.
-				if(GrAPbKNNFN(a,0).SequenceEqual(GrAPbKNNFN(b,1)))
+				if(BarSegments(a,0).SequenceEqual(BarSegments(b,1)))
 					return true;
 			}
 			return false;

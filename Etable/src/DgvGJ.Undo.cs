@@ -17,7 +17,7 @@ namespace Etable
         }
 
         /// <summary>暂存 one row before its sketch is changed in the editor</summary>
-        void XTHPHBtuLm(int row)
+        void SaveRowTemp(int row)
         {
             Keep(RowState(row, 1));
         }
