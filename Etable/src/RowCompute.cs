@@ -111,10 +111,10 @@ namespace Etable
                 if (Incremental > 1 && rootCount > 2)
                     Incremental /= rootCount - 1;
 
-                double Num3 = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41886));
+                double unitWeight = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41886));
                 // Length times pieces times the unit weight from the table, divided by 1000,
                 // rounded to 2 places. For example, 2500 × 10 × 0.888 / 1000 = 22.2.
-                Weigh = Math.Round(v * Count * Num3 / (double)1000, 2);
+                Weigh = Math.Round(v * Count * unitWeight / 1000, 2);
             }
         }
 
@@ -137,7 +137,7 @@ namespace Etable
             // Slot 0 is one end length, or the total. Slot 1 is the other end of a tapered bar; it
             // stays 0 when the bar is not tapered.
             double[] array = new double[2];
-            double num;
+            double unitWeight;
 
             if (Regex.IsMatch(xlcd, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41920)))
             {
@@ -148,7 +148,7 @@ namespace Etable
                 if (xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41950)))
                     xlcd = xlcd.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41958), "");
 
-                bool tl_163 = xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41964));
+                bool tapered = xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41964));
                 // Each line is one length entry, added up. The three forms are a single number, a
                 // length*count product, or a from~to range for the two ends.
                 string[] array2 = xlcd.Split(new char[] { '\n' });
@@ -161,7 +161,7 @@ namespace Etable
                         array[0] += num2;
                         // With the flag set, a plain entry adds to both ends, so only the range
                         // entries make the ends differ.
-                        if (tl_163)
+                        if (tapered)
                             array[1] += num2;
                     }
                     else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
@@ -169,7 +169,7 @@ namespace Etable
                         string[] array3 = array2[i].Split(new char[] { '*' });
                         double num2 = Dgv.TextToNum(array3[0], 0) * Dgv.TextToNum(array3[1], 0);
                         array[0] += num2;
-                        if (tl_163)
+                        if (tapered)
                             array[1] += num2;
                     }
                     else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
@@ -185,23 +185,23 @@ namespace Etable
             if (array[1] > 0.0)
             {
                 if (rootCount > 1)
-                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (double)(rootCount - 1) * (double)dwxs), 1);
+                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (rootCount - 1) * dwxs), 1);
 
                 // From here on, slot 0 holds the mean length. For example, (1000 + 1300) / 2 =
                 // 1150.
                 array[0] = (array[0] + array[1]) / 2.0;
             }
 
-            num = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42012));
+            unitWeight = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42012));
 
             // This puts the table weight in the same unit as the length. It is divided by 1000
             // when dwxs is 1 and by 100 when dwxs is 10; any other dwxs leaves it unscaled.
             if (dwxs == 1)
-                num /= (double)1000;
+                unitWeight /= 1000;
             else if (dwxs == 10)
-                num /= (double)100;
+                unitWeight /= 100;
 
-            Weigh = Math.Round(array[0] * (double)Count * num, 2);
+            Weigh = Math.Round(array[0] * Count * unitWeight, 2);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Etable
                         string text2 = gg.Substring(1);
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42232)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42240), 3.1415926535897931.ToString());
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42240), Math.PI.ToString());
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42248)))
                             bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + text2);
@@ -431,7 +431,7 @@ namespace Etable
         private double[] ParseFormula(string 加工算式, string 规格)
         {
             double[] array = new double[3];
-            bool tl_163 = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
+            bool tapered = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
             string[] array2 = 加工算式.Split(new char[] { ';' });
             int num = array2.Length;
             string[] array3 = new string[num];
@@ -483,7 +483,7 @@ namespace Etable
 
             // For tapered formulas, a from~to segment feeds the two ends separately. A plain
             // segment adds to both.
-            if (tl_163)
+            if (tapered)
             {
                 for (int l = 0; l < num; l++)
                 {
@@ -537,7 +537,7 @@ namespace Etable
             // The deduction is rounded once for the whole bar, not per bend.
             array[0] += Dgv.Round(num2, 1);
 
-            if (tl_163)
+            if (tapered)
             {
                 array[1] += Dgv.Round(num2, 1);
                 // For tapered bars the result is the difference between the ends. The constructor
@@ -574,7 +574,7 @@ namespace Etable
                 // is 1000 differs from the other cases.
                 if (Table.setup.Coefficient > 1)
                 {
-                    text = (val[0] / (double)Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
+                    text = (val[0] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
                 }
                 else
                     text = val[0].ToString();
@@ -595,7 +595,7 @@ namespace Etable
                     }
 
                     if (Table.setup.Coefficient > 1)
-                        text += (val[1] / (double)Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
+                        text += (val[1] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
                     else
                         text += val[1];
                 }
@@ -633,7 +633,7 @@ namespace Etable
             }
 
             if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42890)))
-                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42898), 3.1415926535897931.ToString());
+                gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42898), Math.PI.ToString());
 
             if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42906)))
                 gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42914), zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42922) + DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42928)));
