@@ -15,104 +15,92 @@ namespace Etable
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int 替换重复区块(int insertCount, string blockKey)
 		{
-			int num = -1;
-			int num2 = 0;
+			int row = -1;
+			int matchCount = 0;
 			// A preset rev_int row is tried first. If its column 0 equals blockKey, it is used as
 			// the only match and the scan is skipped.
-			bool flag = DgvGJ.rev_int > -1;
-			if (flag)
+			if (DgvGJ.rev_int > -1)
 			{
-				bool flag2 = DgvGJ.rev_int < this.RowCount && string.Equals((base[0, DgvGJ.rev_int].Value != null) ? base[0, DgvGJ.rev_int].Value.ToString() : "", blockKey);
-				if (flag2)
+				if (DgvGJ.rev_int < this.RowCount && string.Equals((base[0, DgvGJ.rev_int].Value != null) ? base[0, DgvGJ.rev_int].Value.ToString() : "", blockKey))
 				{
-					num = DgvGJ.rev_int;
-					num2 = 1;
+					row = DgvGJ.rev_int;
+					matchCount = 1;
 				}
 			}
-			bool flag3 = num == -1;
-			if (flag3)
+			if (row == -1)
 			{
-				int num3 = 0;
-				// The scan leaves out the last row. With several matches, num ends at the last one
-				// and num2 counts them all.
-				while (num3 < this.RowCount - 1)
+				int r = 0;
+				// The scan leaves out the last row. With several matches, row ends at the last one
+				// and matchCount counts them all.
+				while (r < this.RowCount - 1)
 				{
-					bool flag4 = ((base[0, num3].Value != null) ? base[0, num3].Value.ToString() : "") != "";
-					if (flag4)
+					if (((base[0, r].Value != null) ? base[0, r].Value.ToString() : "") != "")
 					{
-						bool flag5 = string.Equals((base[0, num3].Value != null) ? base[0, num3].Value.ToString() : "", blockKey);
-						if (flag5)
+						if (string.Equals((base[0, r].Value != null) ? base[0, r].Value.ToString() : "", blockKey))
 						{
-							num = num3;
-							num2++;
+							row = r;
+							matchCount++;
 						}
 					}
-					num3++;
+					r++;
 				}
 			}
-			bool flag6 = num2 > 0;
-			if (flag6)
+			if (matchCount > 0)
 			{
-				string text = "";
-				bool flag7 = DgvGJ.rev_int > -1;
-				if (flag7)
+				string message = "";
+				if (DgvGJ.rev_int > -1)
 				{
-					text = yenOQmmt25JpWW1w8Q.C2euxADYtV(40056) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40072), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40078);
+					message = yenOQmmt25JpWW1w8Q.C2euxADYtV(40056) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40072), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40078);
 				}
 				else
 				{
-					bool flag8 = num2 > 1;
-					if (flag8)
+					if (matchCount > 1)
 					{
-						text = yenOQmmt25JpWW1w8Q.C2euxADYtV(40094) + num2.ToString() + yenOQmmt25JpWW1w8Q.C2euxADYtV(40102) + ((base.Rows[num].HeaderCell.Value != null) ? base.Rows[num].HeaderCell.Value.ToString() : "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40134) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40144), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40150);
+						message = yenOQmmt25JpWW1w8Q.C2euxADYtV(40094) + matchCount.ToString() + yenOQmmt25JpWW1w8Q.C2euxADYtV(40102) + ((base.Rows[row].HeaderCell.Value != null) ? base.Rows[row].HeaderCell.Value.ToString() : "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40134) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40144), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40150);
 					}
 					else
 					{
-						text = yenOQmmt25JpWW1w8Q.C2euxADYtV(40178) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40188), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40194);
+						message = yenOQmmt25JpWW1w8Q.C2euxADYtV(40178) + blockKey.Replace(yenOQmmt25JpWW1w8Q.C2euxADYtV(40188), "") + yenOQmmt25JpWW1w8Q.C2euxADYtV(40194);
 					}
 				}
 				this.SetCommand(yenOQmmt25JpWW1w8Q.C2euxADYtV(40224));
 				// Scrolls to the matched row so it is visible while the dialog is open.
-				this.FirstDisplayedScrollingRowIndex = num;
-				DialogResult dialogResult = MessageBox.Show(text, yenOQmmt25JpWW1w8Q.C2euxADYtV(40236), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
-				bool flag9 = dialogResult == DialogResult.Yes;
-				if (flag9)
+				this.FirstDisplayedScrollingRowIndex = row;
+				DialogResult dialogResult = MessageBox.Show(message, yenOQmmt25JpWW1w8Q.C2euxADYtV(40236), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
+				if (dialogResult == DialogResult.Yes)
 				{
-					int num4 = 0;
+					int removed = 0;
 					do
 					{
 						// Stops before the final row, so the last row is never removed.
-						bool flag10 = num == this.RowCount - 1;
-						if (flag10)
+						if (row == this.RowCount - 1)
 						{
 							break;
 						}
-						base.Rows.RemoveAt(num);
-						num4++;
+						base.Rows.RemoveAt(row);
+						removed++;
 					}
-					while ((((base[0, num].Value != null) ? base[0, num].Value.ToString() : "") == "" && ((base[yenOQmmt25JpWW1w8Q.C2euxADYtV(40248), num].Value != null) ? base[yenOQmmt25JpWW1w8Q.C2euxADYtV(40248), num].Value.ToString() : "") == "") || (num4 < 2 && !((base[0, num].Value != null) ? base[0, num].Value.ToString() : "").Contains(yenOQmmt25JpWW1w8Q.C2euxADYtV(40260))));
+					while ((((base[0, row].Value != null) ? base[0, row].Value.ToString() : "") == "" && ((base[yenOQmmt25JpWW1w8Q.C2euxADYtV(40248), row].Value != null) ? base[yenOQmmt25JpWW1w8Q.C2euxADYtV(40248), row].Value.ToString() : "") == "") || (removed < 2 && !((base[0, row].Value != null) ? base[0, row].Value.ToString() : "").Contains(yenOQmmt25JpWW1w8Q.C2euxADYtV(40260))));
 					// Adds insertCount empty rows where the old block began.
-					base.Rows.Insert(num, insertCount);
+					base.Rows.Insert(row, insertCount);
 				}
 				else
 				{
-					bool flag11 = dialogResult == DialogResult.No;
-					if (flag11)
+					if (dialogResult == DialogResult.No)
 					{
-						num = -1;
+						row = -1;
 					}
 					else
 					{
-						bool flag12 = dialogResult == DialogResult.Cancel;
-						if (flag12)
+						if (dialogResult == DialogResult.Cancel)
 						{
-							num = -2;
+							row = -2;
 						}
 					}
 				}
 			}
 			DgvGJ.rev_int = -1;
-			return num;
+			return row;
 		}
 	}
 }
