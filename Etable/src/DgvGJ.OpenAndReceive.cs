@@ -28,21 +28,19 @@ namespace Etable
             List<StatisticsExplain> list = (from ss in Table.setup.lisTJSM
                                             orderby ss.Jietou
                                             select ss).ToList<StatisticsExplain>();
-			int num = list.Count - 1;
+			int k = list.Count - 1;
 			while (true)
 			{
-				int num2 = num;
-				int num3 = 0;
-				if (num2 <= num3)
+				if (k <= 0)
 				{
 					break;
 				}
-				if (list[num].Jietou == list[num - 1].Jietou)
+				if (list[k].Jietou == list[k - 1].Jietou)
 				{
-					list[num - 1].Count += list[num].Count;
-					list.RemoveAt(num);
+					list[k - 1].Count += list[k].Count;
+					list.RemoveAt(k);
 				}
-				num--;
+				k--;
 			}
 			Table.setup.NotAlikeDiamBushing = new List<string[]>();
 			for (int i = 0; i < list.Count; i += 4)
@@ -105,13 +103,13 @@ namespace Etable
 
         //获取TableOrderID
         [MethodImpl(MethodImplOptions.NoInlining)]
-		private string GetTableOrderID(string a)
+		private string GetTableOrderID(string fileTree)
 		{
 			string result = "";
 
             //获取当前所有文件信息，读取表头编号信息
             List<string> list = new List<string>();
-			Dgv.FindFiles(Application.StartupPath + Pub.t(38510) + a.Split(new char[]
+			Dgv.FindFiles(Application.StartupPath + Pub.t(38510) + fileTree.Split(new char[]
 			{
 				'\\'
 			})[0], Pub.t(38524), list);
@@ -124,7 +122,7 @@ namespace Etable
 				dataTable.Columns.Add(Pub.t(38562), typeof(string));
 				dataTable.Columns.Add(Pub.t(38570), typeof(string));
 				dataTable.Columns.Add(Pub.t(38578), typeof(string));
-				int num = 0;
+				int filesRead = 0;
 				for (int i = 0; i < list.Count; i++)
 				{
 					//读文件内容
@@ -145,8 +143,8 @@ namespace Etable
 							dataTable.Rows.Add(dataRow);
 						}
 					}
-					num++;
-					if (num > 3 && dataTable.Rows.Count < 1)
+					filesRead++;
+					if (filesRead > 3 && dataTable.Rows.Count < 1)
 					{
 						return "";
 					}
@@ -169,8 +167,8 @@ namespace Etable
 					}
 					dataTable.DefaultView.Sort = Pub.t(38798);
 					DataTable dataTable3 = dataTable.DefaultView.ToTable();
-					int num3 = Dgv.TextToInt(dataTable3.Rows[0][Pub.t(38816)].ToString()) + 1;
-					result = dataTable3.Rows[0][Pub.t(38824)].ToString() + num3.ToString(dataTable3.Rows[0][Pub.t(38832)].ToString()) + dataTable3.Rows[0][Pub.t(38840)].ToString();
+					int nextNumber = Dgv.TextToInt(dataTable3.Rows[0][Pub.t(38816)].ToString()) + 1;
+					result = dataTable3.Rows[0][Pub.t(38824)].ToString() + nextNumber.ToString(dataTable3.Rows[0][Pub.t(38832)].ToString()) + dataTable3.Rows[0][Pub.t(38840)].ToString();
 				}
 			}
 			return result;
@@ -178,7 +176,7 @@ namespace Etable
 
 		// Token: 0x06000A5C RID: 2652 RVA: 0x000490D8 File Offset: 0x000472D8
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private string[] GetTableOrderIDInformation(string a)
+		private string[] GetTableOrderIDInformation(string tableOrderID)
 		{
 			string[] array = new string[]
 			{
@@ -187,41 +185,41 @@ namespace Etable
 				"",
 				""
 			};
-			if (Regex.IsMatch(a, Pub.t(38848)))
+			if (Regex.IsMatch(tableOrderID, Pub.t(38848)))
 			{
-				string[] array2 = a.Split(new string[]
+				string[] array2 = tableOrderID.Split(new string[]
 				{
 					Pub.t(38878)
 				}, StringSplitOptions.RemoveEmptyEntries);
-				string text = "";
+				string format = "";
 				for (int i = 0; i < array2[1].Length; i++)
 				{
-					text += Pub.t(38884);
+					format += Pub.t(38884);
 				}
 				array[0] = array2[0] + Pub.t(38890);
 				array[1] = Dgv.TextToInt(array2[1]).ToString();
 				array[2] = "";
-				array[3] = text;
+				array[3] = format;
 			}
 			else
 			{
-				Match match = Regex.Match(a, Pub.t(38896));
-				string text2 = match.Groups[Pub.t(39068)].Value;
-				string text3 = match.Groups[Pub.t(39074)].Value;
-				if (text2 == "" && text3.Length > 9)
+				Match match = Regex.Match(tableOrderID, Pub.t(38896));
+				string prefix = match.Groups[Pub.t(39068)].Value;
+				string number = match.Groups[Pub.t(39074)].Value;
+				if (prefix == "" && number.Length > 9)
 				{
-					text2 = a.Substring(0, 4);
-					text3 = a.Substring(4);
+					prefix = tableOrderID.Substring(0, 4);
+					number = tableOrderID.Substring(4);
 				}
-				string text4 = "";
-				for (int j = 0; j < text3.Length; j++)
+				string format = "";
+				for (int j = 0; j < number.Length; j++)
 				{
-					text4 += Pub.t(39080);
+					format += Pub.t(39080);
 				}
-				array[0] = text2;
-				array[1] = text3;
+				array[0] = prefix;
+				array[1] = number;
 				array[2] = match.Groups[Pub.t(39086)].Value + match.Groups[Pub.t(39092)].Value;
-				array[3] = text4;
+				array[3] = format;
 			}
 			return array;
 		}
@@ -423,19 +421,19 @@ namespace Etable
 							return;
 						}
 					}
-					int num = -1;
+					int row = -1;
 					if (DgvGJ.inout_arrL[0] is string)
 					{
 						if (DgvGJ.inout_arrL.Count < 2)
 						{
 							return;
 						}
-						string text = (string)DgvGJ.inout_arrL[0];
-						if (text == Pub.t(39696) || text == Pub.t(39714))
+						string command = (string)DgvGJ.inout_arrL[0];
+						if (command == Pub.t(39696) || command == Pub.t(39714))
 						{
 							string[] array = this.e_Table.FileTree.Split('》');
-							string text2 = Pub.t(39732) + array[0] + Pub.t(39746) + array[1] + Pub.t(39752);
-							if (Table.setup.SetupPath.Length > 10 && Table.setup.SetupPath != text2)
+							string setupPath = Pub.t(39732) + array[0] + Pub.t(39746) + array[1] + Pub.t(39752);
+							if (Table.setup.SetupPath.Length > 10 && Table.setup.SetupPath != setupPath)
 							{
 								this.SetCommand(Pub.t(39764));
 								DialogResult dialogResult = MessageBox.Show(Pub.t(39776), "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
@@ -443,29 +441,29 @@ namespace Etable
 								{
 									return;
 								}
-								CommonSetup.CopySetup(Table.setup.SetupPath, text2);
+								CommonSetup.CopySetup(Table.setup.SetupPath, setupPath);
 							}
 						}
 						DgvGJ.inout_arrL.RemoveAt(0);
-						if (text == Pub.t(39828))
+						if (command == Pub.t(39828))
 						{
 							Hashtable hashtable = (Hashtable)DgvGJ.inout_arrL[0];
-							string text3 = (string)hashtable[Pub.t(39846)];
-							if (text3 != null && text3 != "")
+							string blockKey = (string)hashtable[Pub.t(39846)];
+							if (blockKey != null && blockKey != "")
 							{
-								num = this.替换重复区块(DgvGJ.inout_arrL.Count, text3);
-								if (num > -1)
+								row = this.替换重复区块(DgvGJ.inout_arrL.Count, blockKey);
+								if (row > -1)
 								{
-									this.ArrayListToDetailTable(DgvGJ.inout_arrL, num, "");
+									this.ArrayListToDetailTable(DgvGJ.inout_arrL, row, "");
 								}
-								else if (num == -2)
+								else if (row == -2)
 								{
 									return;
 								}
 							}
 						}
 					}
-					if (num == -1)
+					if (row == -1)
 					{
 						this.ArrayListToDetailTable(DgvGJ.inout_arrL, -1, "");
 					}
