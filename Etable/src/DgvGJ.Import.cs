@@ -25,9 +25,9 @@ namespace Etable
 		{
 			isUpdate = false;
 			int rowIndex;
-			int num = 0;
-			int num2 = 0;
-			for (; num2 < arrL.Count; num2++)
+			int firstRow = 0;
+			int item = 0;
+			for (; item < arrL.Count; item++)
 			{
 				if (curRow == -1)
 				{
@@ -38,37 +38,37 @@ namespace Etable
 				}
 				else
 				{
-					rowIndex = curRow + num2;
+					rowIndex = curRow + item;
 				}
-				if (num2 == 0)
+				if (item == 0)
 				{
-					// num keeps the first target row and is used for scrolling after the loop.
-					num = rowIndex;
+					// firstRow keeps the first target row and is used for scrolling after the loop.
+					firstRow = rowIndex;
 				}
 				try
 				{
-					if (arrL[num2] is Bitmap)
+					if (arrL[item] is Bitmap)
 					{
-						DrawPictureToList(rowIndex, (Bitmap)arrL[num2]);
+						DrawPictureToList(rowIndex, (Bitmap)arrL[item]);
 						continue;
 					}
-					if (arrL[num2] is string)
+					if (arrL[item] is string)
 					{
-						base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40266), rowIndex].Value = (string)arrL[num2];
+						base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40266), rowIndex].Value = (string)arrL[item];
 						continue;
 					}
 					RowData rowData = new RowData();
-					if (arrL[num2] is Hashtable)
+					if (arrL[item] is Hashtable)
 					{
-						rowData.GetRowData(rowData, (Hashtable)arrL[num2]);
+						rowData.GetRowData(rowData, (Hashtable)arrL[item]);
 					}
-					else if (arrL[num2] is ArrayList)
+					else if (arrL[item] is ArrayList)
 					{
-						rowData.GetRowData((ArrayList)arrL[num2]);
+						rowData.GetRowData((ArrayList)arrL[item]);
 					}
-					else if (arrL[num2] is Array)
+					else if (arrL[item] is Array)
 					{
-						rowData.GetRowData((string[])arrL[num2], "");
+						rowData.GetRowData((string[])arrL[item], "");
 					}
 					else
 					{
@@ -77,7 +77,7 @@ namespace Etable
 					}
 					if (rowData.Tu != null)
 					{
-						DrawPictureToList(rowIndex, (Bitmap)rowData.Tu);
+						DrawPictureToList(rowIndex, rowData.Tu);
 						continue;
 					}
 					if (rowData.Tu1 != null)
@@ -89,7 +89,7 @@ namespace Etable
 						SetRowStyle(rowIndex, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40356), null);
 						continue;
 					}
-					if (num2 == 0 && fjsj != null && fjsj != "")
+					if (item == 0 && fjsj != null && fjsj != "")
 					{
 						rowData.FJSJ = fjsj;
 					}
@@ -121,7 +121,7 @@ namespace Etable
 					int YD_Angle = -1;
 					// jtuTable persists across both passes of a split entry.
 					DataRow[] jtuTable = null;
-					int num4 = 1;
+					int passes = 1;
 
 					string[] array = null;
 					string[] FHCD = null;
@@ -134,7 +134,7 @@ namespace Etable
 					string text = rowData.JBZJ;
 					if (text.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40400)))
 					{
-						num4 = 2;
+						passes = 2;
 						array = text.Split('/');
 						FHCD = SplitNumber(rowData.SL);
 						// A second size that starts below 'A' (a digit, for example) carries no
@@ -173,12 +173,12 @@ namespace Etable
 						rowData.ZJ = TextToNum(rowData.JBZJ, 0);
 					}
 
-					int num5 = 0;
-					for (; num4 > num5; num5++)
+					int pass = 0;
+					for (; passes > pass; pass++)
 					{
 						// The second pass resets the mark and shape code, restores the saved
 						// lengths and hooks, and writes the second size on the next row.
-						if (num5 == 1)
+						if (pass == 1)
 						{
 							rowData.GJM = "";
 							rowData.BH = BJ_UsedTo_EZJ;
@@ -244,7 +244,7 @@ namespace Etable
 							}
 						}
 						JTU jTU = null;
-						bool flag = false;
+						bool fromStoredCode = false;
 						bool noShape = false;
 						int num6;
 						if (rowData.ZB != null)
@@ -267,39 +267,39 @@ namespace Etable
 								if (rowData.BH.Length > 3)
 								{
 									// The last four characters of BH are read as two two-digit
-									// codes, left then right. For BH "1203", num7 = 12 and num3 =
+									// codes, left then right. For BH "1203", startCode = 12 and endCode =
 									// 3. Only the listed pairs, or pairs with both codes under 5,
 									// are rewritten; any other pair leaves BH unchanged.
 									int length = rowData.BH.Length;
-									int num7 = TextToInt(rowData.BH.Substring(length - 4, 2));
-									int num3 = TextToInt(rowData.BH.Substring(length - 2));
-									if (num7 == 0 && num3 == 1)
+									int startCode = TextToInt(rowData.BH.Substring(length - 4, 2));
+									int endCode = TextToInt(rowData.BH.Substring(length - 2));
+									if (startCode == 0 && endCode == 1)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40514);
 									}
-									else if (num7 == 1 && num3 == 0)
+									else if (startCode == 1 && endCode == 0)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40526);
 									}
-									else if (num7 == 11 && num3 == 0)
+									else if (startCode == 11 && endCode == 0)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40538);
 									}
-									else if (num7 == 0 && num3 == 11)
+									else if (startCode == 0 && endCode == 11)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40550);
 									}
-									else if (num7 == 12 && num3 == 0)
+									else if (startCode == 12 && endCode == 0)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40562);
 									}
-									else if (num7 == 0 && num3 == 12)
+									else if (startCode == 0 && endCode == 12)
 									{
 										rowData.BH = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40574);
 									}
-									else if (num7 < 5 && num3 < 5)
+									else if (startCode < 5 && endCode < 5)
 									{
-										rowData.BH = GetPX(num7) + GetPX(num3);
+										rowData.BH = GetPX(startCode) + GetPX(endCode);
 									}
 								}
 							}
@@ -499,7 +499,7 @@ namespace Etable
 								// Shape codes of four or more characters are applied only on the
 								// first pass. The second size of a split entry reuses the table
 								// row found then, because jtuTable is not reset between passes.
-								if (rowData.BH.Length > 3 && num5 == 0)
+								if (rowData.BH.Length > 3 && pass == 0)
 								{
 									if (rowData.JT != null && rowData.JT.Length != 0 && System.Text.RegularExpressions.Regex.IsMatch(rowData.JT[0], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41042)))
 									{
@@ -511,7 +511,7 @@ namespace Etable
 									{
 										rowData.BH = jtuTable[0][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41066)].ToString();
 									}
-									flag = true;
+									fromStoredCode = true;
 								}
 								else
 								{
@@ -686,9 +686,9 @@ namespace Etable
 						base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41150), rowIndex].Value = rowData.BH != "" ? rowData.BH : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41158);
 						if (jTU != null)
 						{
-							// A shape taken from a stored code (flag) keeps its own mark. Other
+							// A shape taken from a stored code (fromStoredCode) keeps its own mark. Other
 							// shapes take the value already in the grid cell.
-							if (!flag)
+							if (!fromStoredCode)
 							{
 								jTU.Bianhao = base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41172), rowIndex].Value.ToString();
 							}
@@ -744,11 +744,11 @@ namespace Etable
 			}
 			// If the first written row has nothing in the first checked column but has a value in
 			// the second, scrolling starts one row lower so a data row is shown first.
-			if ((base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41338), num].Value?.ToString() ?? "") == "" && (base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41350), num].Value?.ToString() ?? "") != "")
+			if ((base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41338), firstRow].Value?.ToString() ?? "") == "" && (base[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41350), firstRow].Value?.ToString() ?? "") != "")
 			{
-				num++;
+				firstRow++;
 			}
-			base.FirstDisplayedScrollingRowIndex = num;
+			base.FirstDisplayedScrollingRowIndex = firstRow;
 		}
 
 		/// <summary>
@@ -758,22 +758,22 @@ namespace Etable
 		/// must pass the same test. A later check runs only if every earlier one passed.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private bool CanUseAngleShape(string[] a, string[] b, string[] e, int f, int g)
+		private bool CanUseAngleShape(string[] zd, string[] yd, string[] jt, int zdAngle, int ydAngle)
 		{
-			int num = 0;
-			if ((e != null && e.Length == 2) || (f < 3 && g < 3) || (f > 17 && f < 90 && g > 17 && g < 90))
+			int passed = 0;
+			if ((jt != null && jt.Length == 2) || (zdAngle < 3 && ydAngle < 3) || (zdAngle > 17 && zdAngle < 90 && ydAngle > 17 && ydAngle < 90))
 			{
-				num++;
+				passed++;
 			}
-			if (num > 0 && ((a == null || a.Length < 3) || (f > 4 && System.Text.RegularExpressions.Regex.IsMatch(a[a.Length - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41362)))))
+			if (passed > 0 && ((zd == null || zd.Length < 3) || (zdAngle > 4 && System.Text.RegularExpressions.Regex.IsMatch(zd[zd.Length - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41362)))))
 			{
-				num++;
+				passed++;
 			}
-			if (num > 1 && ((b == null || b.Length < 3) || (g > 4 && System.Text.RegularExpressions.Regex.IsMatch(b[b.Length - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41376)))))
+			if (passed > 1 && ((yd == null || yd.Length < 3) || (ydAngle > 4 && System.Text.RegularExpressions.Regex.IsMatch(yd[yd.Length - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41376)))))
 			{
-				num++;
+				passed++;
 			}
-			return num > 2;
+			return passed > 2;
 		}
 	}
 }
