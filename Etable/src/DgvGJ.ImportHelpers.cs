@@ -22,21 +22,21 @@ namespace Etable {
 
         /// <summary>
         /// Scans x,y pairs and returns the scale factor that fits the sketch into the row cell.
-        /// Despite their names, minX/minY end up holding the largest coordinate and maxX/maxY the
-        /// smallest, so w and h are still the spans.
+        /// maxX/maxY end up holding the largest coordinate and minX/minY the
+        /// smallest, so w and h are the spans.
         /// </summary>
         private float ReturnGJMinSize(float[] FLs) {
-            Single maxX = FLs[0], maxY = FLs[1], minX = FLs[0], minY = FLs[1];
+            Single minX = FLs[0], minY = FLs[1], maxX = FLs[0], maxY = FLs[1];
             for (int i = 2; i < FLs.Length; i += 2) {
-                if (minX < FLs[i]) minX = FLs[i];
-                else if (maxX > FLs[i]) maxX = FLs[i];
-                if (minY < FLs[i + 1]) minY = FLs[i + 1];
-                else if (maxY > FLs[i + 1]) maxY = FLs[i + 1];
+                if (maxX < FLs[i]) maxX = FLs[i];
+                else if (minX > FLs[i]) minX = FLs[i];
+                if (maxY < FLs[i + 1]) maxY = FLs[i + 1];
+                else if (minY > FLs[i + 1]) minY = FLs[i + 1];
             }
             // A sketch whose points all share one x or y gives a zero span, so the matching factor
             // becomes infinity and the other one wins.
-            var w = Math.Abs(minX - maxX);
-            var h = Math.Abs(minY - maxY);
+            var w = Math.Abs(maxX - minX);
+            var h = Math.Abs(maxY - minY);
             var v1 = 130f / w; //130为最大宽度
             // More than 10 floats means more than five points, which get 90 units of height
             // instead of 60. Example: w=260, h=30 with four points gives min(0.5, 2) = 0.5.
