@@ -35,7 +35,7 @@ namespace Etable
                     // When the setup provides a model list, the code comes from the row's numeric
                     // value. Only its first character is kept unless it equals the specific value
                     // tested below.
-                    string str2 = GetModelByValue((double)TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), editRow].Value, 0), Etable.Table.setup.ConnectModels);
+                    string str2 = GetModelByValue(TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), editRow].Value, 0), Etable.Table.setup.ConnectModels);
                     str =  str2 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30306) ? str2 : str2.Substring(0,1);
                 }
                 if (jTU != null)
@@ -59,18 +59,18 @@ namespace Etable
             }
         }
         /// <summary>
-        /// This scans the entries in b in order and returns group 2 of the first entry whose
-        /// integer exceeds a. Because the first match wins, the entries must be listed in ascending
+        /// This scans the entries in models in order and returns group 2 of the first entry whose
+        /// integer exceeds value. Because the first match wins, the entries must be listed in ascending
         /// threshold order. If no entry is larger, the default result is returned.
         /// </summary>
-        static string GetModelByValue(double a, string b)
+        static string GetModelByValue(double value, string models)
         {
             string result = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30358);
             Regex regex = new Regex(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30366));
-            for (Match match = regex.Match(b); match.Success; match = match.NextMatch())
+            for (Match match = regex.Match(models); match.Success; match = match.NextMatch())
             {
                int n = TextToInt(match.Value);
-                if (a < n)
+                if (value < n)
                 {
                     Match match2 = Regex.Match(match.Value, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30408));
                     result = match2.Groups[2].Value;
@@ -85,12 +85,12 @@ namespace Etable
         }
         public void ToDgv(DrawShape.JTU jtu,int n)
         {
-            int num = 0;
-            if(editRow > -1)num = editRow;
+            int row = 0;
+            if(editRow > -1)row = editRow;
             // Only a row with an empty code cell gets a code here. An empty sketch code is
             // replaced by a default, and any length other than 5 is rejected with no change to the
             // row.
-            if ((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30458), num].Value?.ToString() ?? "").Length == 0)
+            if ((this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30458), row].Value?.ToString() ?? "").Length == 0)
             {
                 if (jtu.Bianhao.Length == 0) jtu.Bianhao = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30466);
                 else if (jtu.Bianhao.Length != 5)
@@ -105,27 +105,27 @@ namespace Etable
                     MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30548), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30580), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30588), num].Value = jtu.Bianhao;
-                if (!Regex.IsMatch(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30596), num].Value?.ToString() ?? "", VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30608))) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30634), num].Value = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30646);
+                this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30588), row].Value = jtu.Bianhao;
+                if (!Regex.IsMatch(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30596), row].Value?.ToString() ?? "", VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30608))) this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30634), row].Value = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30646);
             }
             // The serialized sketch must be stored before recomputing, because length and weight
             // are calculated from the row contents.
-            this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30654), num].Value = JTU.WriteData(jtu);
-            this.Length_WeightCompute(num, 0, true);
+            this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30654), row].Value = JTU.WriteData(jtu);
+            this.Length_WeightCompute(row, 0, true);
         }
-        private void DgvGJ_CellMouseDown(object a, DataGridViewCellMouseEventArgs b)
+        private void DgvGJ_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             // Any open combo box or text editor is hidden first so a stale editor from the
             // previous cell never stays over the newly clicked one.
             isUpdate = true;
             this.comboBox1.Hide();
             this.tex.Visible = false;
-            this.intCurrentRow = b.RowIndex;
-            this.intCurrentColumn = b.ColumnIndex;
+            this.intCurrentRow = e.RowIndex;
+            this.intCurrentColumn = e.ColumnIndex;
             // A right click only builds and shows the menu, then returns without opening any
             // editor. A click on the row header (column -1) gets the row menu; a locked table gets
             // a shorter menu.
-            if (b.Button == MouseButtons.Right && b.RowIndex >= 0)
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0)
             {
                 this.Ctm1.Items.Clear();
                 string[] array = null;
@@ -140,22 +140,22 @@ namespace Etable
                     }
                     else
                     {
-                        string text = "";
-                        string text2 = "";
+                        string pasteItem = "";
+                        string insertPasteItem = "";
                         // The paste entries stay empty strings when nothing has been copied. The
                         // length check below drops them, so they never appear as menu items.
                         if (Dgv.lisCopyRows.Count > 0)
                         {
-                            text = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30674);
-                            text2 = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30682);
+                            pasteItem = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30674);
+                            insertPasteItem = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30682);
                         }
                         array = new string[]
                     {
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30696),
-                        text,
+                        pasteItem,
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30704),
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30712),
-                        text2,
+                        insertPasteItem,
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30720),
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30728),
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30740),
@@ -191,28 +191,27 @@ namespace Etable
                     };
 
                 }
-                string[] array2 = array;
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < array.Length; i++)
                 {
-                    string text4 = array2[i];
+                    string menuText = array[i];
                     // Entries of zero or one character are skipped, which is how the blank paste
                     // entries are removed.
-                    if (text4.Length > 1)
+                    if (menuText.Length > 1)
                     {
                         ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-                        if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30972)) toolStripMenuItem.Image = Etable.Properties.Resources.复制;
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30980)) toolStripMenuItem.Image = Etable.Properties.Resources.剪切;
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30988)) toolStripMenuItem.Image = Etable.Properties.Resources.粘贴;
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30996)) toolStripMenuItem.Image = Etable.Properties.Resources.删除;
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31010)) toolStripMenuItem.Image = Etable.Properties.Resources.删除;
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31026)) toolStripMenuItem.Image = Etable.Properties.Resources.zCCNz6VWIU();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31042)) toolStripMenuItem.Image = Etable.Properties.Resources.JhDu5KpaNE();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31054)) toolStripMenuItem.Image = Etable.Properties.Resources.QW5uPL9aIl();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31062)) toolStripMenuItem.Image = Etable.Properties.Resources.RZduojPU9S();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31076)) toolStripMenuItem.Image = Etable.Properties.Resources.LCJuj9ZSao();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31090)) toolStripMenuItem.Image = Etable.Properties.Resources.rq7uACTN4V();
-                        else if (text4 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31102)) toolStripMenuItem.Image = Etable.Properties.Resources.统计;
-                        toolStripMenuItem.Text = text4;
+                        if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30972)) toolStripMenuItem.Image = Etable.Properties.Resources.复制;
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30980)) toolStripMenuItem.Image = Etable.Properties.Resources.剪切;
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30988)) toolStripMenuItem.Image = Etable.Properties.Resources.粘贴;
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30996)) toolStripMenuItem.Image = Etable.Properties.Resources.删除;
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31010)) toolStripMenuItem.Image = Etable.Properties.Resources.删除;
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31026)) toolStripMenuItem.Image = Etable.Properties.Resources.zCCNz6VWIU();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31042)) toolStripMenuItem.Image = Etable.Properties.Resources.JhDu5KpaNE();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31054)) toolStripMenuItem.Image = Etable.Properties.Resources.QW5uPL9aIl();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31062)) toolStripMenuItem.Image = Etable.Properties.Resources.RZduojPU9S();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31076)) toolStripMenuItem.Image = Etable.Properties.Resources.LCJuj9ZSao();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31090)) toolStripMenuItem.Image = Etable.Properties.Resources.rq7uACTN4V();
+                        else if (menuText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31102)) toolStripMenuItem.Image = Etable.Properties.Resources.统计;
+                        toolStripMenuItem.Text = menuText;
                         this.Ctm1.Items.Add(toolStripMenuItem);
                     }
                 }
@@ -272,7 +271,7 @@ namespace Etable
                             // The font size is multiplied by the grid zoom so the edit box matches
                             // the scaled drawing of the row.
                             Font font = this.tex.Font;
-                            this.tex.Font = new Font(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31158), (float)rowProp.FontSize * Dgv.fZoom);
+                            this.tex.Font = new Font(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31158), rowProp.FontSize * Dgv.fZoom);
                             // The font of the last click is released; the grid's own, which the box
                             // shows until it has one, is kept.
                             if (font != this.Font) font.Dispose();
@@ -308,7 +307,7 @@ namespace Etable
                             // and TextChanged then act on this same instance.
                             this.jTU = JTU.ReadData(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31196), this.intCurrentRow].Value, this.editLeft, this.editTop, this.Columns[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31208)].Width, this.Rows[this.intCurrentRow].Height, Dgv.fZoom);
 
-                            this.jTU.MouseDown(b.Location, tex);
+                            this.jTU.MouseDown(e.Location, tex);
                         }
                         catch (Exception ie)
                         {
