@@ -17,7 +17,7 @@ namespace Etable
             if (this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30202), editRow].Value is byte[] && this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30214), editRow].Value?.ToString().Length > 1)
             {
                 SaveRowTemp(editRow);
-                string str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30226);
+                string jointType = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30226);
                 // The text needs more than two characters, and a leading marker means the rest is
                 // treated as an expression and replaced by its evaluated result before anything
                 // else runs.
@@ -28,21 +28,21 @@ namespace Etable
                 if (Regex.IsMatch(tex.Text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30238)))
                 {
                     tex.Text = tex.Text.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30274), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30280));
-                    str = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30286);
+                    jointType = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30286);
                 }
                 else if (Etable.Table.setup.ConnectModels.Length > 4)
                 {
                     // When the setup provides a model list, the code comes from the row's numeric
                     // value. Only its first character is kept unless it equals the specific value
                     // tested below.
-                    string str2 = GetModelByValue(TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), editRow].Value, 0), Etable.Table.setup.ConnectModels);
-                    str =  str2 == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30306) ? str2 : str2.Substring(0,1);
+                    string model = GetModelByValue(TextToNum(this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30294), editRow].Value, 0), Etable.Table.setup.ConnectModels);
+                    jointType =  model == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30306) ? model : model.Substring(0,1);
                 }
                 if (jTU != null)
                 {
                     // The delegate is created once and reused for later validations.
                     if (DelToTable1 == null) DelToTable1 = new DelToTable(ToDgv);
-                    jTU.editBox_Validated(tex, DelToTable1, str);
+                    jTU.editBox_Validated(tex, DelToTable1, jointType);
                 }
             }
             else
@@ -244,7 +244,7 @@ namespace Etable
                         // still left read-only.
                         if (text.Length < 200)
                         {
-                            int num = 0;
+                            int firstColumn = 0;
                             // This finds the column shown first on screen, which may differ from
                             // column 0 after reordering, so the box lines up with the visible left
                             // edge. If no column has display index 0, the loop leaves 0.
@@ -252,11 +252,11 @@ namespace Etable
                             {
                                 if (this.Columns[i].DisplayIndex == 0)
                                 {
-                                    num = i;
+                                    firstColumn = i;
                                     break;
                                 }
                             }
-                            this.editLeft = this.GetCellDisplayRectangle(num, this.intCurrentRow, true).Left;
+                            this.editLeft = this.GetCellDisplayRectangle(firstColumn, this.intCurrentRow, true).Left;
                             // This counts only when the match is past the first character, so a
                             // marker at position 0 does not switch on multi-line mode.
                             if (text.IndexOf(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31146)) > 0)
