@@ -392,11 +392,11 @@ namespace Etable
             return true;
         }
 
-        private int Jiancha(int a, string text)
+        private int Jiancha(int row, string text)
         {
             // The row is scrolled into view before the dialog so the user can see which entry the
             // warning refers to.
-            FirstDisplayedScrollingRowIndex = a;
+            FirstDisplayedScrollingRowIndex = row;
             DialogResult dr = MessageBox.Show(text + "?", Table.textJis.WarningWeigth, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
             if (dr == DialogResult.No) return 0;//false;
             if (dr == DialogResult.Yes) return 1; //true;
