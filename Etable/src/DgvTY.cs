@@ -157,29 +157,29 @@ namespace Etable
             if (Ctm1 != null && e.Button == MouseButtons.Right && e.RowIndex >= 0)
             {
                 Ctm1.Items.Clear(); // 先清空右键菜单内容
-                string[] S1 = null;
+                string[] items = null;
                 // Column -1 is the row header, which gets the row menu; a click on a cell gets the
                 // cell menu.
                 if (intCurrentColumn == -1)
                 {
 
                     //copy;cut;paste;insert;delete;selected;background;
-                    string s1 = "", s2 = "";
+                    string pasteItem = "", insertItem = "";
                     // Paste entries are offered only after rows have been copied; otherwise they
                     // stay empty strings and are skipped below.
                     if (lisCopyRows.Count > 0)
-                    { s1 = "粘贴行"; s2 = "插入行"; }
-                    S1 = new string[] { "复制行", s1, "剪切行", "删除行", s2, "清除样式", "记录选中多行", "修改复制行高度", "打开样式文件" };
+                    { pasteItem = "粘贴行"; insertItem = "插入行"; }
+                    items = new string[] { "复制行", pasteItem, "剪切行", "删除行", insertItem, "清除样式", "记录选中多行", "修改复制行高度", "打开样式文件" };
                 }
                 else if (intCurrentRow < RowCount)
                 {
 
-                    S1 = new string[] { "复制单元格", "合计行", "合计列", "粘贴一列", "清除单元格", "删除列", "插入一列", "查找替换..." };
+                    items = new string[] { "复制单元格", "合计行", "合计列", "粘贴一列", "清除单元格", "删除列", "插入一列", "查找替换..." };
                 }
 
-                // S1 stays null when intCurrentRow is not below RowCount, and this loop then
+                // items stays null when intCurrentRow is not below RowCount, and this loop then
                 // throws.
-                foreach (string str in S1)
+                foreach (string str in items)
                 {
                     // Entries shorter than two characters, i.e. the blank paste slots, are
                     // dropped.
@@ -252,8 +252,8 @@ namespace Etable
                 else if (e.ClickedItem.Text == "插入一列") IncreaseFilling();
                 else if (s == "查找替换...")
                 {
-                    SeekReplaceForm form1 = new SeekReplaceForm(this);
-                    form1.Show(this);
+                    SeekReplaceForm form = new SeekReplaceForm(this);
+                    form.Show(this);
                 }
             }
         }
@@ -265,10 +265,10 @@ namespace Etable
         {
             // This toggles: a selected row of the grid background colour gives MistyRose to all
             // selected rows, any other colour, MistyRose included, gives the background colour.
-            Color color1 = (Rows[intCurrentRow].DefaultCellStyle.BackColor == BackgroundColor) ? Color.MistyRose : BackgroundColor;
+            Color color = (Rows[intCurrentRow].DefaultCellStyle.BackColor == BackgroundColor) ? Color.MistyRose : BackgroundColor;
             foreach (DataGridViewRow SelRow in SelectedRows)
             {
-                Rows[SelRow.Index].DefaultCellStyle.BackColor = color1;
+                Rows[SelRow.Index].DefaultCellStyle.BackColor = color;
                 // Rows are deselected so the new back colour shows instead of the selection
                 // highlight.
                 Rows[SelRow.Index].Selected = false;
@@ -292,30 +292,30 @@ namespace Etable
                         string str = (string)iData.GetData(DataFormats.UnicodeText);
                         // Clipboard text splits into lines on CRLF; a trailing newline yields a
                         // last empty line, which still advances a row.
-                        string[] strs = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
-                        string[] strs1 = strs[0].Split(new char[] { '\t' });    // 取第一行分列标题
+                        string[] lines = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                        string[] cells = lines[0].Split(new char[] { '\t' });    // 取第一行分列标题
                         // A header click records -1; the paste then starts at the first row or
                         // column.
                         intCurrentRow = Math.Max(intCurrentRow, 0);
                         intCurrentColumn = Math.Max(intCurrentColumn, 0);
                         // Columns are appended until the first clipboard line fits, counting from
                         // the paste column.
-                        while (this.Columns.Count < intCurrentColumn + strs1.Length)
+                        while (this.Columns.Count < intCurrentColumn + cells.Length)
                         {
                             DataGridViewTextBoxColumn iColumn = new DataGridViewTextBoxColumn();
                             iColumn.Name = "iColumn" + Columns.Count.ToString();
                             this.Columns.Add(iColumn);
                             this.Columns[Columns.Count - 1].SortMode = DataGridViewColumnSortMode.NotSortable;
                         }
-                        for (int i = 0; i < strs.Length; i++)
+                        for (int i = 0; i < lines.Length; i++)
                         {
                             // A row is added when the paste reaches the last row, keeping the
                             // write below inside RowCount.
                             if (intCurrentRow >= RowCount - 1) Rows.Add();
-                            strs1 = strs[i].Split(new char[] { '\t' });
+                            cells = lines[i].Split(new char[] { '\t' });
                             // Cells are written from the right-clicked column onward; a later line
                             // with more tabs than the first can index past the last column.
-                            for (int j = 0; j < strs1.Length; j++) this[intCurrentColumn + j, intCurrentRow].Value = strs1[j];
+                            for (int j = 0; j < cells.Length; j++) this[intCurrentColumn + j, intCurrentRow].Value = cells[j];
                             intCurrentRow++;
                         }
                     }
@@ -355,7 +355,7 @@ namespace Etable
             {
                 int n = columnWidth == null ? 0 : columnWidth.Length;
                 Array.Resize(ref columnWidth, ColumnCount);
-                for (int i = n; i < ColumnCount; i++) columnWidth[i] = (int)(Columns[i].Width);
+                for (int i = n; i < ColumnCount; i++) columnWidth[i] = Columns[i].Width;
             }
             for (int i = 0; i < ColumnCount; i++) Columns[i].Width = Round(columnWidth[i] * fZoom, 1);
             // Every row gets the same zoomed height from intRowHeight, discarding any per-row
