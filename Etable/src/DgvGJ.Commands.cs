@@ -17,11 +17,11 @@ namespace Etable
 		private void ContextMenu_click(object sender, ToolStripItemClickedEventArgs e)
 		{
 			Ctm1.Close();					//关闭菜单
-			string dd = e.ClickedItem.Text;	//菜单名称
+			string menuText = e.ClickedItem.Text;	//菜单名称
 			if (intCurrentColumn == -1)
 			{
 				int row = intCurrentRow;
-				if (dd == Form_zh.zh["复制"])		//Ctrl+C一行或多行
+				if (menuText == Form_zh.zh["复制"])		//Ctrl+C一行或多行
 				{
 					CopyRows();
 					// A copy of more than 20 rows from a table whose ID starts with '^' turns on
@@ -29,13 +29,13 @@ namespace Etable
 					if (e_Table.UniqueID.StartsWith("^") && SelectedRows.Count > 20) Table.setup.IsTeaching = true;
 					else Table.setup.IsTeaching = false;
 				}
-				else if (dd == Form_zh.zh["剪切"])  //Ctrl+X一行或多行
+				else if (menuText == Form_zh.zh["剪切"])  //Ctrl+X一行或多行
 				{
 					SaveTemp(0);
 					CopyRows();
 					RemoveRows();
 				}
-				else if (dd == Form_zh.zh["粘贴替换"])    //Ctrl+V一行或多行
+				else if (menuText == Form_zh.zh["粘贴替换"])    //Ctrl+V一行或多行
 				{
 					SaveTemp(0);
 					int[] re = PasteRows();         //粘贴
@@ -51,14 +51,14 @@ namespace Etable
 						SetRowHeight(re[0], re[1]);
 					}
 				}
-				else if (dd == Form_zh.zh["插入"])      //新插入一行
+				else if (menuText == Form_zh.zh["插入"])      //新插入一行
 				{
 					SaveTemp(0);
 					// At least one row is inserted, and as many as there are selected rows when
 					// several are selected.
 					Rows.Insert(InsertIndex(intCurrentRow), Math.Max(SelectedRows.Count, 1));
 				}
-				else if (dd == Form_zh.zh["插入粘贴"])      //插入粘贴
+				else if (menuText == Form_zh.zh["插入粘贴"])      //插入粘贴
 				{
 					SaveTemp(0);
 					int[] re = InsertCopyRows();         //粘贴
@@ -94,7 +94,7 @@ namespace Etable
 					checkBox1.Checked = true;
 					checkBox1.Show();
 				}
-				else if (dd == Form_zh.zh["删除"])      //Delete一行或多行
+				else if (menuText == Form_zh.zh["删除"])      //Delete一行或多行
 				{
 					SaveTemp(0);
 					RemoveRows();
@@ -102,17 +102,17 @@ namespace Etable
 				}
 				// This is a separate if chain, so 标记 and the items after it are tested even when
 				// an item above has already run.
-				if (dd == Form_zh.zh["标记"])
+				if (menuText == Form_zh.zh["标记"])
 				{
 					SaveTemp(0);
 					Mark_Rows();    //标记一行或多行
 				}
-				else if (dd == Form_zh.zh["调整捆扎根数"])
+				else if (menuText == Form_zh.zh["调整捆扎根数"])
 				{
 					SaveTemp(0);
 					SetRowsHeight();	//调整捆扎根数
 				}
-				else if (dd == Form_zh.zh["前插说明行"])
+				else if (menuText == Form_zh.zh["前插说明行"])
 				{
 					SaveTemp(0);
 					// The new row takes the current index, so the old row moves down and the new
@@ -121,7 +121,7 @@ namespace Etable
 					Rows[intCurrentRow].ReadOnly = true;
 					SetRowStyle(intCurrentRow, "重置", Table.setup.FontSize);
 				}
-				else if (dd == Form_zh.zh["单/双线切换"])
+				else if (menuText == Form_zh.zh["单/双线切换"])
 				{
 					SaveTemp(0);
 					foreach (DataGridViewRow row1 in SelectedRows)
@@ -136,7 +136,7 @@ namespace Etable
 						}
 					}
 				}
-				else if (dd == Form_zh.zh["批量设置"])
+				else if (menuText == Form_zh.zh["批量设置"])
 				{
 					SaveTemp(0);
 					List<int> ls = new List<int>();
@@ -168,19 +168,19 @@ namespace Etable
 			}
 			else if (intCurrentColumn > -1)
 			{
-				if (dd == Form_zh.zh["复制"])		//复制单元格
+				if (menuText == Form_zh.zh["复制"])		//复制单元格
 				{
 					CopyCells(false);
 				}
-				else if (dd == Form_zh.zh["合计"])	//单元格求合计
+				else if (menuText == Form_zh.zh["合计"])	//单元格求合计
 				{
 					SumCells();
 				}
-				else if (dd == Form_zh.zh["合计外径"])	//求外径纵向合计
+				else if (menuText == Form_zh.zh["合计外径"])	//求外径纵向合计
 				{
 					SumColumn();
 				}
-				else if (dd == Form_zh.zh["粘贴"])	//粘贴
+				else if (menuText == Form_zh.zh["粘贴"])	//粘贴
 				{
 					SaveTemp(0);
 					// Pasting on the last (new) row first adds a row, so the pasted cells have a
@@ -193,12 +193,12 @@ namespace Etable
 						SetRowHeight(result[0], result[1]);
 					}
 				}
-				else if (dd == Form_zh.zh["清除"])	//清除单元格内容
+				else if (menuText == Form_zh.zh["清除"])	//清除单元格内容
 				{
 					SaveTemp(0);
 					DeleteCells();
 				}
-				else if (dd == Form_zh.zh["删除列"])
+				else if (menuText == Form_zh.zh["删除列"])
 				{
 					DialogResult dr = MessageBox.Show(Form_zh.zh["删除该列"], "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 					if (dr == DialogResult.Yes)
@@ -212,24 +212,24 @@ namespace Etable
 					SaveTemp(0);
 					IncreaseFilling();
 				}
-				else if (dd == Form_zh.zh["查找替换"])	//查找替换
+				else if (menuText == Form_zh.zh["查找替换"])	//查找替换
 				{
 					SaveTemp(0);
 					SeekReplaceForm Form = new SeekReplaceForm(this);
 					Form.Show(this);
 				}
-				else if (dd == Form_zh.zh["修改数量"])		//修改数量
+				else if (menuText == Form_zh.zh["修改数量"])		//修改数量
 				{
 					// The rows of the selected cells are selected, because ChangeCount works only
 					// on selected rows.
 					for (int i = 0; i < SelectedCells.Count; i++) Rows[SelectedCells[i].RowIndex].Selected = true;
 					ChangeCount();
 				}
-				else if (dd == Form_zh.zh["其他配点"] && Columns[intCurrentColumn].Name == Form_zh.zh["配点"] && Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])
+				else if (menuText == Form_zh.zh["其他配点"] && Columns[intCurrentColumn].Name == Form_zh.zh["配点"] && Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value is byte[])
 				{
 					OtherPD();//查看其他配点
 				}
-				else if (dd == Form_zh.zh["锁定"])//锁定当前行
+				else if (menuText == Form_zh.zh["锁定"])//锁定当前行
 				{
 					bool error = true;
 					// Locking needs a code with a comma whose part before '*' is at least 2; every
@@ -512,16 +512,16 @@ namespace Etable
 						}
 						if (jfs != null)
 						{
-							DrawShape.JTU jtu3 = DrawShape.JTU.ReadData(jtu0, 0, 0, 190, 45, 1f);                               //新图形
+							DrawShape.JTU newJtu = DrawShape.JTU.ReadData(jtu0, 0, 0, 190, 45, 1f);                               //新图形
 							for (int i = 0; i < jfs.Length; i++)
 							{
 								if (!Regex.IsMatch(jfs[i], "[-][-]")) { break; }                             //间距正则
 								// Spacings are carried over only while the old values match the
 								// "--" pattern; the first one that does not stops the copy, and
 								// the new shape keeps its own spacings from there on.
-								jtu3.SetCD(ChangDuPiPei(flgD, value, jfs, jtu3.GetCD()));    //间距匹配
+								newJtu.SetCD(ChangDuPiPei(flgD, value, jfs, newJtu.GetCD()));    //间距匹配
 							}
-							jtu0 = DrawShape.JTU.WriteData(jtu3);
+							jtu0 = DrawShape.JTU.WriteData(newJtu);
 						}
 						Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value = value;
 						Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value = jtu0;
