@@ -113,13 +113,13 @@ namespace Etable
 			{
 				// One letter or digit plus 1-3 digits, then one non-ASCII word character, then
 				// 1-10 digits or lowercase letters; only the first match is used.
-				string p1 = @"(?<sl>[^\W_]\d{1,3})(?<jb>[^\W_0-9a-zA-Z])(?<zj>[\d0-9a-z]{1,10})";
-				if (Regex.IsMatch(rowData.SLJBZJ, p1))
+				string pattern = @"(?<sl>[^\W_]\d{1,3})(?<jb>[^\W_0-9a-zA-Z])(?<zj>[\d0-9a-z]{1,10})";
+				if (Regex.IsMatch(rowData.SLJBZJ, pattern))
 				{
-					Match ma1 = Regex.Match(rowData.SLJBZJ, p1);
-					rowData.SL = ma1.Groups["sl"].Value;
-					rowData.JB = ma1.Groups["jb"].Value;
-					rowData.ZJ = Dgv.TextToNum(ma1.Groups["zj"].Value, 0);
+					Match match = Regex.Match(rowData.SLJBZJ, pattern);
+					rowData.SL = match.Groups["sl"].Value;
+					rowData.JB = match.Groups["jb"].Value;
+					rowData.ZJ = Dgv.TextToNum(match.Groups["zj"].Value, 0);
 				}
 			}
 			// Rebuilt from JB and ZJ when shorter than two characters, e.g. JB "甲" and ZJ 12 give
@@ -183,20 +183,20 @@ namespace Etable
 			}
 		}
 
-		public void GetRowData(string[] s1, string xx = "")
+		public void GetRowData(string[] fields, string xx = "")
 		{
-			GJM = s1[0];
+			GJM = fields[0];
 			// With an empty code in plain mode, only GJM is set and every other field is left as
 			// it was.
-			if (s1[1] == "" && xx == "")
+			if (fields[1] == "" && xx == "")
 				return;
-			BH = s1[1];
+			BH = fields[1];
 			if (xx == "")
 			{
 				// Five-character codes lose their first character unless the second is '8'.
 				if (BH.Length == 5 && BH[1] != '8')
 					BH = BH.Substring(1);
-				string[] ss = s1[2].Split('|');
+				string[] ss = fields[2].Split('|');
 				CD = ss[0].Split(';');
 				if (ss.Length > 1)//价格存续
 				{
@@ -213,12 +213,12 @@ namespace Etable
 				if (ss.Length > 2)//尾缀
 					WZ = ss[2].Split(';');
 			}
-			JBZJ = s1[3];
-			SL = s1[4];
-			BZ = s1[5];
-			TJSM = s1[6];
-			if (s1.Length > 7)
-				FJSJ = s1[7];
+			JBZJ = fields[3];
+			SL = fields[4];
+			BZ = fields[5];
+			TJSM = fields[6];
+			if (fields.Length > 7)
+				FJSJ = fields[7];
 		}
 	}
 }
