@@ -228,38 +228,38 @@ namespace Etable
         /// </summary>
         private void BuildJointExplain(string bjjg)
         {
-            string[] array = bjjg.Split(new char[] { ';' });
-            int num = array.Length;
-            if (Regex.IsMatch(array[num - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42020)))
-                array[num - 1] = array[num - 1].Split(new char[] { ',' })[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42058);
+            string[] segments = bjjg.Split(new char[] { ';' });
+            int segmentCount = segments.Length;
+            if (Regex.IsMatch(segments[segmentCount - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42020)))
+                segments[segmentCount - 1] = segments[segmentCount - 1].Split(new char[] { ',' })[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42058);
 
-            string[] array2 = new string[num];
-            string[] array3 = new string[num];
+            string[] lengths = new string[segmentCount];
+            string[] joints = new string[segmentCount];
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < segmentCount; i++)
             {
-                string[] array4 = array[i].Split(new char[] { ',' });
-                array2[i] = array4[0];
-                array3[i] = array4[1];
+                string[] parts = segments[i].Split(new char[] { ',' });
+                lengths[i] = parts[0];
+                joints[i] = parts[1];
             }
 
             List<StatisticsExplain> list = new List<StatisticsExplain>();
 
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < segmentCount; j++)
             {
-                if (Regex.IsMatch(array3[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42066)))
+                if (Regex.IsMatch(joints[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42066)))
                 {
-                    System.Text.RegularExpressions.Match match = Regex.Match(array3[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42102));
-                    int num2 = 1;
+                    System.Text.RegularExpressions.Match match = Regex.Match(joints[j], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42102));
+                    int jointCount = 1;
 
                     // The count of a joint comes from a "*n" suffix on the next segment's length.
                     // It defaults to 1.
-                    if (j < num - 1 && Regex.IsMatch(array2[j + 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42144)))
-                        num2 = Dgv.TextToInt(array2[j + 1].Split(new char[] { '*' })[1]);
+                    if (j < segmentCount - 1 && Regex.IsMatch(lengths[j + 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42144)))
+                        jointCount = Dgv.TextToInt(lengths[j + 1].Split(new char[] { '*' })[1]);
 
                     StatisticsExplain statisticsExplain = new StatisticsExplain();
                     statisticsExplain.Jietou = match.Value;
-                    statisticsExplain.Count = num2;
+                    statisticsExplain.Count = jointCount;
 
                     // Drops the diameter from the joint label when it equals this bar's diameter,
                     // so matching joints group under one name.
@@ -273,12 +273,12 @@ namespace Etable
                         // A joint that sits between two segments serves both sides, so its count
                         // is doubled. That applies to the middle segments, and to the first one
                         // only when its length text is longer than two characters.
-                        if (array.Length > 1 && ((j == 0 && array2[j].Length > 2) || (j != 0 && j < num - 1)))
-                            num2 *= 2;
+                        if (segments.Length > 1 && ((j == 0 && lengths[j].Length > 2) || (j != 0 && j < segmentCount - 1)))
+                            jointCount *= 2;
 
                         StatisticsExplain statisticsExplain2 = new StatisticsExplain();
                         statisticsExplain2.Jietou = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42220);
-                        statisticsExplain2.Count = num2;
+                        statisticsExplain2.Count = jointCount;
                         list.Add(statisticsExplain2);
                     }
                 }
@@ -320,24 +320,24 @@ namespace Etable
         /// </summary>
         private double ComputeLength(string bjjg, string gg)
         {
-            double num = 0.0;
-            int num2 = bjjg.IndexOf('&');
+            double total = 0.0;
+            int ampIndex = bjjg.IndexOf('&');
 
             // Options follow the first '&', which must sit at index 2 or later. An earlier '&' is
             // left in the formula text.
-            if (num2 > 1)
+            if (ampIndex > 1)
             {
-                string text = bjjg.Substring(num2 + 1);
-                bjjg = bjjg.Substring(0, num2);
+                string options = bjjg.Substring(ampIndex + 1);
+                bjjg = bjjg.Substring(0, ampIndex);
 
-                if (text.Length > 0)
+                if (options.Length > 0)
                 {
                     // 'F' marks a formula row. Its placeholders are filled with pi, the diameter
                     // and table values, and then it is evaluated to plain numbers before parsing.
-                    if (text[0] == 'F')
+                    if (options[0] == 'F')
                     {
-                        if (text.Length > 1)
-                            Explain = text.Substring(1);
+                        if (options.Length > 1)
+                            Explain = options.Substring(1);
 
                         string text2 = gg.Substring(1);
 
@@ -376,10 +376,10 @@ namespace Etable
                     }
                     else
                     {
-                        if (text[0] == 'D')
-                            text = text.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42438), "");
+                        if (options[0] == 'D')
+                            options = options.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42438), "");
 
-                        Explain = text;
+                        Explain = options;
                     }
                 }
             }
@@ -407,7 +407,7 @@ namespace Etable
 
                 for (int k = 0; k < list.Count; k++)
                 {
-                    num += AppendLength(ParseFormula(list[k], gg));
+                    total += AppendLength(ParseFormula(list[k], gg));
                 }
 
                 // Gives the row more height when more than two length lines are shown, 20 per
@@ -417,10 +417,10 @@ namespace Etable
             }
             else
             {
-                num = AppendLength(ParseFormula(bjjg, gg));
+                total = AppendLength(ParseFormula(bjjg, gg));
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -432,52 +432,52 @@ namespace Etable
         {
             double[] array = new double[3];
             bool tapered = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
-            string[] array2 = 加工算式.Split(new char[] { ';' });
-            int num = array2.Length;
-            string[] array3 = new string[num];
-            string[] array4 = new string[num];
+            string[] segments = 加工算式.Split(new char[] { ';' });
+            int segmentCount = segments.Length;
+            string[] lengths = new string[segmentCount];
+            string[] angles = new string[segmentCount];
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < segmentCount; i++)
             {
-                string[] array5 = array2[i].Split(new char[] { ',' });
-                array3[i] = array5[0].Split(new char[] { 'R' })[0];
-                array4[i] = array5[1];
+                string[] parts = segments[i].Split(new char[] { ',' });
+                lengths[i] = parts[0].Split(new char[] { 'R' })[0];
+                angles[i] = parts[1];
             }
 
             // Resets the diameter from the spec text, replacing the value ParseCount set.
             diameter = Dgv.TextToNum(规格, 0);
 
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < segmentCount; j++)
             {
-                if (array3[j].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42602)))
+                if (lengths[j].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42602)))
                 {
-                    if ((array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42608) || array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42618)) || array3[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42626))
+                    if ((lengths[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42608) || lengths[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42618)) || lengths[j] == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42626))
                     {
                         // The hook segments named here take their length from the table as a
                         // factor × diameter, rounded to 1 place. The factor is scaled by Lgtzxs
                         // only for the Explain value tested here.
                         if (Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42634) && Table.setup.Lgtzxs != 1.0)
-                            array3[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42640) + array3[j]) * diameter * Table.setup.Lgtzxs, 1).ToString();
+                            lengths[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42640) + lengths[j]) * diameter * Table.setup.Lgtzxs, 1).ToString();
                         else
-                            array3[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42646) + array3[j]) * diameter, 1).ToString();
+                            lengths[j] = Dgv.Round(DgvGJ.GetWeightTableData(规格.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42646) + lengths[j]) * diameter, 1).ToString();
                     }
                     else
-                        array3[j] = Dgv.Eval(array3[j].Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42652), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42658) + diameter.ToString()), -1);
+                        lengths[j] = Dgv.Eval(lengths[j].Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42652), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42658) + diameter.ToString()), -1);
                 }
             }
 
-            double num2 = 0;
+            double deduction = 0;
 
-            for (int k = 0; k < num; k++)
+            for (int k = 0; k < segmentCount; k++)
             {
                 // Each bend angle adds its deduction: diameter × deduction for that angle × the
                 // coefficient for the grade × a table factor.
-                if (array4[k].Length > 1 && !Regex.IsMatch(array4[k], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42664)))
+                if (angles[k].Length > 1 && !Regex.IsMatch(angles[k], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42664)))
                 {
                     // When ElongationSubtract is on, angles of 90 degrees or less add nothing,
                     // unless Explain names one of the two values tested.
-                    if ((!(Table.setup.ElongationSubtract && Math.Abs(Dgv.TextToInt(array4[k])) <= 90 && !(Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42698))) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42704)))
-                        num2 += diameter * Dgv.GetKoujian(Math.Abs(Dgv.TextToInt(array4[k]))) * Table.setup.Yslxs[Math.Min(规格[0] - 65, 5)] * DgvGJ.GetWeightTableData(diameter.ToString(), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42710));
+                    if ((!(Table.setup.ElongationSubtract && Math.Abs(Dgv.TextToInt(angles[k])) <= 90 && !(Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42698))) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42704)))
+                        deduction += diameter * Dgv.GetKoujian(Math.Abs(Dgv.TextToInt(angles[k]))) * Table.setup.Yslxs[Math.Min(规格[0] - 65, 5)] * DgvGJ.GetWeightTableData(diameter.ToString(), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42710));
                 }
             }
 
@@ -485,17 +485,17 @@ namespace Etable
             // segment adds to both.
             if (tapered)
             {
-                for (int l = 0; l < num; l++)
+                for (int l = 0; l < segmentCount; l++)
                 {
-                    if (array3[l].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42724)))
+                    if (lengths[l].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42724)))
                     {
-                        string[] array6 = array3[l].Split(new char[] { '~' });
+                        string[] array6 = lengths[l].Split(new char[] { '~' });
                         array[0] += Dgv.TextToInt(array6[0]);
                         array[1] += Dgv.TextToInt(array6[1]);
                     }
                     else
                     {
-                        int num3 = Dgv.TextToInt(array3[l]);
+                        int num3 = Dgv.TextToInt(lengths[l]);
                         array[0] += num3;
                         array[1] += num3;
                     }
@@ -503,43 +503,43 @@ namespace Etable
             }
             else if (Regex.IsMatch(加工算式, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42730)))
             {
-                for (int m = 0; m < num; m++)
+                for (int m = 0; m < segmentCount; m++)
                 {
-                    if (array3[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42754)))
+                    if (lengths[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42754)))
                     {
                         // A "length*n" segment sets the multiplier in slot 2 rather than
                         // lengthening the bar.
-                        string[] array7 = array3[m].Split(new char[] { '*' });
+                        string[] array7 = lengths[m].Split(new char[] { '*' });
                         array[0] += Dgv.TextToInt(array7[0]);
                         array[2] += Dgv.TextToInt(array7[1]);
                     }
-                    else if (array3[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42760)))
+                    else if (lengths[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42760)))
                     {
-                        array[0] += Dgv.TextToInt(array3[m].Split(new char[] { 'R' })[0]);
+                        array[0] += Dgv.TextToInt(lengths[m].Split(new char[] { 'R' })[0]);
                     }
                     else
                     {
-                        array[0] += Dgv.TextToInt(array3[m]);
+                        array[0] += Dgv.TextToInt(lengths[m]);
                     }
                 }
             }
             else
             {
-                for (int n = 0; n < num; n++)
+                for (int n = 0; n < segmentCount; n++)
                 {
-                    if (Regex.IsMatch(array3[n], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42766)))
+                    if (Regex.IsMatch(lengths[n], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42766)))
                     {
-                        array[0] += Dgv.TextToInt(array3[n]);
+                        array[0] += Dgv.TextToInt(lengths[n]);
                     }
                 }
             }
 
             // The deduction is rounded once for the whole bar, not per bend.
-            array[0] += Dgv.Round(num2, 1);
+            array[0] += Dgv.Round(deduction, 1);
 
             if (tapered)
             {
-                array[1] += Dgv.Round(num2, 1);
+                array[1] += Dgv.Round(deduction, 1);
                 // For tapered bars the result is the difference between the ends. The constructor
                 // later divides it per bar, and tapered lengths skip the cut rounding below.
                 Incremental = Dgv.Round(Math.Abs(array[0] - array[1]), 1);
