@@ -79,7 +79,7 @@ namespace Etable
             }
             return result;
         }
-        public void textBox1_TextChanged(object sender, EventArgs e)
+        public void tex_TextChanged(object sender, EventArgs e)
         {
             if (this.jTU != null) jTU.TextChanged(tex);
         }

@@ -121,7 +121,7 @@ namespace Etable
             tex.BackColor = Color.CornflowerBlue;
             tex.PreviewKeyDown += tex_PreviewKeyDown;
             tex.Validating += tex_Validating;
-            tex.TextChanged += textBox1_TextChanged;
+            tex.TextChanged += tex_TextChanged;
             Controls.Add(tex);
             #endregion
 
