@@ -337,7 +337,7 @@ namespace Etable
 			{
 				if (Columns[Form_zh.zh["全称"]].Visible) CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["全称"]];
 				else CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["名称"]];
-				flgD = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
+				oldCut = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
 				return;
 			}
 			if (colname == Form_zh.zh["全称"])//全称
@@ -369,7 +369,7 @@ namespace Etable
 					while (!Rows[row].Visible) row++;
 					if (Columns[Form_zh.zh["全称"]].Visible) CurrentCell = Rows[row].Cells[Form_zh.zh["全称"]];
 					else CurrentCell = Rows[row].Cells[Form_zh.zh["切号"]];
-					flgD = Rows[row].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
+					oldCut = Rows[row].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
 				}
 			}
 			else if (colname == "配点")//配点
@@ -460,12 +460,12 @@ namespace Etable
 				// An unchanged 5-character code is checked against the number stored in the
 				// drawing; if they differ, the stored number becomes the baseline, so the
 				// comparison below sees a change and the shape is looked up again.
-				if (value.Length == 5 && string.Equals(flgD, value))
+				if (value.Length == 5 && string.Equals(oldCut, value))
 				{
 					DrawShape.JTU jtu = DrawShape.JTU.ReadData(Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value, 0, 0, 190, 45, 1f);
-					if (jtu.Bianhao.Length == 5 && !string.Equals(flgD, jtu.Bianhao)) flgD = jtu.Bianhao;
+					if (jtu.Bianhao.Length == 5 && !string.Equals(oldCut, jtu.Bianhao)) oldCut = jtu.Bianhao;
 				}
-				if (!string.Equals(flgD, value))//切号有改变
+				if (!string.Equals(oldCut, value))//切号有改变
 				{
 
 					if (value.Length == 5)//2.0规格切号查找匹配图形
@@ -519,7 +519,7 @@ namespace Etable
 								// Spacings are carried over only while the old values match the
 								// "--" pattern; the first one that does not stops the copy, and
 								// the new shape keeps its own spacings from there on.
-								newJtu.SetCD(ChangDuPiPei(flgD, value, jfs, newJtu.GetCD()));    //间距匹配
+								newJtu.SetCD(ChangDuPiPei(oldCut, value, jfs, newJtu.GetCD()));    //间距匹配
 							}
 							jtu0 = DrawShape.JTU.WriteData(newJtu);
 						}

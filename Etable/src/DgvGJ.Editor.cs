@@ -318,7 +318,7 @@ namespace Etable
                     {
                         // For this column, the cell's current text is kept so later handling can
                         // compare against the value before editing.
-                        flgD = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31240), this.intCurrentRow].Value?.ToString() ?? "";
+                        oldCut = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31240), this.intCurrentRow].Value?.ToString() ?? "";
                     }
                 }
             }

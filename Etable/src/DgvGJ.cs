@@ -47,7 +47,7 @@ namespace Etable
         int burdenCount2 = 0;
         #endregion
         private int TableWidth;
-        private string flgD;
+        private string oldCut;
         private JTU jTU = null;
         public DelToTable DelToTable1 = null;
         public static IList inout_arrL;
