@@ -25,28 +25,28 @@ namespace Etable
         /// <summary>A state to undo to; what could be redone is dropped, and the table has changes.</summary>
         void Keep(TableState state)
         {
-            stackTemp0.Push(state);
-            stackTemp1.Clear();
+            undoStack.Push(state);
+            redoStack.Clear();
             isSave = true;
         }
 
         /// <summary>撤销 (Ctrl+Z): back to the last state kept by SaveTemp</summary>
         public void Undo()
         {
-            Step(stackTemp0, stackTemp1);
+            Step(undoStack, redoStack);
         }
 
         /// <summary>恢复 (Ctrl+Y): forward again to the state before the last undo</summary>
         public void Redo()
         {
-            Step(stackTemp1, stackTemp0);
+            Step(redoStack, undoStack);
         }
 
         /// <summary>换表: the undo history and the unsaved mark belong to the table being left</summary>
         public void UpTable(string fileTree)
         {
-            stackTemp0.Clear();
-            stackTemp1.Clear();
+            undoStack.Clear();
+            redoStack.Clear();
             isSave = false;
         }
 

@@ -32,8 +32,8 @@ namespace Etable
         /// <summary>
         /// 暂存栈
         /// </summary>
-        public Stack stackTemp0 = new Stack();
-        Stack stackTemp1 = new Stack();
+        public Stack undoStack = new Stack();
+        Stack redoStack = new Stack();
         protected static Pen pen;
         #endregion cell
         object[] copyObj = null;
