@@ -32,8 +32,8 @@ namespace Etable
         /// <summary>
         /// 暂存栈
         /// </summary>
-        public Stack stackTemp0 = new Stack();
-        Stack stackTemp1 = new Stack();
+        public Stack undoStack = new Stack();
+        Stack redoStack = new Stack();
         protected static Pen pen;
         #endregion cell
         object[] copyObj = null;
@@ -47,7 +47,7 @@ namespace Etable
         int burdenCount2 = 0;
         #endregion
         private int TableWidth;
-        private string flgD;
+        private string oldCut;
         private JTU jTU = null;
         public DelToTable DelToTable1 = null;
         public static IList inout_arrL;
@@ -121,7 +121,7 @@ namespace Etable
             tex.BackColor = Color.CornflowerBlue;
             tex.PreviewKeyDown += tex_PreviewKeyDown;
             tex.Validating += tex_Validating;
-            tex.TextChanged += textBox1_TextChanged;
+            tex.TextChanged += tex_TextChanged;
             Controls.Add(tex);
             #endregion
 
@@ -392,11 +392,11 @@ namespace Etable
             return true;
         }
 
-        private int Jiancha(int a, string text)
+        private int Jiancha(int row, string text)
         {
             // The row is scrolled into view before the dialog so the user can see which entry the
             // warning refers to.
-            FirstDisplayedScrollingRowIndex = a;
+            FirstDisplayedScrollingRowIndex = row;
             DialogResult dr = MessageBox.Show(text + "?", Table.textJis.WarningTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
             if (dr == DialogResult.No) return 0;//false;
             if (dr == DialogResult.Yes) return 1; //true;
