@@ -1,4 +1,4 @@
-// Stand-in for the hidden-string accessor Pub.t (DgvGJ.5.cs). The strings are hidden in the
+// Stand-in for the hidden-string accessor Pub.t (DgvGJ.OpenAndReceive.cs). The strings are hidden in the
 // first commit and are not decoded or replaced: each id comes back as "#" + id.
 namespace Etable
 {

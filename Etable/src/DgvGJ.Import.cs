@@ -149,7 +149,7 @@ namespace Etable
 							// These clones are taken before the first pass rewrites ZD, YD and CD
 							// in place with Eval. The second pass must start from the unevaluated
 							// copies. The names cross over (ZD goes to FHCD2, YD to FHJT, CD to
-							// FHYD), and lines 159-161 restore them in the matching order.
+							// FHYD), and the restore after the second pass keeps that order.
 							FHCD2 = (string[])rowData.ZD.Clone();
 						}
 						if (rowData.YD != null)
@@ -210,7 +210,7 @@ namespace Etable
 						if (rowData.ZD != null && rowData.ZD.Length > 1)
 						{
 							// Index 0 is skipped because element 0 holds the hook or angle value
-							// that is read at line 382. Only the later elements are lengths that
+							// that is read into ZD_Angle below. Only the later elements are lengths that
 							// may need evaluating against the diameter.
 							for (int i = 1; i < rowData.ZD.Length; i++)
 							{
@@ -441,7 +441,7 @@ namespace Etable
 							if (rowData.BH.Length < 4)
 							{
 								// The angles are set only for codes shorter than four characters.
-								// Otherwise they stay at -1, and the code rewrite at line 573 is
+								// Otherwise they stay at -1, and the code rewrite further down is
 								// skipped.
 								ZD_Angle = ((rowData.ZD != null && rowData.ZD[0] != null) ? (System.Text.RegularExpressions.Regex.IsMatch(rowData.ZD[0], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40828)) ? TextToInt(rowData.ZD[0]) : 0) : 0);
 								YD_Angle = ((rowData.YD != null && rowData.YD[0] != null) ? (System.Text.RegularExpressions.Regex.IsMatch(rowData.YD[0], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40842)) ? TextToInt(rowData.YD[0]) : 0) : 0);
@@ -484,7 +484,7 @@ namespace Etable
 								}
 							}
 							// The angles of 90 or more are used in the lookup above and are only
-							// then zeroed for the code built at line 575. Moving this reset
+							// then zeroed for the code built further down. Moving this reset
 							// earlier would change which table row is found.
 							if (ZD_Angle >= 90)
 							{

@@ -21,7 +21,6 @@ namespace Etable
 {
 	public partial class DgvGJ : Dgv
 	{
-		// Token: 0x06000A57 RID: 2647 RVA: 0x00048AB0 File Offset: 0x00046CB0
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void tongjibianjingtaotong()
 		{
@@ -58,7 +57,6 @@ namespace Etable
 			}
 		}
 
-		// Token: 0x06000A58 RID: 2648 RVA: 0x00048BFC File Offset: 0x00046DFC
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static DataGridView GetCoverTable(DgvGJ dgvGJ)
 		{
@@ -82,7 +80,6 @@ namespace Etable
 			return dataGridView;
 		}
 
-		// Token: 0x06000A59 RID: 2649 RVA: 0x00048CE0 File Offset: 0x00046EE0
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddTable(string fileTree, string componentClassify)
 		{
@@ -174,7 +171,6 @@ namespace Etable
 			return result;
 		}
 
-		// Token: 0x06000A5C RID: 2652 RVA: 0x000490D8 File Offset: 0x000472D8
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string[] GetTableOrderIDInformation(string tableOrderID)
 		{
@@ -224,7 +220,6 @@ namespace Etable
 			return array;
 		}
 
-		// Token: 0x06000A5D RID: 2653 RVA: 0x00049350 File Offset: 0x00047550
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Open(string fileTree)
 		{
@@ -305,7 +300,6 @@ namespace Etable
 			this.isUpdate = true;
 		}
 
-		// Token: 0x06000A5E RID: 2654 RVA: 0x00049728 File Offset: 0x00047928
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DgvGJ Open_(string filePath)
 		{
@@ -348,7 +342,6 @@ namespace Etable
 			return null;
 		}
 
-		// Token: 0x06000A5F RID: 2655 RVA: 0x00049B84 File Offset: 0x00047D84
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ArrayListToDgvGJ(ArrayList arrL)
 		{
@@ -359,7 +352,6 @@ namespace Etable
 			}
 		}
 
-		// Token: 0x06000A60 RID: 2656 RVA: 0x00049BB8 File Offset: 0x00047DB8
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void StartPipeServer()
 		{
@@ -402,7 +394,6 @@ namespace Etable
 			}
 		}
 
-		// Token: 0x06000A61 RID: 2657 RVA: 0x0001E5B6 File Offset: 0x0001C7B6
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Receive()
 		{
@@ -478,7 +469,6 @@ namespace Etable
 			}
 		}
 
-		// Token: 0x06000A62 RID: 2658 RVA: 0x0004A248 File Offset: 0x00048448
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CheckTableState()
 		{
