@@ -216,14 +216,14 @@ namespace Etable
                 {
                     if (Fm_list[i] is LaPai_String1)
                     {
-                        LaPai_String1 str = (LaPai_String1)Fm_list[i];
-                        strFormat_str.Alignment = str.StringAlignment;
-                        if (str.Text == "##备注信息##")
+                        LaPai_String1 field = (LaPai_String1)Fm_list[i];
+                        strFormat_str.Alignment = field.StringAlignment;
+                        if (field.Text == "##备注信息##")
                             continue;
-                        string value = zifubianliangjiexi(str.Text, Row[0]);
+                        string value = zifubianliangjiexi(field.Text, Row[0]);
                         if (value.Length > 0)
                         {
-                            if (str.Text == "##设备信息##")
+                            if (field.Text == "##设备信息##")
                             {
                                 // Long device text that contains brackets is cut short at the
                                 // first suitable marker. Otherwise only the "【尺寸】" label is
@@ -251,7 +251,7 @@ namespace Etable
                                     value = value.Replace("【尺寸】", "");
                                 }
                             }
-                            e.Graphics.DrawString(value, str.Font, new SolidBrush(Color.Black), str.Spoint.X, str.Spoint.Y, strFormat_str);
+                            e.Graphics.DrawString(value, field.Font, new SolidBrush(Color.Black), field.Spoint.X, field.Spoint.Y, strFormat_str);
                         }
                     }
                 }
@@ -279,13 +279,13 @@ namespace Etable
                             int maxChars = Math.Max(1, (200 - colonX) / 9 - 1);
                             if (density.Length > maxChars)
                             {
-                                string[] strArray = density.Split(new string[] { "（", "【", "(" }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] parts = density.Split(new string[] { "（", "【", "(" }, StringSplitOptions.RemoveEmptyEntries);
                                 // If the text splits at a bracket into two parts that each fit, it
                                 // is drawn as two lines above and below the row line.
-                                if ((strArray.Length > 1) && (strArray[0].Length < maxChars) && (strArray[1].Length < maxChars))
+                                if ((parts.Length > 1) && (parts[0].Length < maxChars) && (parts[1].Length < maxChars))
                                 {
-                                    e.Graphics.DrawString(strArray[0], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop - 8, strFormat);
-                                    e.Graphics.DrawString(strArray[1], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop + 5, strFormat);
+                                    e.Graphics.DrawString(parts[0], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop - 8, strFormat);
+                                    e.Graphics.DrawString(parts[1], new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, colonX + 20, intTop + 5, strFormat);
                                 }
                                 else
                                 {
@@ -501,14 +501,14 @@ namespace Etable
 
                 if (intHeb > 6)
                 {
-                    string[] sArrary = strFlow.Substring(0, intHeb).Split('》');
+                    string[] parts = strFlow.Substring(0, intHeb).Split('》');
                     // With fewer than three parts, the current order, copy and title values stay
                     // unchanged. The text after '=' is still taken as the path.
-                    if (sArrary.Length > 2)
+                    if (parts.Length > 2)
                     {
-                        B_dh = sArrary[0];
-                        B_lc = sArrary[1];
-                        B_lb = sArrary[2] + (sArrary.Length > 3 ? "\n" + sArrary[3] : "");
+                        B_dh = parts[0];
+                        B_lc = parts[1];
+                        B_lb = parts[2] + (parts.Length > 3 ? "\n" + parts[3] : "");
                     }
                     if (strFlow.Length > intHeb + 1) strPath = strFlow.Substring(intHeb + 1);//地址
                 }
@@ -519,8 +519,8 @@ namespace Etable
             {
                 if (Fm_list[i] is LaPai_String)
                 {
-                    LaPai_String str = (LaPai_String)Fm_list[i];
-                    if (str.Text == "##统计##")
+                    LaPai_String field = (LaPai_String)Fm_list[i];
+                    if (field.Text == "##统计##")
                     {
                         try
                         {
@@ -529,12 +529,12 @@ namespace Etable
                             int JTU_height = (Dgv.fZoom > 1f) ? Dgv.Round(Print_Base.dgv1.Rows[row].Height / Dgv.fZoom, 1) : Print_Base.dgv1.Rows[row].Height;
                             // A statistics field wider than 190 draws the barcode 1.2 times larger
                             // in both width and height.
-                            if (str.Width > 190)
+                            if (field.Width > 190)
                             {
                                 zoom = 1.2f;
                                 JTU_height = Dgv.Round(JTU_height * zoom, 1);
                             }
-                            JTU entity = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, row].Value, x + (int)str.Spoint.X, y + (int)str.Spoint.Y, Dgv.Round(jtuW * zoom, 1), JTU_height, zoom);
+                            JTU entity = JTU.ReadData(Print_Base.dgv1[PrintSetup.BarcodeContent, row].Value, x + (int)field.Spoint.X, y + (int)field.Spoint.Y, Dgv.Round(jtuW * zoom, 1), JTU_height, zoom);
                             entity.DrawJT(gra);
                             #endregion
                         }
@@ -543,26 +543,26 @@ namespace Etable
                             MessageBox.Show(err.Message + "\n" + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name);
                         }
                     }
-                    else if (str.Text == "##二维码##")
-                        DrawText(gra, str, x, y, row);
+                    else if (field.Text == "##二维码##")
+                        DrawText(gra, field, x, y, row);
                     else
-                        DrawSingle_Text(gra, str, x, y, row);
+                        DrawSingle_Text(gra, field, x, y, row);
                     // Each template item is drawn by exactly one branch, and continue skips the
                     // remaining type checks.
                     continue;
                 }
                 if (Fm_list[i] is LaPai_String1)
                 {
-                    LaPai_String1 str1 = (LaPai_String1)Fm_list[i];
+                    LaPai_String1 field = (LaPai_String1)Fm_list[i];
                     #region 绘制竖向的字符串
-                    strFormat_str.Alignment = str1.StringAlignment;
-                    string mystr = zifubianliangjiexi(str1.Text, row);
-                    if (mystr.Length > 0)
+                    strFormat_str.Alignment = field.StringAlignment;
+                    string value = zifubianliangjiexi(field.Text, row);
+                    if (value.Length > 0)
                     {
-                        if (str1.Text == "##备注信息##")
-                            gra.DrawString(mystr, new Font(str1.Font.FontFamily, str1.Font.Size, FontStyle.Regular), new SolidBrush(Color.Black), x + str1.Spoint.X, y + str1.Spoint.Y, strFormat_str);
+                        if (field.Text == "##备注信息##")
+                            gra.DrawString(value, new Font(field.Font.FontFamily, field.Font.Size, FontStyle.Regular), new SolidBrush(Color.Black), x + field.Spoint.X, y + field.Spoint.Y, strFormat_str);
                         else
-                            gra.DrawString(mystr, str1.Font, new SolidBrush(Color.Black), x + str1.Spoint.X, y + str1.Spoint.Y, strFormat_str);
+                            gra.DrawString(value, field.Font, new SolidBrush(Color.Black), x + field.Spoint.X, y + field.Spoint.Y, strFormat_str);
                     }
                     #endregion
                     continue;
