@@ -335,12 +335,12 @@ namespace Etable
             List<string> list = new List<string>();
             using (StreamReader reader = new StreamReader(path, Encoding.UTF8))
             {
-                string str;
-                while ((str = reader.ReadLine()) != null)
+                string line;
+                while ((line = reader.ReadLine()) != null)
                 {
                     // Blank lines are dropped here so that only candidate "name=value" lines reach
                     // the matching loop.
-                    if (str != "") list.Add(str);
+                    if (line != "") list.Add(line);
                 }
                 reader.Close();
                 reader.Dispose();
