@@ -145,8 +145,8 @@ namespace Etable
 								}
 								else
 								{
-									using (Bitmap temp = Dgv.Base64ToBitmap(yulan))
-										e.Graphics.DrawImage(temp, (paperWidth - temp.Width) / 2, y_temp + 1, temp.Width, temp.Height);
+									using (Bitmap image = Dgv.Base64ToBitmap(yulan))
+										e.Graphics.DrawImage(image, (paperWidth - image.Width) / 2, y_temp + 1, image.Width, image.Height);
 								}
 							}
 							else if (yulan.Length > 0)
@@ -189,15 +189,15 @@ namespace Etable
 											{
 												Point p0 = new Point(tem_left + 4, y_temp);
 												Point p1 = new Point(tem_left + 4, y_temp + heigh / 2);
-												Point[] p3;
+												Point[] bracket;
 
 												// Brackets 1 draws the lower half with a tick at the
 												// middle, 3 the upper half with a tick, and any
 												// other positive value a plain full-height line.
-												p3 = rowProp.Brackets == 1 ? new Point[] { new Point(p1.X + 4, p1.Y - 4), p1, new Point(tem_left + 4, y_temp + heigh) } :
+												bracket = rowProp.Brackets == 1 ? new Point[] { new Point(p1.X + 4, p1.Y - 4), p1, new Point(tem_left + 4, y_temp + heigh) } :
 													(rowProp.Brackets == 3 ? new Point[] { p0, p1, new Point(p1.X + 4, p1.Y + 4) } : new Point[] { p0, new Point(tem_left + 4, y_temp + heigh) });
 
-												e.Graphics.DrawLines(new Pen(Color.OrangeRed, 1.5f), p3);
+												e.Graphics.DrawLines(new Pen(Color.OrangeRed, 1.5f), bracket);
 											}
 										}
 										catch (Exception me)
@@ -344,10 +344,10 @@ namespace Etable
 				e.Graphics.DrawString(fyy, font1, solidBrush, intLeft + 210, outTop);
 				if (fyyqm != null) e.Graphics.DrawImage(fyyqm, intLeft + 210 + fyy.Length * 18, outTop - 10, 100, 40);
 			}
-			string str = "第" + index.ToString() + "页 / 共" + pageCount.ToString() + "页";
-			if (Table.setup.English) str = "Page " + index.ToString() + " of " + pageCount.ToString() + " Pages";
-			else if (Table.setup.FanTi) str = "第" + index.ToString() + "頁 / 共" + pageCount.ToString() + "頁";
-			e.Graphics.DrawString(str + (PrintSetup.PrintTime ? time : ""), font1, solidBrush, intRight - (PrintSetup.PrintTime ? 250 : 150), outTop);
+			string pageText = "第" + index.ToString() + "页 / 共" + pageCount.ToString() + "页";
+			if (Table.setup.English) pageText = "Page " + index.ToString() + " of " + pageCount.ToString() + " Pages";
+			else if (Table.setup.FanTi) pageText = "第" + index.ToString() + "頁 / 共" + pageCount.ToString() + "頁";
+			e.Graphics.DrawString(pageText + (PrintSetup.PrintTime ? time : ""), font1, solidBrush, intRight - (PrintSetup.PrintTime ? 250 : 150), outTop);
 		}
 		#endregion
 
