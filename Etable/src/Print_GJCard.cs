@@ -625,47 +625,47 @@ namespace Etable
 
         private void DrawText(Graphics gra, LaPai_String field, int intX, int intY, int row, double countSum = 0)
         {
-            string strText = "";
+            string qrText = "";
             // The QR text is built only from the tokens listed in QR_CodeContent. Each token
             // appends a labelled line.
             if (PrintSetup.QR_CodeContent.Contains("##彩印底图##"))
             {
                 if (Print_Base.dgv1[PrintSetup.彩印, row].Tag != null)
-                    strText += "\n【发泡珠绒】" + Print_Base.dgv1[PrintSetup.彩印, row].Tag.ToString() + "\n";
+                    qrText += "\n【发泡珠绒】" + Print_Base.dgv1[PrintSetup.彩印, row].Tag.ToString() + "\n";
                 else if (Print_Base.dgv1[PrintSetup.刀糊, row].Value is byte[])
                 {
                     JTU jtuT = JTU.ReadData(Print_Base.dgv1[PrintSetup.刀糊, row].Value, 0, 0, 190, 45, 1f);
-                    strText += "\n【版径尺寸】" + jtuT.GetBJJG() + "\n";
+                    qrText += "\n【版径尺寸】" + jtuT.GetBJJG() + "\n";
                 }
             }
             if (PrintSetup.QR_CodeContent.Contains("##公司信息##"))
-                strText += "\n【发自】" + PrintSetup.CompanyInfo;
+                qrText += "\n【发自】" + PrintSetup.CompanyInfo;
             if (PrintSetup.QR_CodeContent.Contains("##生产进度跟踪(入口)##") || PrintSetup.QR_CodeContent.Contains("##生产进度跟踪(出口)##"))
-                strText += "\n【调令】" + B_xmmc;
+                qrText += "\n【调令】" + B_xmmc;
 
             if (PrintSetup.QR_CodeContent.Contains("##会计代号##"))
-                strText += "\n【订号】" + B_dh + "\n【联次】" + B_lc + "\n【编号】" + B_lb;
+                qrText += "\n【订号】" + B_dh + "\n【联次】" + B_lc + "\n【编号】" + B_lb;
 
             if (PrintSetup.QR_CodeContent.Contains("##流水明细##"))
-                strText += "\n【流水】" + Print_Base.dgv1[PrintSetup.userName, row].Value?.ToString();
+                qrText += "\n【流水】" + Print_Base.dgv1[PrintSetup.userName, row].Value?.ToString();
             if (PrintSetup.QR_CodeContent.Contains("##地址##"))
-                strText += "\n【地址】" + Print_Base.dgv1[PrintSetup.refundID, row].Value?.ToString() + "\n";
+                qrText += "\n【地址】" + Print_Base.dgv1[PrintSetup.refundID, row].Value?.ToString() + "\n";
             if (PrintSetup.QR_CodeContent.Contains("##质检人##"))
-                strText += "\n【质检】" + Print_Base.dgv1[PrintSetup.userCount, row].Value?.ToString() + "\n";
+                qrText += "\n【质检】" + Print_Base.dgv1[PrintSetup.userCount, row].Value?.ToString() + "\n";
 
             if (PrintSetup.QR_CodeContent.Contains("##产品单价##"))
-                strText += "\n【金额】" + (countSum > 0 ? countSum : Print_Base.dgv1[PrintSetup.refundUnit, row].Value) + "\n";
+                qrText += "\n【金额】" + (countSum > 0 ? countSum : Print_Base.dgv1[PrintSetup.refundUnit, row].Value) + "\n";
 
             if (PrintSetup.QR_CodeContent.Contains("##自定义##"))
-                strText += "\n【自定义】" + Print_Base.dgv1[PrintSetup.remark, row].Value?.ToString();
+                qrText += "\n【自定义】" + Print_Base.dgv1[PrintSetup.remark, row].Value?.ToString();
 
             // Nothing is drawn unless at least one token added text.
-            if (strText.Length > 2)
+            if (qrText.Length > 2)
             {
                 MultiFormatWriter writer = new MultiFormatWriter();
                 // The 60x60 matrix is stretched into the field's rectangle, so the template
                 // controls the printed size.
-                ByteMatrix bit = writer.encode(strText, BarcodeFormat.QR_CODE, 60, 60);
+                ByteMatrix bit = writer.encode(qrText, BarcodeFormat.QR_CODE, 60, 60);
                 RectangleF layoutRectangle = new RectangleF(intX + field.Spoint.X, intY + (countSum > 0 ? 0 : field.Spoint.Y), field.Width, field.Heigth);
                 gra.DrawImage(ConvertTo(bit), layoutRectangle);
             }
@@ -692,8 +692,8 @@ namespace Etable
             // This rewrites the template item itself. After the first card, later cards and later
             // runs see the new token.
             if (field.Text == "##名称信息1##") field.Text = "##品名##"; else if (field.Text == "##名称信息2##") field.Text = "##订单号##";
-            string strTmp = zifubianliangjiexi(field.Text, row);
-            if (strTmp.Length > 0)
+            string value = zifubianliangjiexi(field.Text, row);
+            if (value.Length > 0)
             {
                 RectangleF layoutRectangle = new RectangleF(intX + field.Spoint.X, intY + field.Spoint.Y, field.Width, field.Heigth);
                 // The font size is half the field height. Fields other than the batch number drop
@@ -706,14 +706,14 @@ namespace Etable
                 }
                 else if (field.Text == "##正文##" || field.Text == "##备注信息##")
                 {
-                    if (strTmp.Length > 20) gra.DrawString(strTmp, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty);
-                    else gra.DrawString(strTmp, new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty); return;
+                    if (value.Length > 20) gra.DrawString(value, new Font("微软雅黑", 9, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty);
+                    else gra.DrawString(value, new Font("微软雅黑", 10, FontStyle.Regular), solidBrush, layoutRectangle, strFormat_SunSty); return;
                 }
                 else
                 {
                     font = new Font("微软雅黑", (fzSize > 14 ? 12 : fzSize), FontStyle.Bold);
                 }
-                gra.DrawString(strTmp, font, solidBrush, layoutRectangle, strFormat_SunSty);
+                gra.DrawString(value, font, solidBrush, layoutRectangle, strFormat_SunSty);
             }
         }
 
