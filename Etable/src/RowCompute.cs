@@ -136,12 +136,12 @@ namespace Etable
 
             // Slot 0 is one end length, or the total. Slot 1 is the other end of a tapered bar; it
             // stays 0 when the bar is not tapered.
-            double[] array = new double[2];
+            double[] endLengths = new double[2];
             double unitWeight;
 
             if (Regex.IsMatch(xlcd, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41920)))
             {
-                array[0] = Dgv.TextToNum(xlcd, 0);
+                endLengths[0] = Dgv.TextToNum(xlcd, 0);
             }
             else
             {
@@ -151,45 +151,45 @@ namespace Etable
                 bool tapered = xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41964));
                 // Each line is one length entry, added up. The three forms are a single number, a
                 // length*count product, or a from~to range for the two ends.
-                string[] array2 = xlcd.Split(new char[] { '\n' });
+                string[] lines = xlcd.Split(new char[] { '\n' });
 
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    if (Regex.IsMatch(array2[i], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41970)))
+                    if (Regex.IsMatch(lines[i], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41970)))
                     {
-                        double num2 = Dgv.TextToNum(array2[i], 0);
-                        array[0] += num2;
+                        double entryLength = Dgv.TextToNum(lines[i], 0);
+                        endLengths[0] += entryLength;
                         // With the flag set, a plain entry adds to both ends, so only the range
                         // entries make the ends differ.
                         if (tapered)
-                            array[1] += num2;
+                            endLengths[1] += entryLength;
                     }
-                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
+                    else if (lines[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
                     {
-                        string[] array3 = array2[i].Split(new char[] { '*' });
-                        double num2 = Dgv.TextToNum(array3[0], 0) * Dgv.TextToNum(array3[1], 0);
-                        array[0] += num2;
+                        string[] factors = lines[i].Split(new char[] { '*' });
+                        double entryLength = Dgv.TextToNum(factors[0], 0) * Dgv.TextToNum(factors[1], 0);
+                        endLengths[0] += entryLength;
                         if (tapered)
-                            array[1] += num2;
+                            endLengths[1] += entryLength;
                     }
-                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
+                    else if (lines[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
                     {
-                        string[] array4 = array2[i].Split(new char[] { '~' });
-                        array[0] += Dgv.TextToNum(array4[0], 0);
-                        array[1] += Dgv.TextToNum(array4[1], 0);
+                        string[] rangeEnds = lines[i].Split(new char[] { '~' });
+                        endLengths[0] += Dgv.TextToNum(rangeEnds[0], 0);
+                        endLengths[1] += Dgv.TextToNum(rangeEnds[1], 0);
                     }
                 }
             }
 
             // A non-zero second end marks a tapered bar: its weight uses the mean of both ends.
-            if (array[1] > 0.0)
+            if (endLengths[1] > 0.0)
             {
                 if (rootCount > 1)
-                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (rootCount - 1) * dwxs), 1);
+                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(endLengths[0] - endLengths[1]) / (rootCount - 1)) : (Math.Abs(endLengths[0] - endLengths[1]) / (rootCount - 1) * dwxs), 1);
 
                 // From here on, slot 0 holds the mean length. For example, (1000 + 1300) / 2 =
                 // 1150.
-                array[0] = (array[0] + array[1]) / 2.0;
+                endLengths[0] = (endLengths[0] + endLengths[1]) / 2.0;
             }
 
             unitWeight = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42012));
@@ -201,7 +201,7 @@ namespace Etable
             else if (dwxs == 10)
                 unitWeight /= 100;
 
-            Weigh = Math.Round(array[0] * Count * unitWeight, 2);
+            Weigh = Math.Round(endLengths[0] * Count * unitWeight, 2);
         }
 
         /// <summary>
@@ -211,12 +211,12 @@ namespace Etable
         /// </summary>
         private void ParseCount(string gsjs, string gg)
         {
-            string[] array = Dgv.gsjs(gsjs);
-            rootCount = Dgv.TextToInt(array[0]);
+            string[] fields = Dgv.gsjs(gsjs);
+            rootCount = Dgv.TextToInt(fields[0]);
             Count = rootCount;
 
-            if (array[2].Length > 0)
-                Count *= Dgv.TextToInt(array[2]);
+            if (fields[2].Length > 0)
+                Count *= Dgv.TextToInt(fields[2]);
 
             // gg is a grade letter followed by the diameter. The first character is skipped here.
             diameter = float.Parse(gg.Substring(1));
