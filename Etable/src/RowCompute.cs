@@ -339,34 +339,34 @@ namespace Etable
                         if (options.Length > 1)
                             Explain = options.Substring(1);
 
-                        string text2 = gg.Substring(1);
+                        string diameterText = gg.Substring(1);
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42232)))
                             bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42240), Math.PI.ToString());
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42248)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + text2);
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + diameterText);
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42266)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42274), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42282) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42288)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42300));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42274), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42282) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42288)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42300));
                         else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42308)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42316), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42324) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42332)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42344));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42316), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42324) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42332)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42344));
                         else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42358)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42366), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42374) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42382)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42392));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42366), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42374) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42382)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42392));
 
                         // With several comma parts, each part is evaluated on its own and joined
                         // again, then parsed below like a normal row. Without them, the whole is
                         // evaluated once and returned at once.
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42410)))
                         {
-                            string[] array = bjjg.Split(new char[] { ',' });
+                            string[] parts = bjjg.Split(new char[] { ',' });
 
-                            for (int i = 0; i < array.Length; i++)
+                            for (int i = 0; i < parts.Length; i++)
                             {
-                                array[i] = Dgv.Eval(array[i], -1) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42416);
+                                parts[i] = Dgv.Eval(parts[i], -1) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42416);
                             }
 
-                            bjjg = string.Join(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42424), array);
+                            bjjg = string.Join(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42424), parts);
                         }
                         else
                         {
@@ -389,25 +389,25 @@ namespace Etable
             if (Regex.IsMatch(bjjg, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42444)))
             {
                 isStaggered = true;
-                string[] array2 = bjjg.Split(new char[] { ';' });
-                List<string> list = new List<string>();
-                list.Add(array2[0]);
+                string[] segments = bjjg.Split(new char[] { ';' });
+                List<string> groups = new List<string>();
+                groups.Add(segments[0]);
 
-                for (int j = 1; j < array2.Length; j++)
+                for (int j = 1; j < segments.Length; j++)
                 {
                     // A segment joins the previous group until the previous segment matches the
                     // group-end pattern. Only then does a new group start.
-                    if (!Regex.IsMatch(array2[j - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42540)))
+                    if (!Regex.IsMatch(segments[j - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42540)))
                     {
-                        list[list.Count - 1] = list[list.Count - 1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42590) + array2[j];
+                        groups[groups.Count - 1] = groups[groups.Count - 1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42590) + segments[j];
                     }
                     else
-                        list.Add(array2[j]);
+                        groups.Add(segments[j]);
                 }
 
-                for (int k = 0; k < list.Count; k++)
+                for (int k = 0; k < groups.Count; k++)
                 {
-                    total += AppendLength(ParseFormula(list[k], gg));
+                    total += AppendLength(ParseFormula(groups[k], gg));
                 }
 
                 // Gives the row more height when more than two length lines are shown, 20 per
