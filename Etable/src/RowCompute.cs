@@ -430,7 +430,7 @@ namespace Etable
         /// </summary>
         private double[] ParseFormula(string 加工算式, string 规格)
         {
-            double[] array = new double[3];
+            double[] result = new double[3];
             bool tapered = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
             string[] segments = 加工算式.Split(new char[] { ';' });
             int segmentCount = segments.Length;
@@ -489,15 +489,15 @@ namespace Etable
                 {
                     if (lengths[l].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42724)))
                     {
-                        string[] array6 = lengths[l].Split(new char[] { '~' });
-                        array[0] += Dgv.TextToInt(array6[0]);
-                        array[1] += Dgv.TextToInt(array6[1]);
+                        string[] rangeEnds = lengths[l].Split(new char[] { '~' });
+                        result[0] += Dgv.TextToInt(rangeEnds[0]);
+                        result[1] += Dgv.TextToInt(rangeEnds[1]);
                     }
                     else
                     {
-                        int num3 = Dgv.TextToInt(lengths[l]);
-                        array[0] += num3;
-                        array[1] += num3;
+                        int segmentLength = Dgv.TextToInt(lengths[l]);
+                        result[0] += segmentLength;
+                        result[1] += segmentLength;
                     }
                 }
             }
@@ -509,17 +509,17 @@ namespace Etable
                     {
                         // A "length*n" segment sets the multiplier in slot 2 rather than
                         // lengthening the bar.
-                        string[] array7 = lengths[m].Split(new char[] { '*' });
-                        array[0] += Dgv.TextToInt(array7[0]);
-                        array[2] += Dgv.TextToInt(array7[1]);
+                        string[] factors = lengths[m].Split(new char[] { '*' });
+                        result[0] += Dgv.TextToInt(factors[0]);
+                        result[2] += Dgv.TextToInt(factors[1]);
                     }
                     else if (lengths[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42760)))
                     {
-                        array[0] += Dgv.TextToInt(lengths[m].Split(new char[] { 'R' })[0]);
+                        result[0] += Dgv.TextToInt(lengths[m].Split(new char[] { 'R' })[0]);
                     }
                     else
                     {
-                        array[0] += Dgv.TextToInt(lengths[m]);
+                        result[0] += Dgv.TextToInt(lengths[m]);
                     }
                 }
             }
@@ -529,20 +529,20 @@ namespace Etable
                 {
                     if (Regex.IsMatch(lengths[n], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42766)))
                     {
-                        array[0] += Dgv.TextToInt(lengths[n]);
+                        result[0] += Dgv.TextToInt(lengths[n]);
                     }
                 }
             }
 
             // The deduction is rounded once for the whole bar, not per bend.
-            array[0] += Dgv.Round(deduction, 1);
+            result[0] += Dgv.Round(deduction, 1);
 
             if (tapered)
             {
-                array[1] += Dgv.Round(deduction, 1);
+                result[1] += Dgv.Round(deduction, 1);
                 // For tapered bars the result is the difference between the ends. The constructor
                 // later divides it per bar, and tapered lengths skip the cut rounding below.
-                Incremental = Dgv.Round(Math.Abs(array[0] - array[1]), 1);
+                Incremental = Dgv.Round(Math.Abs(result[0] - result[1]), 1);
             }
             else
             {
@@ -550,12 +550,12 @@ namespace Etable
                 // the first. Adding a sixth of the step before rounding moves the point at which a
                 // length rounds up to the next step.
                 if ((diameter <= Table.setup.WireRodMaxDiam || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42784)) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42790))
-                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round2 / 6, Table.setup.XLCD_Round2);
+                    result[0] = Dgv.Round(result[0] + Table.setup.XLCD_Round2 / 6, Table.setup.XLCD_Round2);
                 else
-                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round1 / 6, Table.setup.XLCD_Round1);
+                    result[0] = Dgv.Round(result[0] + Table.setup.XLCD_Round1 / 6, Table.setup.XLCD_Round1);
             }
 
-            return array;
+            return result;
         }
 
         /// <summary>
@@ -564,20 +564,20 @@ namespace Etable
         /// </summary>
         private double AppendLength(double[] val)
         {
-            double num = val[0];
+            double weightLength = val[0];
 
-            if (num > 0.0)
+            if (weightLength > 0.0)
             {
-                string text = "";
+                string lengthText = "";
 
                 // A Coefficient above 1 shows the length in larger units. The format used when it
                 // is 1000 differs from the other cases.
                 if (Table.setup.Coefficient > 1)
                 {
-                    text = (val[0] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
+                    lengthText = (val[0] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
                 }
                 else
-                    text = val[0].ToString();
+                    lengthText = val[0].ToString();
 
                 // Tapered bars show both ends, and their mean counts for weight. For example, 1000
                 // and 1300 give 1150. The separator differs for staggered rows.
@@ -585,33 +585,33 @@ namespace Etable
                 {
                     if (isStaggered)
                     {
-                        num = (val[0] + val[1]) / 2.0;
-                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42814);
+                        weightLength = (val[0] + val[1]) / 2.0;
+                        lengthText += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42814);
                     }
                     else
                     {
-                        num = (val[0] + val[1]) / 2.0;
-                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42820);
+                        weightLength = (val[0] + val[1]) / 2.0;
+                        lengthText += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42820);
                     }
 
                     if (Table.setup.Coefficient > 1)
-                        text += (val[1] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
+                        lengthText += (val[1] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
                     else
-                        text += val[1];
+                        lengthText += val[1];
                 }
                 else if (val[2] > 1.0)
                 {
-                    text = text + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42846) + val[2];
-                    num *= val[2];
+                    lengthText = lengthText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42846) + val[2];
+                    weightLength *= val[2];
                 }
 
                 if (Length.Length > 0)
-                    Length = Length + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42852) + text;
+                    Length = Length + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42852) + lengthText;
                 else
-                    Length = text;
+                    Length = lengthText;
             }
 
-            return num;
+            return weightLength;
         }
         
         /// <summary>
