@@ -128,12 +128,12 @@ namespace Etable
             if (e.Button == MouseButtons.Right && e.RowIndex >= 0)
             {
                 this.Ctm1.Items.Clear();
-                string[] array = null;
+                string[] menuItems = null;
                 if (this.intCurrentColumn == -1)
                 {
                     if (this.e_Table.Locks)
                     {
-                        array = new string[]
+                        menuItems = new string[]
                     {
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30666)
                     };
@@ -149,7 +149,7 @@ namespace Etable
                             pasteItem = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30674);
                             insertPasteItem = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30682);
                         }
-                        array = new string[]
+                        menuItems = new string[]
                     {
                         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30696),
                         pasteItem,
@@ -170,12 +170,12 @@ namespace Etable
                 else if (this.intCurrentRow < this.RowCount)
                 {
 
-                    if (this.e_Table.Locks) array = new string[]
+                    if (this.e_Table.Locks) menuItems = new string[]
                     {
                     VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30818),
                     VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30830)
                     };
-                    else array = new string[]
+                    else menuItems = new string[]
                     {
                     VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30842),
                     VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30850),
@@ -191,9 +191,9 @@ namespace Etable
                     };
 
                 }
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < menuItems.Length; i++)
                 {
-                    string menuText = array[i];
+                    string menuText = menuItems[i];
                     // Entries of zero or one character are skipped, which is how the blank paste
                     // entries are removed.
                     if (menuText.Length > 1)
@@ -239,10 +239,10 @@ namespace Etable
                     if (rowProp != null && rowProp.Merge)
                     {
                         Rows[this.intCurrentRow].ReadOnly = true;
-                        string text = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31134), this.intCurrentRow].Value?.ToString() ?? "";
+                        string cellText = this[VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31134), this.intCurrentRow].Value?.ToString() ?? "";
                         // Text of 200 characters or more opens no in-place editor, and the row is
                         // still left read-only.
-                        if (text.Length < 200)
+                        if (cellText.Length < 200)
                         {
                             int firstColumn = 0;
                             // This finds the column shown first on screen, which may differ from
@@ -259,14 +259,14 @@ namespace Etable
                             this.editLeft = this.GetCellDisplayRectangle(firstColumn, this.intCurrentRow, true).Left;
                             // This counts only when the match is past the first character, so a
                             // marker at position 0 does not switch on multi-line mode.
-                            if (text.IndexOf(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31146)) > 0)
+                            if (cellText.IndexOf(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31146)) > 0)
                             {
                                 this.tex.Multiline = true;
                                 // Each line gets 20 px. For example, 2 separators give 20 * (2 +
                                 // 1) = 60 px.
-                                this.tex.Height = 20 * (Regex.Matches(text, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31152)).Count + 1);
+                                this.tex.Height = 20 * (Regex.Matches(cellText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(31152)).Count + 1);
                             }
-                            this.tex.Text = text;
+                            this.tex.Text = cellText;
                             this.tex.BackColor = Color.White;
                             // The font size is multiplied by the grid zoom so the edit box matches
                             // the scaled drawing of the row.
