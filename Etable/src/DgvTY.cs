@@ -179,27 +179,27 @@ namespace Etable
 
                 // items stays null when intCurrentRow is not below RowCount, and this loop then
                 // throws.
-                foreach (string str in items)
+                foreach (string menuText in items)
                 {
                     // Entries shorter than two characters, i.e. the blank paste slots, are
                     // dropped.
-                    if (str.Length > 1)
+                    if (menuText.Length > 1)
                     {
                         ToolStripMenuItem iMenuItem = new ToolStripMenuItem();
-                        if (str == "复制单元格") iMenuItem.Image = Etable.Properties.Resources.复制;
-                        else if (str == "剪切单元格") iMenuItem.Image = Etable.Properties.Resources.剪切;
-                        else if (str == "粘贴一列") iMenuItem.Image = Etable.Properties.Resources.粘贴;
-                        else if (str == "清除单元格") iMenuItem.Image = Etable.Properties.Resources.删除;
-                        else if (str == "清除行") iMenuItem.Image = Etable.Properties.Resources.删除;
-                        else if (str == "插入空行") iMenuItem.Image = Etable.Properties.Resources.复制;
-                        else if (str == "插入行") iMenuItem.Image = Etable.Properties.Resources.脚盘;
-                        else if (str == "删除行") iMenuItem.Image = Etable.Properties.Resources.剪切;
-                        else if (str == "删除列") iMenuItem.Image = Etable.Properties.Resources.嗒标;
-                        else if (str == "合计行") iMenuItem.Image = Etable.Properties.Resources.订单参数;
-                        else if (str == "合计列") iMenuItem.Image = Etable.Properties.Resources.作业标准;
-                        else if (str == "打开样式文件") iMenuItem.Image = Etable.Properties.Resources.统计;
+                        if (menuText == "复制单元格") iMenuItem.Image = Etable.Properties.Resources.复制;
+                        else if (menuText == "剪切单元格") iMenuItem.Image = Etable.Properties.Resources.剪切;
+                        else if (menuText == "粘贴一列") iMenuItem.Image = Etable.Properties.Resources.粘贴;
+                        else if (menuText == "清除单元格") iMenuItem.Image = Etable.Properties.Resources.删除;
+                        else if (menuText == "清除行") iMenuItem.Image = Etable.Properties.Resources.删除;
+                        else if (menuText == "插入空行") iMenuItem.Image = Etable.Properties.Resources.复制;
+                        else if (menuText == "插入行") iMenuItem.Image = Etable.Properties.Resources.脚盘;
+                        else if (menuText == "删除行") iMenuItem.Image = Etable.Properties.Resources.剪切;
+                        else if (menuText == "删除列") iMenuItem.Image = Etable.Properties.Resources.嗒标;
+                        else if (menuText == "合计行") iMenuItem.Image = Etable.Properties.Resources.订单参数;
+                        else if (menuText == "合计列") iMenuItem.Image = Etable.Properties.Resources.作业标准;
+                        else if (menuText == "打开样式文件") iMenuItem.Image = Etable.Properties.Resources.统计;
 
-                        iMenuItem.Text = str;
+                        iMenuItem.Text = menuText;
                         Ctm1.Items.Add(iMenuItem);
 
                     }
@@ -289,10 +289,10 @@ namespace Etable
                     IDataObject iData = Clipboard.GetDataObject();
                     if (iData.GetDataPresent(DataFormats.Text))
                     {
-                        string str = (string)iData.GetData(DataFormats.UnicodeText);
+                        string clipboardText = (string)iData.GetData(DataFormats.UnicodeText);
                         // Clipboard text splits into lines on CRLF; a trailing newline yields a
                         // last empty line, which still advances a row.
-                        string[] lines = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                        string[] lines = clipboardText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                         string[] cells = lines[0].Split(new char[] { '\t' });    // 取第一行分列标题
                         // A header click records -1; the paste then starts at the first row or
                         // column.
