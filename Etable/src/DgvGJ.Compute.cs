@@ -14,10 +14,10 @@ namespace Etable
     {
         /// <summary>
         /// 长度重量计算 of rows startRow to endRow (endRow below startRow: startRow only): the length
-        /// comes from the sketch's 加工结构串, the weight from 规格 and 根数 (RowCompute). flag marks an
+        /// comes from the sketch's 加工结构串, the weight from 规格 and 根数 (RowCompute). markUnsaved marks an
         /// edit, so the table has unsaved changes.
         /// </summary>
-        public void Length_WeightCompute(int startRow, int endRow, bool flag)
+        public void Length_WeightCompute(int startRow, int endRow, bool markUnsaved)
         {
             bool update = isUpdate;
             isUpdate = false;
@@ -40,7 +40,7 @@ namespace Etable
                 }
             }
             isUpdate = update;
-            if (flag) isSave = true;
+            if (markUnsaved) isSave = true;
         }
 
         /// <summary>长度重量计算 of every row of a saved table file, which is written back.</summary>
