@@ -265,10 +265,10 @@ namespace Etable
 						if (r.Index == RowCount - 1) continue;
 						if (r.Visible && !string.IsNullOrEmpty(Rows[r.Index].Cells[Form_zh.zh["切号"]].Value?.ToString()))
 						{
-							string[] s0 = Rows[r.Index].Cells[Form_zh.zh["切号"]].Value.ToString().Split(new char[] { '*' });
+							string[] cutParts = Rows[r.Index].Cells[Form_zh.zh["切号"]].Value.ToString().Split(new char[] { '*' });
 							// A multiplier of 1 drops the "*n" suffix; any other value replaces
 							// the old one, for example "A12*3" becomes "A12*5".
-							if (newnumber == "1") Rows[r.Index].Cells[Form_zh.zh["切号"]].Value = s0[0]; else Rows[r.Index].Cells[Form_zh.zh["切号"]].Value = s0[0] + "*" + newnumber;
+							if (newnumber == "1") Rows[r.Index].Cells[Form_zh.zh["切号"]].Value = cutParts[0]; else Rows[r.Index].Cells[Form_zh.zh["切号"]].Value = cutParts[0] + "*" + newnumber;
 							WeightCompute(r.Index, false);//计算重量
 						}
 					}
