@@ -124,15 +124,15 @@ namespace Etable
 				else if (menuText == Form_zh.zh["单/双线切换"])
 				{
 					SaveTemp(0);
-					foreach (DataGridViewRow row1 in SelectedRows)
+					foreach (DataGridViewRow selectedRow in SelectedRows)
 					{
-						if (row1.Visible && Rows[row1.Index].Cells[Form_zh.zh["字段2"]].Value is byte[])
+						if (selectedRow.Visible && Rows[selectedRow.Index].Cells[Form_zh.zh["字段2"]].Value is byte[])
 						{
-							DrawShape.JTU jtu = DrawShape.JTU.ReadData(Rows[row1.Index].Cells[Form_zh.zh["字段2"]].Value, 0, 0, 190, 45, 1f);
+							DrawShape.JTU jtu = DrawShape.JTU.ReadData(Rows[selectedRow.Index].Cells[Form_zh.zh["字段2"]].Value, 0, 0, 190, 45, 1f);
 							jtu.SetLineDotted();
-							Rows[row1.Index].Cells[Form_zh.zh["字段2"]].Value = DrawShape.JTU.WriteData(jtu);   //保存图形
-							Rows[row1.Index].Cells[Form_zh.zh["补棒"]].Tag = jtu.GetBJJG();
-							this.Length_WeightCompute(row1.Index, 0, false);
+							Rows[selectedRow.Index].Cells[Form_zh.zh["字段2"]].Value = DrawShape.JTU.WriteData(jtu);   //保存图形
+							Rows[selectedRow.Index].Cells[Form_zh.zh["补棒"]].Tag = jtu.GetBJJG();
+							this.Length_WeightCompute(selectedRow.Index, 0, false);
 						}
 					}
 				}
@@ -140,10 +140,10 @@ namespace Etable
 				{
 					SaveTemp(0);
 					List<int> ls = new List<int>();
-					foreach (DataGridViewRow row1 in SelectedRows)
+					foreach (DataGridViewRow selectedRow in SelectedRows)
 					{
-						ls.Add(row1.Index);
-						Rows[row1.Index].Selected = false;
+						ls.Add(selectedRow.Index);
+						Rows[selectedRow.Index].Selected = false;
 					}
 					// One selected row gets a single batch style. Several rows, sorted by index,
 					// get start style 1, end style 3 and middle style 2.
@@ -389,16 +389,16 @@ namespace Etable
 		{
 			using (BackgroundWorker backgroundWorker = new BackgroundWorker())
 			{
-				void method(object sender, DoWorkEventArgs e)
+				void doWork(object sender, DoWorkEventArgs e)
 				{
 				}
-				void method2(object sender, RunWorkerCompletedEventArgs e)
+				void workCompleted(object sender, RunWorkerCompletedEventArgs e)
 				{
 					dataGridView.CurrentCell = dataGridViewCell;
 				}
 
-				backgroundWorker.DoWork += method;
-				backgroundWorker.RunWorkerCompleted += method2;
+				backgroundWorker.DoWork += doWork;
+				backgroundWorker.RunWorkerCompleted += workCompleted;
 				backgroundWorker.RunWorkerAsync();
 			}
 		}
@@ -451,7 +451,7 @@ namespace Etable
 			//输入切号改变图形
 			CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["根数"]];
 			string value = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value?.ToString() ?? "";
-			byte[] jtu0 = null;
+			byte[] shapeBytes = null;
 			if (value.Length > 0)
 			{
 				//不是自动步距图改变，删除重复切号
@@ -476,7 +476,7 @@ namespace Etable
 						if (dr.Length > 0)
 						{
 							value = dr[0]["名称"]?.ToString() ?? "";
-							jtu0 = (byte[])dr[0]["图形二进制流"];
+							shapeBytes = (byte[])dr[0]["图形二进制流"];
 						}
 					}
 					else if (value.Length == 4)//4位切号生成图形
@@ -484,7 +484,7 @@ namespace Etable
 						DrawShape.JTU jtu = DrawShape.CreateJtu.CreateJTU_ZY_null(Dgv.TextToInt(value.Substring(0, 2)), Dgv.TextToInt(value.Substring(2)));
 						if (jtu != null)
 						{
-							jtu0 = DrawShape.JTU.WriteData(jtu);
+							shapeBytes = DrawShape.JTU.WriteData(jtu);
 							string jg = jtu.GetBJJG();
 							// The shown code gets a prefix equal to the number of ';'-separated
 							// parts of the bar spacing string, capped at 7; for example, three
@@ -496,9 +496,9 @@ namespace Etable
 					{
 						int k = Dgv.TextToInt(value) - 1;
 						value = TableSetup.jiantu1.Rows[k]["名称"]?.ToString() ?? "";
-						jtu0 = (byte[])TableSetup.jiantu1.Rows[k]["图形二进制流"];
+						shapeBytes = (byte[])TableSetup.jiantu1.Rows[k]["图形二进制流"];
 					}
-					if (jtu0 != null)
+					if (shapeBytes != null)
 					{
 						// The undo snapshot is taken only once a new shape is found, so an unknown
 						// code leaves no extra undo step.
@@ -512,7 +512,7 @@ namespace Etable
 						}
 						if (jfs != null)
 						{
-							DrawShape.JTU newJtu = DrawShape.JTU.ReadData(jtu0, 0, 0, 190, 45, 1f);                               //新图形
+							DrawShape.JTU newJtu = DrawShape.JTU.ReadData(shapeBytes, 0, 0, 190, 45, 1f);                               //新图形
 							for (int i = 0; i < jfs.Length; i++)
 							{
 								if (!Regex.IsMatch(jfs[i], "[-][-]")) { break; }                             //间距正则
@@ -521,10 +521,10 @@ namespace Etable
 								// the new shape keeps its own spacings from there on.
 								newJtu.SetCD(ChangDuPiPei(oldCut, value, jfs, newJtu.GetCD()));    //间距匹配
 							}
-							jtu0 = DrawShape.JTU.WriteData(newJtu);
+							shapeBytes = DrawShape.JTU.WriteData(newJtu);
 						}
 						Rows[intCurrentRow].Cells[Form_zh.zh["切号"]].Value = value;
-						Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value = jtu0;
+						Rows[intCurrentRow].Cells[Form_zh.zh["字段2"]].Value = shapeBytes;
 						this.Length_WeightCompute(intCurrentRow, 0, true);
 					}
 				}
@@ -532,7 +532,7 @@ namespace Etable
 			}
 			// Any code that produced no drawing, including an empty one, sends the cursor back to
 			// 切号; the message box appears only when something was typed.
-			if (jtu0 == null)
+			if (shapeBytes == null)
 			{
 				if (value.Length > 0) MessageBox.Show(Form_zh.zh["切号错误"], "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				CurrentCell = Rows[intCurrentRow].Cells[Form_zh.zh["切号"]];
