@@ -72,8 +72,8 @@ namespace Etable
                int n = TextToInt(match.Value);
                 if (value < n)
                 {
-                    Match match2 = Regex.Match(match.Value, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30408));
-                    result = match2.Groups[2].Value;
+                    Match modelMatch = Regex.Match(match.Value, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(30408));
+                    result = modelMatch.Groups[2].Value;
                     break;
                 }
             }
