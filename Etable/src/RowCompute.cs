@@ -136,12 +136,12 @@ namespace Etable
 
             // Slot 0 is one end length, or the total. Slot 1 is the other end of a tapered bar; it
             // stays 0 when the bar is not tapered.
-            double[] array = new double[2];
+            double[] endLengths = new double[2];
             double unitWeight;
 
             if (Regex.IsMatch(xlcd, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41920)))
             {
-                array[0] = Dgv.TextToNum(xlcd, 0);
+                endLengths[0] = Dgv.TextToNum(xlcd, 0);
             }
             else
             {
@@ -151,45 +151,45 @@ namespace Etable
                 bool tapered = xlcd.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41964));
                 // Each line is one length entry, added up. The three forms are a single number, a
                 // length*count product, or a from~to range for the two ends.
-                string[] array2 = xlcd.Split(new char[] { '\n' });
+                string[] lines = xlcd.Split(new char[] { '\n' });
 
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    if (Regex.IsMatch(array2[i], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41970)))
+                    if (Regex.IsMatch(lines[i], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41970)))
                     {
-                        double num2 = Dgv.TextToNum(array2[i], 0);
-                        array[0] += num2;
+                        double entryLength = Dgv.TextToNum(lines[i], 0);
+                        endLengths[0] += entryLength;
                         // With the flag set, a plain entry adds to both ends, so only the range
                         // entries make the ends differ.
                         if (tapered)
-                            array[1] += num2;
+                            endLengths[1] += entryLength;
                     }
-                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
+                    else if (lines[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42000)))
                     {
-                        string[] array3 = array2[i].Split(new char[] { '*' });
-                        double num2 = Dgv.TextToNum(array3[0], 0) * Dgv.TextToNum(array3[1], 0);
-                        array[0] += num2;
+                        string[] factors = lines[i].Split(new char[] { '*' });
+                        double entryLength = Dgv.TextToNum(factors[0], 0) * Dgv.TextToNum(factors[1], 0);
+                        endLengths[0] += entryLength;
                         if (tapered)
-                            array[1] += num2;
+                            endLengths[1] += entryLength;
                     }
-                    else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
+                    else if (lines[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42006)))
                     {
-                        string[] array4 = array2[i].Split(new char[] { '~' });
-                        array[0] += Dgv.TextToNum(array4[0], 0);
-                        array[1] += Dgv.TextToNum(array4[1], 0);
+                        string[] rangeEnds = lines[i].Split(new char[] { '~' });
+                        endLengths[0] += Dgv.TextToNum(rangeEnds[0], 0);
+                        endLengths[1] += Dgv.TextToNum(rangeEnds[1], 0);
                     }
                 }
             }
 
             // A non-zero second end marks a tapered bar: its weight uses the mean of both ends.
-            if (array[1] > 0.0)
+            if (endLengths[1] > 0.0)
             {
                 if (rootCount > 1)
-                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(array[0] - array[1]) / (rootCount - 1)) : (Math.Abs(array[0] - array[1]) / (rootCount - 1) * dwxs), 1);
+                    Incremental = Dgv.Round((dwxs == 1) ? (Math.Abs(endLengths[0] - endLengths[1]) / (rootCount - 1)) : (Math.Abs(endLengths[0] - endLengths[1]) / (rootCount - 1) * dwxs), 1);
 
                 // From here on, slot 0 holds the mean length. For example, (1000 + 1300) / 2 =
                 // 1150.
-                array[0] = (array[0] + array[1]) / 2.0;
+                endLengths[0] = (endLengths[0] + endLengths[1]) / 2.0;
             }
 
             unitWeight = DgvGJ.GetWeightTableData(gg.Substring(1), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42012));
@@ -201,7 +201,7 @@ namespace Etable
             else if (dwxs == 10)
                 unitWeight /= 100;
 
-            Weigh = Math.Round(array[0] * Count * unitWeight, 2);
+            Weigh = Math.Round(endLengths[0] * Count * unitWeight, 2);
         }
 
         /// <summary>
@@ -211,12 +211,12 @@ namespace Etable
         /// </summary>
         private void ParseCount(string gsjs, string gg)
         {
-            string[] array = Dgv.gsjs(gsjs);
-            rootCount = Dgv.TextToInt(array[0]);
+            string[] fields = Dgv.gsjs(gsjs);
+            rootCount = Dgv.TextToInt(fields[0]);
             Count = rootCount;
 
-            if (array[2].Length > 0)
-                Count *= Dgv.TextToInt(array[2]);
+            if (fields[2].Length > 0)
+                Count *= Dgv.TextToInt(fields[2]);
 
             // gg is a grade letter followed by the diameter. The first character is skipped here.
             diameter = float.Parse(gg.Substring(1));
@@ -339,34 +339,34 @@ namespace Etable
                         if (options.Length > 1)
                             Explain = options.Substring(1);
 
-                        string text2 = gg.Substring(1);
+                        string diameterText = gg.Substring(1);
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42232)))
                             bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42240), Math.PI.ToString());
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42248)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + text2);
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42254), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42260) + diameterText);
 
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42266)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42274), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42282) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42288)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42300));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42274), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42282) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42288)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42300));
                         else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42308)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42316), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42324) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42332)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42344));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42316), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42324) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42332)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42344));
                         else if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42358)))
-                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42366), text2 + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42374) + DgvGJ.GetWeightTableData(text2, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42382)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42392));
+                            bjjg = bjjg.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42366), diameterText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42374) + DgvGJ.GetWeightTableData(diameterText, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42382)) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42392));
 
                         // With several comma parts, each part is evaluated on its own and joined
                         // again, then parsed below like a normal row. Without them, the whole is
                         // evaluated once and returned at once.
                         if (bjjg.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42410)))
                         {
-                            string[] array = bjjg.Split(new char[] { ',' });
+                            string[] parts = bjjg.Split(new char[] { ',' });
 
-                            for (int i = 0; i < array.Length; i++)
+                            for (int i = 0; i < parts.Length; i++)
                             {
-                                array[i] = Dgv.Eval(array[i], -1) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42416);
+                                parts[i] = Dgv.Eval(parts[i], -1) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42416);
                             }
 
-                            bjjg = string.Join(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42424), array);
+                            bjjg = string.Join(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42424), parts);
                         }
                         else
                         {
@@ -389,25 +389,25 @@ namespace Etable
             if (Regex.IsMatch(bjjg, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42444)))
             {
                 isStaggered = true;
-                string[] array2 = bjjg.Split(new char[] { ';' });
-                List<string> list = new List<string>();
-                list.Add(array2[0]);
+                string[] segments = bjjg.Split(new char[] { ';' });
+                List<string> groups = new List<string>();
+                groups.Add(segments[0]);
 
-                for (int j = 1; j < array2.Length; j++)
+                for (int j = 1; j < segments.Length; j++)
                 {
                     // A segment joins the previous group until the previous segment matches the
                     // group-end pattern. Only then does a new group start.
-                    if (!Regex.IsMatch(array2[j - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42540)))
+                    if (!Regex.IsMatch(segments[j - 1], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42540)))
                     {
-                        list[list.Count - 1] = list[list.Count - 1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42590) + array2[j];
+                        groups[groups.Count - 1] = groups[groups.Count - 1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42590) + segments[j];
                     }
                     else
-                        list.Add(array2[j]);
+                        groups.Add(segments[j]);
                 }
 
-                for (int k = 0; k < list.Count; k++)
+                for (int k = 0; k < groups.Count; k++)
                 {
-                    total += AppendLength(ParseFormula(list[k], gg));
+                    total += AppendLength(ParseFormula(groups[k], gg));
                 }
 
                 // Gives the row more height when more than two length lines are shown, 20 per
@@ -430,7 +430,7 @@ namespace Etable
         /// </summary>
         private double[] ParseFormula(string 加工算式, string 规格)
         {
-            double[] array = new double[3];
+            double[] result = new double[3];
             bool tapered = 加工算式.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42596));
             string[] segments = 加工算式.Split(new char[] { ';' });
             int segmentCount = segments.Length;
@@ -489,15 +489,15 @@ namespace Etable
                 {
                     if (lengths[l].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42724)))
                     {
-                        string[] array6 = lengths[l].Split(new char[] { '~' });
-                        array[0] += Dgv.TextToInt(array6[0]);
-                        array[1] += Dgv.TextToInt(array6[1]);
+                        string[] rangeEnds = lengths[l].Split(new char[] { '~' });
+                        result[0] += Dgv.TextToInt(rangeEnds[0]);
+                        result[1] += Dgv.TextToInt(rangeEnds[1]);
                     }
                     else
                     {
-                        int num3 = Dgv.TextToInt(lengths[l]);
-                        array[0] += num3;
-                        array[1] += num3;
+                        int segmentLength = Dgv.TextToInt(lengths[l]);
+                        result[0] += segmentLength;
+                        result[1] += segmentLength;
                     }
                 }
             }
@@ -509,17 +509,17 @@ namespace Etable
                     {
                         // A "length*n" segment sets the multiplier in slot 2 rather than
                         // lengthening the bar.
-                        string[] array7 = lengths[m].Split(new char[] { '*' });
-                        array[0] += Dgv.TextToInt(array7[0]);
-                        array[2] += Dgv.TextToInt(array7[1]);
+                        string[] factors = lengths[m].Split(new char[] { '*' });
+                        result[0] += Dgv.TextToInt(factors[0]);
+                        result[2] += Dgv.TextToInt(factors[1]);
                     }
                     else if (lengths[m].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42760)))
                     {
-                        array[0] += Dgv.TextToInt(lengths[m].Split(new char[] { 'R' })[0]);
+                        result[0] += Dgv.TextToInt(lengths[m].Split(new char[] { 'R' })[0]);
                     }
                     else
                     {
-                        array[0] += Dgv.TextToInt(lengths[m]);
+                        result[0] += Dgv.TextToInt(lengths[m]);
                     }
                 }
             }
@@ -529,20 +529,20 @@ namespace Etable
                 {
                     if (Regex.IsMatch(lengths[n], VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42766)))
                     {
-                        array[0] += Dgv.TextToInt(lengths[n]);
+                        result[0] += Dgv.TextToInt(lengths[n]);
                     }
                 }
             }
 
             // The deduction is rounded once for the whole bar, not per bend.
-            array[0] += Dgv.Round(deduction, 1);
+            result[0] += Dgv.Round(deduction, 1);
 
             if (tapered)
             {
-                array[1] += Dgv.Round(deduction, 1);
+                result[1] += Dgv.Round(deduction, 1);
                 // For tapered bars the result is the difference between the ends. The constructor
                 // later divides it per bar, and tapered lengths skip the cut rounding below.
-                Incremental = Dgv.Round(Math.Abs(array[0] - array[1]), 1);
+                Incremental = Dgv.Round(Math.Abs(result[0] - result[1]), 1);
             }
             else
             {
@@ -550,12 +550,12 @@ namespace Etable
                 // the first. Adding a sixth of the step before rounding moves the point at which a
                 // length rounds up to the next step.
                 if ((diameter <= Table.setup.WireRodMaxDiam || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42784)) || Explain == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42790))
-                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round2 / 6, Table.setup.XLCD_Round2);
+                    result[0] = Dgv.Round(result[0] + Table.setup.XLCD_Round2 / 6, Table.setup.XLCD_Round2);
                 else
-                    array[0] = Dgv.Round(array[0] + Table.setup.XLCD_Round1 / 6, Table.setup.XLCD_Round1);
+                    result[0] = Dgv.Round(result[0] + Table.setup.XLCD_Round1 / 6, Table.setup.XLCD_Round1);
             }
 
-            return array;
+            return result;
         }
 
         /// <summary>
@@ -564,20 +564,20 @@ namespace Etable
         /// </summary>
         private double AppendLength(double[] val)
         {
-            double num = val[0];
+            double weightLength = val[0];
 
-            if (num > 0.0)
+            if (weightLength > 0.0)
             {
-                string text = "";
+                string lengthText = "";
 
                 // A Coefficient above 1 shows the length in larger units. The format used when it
                 // is 1000 differs from the other cases.
                 if (Table.setup.Coefficient > 1)
                 {
-                    text = (val[0] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
+                    lengthText = (val[0] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42802) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42796));
                 }
                 else
-                    text = val[0].ToString();
+                    lengthText = val[0].ToString();
 
                 // Tapered bars show both ends, and their mean counts for weight. For example, 1000
                 // and 1300 give 1150. The separator differs for staggered rows.
@@ -585,33 +585,33 @@ namespace Etable
                 {
                     if (isStaggered)
                     {
-                        num = (val[0] + val[1]) / 2.0;
-                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42814);
+                        weightLength = (val[0] + val[1]) / 2.0;
+                        lengthText += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42814);
                     }
                     else
                     {
-                        num = (val[0] + val[1]) / 2.0;
-                        text += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42820);
+                        weightLength = (val[0] + val[1]) / 2.0;
+                        lengthText += VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42820);
                     }
 
                     if (Table.setup.Coefficient > 1)
-                        text += (val[1] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
+                        lengthText += (val[1] / Table.setup.Coefficient).ToString((Table.setup.Coefficient == 1000) ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42834) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42828));
                     else
-                        text += val[1];
+                        lengthText += val[1];
                 }
                 else if (val[2] > 1.0)
                 {
-                    text = text + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42846) + val[2];
-                    num *= val[2];
+                    lengthText = lengthText + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42846) + val[2];
+                    weightLength *= val[2];
                 }
 
                 if (Length.Length > 0)
-                    Length = Length + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42852) + text;
+                    Length = Length + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42852) + lengthText;
                 else
-                    Length = text;
+                    Length = lengthText;
             }
 
-            return num;
+            return weightLength;
         }
         
         /// <summary>
@@ -623,12 +623,12 @@ namespace Etable
         {
             // jb must be a single character, or char.Parse throws. Its offset from 'A' picks the
             // coefficient, and letters from 'F' on share index 5.
-            double num = Table.setup.Yslxs[Math.Min(char.Parse(jb) - 65, 5)];
-            string[] array;
+            double gradeCoefficient = Table.setup.Yslxs[Math.Min(char.Parse(jb) - 65, 5)];
+            string[] placeholders;
 
             if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42858)))
             {
-                double num2 = DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42864)) / 2.0 * num;
+                double num2 = DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42864)) / 2.0 * gradeCoefficient;
                 gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42872), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42878) + zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42884) + num2);
             }
 
@@ -643,12 +643,12 @@ namespace Etable
             if (gjsj.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42966)))
                 gjsj = gjsj.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42974), zj + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42982) + DgvGJ.GetWeightTableData(zj, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42988)));
 
-            array = new string[] { VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42996), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43002), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43008), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43014), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43020), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43026), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43032), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43038), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43044), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43050), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43056), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43062), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43068) };
+            placeholders = new string[] { VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(42996), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43002), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43008), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43014), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43020), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43026), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43032), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43038), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43044), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43050), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43056), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43062), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(43068) };
 
             // Each entered length fills the placeholder at the same position. Only the text before
             // the first space is used, so trailing notes after a space are dropped.
             for (int i = 0; i < len.Length; i++)
-                gjsj = gjsj.Replace(array[i], len[i].Trim().Split(new char[] { ' ' })[0]);
+                gjsj = gjsj.Replace(placeholders[i], len[i].Trim().Split(new char[] { ' ' })[0]);
 
             // When the pattern matches, the two sizeyunsuan passes run in this order on the filled
             // text.
