@@ -127,23 +127,23 @@ namespace Etable
             if (!yuanliao.IsDouble())
                 return CalculateSingle(yuanliao.GetMaxLen());
             // The grade is taken from the first entry, so this list should hold one grade only.
-            var model1 = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMinLen() };
-            var model2 = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMaxLen() };
+            var shortBar = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMinLen() };
+            var longBar = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = yuanliao.GetMaxLen() };
             var list = new List<JieGuoClass>();
-            var list1 = GetCombinations(model1);
-            var list2 = GetCombinations(model2);
+            var shortBarPatterns = GetCombinations(shortBar);
+            var longBarPatterns = GetCombinations(longBar);
             // Patterns are ordered by offcut, so index 0 is the one that wastes the least.
-            if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
-            if (list2 != null && list2.Count > 1) list2.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
-            if ((list1 == null || list1.Count == 0) && (list2 == null || list2.Count == 0)) return list;
-            var nowmodel = ((list1 != null && list1.Count > 0) ? list1[0] : list2[0]);
-            if (list2 != null && list2.Count > 0)
+            if (shortBarPatterns != null && shortBarPatterns.Count > 1) shortBarPatterns.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+            if (longBarPatterns != null && longBarPatterns.Count > 1) longBarPatterns.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+            if ((shortBarPatterns == null || shortBarPatterns.Count == 0) && (longBarPatterns == null || longBarPatterns.Count == 0)) return list;
+            var nowmodel = ((shortBarPatterns != null && shortBarPatterns.Count > 0) ? shortBarPatterns[0] : longBarPatterns[0]);
+            if (longBarPatterns != null && longBarPatterns.Count > 0)
             {
                 // The comparison is strict, so when both offcuts are equal the pattern for the
                 // shorter bar is kept.
-                if (list2[0].YuLiao < nowmodel.YuLiao)
+                if (longBarPatterns[0].YuLiao < nowmodel.YuLiao)
                 {
-                    nowmodel = list2[0];
+                    nowmodel = longBarPatterns[0];
                 }
             }
             var usage = GetUsage(nowmodel);
@@ -164,18 +164,18 @@ namespace Etable
             while (true)
             {
                 var model = new JieGuoClass() { JBZJ = this[0].JBZJ, Len = len };
-                var list1 = GetCombinations(model);
+                var patterns = GetCombinations(model);
                 // A null means no piece with a count left fits, so planning stops there.
-                if (list1 == null) break;
-                if (list1 != null && list1.Count > 1) list1.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
-                var model1 = list1[0];
-                var usage = GetUsage(model1);
-                model1.Count = usage[0].Item2;
+                if (patterns == null) break;
+                if (patterns != null && patterns.Count > 1) patterns.Sort((JieGuoClass a, JieGuoClass b) => a.YuLiao.CompareTo(b.YuLiao));
+                var best = patterns[0];
+                var usage = GetUsage(best);
+                best.Count = usage[0].Item2;
                 foreach (var item in usage)
                 {
-                    item.Item1.Count -= model1.Count * item.Item3;
+                    item.Item1.Count -= best.Count * item.Item3;
                 }
-                list.Add(model1);
+                list.Add(best);
                 // Otherwise the loop ends once every required count is zero.
                 if (this.Count(F => F.Count != 0) == 0)//如果有条件为零 停止
                 {
@@ -188,7 +188,7 @@ namespace Etable
         private List<Tuple<CaiLiaoModel, int, int>> GetUsage(JieGuoClass map)
         {
             var value = int.MinValue;
-            var list1 = new List<Tuple<CaiLiaoModel, int, int>>();
+            var usage = new List<Tuple<CaiLiaoModel, int, int>>();
             // Equal lengths sit next to each other in Datas, so only the first of each run is
             // counted. For example, Datas 3000,1500,1500 with a stock of 7 pieces of 1500 gives
             // 7/2 = 3 bars.
@@ -198,13 +198,13 @@ namespace Etable
                 value = len;
                 var piece = this.Where(F => F.Len == len).ToList()[0];
                 var count = map.Datas.Count(F => F == len);
-                list1.Add(new Tuple<CaiLiaoModel, int, int>(piece, piece.Count / count, count));
+                usage.Add(new Tuple<CaiLiaoModel, int, int>(piece, piece.Count / count, count));
             }
             // Ascending order puts first the piece that allows the fewest bars, and the callers
             // use that entry as the number of bars to cut.
-            if (list1.Count > 1)
-                list1.Sort((Tuple<CaiLiaoModel, int, int> a, Tuple<CaiLiaoModel, int, int> b) => { return (a.Item2.CompareTo(b.Item2)); });
-            return list1;
+            if (usage.Count > 1)
+                usage.Sort((Tuple<CaiLiaoModel, int, int> a, Tuple<CaiLiaoModel, int, int> b) => { return (a.Item2.CompareTo(b.Item2)); });
+            return usage;
         }
 
         private List<JieGuoClass> GetCombinations(JieGuoClass map)
@@ -241,9 +241,9 @@ namespace Etable
                 if (i == 0)
                 {
                     map.Add(cailiaos[0].Len);
-                    var list1 = GetCombinations(map);
-                    if (list1 != null && list1.Count > 0)
-                        list.AddRange(list1);
+                    var afterOne = GetCombinations(map);
+                    if (afterOne != null && afterOne.Count > 0)
+                        list.AddRange(afterOne);
                     continue;
                 }
                 var model = onEntry.Copy();
@@ -256,9 +256,9 @@ namespace Etable
                     break;
                 }
                 list.Add(model);
-                var list2 = GetCombinations(model);
-                if (list2 != null && list2.Count > 0)
-                    list.AddRange(list2);
+                var afterRepeats = GetCombinations(model);
+                if (afterRepeats != null && afterRepeats.Count > 0)
+                    list.AddRange(afterRepeats);
             }
             return list;
         }
