@@ -58,35 +58,35 @@ namespace Etable
 
                 List<JieGuoClass> 计算结果 = new List<JieGuoClass>();
                 #region Step 2 获取钢筋列表
-                CaiLiaoArray array = new CaiLiaoArray();
+                CaiLiaoArray remaining = new CaiLiaoArray();
                 // Work is done on copies, so reducing counts during the run never changes GangJin
                 // itself.
-                array.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
+                remaining.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
                     .Select(F => F.Copy()).ToList());
-                // Sorted from longest to shortest, so array[0] is always the longest piece still
+                // Sorted from longest to shortest, so remaining[0] is always the longest piece still
                 // left.
-                array.Sort((a, b) => b.Len.CompareTo(a.Len));
+                remaining.Sort((a, b) => b.Len.CompareTo(a.Len));
                 #endregion
                 #region Step 3 获取原材料
                 // Assumes every JBZJ has a matching stock entry; without one, the indexer throws.
-                var ycModel = YuanCai.Where(F => F.JBZJ == array[0].JBZJ).ToList()[0];
+                var ycModel = YuanCai.Where(F => F.JBZJ == remaining[0].JBZJ).ToList()[0];
                 #endregion
                 #region Step 4 处理正/负长度
-                JieGuoClass jgClass = array.TakeSameLength(ycModel.GetMaxLen());
+                JieGuoClass jgClass = remaining.TakeSameLength(ycModel.GetMaxLen());
                 if (jgClass != null) { 计算结果.Add(jgClass); }
                 if (ycModel.IsDouble())
                 {
-                    jgClass = array.TakeSameLength(ycModel.GetMinLen());
+                    jgClass = remaining.TakeSameLength(ycModel.GetMinLen());
                     if (jgClass != null) { 计算结果.Add(jgClass); }
                 }
                 #endregion
                 #region Step 5 开始计算
-                while (array.Count > 0)
+                while (remaining.Count > 0)
                 {
-                    计算结果.AddRange(array.Calculate(ycModel));
+                    计算结果.AddRange(remaining.Calculate(ycModel));
                     // Lengths with nothing left are removed, so the loop ends once every piece has
                     // been placed.
-                    array.RemoveAll(F => F.Count == 0);
+                    remaining.RemoveAll(F => F.Count == 0);
                 }
                 #endregion
                 JieGuo.AddRange(JieGuoClass.Order(计算结果));
@@ -109,34 +109,34 @@ namespace Etable
 
                 List<JieGuoClass> 计算结果 = new List<JieGuoClass>();
                 #region Step 2 获取钢筋列表
-                CaiLiaoArray array = new CaiLiaoArray();
-                array.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
+                CaiLiaoArray remaining = new CaiLiaoArray();
+                remaining.AddRange(GangJin.Where(F => F.YouXian == 0 && F.JBZJ == model.JBZJ)
                     .Select(F => F.Copy()).ToList());
-                array.Sort((a, b) => b.Len.CompareTo(a.Len));
+                remaining.Sort((a, b) => b.Len.CompareTo(a.Len));
                 #endregion
                 #region Step 3 获取原材料
-                var ycModel = YuanCai.Where(F => F.JBZJ == array[0].JBZJ).ToList()[0];
+                var ycModel = YuanCai.Where(F => F.JBZJ == remaining[0].JBZJ).ToList()[0];
                 #endregion
                 #region Step 4 开始计算
-                优化方法(计算结果, array, ycModel);
+                优化方法(计算结果, remaining, ycModel);
                 #endregion
                 #region Step 5 剩余钢筋计算
-                while (array.Count > 0)
+                while (remaining.Count > 0)
                 {
                     if (ycModel.IsDouble())
                     {
                         //分别按正、负定尺试排，取余料较少的方案
                         var jieguomax = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetMaxLen() };
-                        jieguomax.Add(array[0].Len);
-                        优化计算(array, jieguomax);
+                        jieguomax.Add(remaining[0].Len);
+                        优化计算(remaining, jieguomax);
                         var jieguomin = new JieGuoClass() { Count = 1, JBZJ = model.JBZJ, Len = ycModel.GetMinLen() };
-                        jieguomin.Add(array[0].Len);
-                        优化计算(array, jieguomin);
+                        jieguomin.Add(remaining[0].Len);
+                        优化计算(remaining, jieguomin);
                         // The negative-length pattern wins only if it leaves less offcut and its
                         // offcut is above zero; otherwise the positive-length pattern is kept.
                         if (jieguomax.YuLiao > jieguomin.YuLiao && jieguomin.YuLiao > 0)
                             jieguomax = jieguomin;
-                        var used = array.Where(F => jieguomax.Datas.Contains(F.Len))
+                        var used = remaining.Where(F => jieguomax.Datas.Contains(F.Len))
                             .OrderBy(F => F.Count / jieguomax.GetCount(F.Len)).ToList();
                         int min = used[0].Count;
                         int inPattern = jieguomax.GetCount(used[0].Len);
@@ -152,18 +152,18 @@ namespace Etable
                     }
                     else
                     {
-                        计算结果.AddRange(替代方法(array, ycModel.GetMaxLen()));
+                        计算结果.AddRange(替代方法(remaining, ycModel.GetMaxLen()));
                     }
-                    array.RemoveAll(F => F.Count == 0);
+                    remaining.RemoveAll(F => F.Count == 0);
                 }
                 #endregion
                 JieGuo.AddRange(JieGuoClass.Order(计算结果));
             }
             #endregion
         }
-        private List<JieGuoClass> 替代方法(CaiLiaoArray array, int YCLen)
+        private List<JieGuoClass> 替代方法(CaiLiaoArray remaining, int YCLen)
         {
-            var longest = array[0];
+            var longest = remaining[0];
             //默认添加
             int perBar = YCLen / longest.Len;
             int barsLeft = longest.Count / perBar;
@@ -174,8 +174,8 @@ namespace Etable
                 {
                     var jieguo = new JieGuoClass() { Count = 1, JBZJ = longest.JBZJ, Len = YCLen };
                     jieguo.AddData(longest.Len, perBar);
-                    优化计算(array, jieguo);
-                    var used = array.Where(F => F.Len != longest.Len && jieguo.Datas.Contains(F.Len)).ToList();
+                    优化计算(remaining, jieguo);
+                    var used = remaining.Where(F => F.Len != longest.Len && jieguo.Datas.Contains(F.Len)).ToList();
                     if (used.Count == 0)
                     {
                         jieguo.Count = barsLeft;
@@ -210,13 +210,13 @@ namespace Etable
                     // The remaining pieces become one extra pattern, and the length is taken out
                     // of the working list so the next pass works only on that group.
                     perBar = longest.Count;
-                    array.Remove(longest);
+                    remaining.Remove(longest);
                 }
             }
             return 计算结果;
         }
         /// <summary>优化计算</summary>
-        private void 优化计算(CaiLiaoArray array, JieGuoClass jieguo)
+        private void 优化计算(CaiLiaoArray remaining, JieGuoClass jieguo)
         {
             /*
              * 1，选取最有可能的某一个长度的数据
@@ -227,38 +227,38 @@ namespace Etable
             if (余料长度 == 0) { return; }
             // A length is offered only while its remaining count exceeds how many times the
             // pattern already holds it, so one bar never asks for more pieces than are left.
-            var fitting = array.Where(F => F.Len <= 余料长度 && F.Count > jieguo.GetCount(F.Len))
+            var fitting = remaining.Where(F => F.Len <= 余料长度 && F.Count > jieguo.GetCount(F.Len))
                 .OrderByDescending(F => F.Len).ToList();
             if (fitting.Count > 0)
             {
                 jieguo.Add(fitting[0].Len);
-                优化计算(array, jieguo);
+                优化计算(remaining, jieguo);
             }
         }
         /// <summary>优化方法</summary>
-        private void 优化方法(List<JieGuoClass> JGArray, CaiLiaoArray array, YuanCaiModel ycModel)
+        private void 优化方法(List<JieGuoClass> JGArray, CaiLiaoArray remaining, YuanCaiModel ycModel)
         {
             Action<int> QieGe = YCLen =>
             {
-                添加等长钢筋(JGArray, array, YCLen);
+                添加等长钢筋(JGArray, remaining, YCLen);
                 #region 步骤三：
                 while (true)
                 {
-                    var lengths = array.Where(F => F.Count > 0).Select(F => F.Len).ToList();
+                    var lengths = remaining.Where(F => F.Count > 0).Select(F => F.Len).ToList();
                     if (lengths.Count == 0) return;
                     // The search takes each distinct length at most once, so a pattern never
                     // repeats a length; the pattern is then applied as many times as the scarcest
                     // of its lengths allows.
                     var result = FindCombination(lengths, YCLen);
                     if (result == null) return;
-                    var pieces = array.Where(F => result.Contains(F.Len)).ToList();//拿取所需要的钢筋
+                    var pieces = remaining.Where(F => result.Contains(F.Len)).ToList();//拿取所需要的钢筋
                     // Every length in the pattern occurs once per stock bar, so the smallest
                     // remaining count is how many bars can use this exact pattern.
                     var count = pieces.Min(F => F.Count);//计算到最小的钢筋段数
                     JGArray.Add(new JieGuoClass() { Count = count, JBZJ = ycModel.JBZJ,
                         Len = YCLen, Datas = result });
                     pieces.ForEach(F => F.Count -= count);
-                    array.RemoveAll(F => F.Count == 0);
+                    remaining.RemoveAll(F => F.Count == 0);
                 }
                 #endregion
             };
@@ -319,18 +319,18 @@ namespace Etable
             }
         }
         /// <summary>添加与原材等长的钢筋</summary>
-        private void 添加等长钢筋(List<JieGuoClass> JGArray, CaiLiaoArray array, int YcLen)
+        private void 添加等长钢筋(List<JieGuoClass> JGArray, CaiLiaoArray remaining, int YcLen)
         {
             /*
              * 方法：直接找出对应原材长度的钢筋直接添加
              */
             #region 步骤一
             if (YcLen == 0) { return; }//首先检查原材长度是否为零
-            var sameLength = array.Where(F => F.Len == YcLen && F.Count > 0).ToList();
+            var sameLength = remaining.Where(F => F.Len == YcLen && F.Count > 0).ToList();
             // A piece that equals the stock length fills a bar with no offcut, so it becomes its
             // own result.
             sameLength.ForEach(F => JGArray.Add(new JieGuoClass(F)));//整理结果数据
-            array.RemoveAll(F => F.Count == 0);//移除所有数量为空的钢筋
+            remaining.RemoveAll(F => F.Count == 0);//移除所有数量为空的钢筋
             #endregion
         }
         /// <summary>重置计算设置</summary>
