@@ -38,9 +38,9 @@ namespace Etable
             editor.CreateBook();//创建 虚拟 工作簿
             editor.SetFileBase(editor.myBook);//设置 公共虚拟工作簿
             string ly = "", pm = "", bz = "";
-            for (int num = 0; num < list_table.Count; num++)
+            for (int tableIndex = 0; tableIndex < list_table.Count; tableIndex++)
             {
-                string[] fileName = list_fileName[num].Split(new string[] { "ˇ", "》" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] fileName = list_fileName[tableIndex].Split(new string[] { "ˇ", "》" }, StringSplitOptions.RemoveEmptyEntries);
                 ly = fileName[0];
                 pm = fileName[1];
                 bz = fileName[2] + (fileName.Length > 3 ? fileName[3] : "");
@@ -72,9 +72,9 @@ namespace Etable
                 IRow rowAdd1 = editor.CreateRow(2, 33);
                 for (int i = 0; i <= colMaxAdd; i++)
                 {
-                    editor.SetCellValue(rowAdd1, i, list_colHead[i] == "钢筋入模高度" ? "钢筋入模高度参照面(或中心线位置)" + list_txxx[num] : list_colHead[i], NPOI_Font.Microsoft_YaHei);
+                    editor.SetCellValue(rowAdd1, i, list_colHead[i] == "钢筋入模高度" ? "钢筋入模高度参照面(或中心线位置)" + list_txxx[tableIndex] : list_colHead[i], NPOI_Font.Microsoft_YaHei);
                 }
-                DataTable dt = list_table[num];
+                DataTable dt = list_table[tableIndex];
 
                 //在指定列后 插入 钢筋级别 和 图形编号 两列
                 for (int i = 0; i < dt.Columns.Count; i++)
@@ -462,14 +462,14 @@ namespace Etable
                         {
                             if ((row.GetCell(col_index[j])?.ToString() ?? "") != "")
                             {
-                                string str = (row.GetCell(col_index[j])?.ToString() ?? "");
+                                string cellText = (row.GetCell(col_index[j])?.ToString() ?? "");
                                 if (j == 1)
                                 {//处理 钢筋图片 列
-                                    if (str.Contains("Chart1ˇ"))//去掉转图片前后的 特殊符号
+                                    if (cellText.Contains("Chart1ˇ"))//去掉转图片前后的 特殊符号
                                     {
                                         try
                                         {
-                                            JTU jtu = JTU.ReadData(str, 0, 0, 190, 45, 1f);
+                                            JTU jtu = JTU.ReadData(cellText, 0, 0, 190, 45, 1f);
                                             dr[j] = JTU.WriteData(jtu);
                                             rowHeight = jtu.GetJTHeight();
                                         }
@@ -484,9 +484,9 @@ namespace Etable
                                 }
                                 else
                                 {
-                                    if (columns[j] != null) dr[columns[j]] = str;
+                                    if (columns[j] != null) dr[columns[j]] = cellText;
                                     //支持多行文本打印 钢筋编号(如General Beam System|系统框架梁 W4G-5-1)
-                                    if (j == 4) rowHeight = Math.Max(rowHeight, str.Split('\n').Length * 20);
+                                    if (j == 4) rowHeight = Math.Max(rowHeight, cellText.Split('\n').Length * 20);
                                 }
                             }
                         }//若行高超出默认值,则将行属性存储在修饰列中
@@ -687,14 +687,14 @@ namespace Etable
                         {
                             if ((row.GetCell(col_index[j])?.ToString() ?? "") != "")
                             {//如果对某一列不需要读取数据,则不需要定义该列为需要读取的字符串数组中,同时该字符串字段的顺序号需要与对应列的数据类型一致.
-                                string str = (row.GetCell(col_index[j])?.ToString() ?? "");
+                                string cellText = (row.GetCell(col_index[j])?.ToString() ?? "");
                                 if (j == 1)
                                 {//处理 钢筋图片 列
-                                    if (str.Contains("Chart1ˇ"))//去掉转图片前后的 特殊符号
+                                    if (cellText.Contains("Chart1ˇ"))//去掉转图片前后的 特殊符号
                                     {
                                         try
                                         {
-                                            JTU jtu = JTU.ReadData(str, 0, 0, 190, 45, 1f);
+                                            JTU jtu = JTU.ReadData(cellText, 0, 0, 190, 45, 1f);
                                             dr[j] = JTU.WriteData(jtu);
                                             if (jtu.GetJTHeight() > 45)
                                             {
@@ -712,7 +712,7 @@ namespace Etable
                                         }
                                     }
                                 }
-                                else if (columns[j] != null) dr[columns[j]] = str;
+                                else if (columns[j] != null) dr[columns[j]] = cellText;
                             }
                         }
                         dt.Rows.Add(dr);
