@@ -99,9 +99,9 @@ namespace Etable
         private void PrepareButton_Click(object sender, EventArgs e)
         {
             suochi_duohang_chaoyuancaifenjie(piecesGrid, remnantGrid);
-            string[] text = jisuanzongliang(piecesGrid);
-            totalLabel1.Text = text[0];
-            totalLabel2.Text = text[1];
+            string[] totals = jisuanzongliang(piecesGrid);
+            totalLabel1.Text = totals[0];
+            totalLabel2.Text = totals[1];
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OptimizeButton_Click(object sender, EventArgs e)
