@@ -160,21 +160,21 @@ namespace DrawShape
             }
 
             Pen pen = new Pen(Color.FromArgb(0, 0, 160), LineWidth);
-            Pen pen2 = new Pen(Color.FromArgb(0, 0, 160),LineWidth);
+            Pen endLinePen = new Pen(Color.FromArgb(0, 0, 160),LineWidth);
             Pen dashPen = new Pen(Color.White, LineWidth);
             dashPen.DashStyle = DashStyle.Dot;
             dashPen.DashPattern=new float[]{1.5f, 1.5f };
             if (Tools.global_print)
             {
                 pen.Color = Color.Black;
-                pen2.Color = Color.Black;
+                endLinePen.Color = Color.Black;
             }
             pen.DashStyle = LineType;
-            pen2.DashStyle = LineType;
+            endLinePen.DashStyle = LineType;
             if ((Status & 1) == 1)
             {
                 pen.Color = Color.Red;
-                pen2.Color = Color.Red;
+                endLinePen.Color = Color.Red;
             }
 
             //如果字号变了，就修改文字字体
@@ -206,9 +206,9 @@ namespace DrawShape
                 {
                     GraphicsPath otherPath = new GraphicsPath();
                     otherPath.AddLine(path.PathPoints[0], path.PathPoints[1]);
-                    pen2.DashStyle = DashStyle.Dash;
-                    pen2.DashPattern = new float[] { 2, 1 };
-                    g.DrawPath(pen2, otherPath);
+                    endLinePen.DashStyle = DashStyle.Dash;
+                    endLinePen.DashPattern = new float[] { 2, 1 };
+                    g.DrawPath(endLinePen, otherPath);
 
                     var clrPoints = points.ToList();
                     clrPoints.RemoveAt(0);
@@ -224,9 +224,9 @@ namespace DrawShape
                 {
                     GraphicsPath otherPath = new GraphicsPath();
                     otherPath.AddLine(path.PathPoints[path.PointCount - 1], path.PathPoints[path.PointCount - 2]);
-                    pen2.DashStyle = DashStyle.Dash;
-                    pen2.DashPattern = new float[] { 2, 1 };
-                    g.DrawPath(pen2, otherPath);
+                    endLinePen.DashStyle = DashStyle.Dash;
+                    endLinePen.DashPattern = new float[] { 2, 1 };
+                    g.DrawPath(endLinePen, otherPath);
 
                     var clrPoints = points.ToList();
                     clrPoints.RemoveAt(clrPoints.Count-1);
@@ -287,13 +287,13 @@ namespace DrawShape
                     g.DrawPath(dashPen, dashPath);
                 dashPath.Dispose();
 
-                pen2.Dispose();
+                endLinePen.Dispose();
                 dashPen.Dispose();
                 g.Smoothing(false);
 
                 // End labels are drawn 4 points smaller than the main font. A FontSize of 4 or
                 // less makes this size zero or negative.
-                Font font1 = new Font("宋体", FontSize - 4);
+                Font endFont = new Font("宋体", FontSize - 4);
                 //开始端标注
                 if (isDraw || StartCDDraw)
                 {
@@ -325,8 +325,8 @@ namespace DrawShape
                         if (StartCDDraw)
                             c = Color.Blue;
 
-                        g.SetMark(new TextMark(StartCD, middle, angle1, 1, font1.Size, c, mk));
-                        g.DrawString(StartCD, font1, c, middle.X, middle.Y, 1, angle1);
+                        g.SetMark(new TextMark(StartCD, middle, angle1, 1, endFont.Size, c, mk));
+                        g.DrawString(StartCD, endFont, c, middle.X, middle.Y, 1, angle1);
                     }
                 }
                 //结束端标注
@@ -355,13 +355,13 @@ namespace DrawShape
                         if (EndCDDraw)
                             c = Color.Blue;
 
-                        g.SetMark(new TextMark(EndCD, middle, angle1, 1, font1.Size, c, mk));
+                        g.SetMark(new TextMark(EndCD, middle, angle1, 1, endFont.Size, c, mk));
 
-                        g.DrawString(EndCD, font1, c, middle.X, middle.Y, 1, angle1);
+                        g.DrawString(EndCD, endFont, c, middle.X, middle.Y, 1, angle1);
                     }
                 }
 
-                font1.Dispose();
+                endFont.Dispose();
             }
             pen.Dispose();
 
@@ -397,31 +397,31 @@ namespace DrawShape
 
         /// <summary>
         /// Draws one segment's length label plus one label per split joint. mk.Item1 keeps the
-        /// label kind in its low 15 bits, and bit 0x8000 marks the edited label as hidden. counter2
+        /// label kind in its low 15 bits, and bit 0x8000 marks the edited label as hidden. labelNumber
         /// is still advanced when a label is skipped, so later labels keep their numbers.
         /// </summary>
-        private void DrawLabel(DrawContext g, Font font,Vertex v1, Vertex v2, Tuple<int, int> mk, bool isDraw, ref int counter2)
+        private void DrawLabel(DrawContext g, Font font,Vertex v1, Vertex v2, Tuple<int, int> mk, bool isDraw, ref int labelNumber)
         {
             //绘制长度值
             int count = v1.JieTousCount;
             // On the first segment, a joint at index 0 with LX 1 is the start-end joint and has no
             // length label of its own, so it is not counted.
-            if (counter2 == 0 && count > 0 && v1.JieTous[0].LX == 1)
+            if (labelNumber == 0 && count > 0 && v1.JieTous[0].LX == 1)
                 count--;
             if (count == 0)
             {
                 bool highlighted = false;
                 if (mk != null)
                 {
-                    highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                    highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == labelNumber;
                     if (highlighted && (mk.Item1 & 32768) == 32768)
                     {
-                        counter2++;
+                        labelNumber++;
                         return;
                     }
                 }
                 v1.length.Draw(g, font, v1.length.Point, v1.length.Point, v1.length.Sign, highlighted, isDraw);
-                counter2++;
+                labelNumber++;
             }
             else
             {
@@ -430,10 +430,10 @@ namespace DrawShape
                     bool highlighted = false;
                     if (mk != null)
                     {
-                        highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == counter2;
+                        highlighted = (mk.Item1 & 32767) == 1 && mk.Item2 == labelNumber;
                         if (highlighted && (mk.Item1 & 32768) == 32768)
                         {
-                            counter2++;
+                            labelNumber++;
                             continue;
                         }
                     }
@@ -445,7 +445,7 @@ namespace DrawShape
                     {
                         v1.JieTous[i].length.Draw(g, font, v1.JieTous[i].length.Point, v1.JieTous[i].length.Point, v1.JieTous[i].length.Sign, highlighted, isDraw);
                     }
-                    counter2++;
+                    labelNumber++;
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace DrawShape
         /// <param name="isDraw"></param>
         private void DrawAngles(DrawContext g, bool isDraw)
         {
-            Font font1 = new Font("宋体", FontSize - 4);
+            Font angleFont = new Font("宋体", FontSize - 4);
             for (int i = 1; i < mVertexs.Length - 1; i++)
             {
                 //圆弧两侧不标注角度
@@ -498,7 +498,7 @@ namespace DrawShape
                 float bulge = dAngle2 - dAngle1;
                 using (Pen pen = new Pen(Color.Blue, 1))
                 {
-                    string text = null;
+                    string angleText = null;
                     PointF textPoint = PointF.Empty;
                     if (v.AngState == 0)
                     {
@@ -508,7 +508,7 @@ namespace DrawShape
                             textPoint = GetAngleTextPoint(v, rx1 * 5, ry1 * 5, rx2 * 5, ry2 * 5, bulge);
                             g.DrawLine(pen, v.X, v.Y, v.X + rx1 * 8, v.Y + ry1 * 8, 0);
                             g.DrawArc(pen, arcRect, angle1, sweep);
-                            text = Math.Abs(rounded).ToString();
+                            angleText = Math.Abs(rounded).ToString();
                         }
                     }
                     else if (v.AngState == 1)
@@ -516,14 +516,14 @@ namespace DrawShape
                         textPoint = GetAngleTextPoint(v, rx1 * 5, ry1 * 5, rx2 * 5, ry2 * 5, bulge);
                         g.DrawLine(pen, v.X, v.Y, v.X + rx1 * 8, v.Y + ry1 * 8, 0);
                         g.DrawArc(pen, arcRect, angle1, sweep);
-                        text = Math.Abs(v.Angle).ToString();
+                        angleText = Math.Abs(v.Angle).ToString();
                     }
                     else if (v.AngState == 2)
                     {
                         textPoint = GetAngleTextPoint(v, -rx1 * 5, -ry1 * 5, -rx2 * 5, -ry2 * 5, bulge);
                         g.DrawLine(pen, v.X, v.Y, v.X - rx2 * 8, v.Y - ry2 * 8, 0);
                         g.DrawArc(pen, arcRect, angle1 - 180, sweep);
-                        text = Math.Abs(v.Angle).ToString();
+                        angleText = Math.Abs(v.Angle).ToString();
                     }
                     else if (v.AngState == 3)
                     {
@@ -532,7 +532,7 @@ namespace DrawShape
                             g.DrawArc(pen, arcRect, angle1 + 180, -(180 - sweep));
                         else
                             g.DrawArc(pen, arcRect, angle1 + 180, 180 + sweep);
-                        text = (180 - Math.Abs(v.Angle)).ToString();
+                        angleText = (180 - Math.Abs(v.Angle)).ToString();
                     }
                     else if (v.AngState == 4)
                     {
@@ -543,17 +543,17 @@ namespace DrawShape
                             g.DrawArc(pen, arcRect, angle1, -(180 - sweep));
                         else
                             g.DrawArc(pen, arcRect, angle1, 180 + sweep);
-                        text = (180 - Math.Abs(v.Angle)).ToString();
+                        angleText = (180 - Math.Abs(v.Angle)).ToString();
                     }
 
-                    if (text != null)
+                    if (angleText != null)
                     {
-                        g.SetMark(new TextMark(text, textPoint, 0, 5, font1.Size, pen.Color, sign));
-                        g.DrawString(text, font1, pen.Color, textPoint.X, textPoint.Y, 5, 0);
+                        g.SetMark(new TextMark(angleText, textPoint, 0, 5, angleFont.Size, pen.Color, sign));
+                        g.DrawString(angleText, angleFont, pen.Color, textPoint.X, textPoint.Y, 5, 0);
                     }
                 }
             }
-            font1.Dispose();
+            angleFont.Dispose();
         }
 
         /// <summary>
@@ -575,7 +575,7 @@ namespace DrawShape
         /// <param name="isDraw"></param>
         private void DrawJoints(DrawContext g, bool isDraw)
         {
-            Font font1 = new Font("宋体",8);
+            Font jointFont = new Font("宋体",8);
             for (int i = 0; i < mVertexs.Length; i++)
             {
                 if (mVertexs[i].JieTous == null)
@@ -616,18 +616,18 @@ namespace DrawShape
                         }
                         if (isDraw)
                         {
-                            g.SetMark(new TextMark(midText.ToString(), new PointF(mVertexs[i].JieTous[j].Point.X + p.Y * 4, mVertexs[i].JieTous[j].Point.Y - p.X * 4),  mVertexs[i].JieTous[j].Angle, 9, font1.Size, color, sign));
+                            g.SetMark(new TextMark(midText.ToString(), new PointF(mVertexs[i].JieTous[j].Point.X + p.Y * 4, mVertexs[i].JieTous[j].Point.Y - p.X * 4),  mVertexs[i].JieTous[j].Angle, 9, jointFont.Size, color, sign));
                         }
                         // Types "1" and "5" with no diameter or length get no caption, although
                         // the marker is still registered.
                         if (midText != "1" && midText != "5")
                         {
-                            g.DrawString(midText, font1, color, mVertexs[i].JieTous[j].Point.X + p.Y * 4, mVertexs[i].JieTous[j].Point.Y - p.X * 4, 9, mVertexs[i].JieTous[j].Angle);
+                            g.DrawString(midText, jointFont, color, mVertexs[i].JieTous[j].Point.X + p.Y * 4, mVertexs[i].JieTous[j].Point.Y - p.X * 4, 9, mVertexs[i].JieTous[j].Angle);
                         }
                     }
                 }
             }
-            font1.Dispose();
+            jointFont.Dispose();
         }
 
         /// <summary>
@@ -1185,10 +1185,10 @@ namespace DrawShape
                                         }
                                         if (list.Count - 1 > 0)
                                         {
-                                            string[] strs2 = list[list.Count - 1];
-                                            if (strs2[0] == "*")
+                                            string[] lastRun = list[list.Count - 1];
+                                            if (lastRun[0] == "*")
                                             {
-                                                string strJieTou = strs2[1];
+                                                string strJieTou = lastRun[1];
                                                 if (Enum.IsDefined(typeof(JtType), strJieTou))
                                                 {
                                                     Joint q = new Joint(1, strJieTou, true);
@@ -1684,11 +1684,11 @@ namespace DrawShape
                 }
                 if (xx.Item1 == sign.Item1 && xx.Item2 == sign.Item2)
                 {
-                    TextLable tl2 = mVertexs[i].length;
-                    tl2.Mark = mark;
-                    tl2.Color = Color.FromArgb(226, 226, 226);
-                    tl2.Text = tl.Text;
-                    mVertexs[i].length = tl2;
+                    TextLable matchingLabel = mVertexs[i].length;
+                    matchingLabel.Mark = mark;
+                    matchingLabel.Color = Color.FromArgb(226, 226, 226);
+                    matchingLabel.Text = tl.Text;
+                    mVertexs[i].length = matchingLabel;
                     return true;
                 }
             }
@@ -2092,16 +2092,16 @@ namespace DrawShape
                                             v1.JieTous[j].length.Text = "20";
                                         int length = int.Parse(v1.length.Text);
                                         int length2 = int.Parse(v1.JieTous[j].length.Text);
-                                        float _len1 = Tools.DistanceF(p, p2);
+                                        float headerOffset = Tools.DistanceF(p, p2);
                                         if (length > length2)
-                                            _len1 *= 0.6f;
+                                            headerOffset *= 0.6f;
                                         else
-                                            _len1 *= 0.4f;
+                                            headerOffset *= 0.4f;
 
                                         var _x = p2.X - p.X;
                                         var _y = p2.Y - p.Y;
                                         Tools.Normalize(ref _x, ref _y);
-                                        PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
+                                        PointF headerPoint = new PointF(p.X + _x * headerOffset, p.Y + _y * headerOffset);
 
                                         v1.JieTous[j].Point = headerPoint;
                                         v1.length.Point = new PointF((p.X + headerPoint.X) / 2, (p.Y + headerPoint.Y) / 2);
@@ -2124,16 +2124,16 @@ namespace DrawShape
 
                                         int length = int.Parse(v1.JieTous[j - 1].length.Text);
                                         int length2 = int.Parse(v1.JieTous[j].length.Text);
-                                        float _len1 = Tools.DistanceF(p, p2);
+                                        float headerOffset = Tools.DistanceF(p, p2);
                                         if (length > length2)
-                                            _len1 *= 0.6f;
+                                            headerOffset *= 0.6f;
                                         else
-                                            _len1 *= 0.4f;
+                                            headerOffset *= 0.4f;
 
                                         var _x = p2.X - p.X;
                                         var _y = p2.Y - p.Y;
                                         Tools.Normalize(ref _x, ref _y);
-                                        PointF headerPoint = new PointF(p.X + _x * _len1, p.Y + _y * _len1);
+                                        PointF headerPoint = new PointF(p.X + _x * headerOffset, p.Y + _y * headerOffset);
 
                                         v1.JieTous[j].Point = headerPoint;
                                         v1.JieTous[j - 1].length.Point = new PointF((v1.JieTous[j - 1].Point.X + headerPoint.X) / 2, (v1.JieTous[j - 1].Point.Y + headerPoint.Y) / 2);
@@ -2247,9 +2247,9 @@ namespace DrawShape
                         startX = center.X + startX * radius;
                         startY = center.Y + startY * radius;
                         //第一节点
-                        PointF c_PointF = new PointF(v1.X, v1.Y);
+                        PointF labelPoint = new PointF(v1.X, v1.Y);
                         //第二节点
-                        PointF c_PointF_2 = new PointF(v1.X, v1.Y);
+                        PointF jointPoint = new PointF(v1.X, v1.Y);
                         for (int j = 0; j < v1.JieTous.Count; j++)
                         {
                             //涉及到连折段部，最后特殊处理
@@ -2260,8 +2260,8 @@ namespace DrawShape
                                 var labelX = (float)(center.X + ((startX - center.X) * Math.Cos(-halfStep) + (startY - center.Y) * Math.Sin(-halfStep)));
                                 var labelY = (float)(center.Y + (-(startX - center.X) * Math.Sin(-halfStep) + (startY - center.Y) * Math.Cos(-halfStep)));
                                 //第二节点
-                                var jointX = (float)(center.X + ((c_PointF_2.X - center.X) * Math.Cos(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Sin(-halfStep * 2)));
-                                var jointY = (float)(center.Y + (-(c_PointF_2.X - center.X) * Math.Sin(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Cos(-halfStep * 2)));
+                                var jointX = (float)(center.X + ((jointPoint.X - center.X) * Math.Cos(-halfStep * 2) + (jointPoint.Y - center.Y) * Math.Sin(-halfStep * 2)));
+                                var jointY = (float)(center.Y + (-(jointPoint.X - center.X) * Math.Sin(-halfStep * 2) + (jointPoint.Y - center.Y) * Math.Cos(-halfStep * 2)));
 
                                 //根节头的角度
                                 double ang = (startAngle + halfStep * (j * 2 + 1)) * 180f / Math.PI + 90;
@@ -2290,23 +2290,23 @@ namespace DrawShape
                                 v1.length.Point = new PointF(labelX, labelY);
                                 v1.length.Sign = tu;
 
-                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Point = jointPoint;
                                 v1.JieTous[j].Angle = (int)ang2;
 
-                                c_PointF.X = labelX;
-                                c_PointF.Y = labelY;
-                                c_PointF_2.X = jointX;
-                                c_PointF_2.Y = jointY;
+                                labelPoint.X = labelX;
+                                labelPoint.Y = labelY;
+                                jointPoint.X = jointX;
+                                jointPoint.Y = jointY;
                                 counter++;
                             }
                             else
                             {
                                 //能求出标注点坐标//始终的开始点+原值
-                                var labelX = (float)(center.X + ((c_PointF.X - center.X) * Math.Cos(-halfStep * 2) + (c_PointF.Y - center.Y) * Math.Sin(-halfStep * 2)));
-                                var labelY = (float)(center.Y + (-(c_PointF.X - center.X) * Math.Sin(-halfStep * 2) + (c_PointF.Y - center.Y) * Math.Cos(-halfStep * 2)));
+                                var labelX = (float)(center.X + ((labelPoint.X - center.X) * Math.Cos(-halfStep * 2) + (labelPoint.Y - center.Y) * Math.Sin(-halfStep * 2)));
+                                var labelY = (float)(center.Y + (-(labelPoint.X - center.X) * Math.Sin(-halfStep * 2) + (labelPoint.Y - center.Y) * Math.Cos(-halfStep * 2)));
                                 //第二节点
-                                var jointX = (float)(center.X + ((c_PointF_2.X - center.X) * Math.Cos(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Sin(-halfStep * 2)));
-                                var jointY = (float)(center.Y + (-(c_PointF_2.X - center.X) * Math.Sin(-halfStep * 2) + (c_PointF_2.Y - center.Y) * Math.Cos(-halfStep * 2)));
+                                var jointX = (float)(center.X + ((jointPoint.X - center.X) * Math.Cos(-halfStep * 2) + (jointPoint.Y - center.Y) * Math.Sin(-halfStep * 2)));
+                                var jointY = (float)(center.Y + (-(jointPoint.X - center.X) * Math.Sin(-halfStep * 2) + (jointPoint.Y - center.Y) * Math.Cos(-halfStep * 2)));
 
                                 arcLabel = v1.JieTous[j].length;
                                 if (arcLabel.Text != null && !reg.Match(arcLabel.Text).Success && arcLabel.Text.IndexOf("+") == -1 && arcLabel.Text.IndexOf("＋") == -1)
@@ -2336,13 +2336,13 @@ namespace DrawShape
                                         ang -= 360;
                                 }
                                 double ang2 = ang;
-                                v1.JieTous[j].Point = c_PointF_2;
+                                v1.JieTous[j].Point = jointPoint;
                                 v1.JieTous[j].Angle = (int)ang2;
 
-                                c_PointF.X = labelX;
-                                c_PointF.Y = labelY;
-                                c_PointF_2.X = jointX;
-                                c_PointF_2.Y = jointY;
+                                labelPoint.X = labelX;
+                                labelPoint.Y = labelY;
+                                jointPoint.X = jointX;
+                                jointPoint.Y = jointY;
                                 counter++;
                             }
                         }
@@ -2774,10 +2774,10 @@ namespace DrawShape
                         else
                             jt.length.Alignment = stream.ReadByte();
                         jt.length.Rotate = stream.ReadBool();
-                        int mark2 = stream.ReadInt32();
-                        if (!(mark2 == -1))
+                        int labelMark = stream.ReadInt32();
+                        if (!(labelMark == -1))
                         {
-                            jt.length.Mark = new Tuple<int, int>(1, mark2);
+                            jt.length.Mark = new Tuple<int, int>(1, labelMark);
                         }
 
 
