@@ -254,14 +254,14 @@ namespace DrawShape
                 parts.Add("0," + Caption(vs[0].JieTous[0]));
             for (int i = 0; i < vs.Length - 1; i++)
             {
-                string text = (vs[i].length.Text ?? "").Trim();
+                string lengthText = (vs[i].length.Text ?? "").Trim();
                 for (int j = 0; j < vs[i].JieTous.Count; j++)
                 {
                     Joint jt = vs[i].JieTous[j];
                     if ((i == 0 && j == 0) || jt.LX != 1 || string.IsNullOrEmpty(jt.length.Text))
                         continue;
-                    parts.Add(text + "," + Caption(jt));
-                    text = jt.length.Text.Trim();
+                    parts.Add(lengthText + "," + Caption(jt));
+                    lengthText = jt.length.Text.Trim();
                 }
                 string end;
                 if (i < vs.Length - 2)
@@ -272,7 +272,7 @@ namespace DrawShape
                     end = Caption(vs[i + 1].JieTous[0]);
                 else
                     end = "0";
-                parts.Add(text + "," + end);
+                parts.Add(lengthText + "," + end);
             }
             if (shape.mEndType != 0)
                 parts.Add((shape.EndCD != "" ? shape.EndCD : EndName(shape.mEndType)) + ",0");
@@ -477,14 +477,14 @@ namespace DrawShape
                 return;
             editBox.Tag = null;
             editBox.Visible = false;
-            string text = editBox.Text.Trim().Replace("＋", "+");
-            if (text == tm.Text)
+            string newText = editBox.Text.Trim().Replace("＋", "+");
+            if (newText == tm.Text)
                 return;
             Tuple<int, int> mk = tm.Mark as Tuple<int, int>;
             if (mk != null && (mk.Item1 & 32767) == 1)
             {
                 TextLable label = FindLabel(mk.Item2);
-                tm.Text = string.Join("+", text.Split('+').Select(t => label.FromDisplay(t)));
+                tm.Text = string.Join("+", newText.Split('+').Select(t => label.FromDisplay(t)));
                 if (tm.Text.IndexOf("+") != -1)
                     shape.SetTextMarks(tm, jointType);
                 else
@@ -492,7 +492,7 @@ namespace DrawShape
             }
             else
             {
-                tm.Text = text;
+                tm.Text = newText;
                 shape.SetTextMark(tm);
             }
             shape.refreshTextPoint();
