@@ -105,12 +105,12 @@ namespace Etable
                     IRow detailRow = editor.CreateRow(rowI, 33);
                     //获取 数据记录的 合并数据 以及 格式
                     string st1 = dr[Form_zh.zh["名称"]]?.ToString() ?? "";//注意，不再是钢筋图片
-                    string al1 = dr[Form_zh.zh["字段2"]]?.ToString() + dr[Form_zh.zh["补棒"]]?.ToString();//获取 合并信息以及合并说明
+                    string mergeInfo = dr[Form_zh.zh["字段2"]]?.ToString() + dr[Form_zh.zh["补棒"]]?.ToString();//获取 合并信息以及合并说明
                     RowProp row_prop;
                     if (dr["修饰"] is byte[])
                         row_prop = RowProp.Read((byte[])dr["修饰"], rowIndex);
                     else row_prop = null;
-                    if (al1.Length < 2 && ((row_prop != null && row_prop.Merge)
+                    if (mergeInfo.Length < 2 && ((row_prop != null && row_prop.Merge)
                         || st1.Length > 100))
                     {        //创建 空白 行
                         for (int j = 0; j <= colMaxAdd; j++) { editor.CreateCell(detailRow, j); }
@@ -175,18 +175,18 @@ namespace Etable
                             else
                             {
                                 //按类型 输入 表格栏目内容
-                                string sz1 = "左";
+                                string style = "左";
                                 switch (list_colName[j])
                                 {
-                                    case "钢筋级别112": sz1 = "居中"; break;
+                                    case "钢筋级别112": style = "居中"; break;
                                     case "图形编号":
-                                    case "钢筋直径": sz1 = "国标图形编号"; break;
+                                    case "钢筋直径": style = "国标图形编号"; break;
                                     case "钢筋长度":
                                     case "钢筋根数":
-                                    case "钢筋总长": sz1 = "居右"; break;
+                                    case "钢筋总长": style = "居右"; break;
                                     default: break;
                                 }
-                                editor.SetCellValue(rowI, j, dr[list_colName[j]]?.ToString() ?? "", sz1);
+                                editor.SetCellValue(rowI, j, dr[list_colName[j]]?.ToString() ?? "", style);
                             }
                         }
                         //打印时 添加序号--只有图片行 才能有序号
@@ -285,13 +285,13 @@ namespace Etable
             //创建单元格数据4 输入 表格内容
             for (int i = 0; i < dgv.RowCount; i++)
             {
-                IRow detailRow1 = editor.CreateRow(i + 3, 25);
+                IRow dataRow = editor.CreateRow(i + 3, 25);
                 for (int j = 0; j < dgv.ColumnCount; j++)
                 {
                     string st = dgv[j, i].Value?.ToString() ?? "";
                     if (Regex.IsMatch(st, @"^-?\d+(\.\d+)?$"))//是否是数字类型
-                        editor.SetCellValue(detailRow1, j, st, "右");
-                    else editor.SetCellValue(detailRow1, j, st, "中");
+                        editor.SetCellValue(dataRow, j, st, "右");
+                    else editor.SetCellValue(dataRow, j, st, "中");
                 }
             }
             //创建单元格数据5 设置表格尾部简单说明
