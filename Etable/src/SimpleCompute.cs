@@ -322,23 +322,23 @@ public class SimpleCompute : Form
     else
     {
       int maxlen_up = int.Parse(cboMiddleLength.Text);    //理论最大计算长度 
-      int p1 = dgvGJ1.CurrentRow.Index;
+      int rowIndex = dgvGJ1.CurrentRow.Index;
       // Only rows whose sketch cell holds a byte array are split. Any other row is skipped by
       // moving to the next row.
-      if (!(dgvGJ1[Form_zh.zh["字段2"], p1].Value is byte[]))
+      if (!(dgvGJ1[Form_zh.zh["字段2"], rowIndex].Value is byte[]))
       {
-        MoveToNextRow(p1, 1);
+        MoveToNextRow(rowIndex, 1);
         return;
       }
       // 当前角钢的长度.
-      string cjd = dgvGJ1["h_文件名", p1].Value?.ToString()??"";
-      bool is_dj = Regex.IsMatch(dgvGJ1["h_文件名", p1].Value?.ToString() ?? "", "@dj");
+      string cjd = dgvGJ1["h_文件名", rowIndex].Value?.ToString()??"";
+      bool is_dj = Regex.IsMatch(dgvGJ1["h_文件名", rowIndex].Value?.ToString() ?? "", "@dj");
       if (chkReplaceRule.Checked && cjd.Contains("~") && is_dj)
       {
 
         if (MessageBox.Show("@36=45且@dj规则下，\r\n长度小于45，\r\n则改为和45失真系数最近的长度(%换算后的最小系数)和@36连接规则!!!", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No)
         {
-          MoveToNextRow(p1, 1);
+          MoveToNextRow(rowIndex, 1);
           return;
         }
 
@@ -360,19 +360,19 @@ public class SimpleCompute : Form
       //对角计算长度不能小于最大计算长度
       if (!is_dj && cjd1 <= maxlen_up)
       {
-        lblTip.Text = "标记名【" + dgvGJ1.Rows[p1].HeaderCell.Value?.ToString() + "】计算长度太短了，该行不能拆分";
-        MoveToNextRow(p1, 1);
+        lblTip.Text = "标记名【" + dgvGJ1.Rows[rowIndex].HeaderCell.Value?.ToString() + "】计算长度太短了，该行不能拆分";
+        MoveToNextRow(rowIndex, 1);
         return;
       }
       //判断这行拆分件数是否为0
-      if (Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], p1].Value) < 1)
+      if (Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], rowIndex].Value) < 1)
       {
-        lblTip.Text = "标记名【" + dgvGJ1.Rows[p1].HeaderCell.Value?.ToString() + "】件数为空了，该行不能拆分";
-        MoveToNextRow(p1, 1);
+        lblTip.Text = "标记名【" + dgvGJ1.Rows[rowIndex].HeaderCell.Value?.ToString() + "】件数为空了，该行不能拆分";
+        MoveToNextRow(rowIndex, 1);
         return;
       }
 
-      JTU gd = JTU.ReadData(dgvGJ1[Form_zh.zh["字段2"], p1].Value, 0, 0, 190, 45, 1);
+      JTU gd = JTU.ReadData(dgvGJ1[Form_zh.zh["字段2"], rowIndex].Value, 0, 0, 190, 45, 1);
 
       // Only the first character of the connection style is passed on. A full-width dash is turned
       // into an ASCII '-'.
@@ -383,20 +383,20 @@ public class SimpleCompute : Form
       // A "p" in the connection length means that length times the row's 根数, rounded by
       // Dgv.Round to 5. For example, 2 × 3 = 6, which rounds to 5.
       if (txtConnectLength.Text.Contains("p"))
-        jsl = Dgv.Round(jsl * Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], p1].Value), 5);
+        jsl = Dgv.Round(jsl * Dgv.TextToInt(dgvGJ1[Form_zh.zh["根数"], rowIndex].Value), 5);
       int zcd = Dgv.TextToInt(cboStartLength.Text);   //总长
       int jsc = Dgv.TextToInt(cboMiddleLength.Text);   //计算长度
       DrawShape.common.Compute compute = new DrawShape.common.Compute();
-      ArrayList whole_area = compute.JDJS(gd, zcd, jsc, bhspl, jsl, Dgv.TextToInt(dgvGJ1["h_正面角度", p1].Value), Dgv.TextToInt(dgvGJ1["h_反面角度", p1].Value), chkSameAngle.Checked, lblSplitMode.Text == "外拆" ? true : false);
+      ArrayList whole_area = compute.JDJS(gd, zcd, jsc, bhspl, jsl, Dgv.TextToInt(dgvGJ1["h_正面角度", rowIndex].Value), Dgv.TextToInt(dgvGJ1["h_反面角度", rowIndex].Value), chkSameAngle.Checked, lblSplitMode.Text == "外拆" ? true : false);
 
-      bool is_xfwlj = dgvGJ1[Form_zh.zh["根数"], p1].Value.ToString().Contains(DgvGJ.k_sszl);
+      bool is_xfwlj = dgvGJ1[Form_zh.zh["根数"], rowIndex].Value.ToString().Contains(DgvGJ.k_sszl);
       int zhx = 1;    //拆分连接构件行数
       // When JDJS returns no pieces, the row is left unchanged and the cursor still moves on.
       if (whole_area.Count > 0)
       {
         // 计算长度大于最大长度。分段
-        dgvGJ1.intCurrentRow = p1;
-        string bzxx = dgvGJ1[Form_zh.zh["补棒"], p1].Value?.ToString()??"";
+        dgvGJ1.intCurrentRow = rowIndex;
+        string bzxx = dgvGJ1[Form_zh.zh["补棒"], rowIndex].Value?.ToString()??"";
         if (bzxx.Length > 0 && bzxx.Contains("+"))
         {
           // Strips embedded "+number+" segments from the standard info before each piece's own
@@ -409,28 +409,28 @@ public class SimpleCompute : Form
         if (is_xfwlj)
         {
           dgvGJ1.SaveTemp(0);
-          string[] ljcd1 = dgvGJ1["h_文件名", p1].Value.ToString().Split('*');
+          string[] ljcd1 = dgvGJ1["h_文件名", rowIndex].Value.ToString().Split('*');
           string ljcd2 = "";
           if (ljcd1.Length > 1) ljcd2 = "+" + ljcd1[1];
-          dgvGJ1.Rows.Insert(p1 + 1, whole_area.Count);
-          dgvGJ1[Form_zh.zh["名称"], p1 + 1].Value = dgvGJ1[Form_zh.zh["名称"], p1].Value;
+          dgvGJ1.Rows.Insert(rowIndex + 1, whole_area.Count);
+          dgvGJ1[Form_zh.zh["名称"], rowIndex + 1].Value = dgvGJ1[Form_zh.zh["名称"], rowIndex].Value;
           for (int i = 0; i < whole_area.Count; i++)
           {
             object[] piece = (object[])whole_area[i];
             JTU jtu = piece[0] as JTU;
             int yynumber = int.Parse(piece[2]?.ToString()??"");
-            int currpos = p1 + (is_xfwlj ? 1 + i : 0);
+            int currpos = rowIndex + (is_xfwlj ? 1 + i : 0);
             dgvGJ1[Form_zh.zh["字段2"], currpos].Value = JTU.WriteData(jtu);
-            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
-            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], p1].Value;
+            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], rowIndex].Value;
+            dgvGJ1[Form_zh.zh["根数"], currpos].Value = dgvGJ1[Form_zh.zh["根数"], rowIndex].Value;
             dgvGJ1["h_文件名", currpos].Value = yynumber + ljcd2;
             dgvGJ1[Form_zh.zh["补棒"], currpos].Value = (piece[1] as string) + "+" + bzxx;
             dgvGJ1.Length_WeightCompute(currpos, 0, true);
           }
-          dgvGJ1["Length", p1].Value = 0;
-          dgvGJ1["Weight", p1].Value = 0;
-          dgvGJ1[Form_zh.zh["字段2"], p1].Value = 0;
-          dgvGJ1.Rows[p1].DefaultCellStyle.BackColor = Color.MistyRose;
+          dgvGJ1["Length", rowIndex].Value = 0;
+          dgvGJ1["Weight", rowIndex].Value = 0;
+          dgvGJ1[Form_zh.zh["字段2"], rowIndex].Value = 0;
+          dgvGJ1.Rows[rowIndex].DefaultCellStyle.BackColor = Color.MistyRose;
           zhx = whole_area.Count + 1;  //角码连接构件时下移的行数
         }
         else
@@ -440,16 +440,16 @@ public class SimpleCompute : Form
           dgvGJ1.SaveTemp(2);
           object[] piece = (object[])whole_area[0];
           JTU jtu = piece[0] as JTU;
-          dgvGJ1[Form_zh.zh["字段2"], p1].Value = JTU.WriteData(jtu);
-          dgvGJ1[Form_zh.zh["补棒"], p1].Value = (piece[1] as string) + "+" + bzxx;
-          dgvGJ1.Length_WeightCompute(p1, 0, true);
-          dgvGJ1.Rows[p1].DefaultCellStyle.BackColor = dgvGJ1.BackgroundColor;
+          dgvGJ1[Form_zh.zh["字段2"], rowIndex].Value = JTU.WriteData(jtu);
+          dgvGJ1[Form_zh.zh["补棒"], rowIndex].Value = (piece[1] as string) + "+" + bzxx;
+          dgvGJ1.Length_WeightCompute(rowIndex, 0, true);
+          dgvGJ1.Rows[rowIndex].DefaultCellStyle.BackColor = dgvGJ1.BackgroundColor;
         }
       }
-      MoveToNextRow(p1, zhx);
+      MoveToNextRow(rowIndex, zhx);
 
 
-      dgvGJ1.FirstDisplayedScrollingRowIndex = p1;
+      dgvGJ1.FirstDisplayedScrollingRowIndex = rowIndex;
     }
 
   }
@@ -458,10 +458,10 @@ public class SimpleCompute : Form
   /// The target is clamped to the last row, then hidden rows are skipped forward. The loop has no
   /// upper bound, so at least one visible row must follow.
   /// </summary>
-  private void MoveToNextRow(int p1, int smzhi = 1)
+  private void MoveToNextRow(int rowIndex, int smzhi = 1)
   {
     //现在行索引后移
-    int ny = Math.Min(p1 + smzhi, dgvGJ1.RowCount - 1);
+    int ny = Math.Min(rowIndex + smzhi, dgvGJ1.RowCount - 1);
     while (!dgvGJ1[Form_zh.zh["根数"], ny].Visible)
     {
       ny = ny + 1;
