@@ -730,10 +730,10 @@ namespace DrawShape
                             p23 = new PointF(p23.X * vr, p23.Y * vr);
                             var pi = new PointF(p23.X + p2.X, p23.Y + p2.Y);
                             
-                            //求解弧线的开始角度geta1
-                            float geta1 = (float)Math.Atan2(-rx1, ry1);
+                            //求解弧线的开始角度startAngle
+                            float startAngle = (float)Math.Atan2(-rx1, ry1);
                             if (rx1 * ry2 - ry1 * rx2 < 0)
-                                geta1 = (float)Math.Atan2(rx1, -ry1);
+                                startAngle = (float)Math.Atan2(rx1, -ry1);
                             var angle = (float)Math.Acos(rx1 * rx2 + ry1 * ry2);
 
                             //在一条线上的情况，如AC和BC在一条线上
@@ -768,7 +768,7 @@ namespace DrawShape
                                         if (r > 0)
                                         {
                                             RectangleF rectf = new RectangleF(pi.X - r, pi.Y - r, r * 2, r * 2);
-                                            var a = geta1 * 180 / (float)Math.PI;
+                                            var a = startAngle * 180 / (float)Math.PI;
                                             var sa = angle2 * 180 / (float)Math.PI;
                                             path.AddArc(rectf, a, sa);
                                             cp = l2;
