@@ -315,16 +315,16 @@ namespace Etable
                 PropertyInfo[] propertyInfos = type.GetProperties();
                 foreach (PropertyInfo propertyInfo in propertyInfos)
                 {
-                    foreach (string text in list)
+                    foreach (string line in list)
                     {
-                        int num = text.IndexOf('=');
-                        if (num > 0)
+                        int index = line.IndexOf('=');
+                        if (index > 0)
                         {
-                            if (propertyInfo.Name == text.Substring(0, num))
+                            if (propertyInfo.Name == line.Substring(0, index))
                             {
-                                string text2 = text.Substring(propertyInfo.Name.Length + 1);
-                                if (text2.Length > 0)
-                                    propertyInfo.SetValue(refObject, Convert.ChangeType(text2, propertyInfo.PropertyType), null);
+                                string value = line.Substring(propertyInfo.Name.Length + 1);
+                                if (value.Length > 0)
+                                    propertyInfo.SetValue(refObject, Convert.ChangeType(value, propertyInfo.PropertyType), null);
                                 break;
                             }
                         }
@@ -522,22 +522,22 @@ namespace Etable
         {
             try
             {
-                string[] array = LblFileTree.Split(new char[] { '》' });
-                if (array.Length < 3)
+                string[] parts = LblFileTree.Split(new char[] { '》' });
+                if (parts.Length < 3)
                     return;
-                string text = Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22022) + array[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22036) + array[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22042) + ((array.Length > 3) ? (array[2] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22048)) : "");
-                if (Directory.Exists(text))
+                string folder = Application.StartupPath + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22022) + parts[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22036) + parts[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22042) + ((parts.Length > 3) ? (parts[2] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22048)) : "");
+                if (Directory.Exists(folder))
                 {
-                    string[] files = Directory.GetFiles(text);
-                    foreach (string text2 in files)
+                    string[] files = Directory.GetFiles(folder);
+                    foreach (string file in files)
                     {
-                        if (text2.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22054)))
+                        if (file.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22054)))
                         {
-                            if (!File.Exists(text2.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22066), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22078))))
-                                File.Delete(text2);
+                            if (!File.Exists(file.Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22066), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22078))))
+                                File.Delete(file);
                         }
-                        else if (text2.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22090)))
-                            File.Delete(text2);
+                        else if (file.EndsWith(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(22090)))
+                            File.Delete(file);
                     }
                 }
             }
