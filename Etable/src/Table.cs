@@ -84,10 +84,10 @@ namespace Etable
                     List<string> txtStr = new List<string>();
                     using (StreamReader sr = new StreamReader(filePath, Encoding.UTF8))
                     {
-                        string text;
-                        while ((text = sr.ReadLine()) != null)
+                        string line;
+                        while ((line = sr.ReadLine()) != null)
                         {
-                            if (text != "") txtStr.Add(text);
+                            if (line != "") txtStr.Add(line);
                         }
                         sr.Close();
                         sr.Dispose();
@@ -96,21 +96,21 @@ namespace Etable
                     {
                         foreach (PropertyInfo p in setupType.GetProperties())
                         {
-                            foreach (string str in txtStr)
+                            foreach (string line in txtStr)
                             {
-                                int index = str.IndexOf('=');
+                                int index = line.IndexOf('=');
                                 // index > 0 rejects lines that begin with '=' or have no '='. The
                                 // length test rejects lines whose value is empty.
-                                if (index > 0 && str.Length > index + 1)
+                                if (index > 0 && line.Length > index + 1)
                                 {
-                                    if (p.Name == str.Substring(0, index))
+                                    if (p.Name == line.Substring(0, index))
                                     {
                                         // A line splits at its first '=', so a value may itself
                                         // contain '='. The value is converted to the property's
                                         // type. When several lines share a name, the break makes
                                         // the first one win. A line with nothing after '=' is
                                         // skipped, so that property keeps its current value.
-                                        p.SetValue(setup, Convert.ChangeType(str.Substring(index + 1), p.PropertyType), null);
+                                        p.SetValue(setup, Convert.ChangeType(line.Substring(index + 1), p.PropertyType), null);
                                         break;
                                     }
                                 }
