@@ -132,7 +132,7 @@ namespace Etable
       if (this.clickedColumn != -1 || e.Button != MouseButtons.Right || this.clickedRow < 0 || this.dataGridView1.Rows[this.clickedRow].IsNewRow)
         return;
       this.contextMenu.Items.Clear();
-      foreach (string text in new string[3]
+      foreach (string itemText in new string[3]
       {
         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18452),
         VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18472),
@@ -140,7 +140,7 @@ namespace Etable
       })
       {
         ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-        toolStripMenuItem.Text = text;
+        toolStripMenuItem.Text = itemText;
         this.contextMenu.Items.Add(toolStripMenuItem);
       }
       this.contextMenu.Show(Control.MousePosition.X, Control.MousePosition.Y);
@@ -149,12 +149,12 @@ namespace Etable
     private void cm_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
     {
       this.contextMenu.Close();
-      string text = e.ClickedItem.Text;
+      string itemText = e.ClickedItem.Text;
       // Every action applies only to a right-click on a row header, recorded by the last
       // CellMouseDown.
       if (this.clickedColumn != -1)
         return;
-      if (text == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18502))
+      if (itemText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18502))
       {
         if (!File.Exists(this.templateDir + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18522)))
           return;
@@ -172,7 +172,7 @@ namespace Etable
           this.dgvGJ1.Rows[i + rowIndex].DefaultCellStyle.BackColor = Color.LightCyan;
         }
       }
-      else if (text == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18546))
+      else if (itemText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18546))
       {
         string[] nameAndRemark = new string[2]
         {
@@ -213,7 +213,7 @@ namespace Etable
       }
       else
       {
-        if (!(text == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18714)))
+        if (!(itemText == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18714)))
           return;
         if (MessageBox.Show(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18730) + this.dataGridView1[0, this.clickedRow].Value?.ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18746), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(18764), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
           return;
