@@ -276,13 +276,13 @@ namespace Etable
                     GetNodePath(this, e.Node);
                     sRoot0 = "";
                     GetParentPath(this, e.Node);
-                    // s2 is the new name in the same parent folder; sRoot0 already ends with '\'.
-                    string s2 = sBookstructure + sRoot0 + e.Label;
+                    // newPath holds the new name in the same parent folder; sRoot0 already ends with '\'.
+                    string newPath = sBookstructure + sRoot0 + e.Label;
                     if (e.Node.Name.Contains(".UNIDATA") == false)
                     {
-                        if (!Directory.Exists(s2))
+                        if (!Directory.Exists(newPath))
                         {
-                            Directory.Move(sBookstructure + sRoot, s2);
+                            Directory.Move(sBookstructure + sRoot, newPath);
                         }
                         else
                         {
@@ -292,9 +292,9 @@ namespace Etable
                     }
                     else
                     {
-                        if (!File.Exists(s2 + ".UNIDATA"))
+                        if (!File.Exists(newPath + ".UNIDATA"))
                         {
-                            File.Move(sBookstructure + sRoot + ".UNIDATA", s2 + ".UNIDATA");
+                            File.Move(sBookstructure + sRoot + ".UNIDATA", newPath + ".UNIDATA");
                             // The open file's key is rebuilt with "_" separators so that the save
                             // writes under the new name.
                             dgv1.e_Table.FileTree = sRoot0.Replace("\\", "_") + e.Label;   //直接复制目录会增加//，此处修正
@@ -622,9 +622,9 @@ namespace Etable
         /// <summary>
         /// 求不与已有文件夹重复的最小自然数
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="pathPrefix"></param>
         /// <returns></returns>
-        private int GetFolderIndex(string str)
+        private int GetFolderIndex(string pathPrefix)
         {
             int k1 = 0;
             string strPath = "";
@@ -632,23 +632,23 @@ namespace Etable
             {
                 // The count starts at 1, so a bare name without a number is never produced.
                 k1++;
-                strPath = str + k1.ToString();
+                strPath = pathPrefix + k1.ToString();
             } while (Directory.Exists(strPath));
             return k1;
         }
         /// <summary>
         /// 求不与已有文件重复的最小自然数
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="pathPrefix"></param>
         /// <returns></returns>
-        private int GetFileIndex(string str)
+        private int GetFileIndex(string pathPrefix)
         {
             int k1 = 0;
             string strPath = "";
             do
             {
                 k1++;
-                strPath = str + k1.ToString() + ".UNIDATA";
+                strPath = pathPrefix + k1.ToString() + ".UNIDATA";
             } while (File.Exists(strPath));
             return k1;
         }
@@ -709,13 +709,13 @@ namespace Etable
         /// <param name="itemText">菜单名称</param>
         public void Adds(TreeNode SelectedNode, string itemText)
         {
-            string str0 = sBookstructure;
+            string root = sBookstructure;
             int imgint = 0;
             // With no selection or a new project, the new folder goes straight under the structure
             // root.
             if (SelectedNode == null || itemText == "新增工程")      //复制当前构件单元属性，生成新顺序
             {
-                AddNewNode(SelectedNode, itemText, str0, imgint);
+                AddNewNode(SelectedNode, itemText, root, imgint);
                 return;
             }
             sRoot = "";
@@ -733,22 +733,22 @@ namespace Etable
                 {
                     SelectedNode = SelectedNode.Parent;
                 }
-                str0 = str0 + SelectedNode.Text + "\\";     //加入工程路径
+                root = root + SelectedNode.Text + "\\";     //加入工程路径
                 imgint = 2;
             }
             else if (itemText == "新增分组")
             {
                 if (iLevel == 2) SelectedNode = SelectedNode.Parent;
                 GetNodePath(this, SelectedNode);     //获取节点的文件夹路径
-                str0 = str0 + sRoot + @"\";     //加入工程路径
+                root = root + sRoot + @"\";     //加入工程路径
                 imgint = 4;
             }
             else
             {
                 GetNodePath(this, SelectedNode);
-                str0 = str0 + sRoot + @"\";
+                root = root + sRoot + @"\";
             }
-            AddNewNode(SelectedNode, itemText, str0, imgint);
+            AddNewNode(SelectedNode, itemText, root, imgint);
         }
         /// <summary>
         /// 复制
@@ -1128,11 +1128,11 @@ namespace Etable
                             }
                             boTableOut.Add(ET1.dt);
                             boPathOut.Add(sRoot.Replace("\\", "》"));
-                            string str1 = @"构件名称: " + ET1.UniqueID;
-                            str1 = str1 + @"　　图集号: " + ET1.TableOrderID;
-                            str1 = str1 + @"　　同类构件数量: " + ET1.SameCount;
-                            str1 = str1 + @"　　钢筋规范: " + Table.setup.GJFHExplain;
-                            positionsOut.Add(str1);
+                            string description = @"构件名称: " + ET1.UniqueID;
+                            description = description + @"　　图集号: " + ET1.TableOrderID;
+                            description = description + @"　　同类构件数量: " + ET1.SameCount;
+                            description = description + @"　　钢筋规范: " + Table.setup.GJFHExplain;
+                            positionsOut.Add(description);
                         }
                     }
                     else CollectUnitTables(Node0.Nodes[i]);
@@ -1208,15 +1208,15 @@ namespace Etable
                     string[] lit = sRoot.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
                     // Relative paths begin with the project: lit[1] is the sequence and lit[2] the
                     // group or file; a fourth part merges sequence and group as "seq.group".
-                    string s2 = lit[1];
-                    string s3 = lit[2];
+                    string sequenceName = lit[1];
+                    string groupName = lit[2];
                     if (lit.Length > 3)
                     {
-                        s2 = lit[1] + "." + lit[2];
-                        s3 = lit[3];
+                        sequenceName = lit[1] + "." + lit[2];
+                        groupName = lit[3];
                     }
-                    nrow[1] = s2;
-                    nrow[2] = s3;
+                    nrow[1] = sequenceName;
+                    nrow[2] = groupName;
                     nrow[3] = info[0] ?? "";
                     if (info[1] != "" && info[1] != "0")
                     {
@@ -1768,10 +1768,10 @@ namespace Etable
                 // weight.
                 for (int j0 = 2; j0 < 12; j0++)
                 {
-                    DataRow dr2 = dt1.NewRow();
-                    dr2[0] = dt1.Rows.Count + 1;
-                    dr2[1] = sName;
-                    dr2[2] = Table.setup.TotalItems[j0];   //统计项目
+                    DataRow newRow = dt1.NewRow();
+                    newRow[0] = dt1.Rows.Count + 1;
+                    newRow[1] = sName;
+                    newRow[2] = Table.setup.TotalItems[j0];   //统计项目
                     double total = 0;
                     for (int j1 = 0; j1 < dtn.Rows.Count; j1++)   //每个钢筋号
                     {
@@ -1781,8 +1781,8 @@ namespace Etable
                             // the first match counts.
                             if (sName.Equals(dtM.Rows[j2][0].ToString()) && dtn.Rows[j1][0].ToString().Equals(dtM.Rows[j2][1].ToString()))
                             {
-                                dr2[3] = dtM.Rows[j2]["WGSX"].ToString();
-                                if (sType == "" && Table.setup.IsComponentClassify) dr2["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
+                                newRow[3] = dtM.Rows[j2]["WGSX"].ToString();
+                                if (sType == "" && Table.setup.IsComponentClassify) newRow["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
                                 double value;
                                 if (j0 == 2)        //重量
                                 {
@@ -1795,7 +1795,7 @@ namespace Etable
                                     else value = Dgv.Round(value, 1);
                                 }
                                 else value = Dgv.TextToInt(dtM.Rows[j2][j0]);
-                                dr2[4 + j1] = value;
+                                newRow[4 + j1] = value;
                                 total += value;
                                 break;
                             }
@@ -1806,8 +1806,8 @@ namespace Etable
                     // Without ton display, the weight total is turned from kg to t; for example,
                     // 2345.6 becomes 2.346.
                     if (j0 == 2 && !Table.setup.TonShow) total = Math.Round(total / 1000.0d, 3);
-                    dr2["BH"] = total;    //合计
-                    dt1.Rows.Add(dr2);
+                    newRow["BH"] = total;    //合计
+                    dt1.Rows.Add(newRow);
                 }
             }
             statisticsGrid.Columns.Clear();
@@ -1888,7 +1888,7 @@ namespace Etable
             }
             // An empty row separates the data rows from the total rows.
             dgv.Rows.Add();
-            string s1 = "";
+            string summary = "";
             for (int i = 0; i < totals.Count; i++)
             {
                 dgv.Rows.Add();
@@ -1901,8 +1901,8 @@ namespace Etable
                     if (sums[j] != 0) dgv[j + 4, n].Value = sums[j];
                 }
                 //为统计文字写入内存
-                if (s == "钢筋总重") s1 = s + sums[sums.Length - 2].ToString() + "Kg";
-                else s1 = s1 + "，" + s + sums[sums.Length - 2].ToString();
+                if (s == "钢筋总重") summary = s + sums[sums.Length - 2].ToString() + "Kg";
+                else summary = summary + "，" + s + sums[sums.Length - 2].ToString();
             }
             if (Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
             {
@@ -1913,7 +1913,7 @@ namespace Etable
                     for (int j = 0; j < 4; j++) dgv[4 + j, dgv.RowCount - 2].Value = Table.setup.NotAlikeDiamBushing[i][j];
                 }
             }
-            Table.setup.StatisticsWeigh = s1;
+            Table.setup.StatisticsWeigh = summary;
         }
 
 
@@ -2371,29 +2371,29 @@ namespace Etable
                 {
                     for (int j = 0; j < dtDirs.Rows.Count; j++)  //dtDirs为文件夹扫描出的表格
                     {
-                        DataRow dr1 = dtDirs.Rows[j];
-                        string s1 = (string)dr1[0];                       //工程名称
-                        if (!(dr1[1] is System.DBNull)) s1 = s1 + "&" + (string)dr1[1];      //顺序名称
-                        if (!(dr1[2] is System.DBNull)) s1 = s1 + "&" + (string)dr1[2];      //部位名称
-                        if (!(dr1[3] is System.DBNull)) s1 = s1 + "&" + (string)dr1[3];      //构建名称
+                        DataRow dirRow = dtDirs.Rows[j];
+                        string dirPath = (string)dirRow[0];                       //工程名称
+                        if (!(dirRow[1] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[1];      //顺序名称
+                        if (!(dirRow[2] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[2];      //部位名称
+                        if (!(dirRow[3] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[3];      //构建名称
                         for (int j1 = 0; j1 < dtT1.Rows.Count; j1++)  //读取文件获得的表格
                         {
-                            DataRow dr2 = dtT1.Rows[j1];
-                            string s2 = (string)dr2[0];
-                            if (!(dr2[1] is System.DBNull)) s2 = s2 + "&" + (string)dr2[1];
-                            if (!(dr2[2] is System.DBNull)) s2 = s2 + "&" + (string)dr2[2];
-                            if (!(dr2[3] is System.DBNull)) s2 = s2 + "&" + (string)dr2[3];
-                            if (s1 == s2)      //实际工程文件树与扫描文件夹相同
+                            DataRow savedRow = dtT1.Rows[j1];
+                            string savedPath = (string)savedRow[0];
+                            if (!(savedRow[1] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[1];
+                            if (!(savedRow[2] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[2];
+                            if (!(savedRow[3] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[3];
+                            if (dirPath == savedPath)      //实际工程文件树与扫描文件夹相同
                             {
                                 // Only the first saved line with the same '&'-joined path counts,
                                 // so a repeated line in the saved list never moves a folder twice.
-                                dr1[4] = j1;
+                                dirRow[4] = j1;
                                 break;
                             }
                         }
                     }
                     // Rows that matched a saved line get that line's index in column "44"
-                    // (dr1[4]), so sorting on it restores the saved order; rows that matched
+                    // (dirRow[4]), so sorting on it restores the saved order; rows that matched
                     // nothing keep an empty "44" and sort ahead of the matched rows.
                     dtDirs.DefaultView.Sort = "44 asc";
                 }
