@@ -168,13 +168,13 @@ namespace Etable
 			// 哈希表类实例赋值、不包括数字配比表和数字配比区间
 			foreach ( PropertyInfo info in setupType.GetProperties() )
 			{
-				object obj = controlValues[ info.Name ];
-				if ( obj != null )
+				object value = controlValues[ info.Name ];
+				if ( value != null )
 				{
 					// Convert.ChangeType turns the stored text into the property's type. Text that
 					// does not parse throws, which is why each numeric text box has a Validating
 					// handler that forces a default in range.
-					info.SetValue( Table.setup, Convert.ChangeType( obj, info.PropertyType ), null );
+					info.SetValue( Table.setup, Convert.ChangeType( value, info.PropertyType ), null );
 				}
 			}
 			// 拉伸伸长率数表
@@ -470,18 +470,18 @@ namespace Etable
 			if ( hitTest.ColumnIndex > 0 && hitTest.RowIndex == -1 )
 			{
 				string name = dgvWeight.Columns[ hitTest.ColumnIndex ].HeaderText;
-				string text = "";
-				if ( name == weightHeaders[ 1 ] ) text = "传起始长度检索值，\n起始长度应是传送至Excel结果表格的最低长度";
-				else if ( name == weightHeaders[ 2 ] ) text = "传结束长度检索值，\n但结束长度应不小于结果表格起始长度值，\n而两者一样时把该规格钢筋统计到 其他>TXT分类下";
-				else if ( name == weightHeaders[ 3 ] ) text = "传钢筋直径进直排第1根，\n直径对应序号进 GXJXD_XDS_WeMs[ksiWCh] 第1数组，\n若大于最大则填编号最后位 > KeyInterval 记为特小włs";
-				else if ( name == weightHeaders[ 4 ] ) text = "如果传2排根数，它与结束长度结构体 EndLength 的成员序列号对应";
-				else if ( name == weightHeaders[ 5 ] ) text = "如果设有到 WeightTable 第 2 个数组主键时，\n传钢筋直径进高2排第2根及以上，反之直接记为第1排";
-				else if ( name == weightHeaders[ 6 ] ) text = "对应样：TJW L4H 7235X 205 焊排 8，下标数字 8 的简义功用\n说明：当骨架是 2 个以上焊排组合时，否则该单元无须平展扩点";
-				else if ( name == weightHeaders[ 7 ] ) text = "对应样：TJW L4H 7235X 205 焊排 8，或 H8.9 方板\n说明：任何骨架的箍筋接近2排网时按箍筋算、2排以上网时按 H 板算";
+				string tip = "";
+				if ( name == weightHeaders[ 1 ] ) tip = "传起始长度检索值，\n起始长度应是传送至Excel结果表格的最低长度";
+				else if ( name == weightHeaders[ 2 ] ) tip = "传结束长度检索值，\n但结束长度应不小于结果表格起始长度值，\n而两者一样时把该规格钢筋统计到 其他>TXT分类下";
+				else if ( name == weightHeaders[ 3 ] ) tip = "传钢筋直径进直排第1根，\n直径对应序号进 GXJXD_XDS_WeMs[ksiWCh] 第1数组，\n若大于最大则填编号最后位 > KeyInterval 记为特小włs";
+				else if ( name == weightHeaders[ 4 ] ) tip = "如果传2排根数，它与结束长度结构体 EndLength 的成员序列号对应";
+				else if ( name == weightHeaders[ 5 ] ) tip = "如果设有到 WeightTable 第 2 个数组主键时，\n传钢筋直径进高2排第2根及以上，反之直接记为第1排";
+				else if ( name == weightHeaders[ 6 ] ) tip = "对应样：TJW L4H 7235X 205 焊排 8，下标数字 8 的简义功用\n说明：当骨架是 2 个以上焊排组合时，否则该单元无须平展扩点";
+				else if ( name == weightHeaders[ 7 ] ) tip = "对应样：TJW L4H 7235X 205 焊排 8，或 H8.9 方板\n说明：任何骨架的箍筋接近2排网时按箍筋算、2排以上网时按 H 板算";
 
-				string[] ss = text.Split( '\n' );
+				string[] lines = tip.Split( '\n' );
 				// The tooltip is raised 10 px per line. For example, 3 lines gives y = 80.
-				headerToolTip.Show( text, this, e.X, 110 - 10 * ss.Length ); // 经验公式
+				headerToolTip.Show( tip, this, e.X, 110 - 10 * lines.Length ); // 经验公式
 
 				headerToolTip.Active = true;
 			}
