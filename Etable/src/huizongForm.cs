@@ -196,29 +196,29 @@ public class huizongForm : Form
 					// without its first character. In the other the cell is trimmed and compared
 					// whole.
 					bool dropFirstChar = Regex.IsMatch(typed, VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20066));
-					List<string> list = new List<string>();
+					List<string> tokens = new List<string>();
 					string pattern = (dropFirstChar ? VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20154) : VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20114));
 					Regex regex = new Regex(pattern);
 					Match match = regex.Match(typed);
 					while (match.Success)
 					{
-						list.Add(match.Value);
+						tokens.Add(match.Value);
 						match = match.NextMatch();
 					}
 					// If no token is found, filtered stays false and the warning below fires.
-					if (list.Count > 0)
+					if (tokens.Count > 0)
 					{
 						for (int r = dataTable.Rows.Count - 1; r >= 0; r--)
 						{
 							if (dropFirstChar)
 							{
-								if (!list.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20164)].ToString().Substring(1)))
+								if (!tokens.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20164)].ToString().Substring(1)))
 								{
 									dataTable.Rows.RemoveAt(r);
 								}
 								continue;
 							}
-							if (!list.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20176)].ToString().Trim()))
+							if (!tokens.Contains(dataTable.Rows[r][VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(20176)].ToString().Trim()))
 							{
 								dataTable.Rows.RemoveAt(r);
 							}
