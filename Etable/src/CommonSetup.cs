@@ -389,8 +389,8 @@ namespace Etable
                 if (!found)
                     list.Add(arrStr[0] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(21060) + arrStr[1]);
                 StreamWriter streamWriter = new StreamWriter(setupFilePath, false, Encoding.UTF8);
-                foreach (string item2 in list)
-                    streamWriter.WriteLine(item2);
+                foreach (string line in list)
+                    streamWriter.WriteLine(line);
                 streamWriter.Close();
             }
             return "";
