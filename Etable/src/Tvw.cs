@@ -921,16 +921,16 @@ namespace Etable
         /// <param name="newPath">得到新名称</param>
         private void TreeNodeColor(string oldPath, string newPath)
         {
-            string[] ary1 = oldPath.Split(new char[] { '\\' });
-            int[] aint = new int[ary1.Length];
-            string[] ary2 = newPath.Split(new char[] { '\\' });
-            int[] bint = new int[ary2.Length];
+            string[] oldParts = oldPath.Split(new char[] { '\\' });
+            int[] aint = new int[oldParts.Length];
+            string[] newParts = newPath.Split(new char[] { '\\' });
+            int[] bint = new int[newParts.Length];
 
             try
             {
                 // Only the first two path parts of the old node are reset; other parts keep their
                 // icons.
-                for (int i = 0; i < ary1.Length - 1; i++)
+                for (int i = 0; i < oldParts.Length - 1; i++)
                 {
                     if (i == 0)
                     {
@@ -938,7 +938,7 @@ namespace Etable
                         //遍历所有树，找到对应行
                         for (int j = 0; j < Nodes.Count; j++)
                         {
-                            if (Nodes[j].Text == ary1[i])
+                            if (Nodes[j].Text == oldParts[i])
                             {
                                 Nodes[j].ImageIndex = 0;
                                 aint[i] = j;
@@ -951,7 +951,7 @@ namespace Etable
                         aint[i] = -1;
                         for (int j = 0; j < Nodes[aint[0]].Nodes.Count; j++)     //能包含下级节点的树个数
                         {
-                            if (Nodes[aint[0]].Nodes[j].Text == ary1[i])
+                            if (Nodes[aint[0]].Nodes[j].Text == oldParts[i])
                             {
                                 Nodes[aint[0]].Nodes[j].ImageIndex = 2;
                                 aint[i] = j;
@@ -966,14 +966,14 @@ namespace Etable
             }
 
             // bint starts as all zeros, so if no top-level node matches, root 0 is used at i == 1.
-            for (int i = 0; i < ary2.Length; i++)
+            for (int i = 0; i < newParts.Length; i++)
             {
                 if (i == 0)
                 {
                     //遍历所有树，找到对应行
                     for (int j = 0; j < Nodes.Count; j++)
                     {
-                        if (Nodes[j].Text == ary2[i])
+                        if (Nodes[j].Text == newParts[i])
                         {
                             Nodes[j].ImageIndex = 1;
                             bint[i] = j;
@@ -985,7 +985,7 @@ namespace Etable
                 {
                     for (int j = 0; j < Nodes[bint[0]].Nodes.Count; j++)
                     {
-                        if (Nodes[bint[0]].Nodes[j].Text == ary2[i])
+                        if (Nodes[bint[0]].Nodes[j].Text == newParts[i])
                         {
                             Nodes[bint[0]].Nodes[j].ImageIndex = 3;
                             bint[i] = j;
@@ -1170,13 +1170,13 @@ namespace Etable
                 for (int x = 0; x < Node0.Nodes.Count; x++) NodeToTable(Node0.Nodes[x]);
                 if (sequenceTable.Rows.Count > 1)
                 {
-                    string n1 = sequenceTable.Rows[0][1].ToString();
+                    string lastUnit = sequenceTable.Rows[0][1].ToString();
                     for (int i = 1; i < sequenceTable.Rows.Count; i++)
                     {
                         // Repeated unit names are blanked so that each one shows only once,
                         // starting with the second row.
-                        if (sequenceTable.Rows[i][1].ToString() == n1) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
-                        else n1 = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
+                        if (sequenceTable.Rows[i][1].ToString() == lastUnit) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
+                        else lastUnit = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量lastUnit
                     }
                     string sFilePath = Application.StartupPath + @"\cache\";       //生成文件默认路径
                     if (!Directory.Exists(sFilePath)) Directory.CreateDirectory(sFilePath);    //默认路径不存在，新建路径
@@ -1439,11 +1439,11 @@ namespace Etable
         /// 统计数据
         /// </summary>
         /// <param name="dt0"></param>
-        /// <param name="s0"></param>
+        /// <param name="mode"></param>
         /// <param name="xt"></param>
         /// <param name="gjfl"></param>
         /// <returns></returns>
-        public DataTable TableToTJSJ(DataTable dt0, string s0, string xt, string gjfl)
+        public DataTable TableToTJSJ(DataTable dt0, string mode, string xt, string gjfl)
         {
             DataTable dt1 = new DataTable();
             try
@@ -1460,7 +1460,7 @@ namespace Etable
                     if (dt0.Rows[i][Form_zh.zh["名称"]].ToString().Length > 1)          //脱节行没有顺序信息
                         dt1.Rows.Add(new object[] { dt0.Rows[i][Form_zh.zh["配点"]], Dgv.TextToInt(dt0.Rows[i][Form_zh.zh["根数"]]?.ToString() ?? "") * rowNO, Dgv.TextToNum(dt0.Rows[i]["Weight"]?.ToString() ?? "", 0) * rowNO, dt0.Rows[i]["Length"] });
                 }
-                if (s0 == "按顺序统计")       //添加空行
+                if (mode == "按顺序统计")       //添加空行
                 {
                     // In "按顺序统计" mode, a marker row holding the multiplier and the class is added
                     // after the unit's rows.
@@ -2037,8 +2037,8 @@ namespace Etable
                         {
                             if (clickedNode != null && clickedNode.Level > 0)
                             {
-                                string strPath01 = "";
-                                string strPath2 = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
+                                string targetPath = "";
+                                string fileName = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
                                 // The target folder is the node's path in the tree, as the node key
                                 // differs between a scanned tree, a saved list and a new node.
@@ -2046,29 +2046,29 @@ namespace Etable
                                 if (clickedNode.Name.EndsWith(".UNIDATA"))
                                 {
                                     GetNodePath(this, clickedNode.Parent);
-                                    strPath01 = sRoot + strPath2;
+                                    targetPath = sRoot + fileName;
                                     isNewLou = true;      //在已有节点上拖动,是
                                 }
                                 else
                                 {
                                     GetNodePath(this, clickedNode);
-                                    strPath01 = sRoot + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
+                                    targetPath = sRoot + fileName;   //传输的最终文件名，在新加的文件夹名上拖动，否
                                 }
                                 bool overwritten = false;
                                 // overwritten records that an existing drawing was replaced, so no second tree
                                 // node is added for the same file.
-                                if (File.Exists(sBookstructure + strPath01))
+                                if (File.Exists(sBookstructure + targetPath))
                                 {
                                     overwritten = true;
                                     if (MessageBox.Show("图文件已经存在，是否要重复替换	！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No) return;
                                 }
-                                File.Copy(paths[i], sBookstructure + strPath01, true);     //重写
+                                File.Copy(paths[i], sBookstructure + targetPath, true);     //重写
 
                                 if (!overwritten)        //不覆盖图
                                 {
                                     TreeNode tvn = new TreeNode();
-                                    tvn.Text = strPath2.Substring(1, strPath2.Length - 5);
-                                    tvn.Name = strPath01;
+                                    tvn.Text = fileName.Substring(1, fileName.Length - 5);
+                                    tvn.Name = targetPath;
                                     tvn.ImageIndex = 6;
                                     tvn.SelectedImageIndex = 7;
                                     if (isNewLou) clickedNode.Parent.Nodes.Add(tvn);
@@ -2089,15 +2089,15 @@ namespace Etable
                             Dgv.FindFiles(paths[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
                             if (sLt.Count > 0)    //含有 .UNIDATA
                             {
-                                string s11 = sLt[0].Replace(paths[i], "");
-                                // c11 is the number of '\'-separated parts in the path of the
+                                string relativePath = sLt[0].Replace(paths[i], "");
+                                // partCount is the number of '\'-separated parts in the path of the
                                 // first data file found, measured from the dropped folder; because
                                 // the relative path starts with '\', it counts one more than the
                                 // depth. For example, "\seq\grp\a.UNIDATA" gives 4.
-                                int c11 = s11.Split(new char[] { '\\' }).Length;
+                                int partCount = relativePath.Split(new char[] { '\\' }).Length;
                                 // A dropped folder named "set(testfiles)" is taken as a full list:
                                 // each project folder inside it is copied separately.
-                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
+                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && partCount < 6)        //全清单文件夹，逐个拖入其中的工程
                                 {
                                     DirectoryInfo drt = new DirectoryInfo(paths[i]);
                                     DirectoryInfo[] dirt = drt.GetDirectories();
@@ -2108,22 +2108,22 @@ namespace Etable
                                 }
                                 else
                                 {
-                                    if (c11 > 4)
+                                    if (partCount > 4)
                                     {
                                         MessageBox.Show("全清单中的文件夹子目录不可超过工程-顺序-部位-构件", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                         return;
                                     }
 
-                                    // A complete project (c11 == 4), or a sequence dropped on
-                                    // empty space (c11 == 3), is copied straight under the
+                                    // A complete project (partCount == 4), or a sequence dropped on
+                                    // empty space (partCount == 3), is copied straight under the
                                     // structure root.
-                                    if (c11 == 4 || clickedNode == null && c11 == 3)
+                                    if (partCount == 4 || clickedNode == null && partCount == 3)
                                         DirectoryAdds(paths[i], sBookstructure + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
-                                    else if (clickedNode != null && c11 < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
+                                    else if (clickedNode != null && partCount < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
                                     {
-                                        if (clickedNode.Level == 0 && (c11 == 3 || c11 == 2))
+                                        if (clickedNode.Level == 0 && (partCount == 3 || partCount == 2))
                                             DirectoryAdds(paths[i], sBookstructure + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
-                                        else if (clickedNode.Level == 1 && c11 == 2)
+                                        else if (clickedNode.Level == 1 && partCount == 2)
                                             DirectoryAdds(paths[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                         else MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
@@ -2166,19 +2166,19 @@ namespace Etable
         /// <summary>
         /// 拖动文件夹
         /// </summary>
-        /// <param name="path0"></param>
-        /// <param name="path1"></param>
+        /// <param name="sourceDir"></param>
+        /// <param name="destDir"></param>
         /// <param name="copied"></param>
-        private void DirectoryAdds(string path0, string path1, ref bool copied)
+        private void DirectoryAdds(string sourceDir, string destDir, ref bool copied)
         {
             // An existing folder is never merged into or overwritten; the user is told the name is
             // taken.
-            if (!Directory.Exists(path1))   //已有文件夹无此命名
+            if (!Directory.Exists(destDir))   //已有文件夹无此命名
             {
-                Dgv.CopyDirectory(path0, path1, "");
+                Dgv.CopyDirectory(sourceDir, destDir, "");
                 copied = true;
             }
-            else MessageBox.Show("树结构文件夹\"" + path0.Substring(path0.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            else MessageBox.Show("树结构文件夹\"" + sourceDir.Substring(sourceDir.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         #endregion
