@@ -782,7 +782,7 @@ namespace Etable
             // An empty sCopy[0] is read as level 0.
             int ilevelSave = Dgv.TextToInt(sCopy[0]);        //sCopy没有赋值,sCopy[0]=""，可在复制中解决
             if (ilevelSave < iLevel || ilevelSave > iLevel + 1) { MessageBox.Show("级别不对"); return; }
-            string sName1 = "";                  //新名称
+            string newName = "";                  //新名称
             string sToPath = "";                 //粘贴目标路径
             sRoot = "";
             if (sCopy[3] == "")                 //复制的sCopy[3]是空，为文件夹节点；进行文件操作
@@ -796,8 +796,8 @@ namespace Etable
                     sRoot = sRoot.Substring(0, ind + 1);
                 }
                 else sRoot += @"\";
-                sName1 = GetNewFolderName(sBookstructure + sRoot, sCopy[2]);         //检验文件夹存在，得到目标文件夹名称
-                sToPath = sBookstructure + sRoot + sName1;
+                newName = GetNewFolderName(sBookstructure + sRoot, sCopy[2]);         //检验文件夹存在，得到目标文件夹名称
+                sToPath = sBookstructure + sRoot + newName;
                 Dgv.CopyDirectory(sCopy[1], sToPath, "");   //sCopy[1]复制的文件夹绝对路径
             }
             else                               //复制的sCopy[3]不是空，为.UNIDATA文件(构件单元)
@@ -808,26 +808,26 @@ namespace Etable
                     SelectedNode = SelectedNode.Parent;
                 }
                 GetNodePath(this, SelectedNode);
-                sName1 = GetNewFileName(sBookstructure + sRoot + @"\", sCopy[2], sCopy[3]);
-                sToPath = sBookstructure + sRoot + @"\" + sName1 + sCopy[3];    //目标路径
+                newName = GetNewFileName(sBookstructure + sRoot + @"\", sCopy[2], sCopy[3]);
+                sToPath = sBookstructure + sRoot + @"\" + newName + sCopy[3];    //目标路径
                 File.Copy(sCopy[1] + sCopy[3], sToPath);       //sCopy[1]复制的文件夹绝对路径,复制=>粘贴
             }
-            TreeNode node1 = new TreeNode();      //粘贴后树加节点
-            node1.Text = sName1;
-            node1.Name = sToPath;
+            TreeNode newNode = new TreeNode();      //粘贴后树加节点
+            newNode.Text = newName;
+            newNode.Name = sToPath;
             int iCol = SelectedNode.Level;      //节点图片编号
             if (sCopy[3] != "") iCol = 3;
             // The image pair follows the level, except that files use the unit icons 6 and 7.
-            node1.ImageIndex = iCol * 2;
-            node1.SelectedImageIndex = iCol * 2 + 1;
+            newNode.ImageIndex = iCol * 2;
+            newNode.SelectedImageIndex = iCol * 2 + 1;
             // Single '&' evaluates both sides; when a folder is pasted at the same level, the tree
             // parent is used so that the node matches the folder it was copied into.
             if (sCopy[0] != "" & sCopy[3] == "" & ilevelSave == iLevel) SelectedNode = SelectedNode.Level == 0 ? SelectedNode : SelectedNode.Parent;  //文件操作且不是复制的顶层级；粘贴到树父级
-            if (sCopy[0] == "0") Nodes.Add(node1);     //先加到顶层级
-            else SelectedNode.Nodes.Add(node1);       //加入父tree
+            if (sCopy[0] == "0") Nodes.Add(newNode);     //先加到顶层级
+            else SelectedNode.Nodes.Add(newNode);       //加入父tree
             if (sCopy[3] == "")                    //不是末端构件，向下級別扫描
             {
-                TvwTreeviewScan(node1, sToPath);
+                TvwTreeviewScan(newNode, sToPath);
             }
             sCopy[1] = "";
         }
