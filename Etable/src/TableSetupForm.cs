@@ -222,9 +222,9 @@ namespace Etable
 			// Only parenthesised CJK text is replaced. For example, "X(米)" becomes "X(" + unit +
 			// ")". A header already holding ASCII in its parentheses is left unchanged by later
 			// calls.
-			string x = Regex.Replace( dgvGJ1.Columns["Length"].HeaderText, "\\([\u4E00-\u9FA5]+\\)", "(" + Table.setup.LengthUnit + ")" );
-			dgvGJ1.Columns["Length"].HeaderText = x;
-			dgvGJ2.Columns["Length"].HeaderText = x;
+			string lengthHeader = Regex.Replace( dgvGJ1.Columns["Length"].HeaderText, "\\([\u4E00-\u9FA5]+\\)", "(" + Table.setup.LengthUnit + ")" );
+			dgvGJ1.Columns["Length"].HeaderText = lengthHeader;
+			dgvGJ2.Columns["Length"].HeaderText = lengthHeader;
 			// Example: with XLCD_Round1 = 1 and JTCD_Round = 3, JTCD_Round is lowered to 1.
 			if ( Table.setup.JTCD_Round > Table.setup.XLCD_Round1 )
 			{
@@ -582,18 +582,18 @@ namespace Etable
 					{
 						if ( info.Name == c.Name.Substring( 3 ) ) 
 						{
-							object o = info.GetValue( Table.setup, null );
-							if ( o != null )
+							object value = info.GetValue( Table.setup, null );
+							if ( value != null )
 							{
 								if ( c is System.Windows.Forms.CheckBox )
 								{
-									( ( System.Windows.Forms.CheckBox )c ).Checked = ( bool )o;
+									( ( System.Windows.Forms.CheckBox )c ).Checked = ( bool )value;
 								}
 								else if ( c is System.Windows.Forms.RadioButton )
 								{
-									( ( System.Windows.Forms.RadioButton )c ).Checked = ( bool )o;
+									( ( System.Windows.Forms.RadioButton )c ).Checked = ( bool )value;
 								}
-								else c.Text = o.ToString();
+								else c.Text = value.ToString();
 							}
 							break;
 						}
