@@ -158,39 +158,39 @@ namespace Etable
         /// <param name="RebarLengthStr"></param>
         public static void StringToRebarLength(string RebarLengthStr)
         {
-            List<string[]> txt;
+            List<string[]> rows;
             JavaScriptSerializer js = new JavaScriptSerializer();
             js.MaxJsonLength = Int32.MaxValue;
             // Text under 50 characters counts as absent. The defaults are rebuilt and serialized
             // back into RebarLengthStr, so the next save writes them out.
             if (RebarLengthStr.Length < 50)
             {
-                txt = new List<string[]>();//初始化数据
-                txt.Add(new string[] { "016", "8200", "640" });
-                txt.Add(new string[] { "018", "9215", "698" });
-                txt.Add(new string[] { "020", "10230", "760" });
-                txt.Add(new string[] { "022", "11245", "819" });
-                txt.Add(new string[] { "025", "12775", "910" });
-                txt.Add(new string[] { "028", "14305", "1005" });
-                txt.Add(new string[] { "032", "16348", "1128" });
-                txt.Add(new string[] { "036", "18390", "1232" });
-                txt.Add(new string[] { "040", "20432", "1368" });
-                txt.Add(new string[] { "A6", "5640", "450" });
-                txt.Add(new string[] { "A8", "7520", "610" });
-                setup.RebarLengthStr = js.Serialize(txt);//序列化
+                rows = new List<string[]>();//初始化数据
+                rows.Add(new string[] { "016", "8200", "640" });
+                rows.Add(new string[] { "018", "9215", "698" });
+                rows.Add(new string[] { "020", "10230", "760" });
+                rows.Add(new string[] { "022", "11245", "819" });
+                rows.Add(new string[] { "025", "12775", "910" });
+                rows.Add(new string[] { "028", "14305", "1005" });
+                rows.Add(new string[] { "032", "16348", "1128" });
+                rows.Add(new string[] { "036", "18390", "1232" });
+                rows.Add(new string[] { "040", "20432", "1368" });
+                rows.Add(new string[] { "A6", "5640", "450" });
+                rows.Add(new string[] { "A8", "7520", "610" });
+                setup.RebarLengthStr = js.Serialize(rows);//序列化
             }
             else
             {
-                txt = js.Deserialize<List<string[]>>(RebarLengthStr);//反序列化
+                rows = js.Deserialize<List<string[]>>(RebarLengthStr);//反序列化
             }
             setup.has_yccd = new Hashtable();
             setup.has_flcd = new Hashtable();
-            for (int i = 0; i < txt.Count; i++)
+            for (int i = 0; i < rows.Count; i++)
             {
                 // Hashtable.Add throws on a duplicate diameter key, so each first column must be
                 // unique within the list.
-                setup.has_yccd.Add(txt[i][0], txt[i][1]);
-                setup.has_flcd.Add(txt[i][0], txt[i][2]);
+                setup.has_yccd.Add(rows[i][0], rows[i][1]);
+                setup.has_flcd.Add(rows[i][0], rows[i][2]);
             }
         }
         /// <summary>
