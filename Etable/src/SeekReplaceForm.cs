@@ -150,7 +150,7 @@ namespace Etable
         }
 
         // 拆字法
-        private bool IsFound(int column, int row, string text)
+        private bool IsFound(int column, int row, string seek)
         {
             // Shape cells hold serialized drawings, not text, so matching goes by label or
             // dimension inside the drawing; a Shape cell whose value is not a byte array never
@@ -162,25 +162,25 @@ namespace Etable
                     JTU shape = JTU.ReadData(dataGridView[column, row].Value, 0, 0, 190, 45, 1f);
                     // This is a substring test on the letter list, so any contiguous run such as
                     // "abc" or "GFE" also passes, and each label is then compared whole.
-                    if ("GFEDCBAabchelmsruvx".Contains(text))   // 中文
+                    if ("GFEDCBAabchelmsruvx".Contains(seek))   // 中文
                     {
                         string[] labels = shape.GetJT();
                         for (int n = 0; n < labels.Length; n++)
                         {
-                            if (labels[n] == text) return true;
+                            if (labels[n] == seek) return true;
                         }
                     }
-                    else if (Regex.IsMatch(text, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
+                    else if (Regex.IsMatch(seek, @"^[1-9]\d*\D*$"))   // 數字+英文一個字
                     {
                         string[] lengths = shape.GetCD();
                         for (int n = 0; n < lengths.Length; n++)
                         {
-                            if (lengths[n] == text + lengthMark) return true;
+                            if (lengths[n] == seek + lengthMark) return true;
                         }
                     }
                 }
             }
-            else if (dataGridView[column, row].Value != null && dataGridView[column, row].Value.ToString().Contains(text)) return true;
+            else if (dataGridView[column, row].Value != null && dataGridView[column, row].Value.ToString().Contains(seek)) return true;
 
             return false;
         }
