@@ -1894,15 +1894,15 @@ namespace Etable
                 dgv.Rows.Add();
                 int n = dgv.RowCount - 2;
                 double[] sums = totals[i];
-                string s = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
-                dgv[1, n].Value = s + "约计";
+                string itemName = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
+                dgv[1, n].Value = itemName + "约计";
                 for (int j = 0; j < sums.Length - 1; j++)
                 {
                     if (sums[j] != 0) dgv[j + 4, n].Value = sums[j];
                 }
                 //为统计文字写入内存
-                if (s == "钢筋总重") summary = s + sums[sums.Length - 2].ToString() + "Kg";
-                else summary = summary + "，" + s + sums[sums.Length - 2].ToString();
+                if (itemName == "钢筋总重") summary = itemName + sums[sums.Length - 2].ToString() + "Kg";
+                else summary = summary + "，" + itemName + sums[sums.Length - 2].ToString();
             }
             if (Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
             {
