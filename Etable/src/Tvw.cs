@@ -276,13 +276,13 @@ namespace Etable
                     GetNodePath(this, e.Node);
                     sRoot0 = "";
                     GetParentPath(this, e.Node);
-                    // s2 is the new name in the same parent folder; sRoot0 already ends with '\'.
-                    string s2 = sBookstructure + sRoot0 + e.Label;
+                    // newPath holds the new name in the same parent folder; sRoot0 already ends with '\'.
+                    string newPath = sBookstructure + sRoot0 + e.Label;
                     if (e.Node.Name.Contains(".UNIDATA") == false)
                     {
-                        if (!Directory.Exists(s2))
+                        if (!Directory.Exists(newPath))
                         {
-                            Directory.Move(sBookstructure + sRoot, s2);
+                            Directory.Move(sBookstructure + sRoot, newPath);
                         }
                         else
                         {
@@ -292,9 +292,9 @@ namespace Etable
                     }
                     else
                     {
-                        if (!File.Exists(s2 + ".UNIDATA"))
+                        if (!File.Exists(newPath + ".UNIDATA"))
                         {
-                            File.Move(sBookstructure + sRoot + ".UNIDATA", s2 + ".UNIDATA");
+                            File.Move(sBookstructure + sRoot + ".UNIDATA", newPath + ".UNIDATA");
                             // The open file's key is rebuilt with "_" separators so that the save
                             // writes under the new name.
                             dgv1.e_Table.FileTree = sRoot0.Replace("\\", "_") + e.Label;   //直接复制目录会增加//，此处修正
@@ -622,9 +622,9 @@ namespace Etable
         /// <summary>
         /// 求不与已有文件夹重复的最小自然数
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="pathPrefix"></param>
         /// <returns></returns>
-        private int GetFolderIndex(string str)
+        private int GetFolderIndex(string pathPrefix)
         {
             int k1 = 0;
             string strPath = "";
@@ -632,23 +632,23 @@ namespace Etable
             {
                 // The count starts at 1, so a bare name without a number is never produced.
                 k1++;
-                strPath = str + k1.ToString();
+                strPath = pathPrefix + k1.ToString();
             } while (Directory.Exists(strPath));
             return k1;
         }
         /// <summary>
         /// 求不与已有文件重复的最小自然数
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="pathPrefix"></param>
         /// <returns></returns>
-        private int GetFileIndex(string str)
+        private int GetFileIndex(string pathPrefix)
         {
             int k1 = 0;
             string strPath = "";
             do
             {
                 k1++;
-                strPath = str + k1.ToString() + ".UNIDATA";
+                strPath = pathPrefix + k1.ToString() + ".UNIDATA";
             } while (File.Exists(strPath));
             return k1;
         }
@@ -709,13 +709,13 @@ namespace Etable
         /// <param name="itemText">菜单名称</param>
         public void Adds(TreeNode SelectedNode, string itemText)
         {
-            string str0 = sBookstructure;
+            string root = sBookstructure;
             int imgint = 0;
             // With no selection or a new project, the new folder goes straight under the structure
             // root.
             if (SelectedNode == null || itemText == "新增工程")      //复制当前构件单元属性，生成新顺序
             {
-                AddNewNode(SelectedNode, itemText, str0, imgint);
+                AddNewNode(SelectedNode, itemText, root, imgint);
                 return;
             }
             sRoot = "";
@@ -733,22 +733,22 @@ namespace Etable
                 {
                     SelectedNode = SelectedNode.Parent;
                 }
-                str0 = str0 + SelectedNode.Text + "\\";     //加入工程路径
+                root = root + SelectedNode.Text + "\\";     //加入工程路径
                 imgint = 2;
             }
             else if (itemText == "新增分组")
             {
                 if (iLevel == 2) SelectedNode = SelectedNode.Parent;
                 GetNodePath(this, SelectedNode);     //获取节点的文件夹路径
-                str0 = str0 + sRoot + @"\";     //加入工程路径
+                root = root + sRoot + @"\";     //加入工程路径
                 imgint = 4;
             }
             else
             {
                 GetNodePath(this, SelectedNode);
-                str0 = str0 + sRoot + @"\";
+                root = root + sRoot + @"\";
             }
-            AddNewNode(SelectedNode, itemText, str0, imgint);
+            AddNewNode(SelectedNode, itemText, root, imgint);
         }
         /// <summary>
         /// 复制
@@ -782,7 +782,7 @@ namespace Etable
             // An empty sCopy[0] is read as level 0.
             int ilevelSave = Dgv.TextToInt(sCopy[0]);        //sCopy没有赋值,sCopy[0]=""，可在复制中解决
             if (ilevelSave < iLevel || ilevelSave > iLevel + 1) { MessageBox.Show("级别不对"); return; }
-            string sName1 = "";                  //新名称
+            string newName = "";                  //新名称
             string sToPath = "";                 //粘贴目标路径
             sRoot = "";
             if (sCopy[3] == "")                 //复制的sCopy[3]是空，为文件夹节点；进行文件操作
@@ -796,8 +796,8 @@ namespace Etable
                     sRoot = sRoot.Substring(0, ind + 1);
                 }
                 else sRoot += @"\";
-                sName1 = GetNewFolderName(sBookstructure + sRoot, sCopy[2]);         //检验文件夹存在，得到目标文件夹名称
-                sToPath = sBookstructure + sRoot + sName1;
+                newName = GetNewFolderName(sBookstructure + sRoot, sCopy[2]);         //检验文件夹存在，得到目标文件夹名称
+                sToPath = sBookstructure + sRoot + newName;
                 Dgv.CopyDirectory(sCopy[1], sToPath, "");   //sCopy[1]复制的文件夹绝对路径
             }
             else                               //复制的sCopy[3]不是空，为.UNIDATA文件(构件单元)
@@ -808,26 +808,26 @@ namespace Etable
                     SelectedNode = SelectedNode.Parent;
                 }
                 GetNodePath(this, SelectedNode);
-                sName1 = GetNewFileName(sBookstructure + sRoot + @"\", sCopy[2], sCopy[3]);
-                sToPath = sBookstructure + sRoot + @"\" + sName1 + sCopy[3];    //目标路径
+                newName = GetNewFileName(sBookstructure + sRoot + @"\", sCopy[2], sCopy[3]);
+                sToPath = sBookstructure + sRoot + @"\" + newName + sCopy[3];    //目标路径
                 File.Copy(sCopy[1] + sCopy[3], sToPath);       //sCopy[1]复制的文件夹绝对路径,复制=>粘贴
             }
-            TreeNode node1 = new TreeNode();      //粘贴后树加节点
-            node1.Text = sName1;
-            node1.Name = sToPath;
+            TreeNode newNode = new TreeNode();      //粘贴后树加节点
+            newNode.Text = newName;
+            newNode.Name = sToPath;
             int iCol = SelectedNode.Level;      //节点图片编号
             if (sCopy[3] != "") iCol = 3;
             // The image pair follows the level, except that files use the unit icons 6 and 7.
-            node1.ImageIndex = iCol * 2;
-            node1.SelectedImageIndex = iCol * 2 + 1;
+            newNode.ImageIndex = iCol * 2;
+            newNode.SelectedImageIndex = iCol * 2 + 1;
             // Single '&' evaluates both sides; when a folder is pasted at the same level, the tree
             // parent is used so that the node matches the folder it was copied into.
             if (sCopy[0] != "" & sCopy[3] == "" & ilevelSave == iLevel) SelectedNode = SelectedNode.Level == 0 ? SelectedNode : SelectedNode.Parent;  //文件操作且不是复制的顶层级；粘贴到树父级
-            if (sCopy[0] == "0") Nodes.Add(node1);     //先加到顶层级
-            else SelectedNode.Nodes.Add(node1);       //加入父tree
+            if (sCopy[0] == "0") Nodes.Add(newNode);     //先加到顶层级
+            else SelectedNode.Nodes.Add(newNode);       //加入父tree
             if (sCopy[3] == "")                    //不是末端构件，向下級別扫描
             {
-                TvwTreeviewScan(node1, sToPath);
+                TvwTreeviewScan(newNode, sToPath);
             }
             sCopy[1] = "";
         }
@@ -921,16 +921,16 @@ namespace Etable
         /// <param name="newPath">得到新名称</param>
         private void TreeNodeColor(string oldPath, string newPath)
         {
-            string[] ary1 = oldPath.Split(new char[] { '\\' });
-            int[] aint = new int[ary1.Length];
-            string[] ary2 = newPath.Split(new char[] { '\\' });
-            int[] bint = new int[ary2.Length];
+            string[] oldParts = oldPath.Split(new char[] { '\\' });
+            int[] aint = new int[oldParts.Length];
+            string[] newParts = newPath.Split(new char[] { '\\' });
+            int[] bint = new int[newParts.Length];
 
             try
             {
                 // Only the first two path parts of the old node are reset; other parts keep their
                 // icons.
-                for (int i = 0; i < ary1.Length - 1; i++)
+                for (int i = 0; i < oldParts.Length - 1; i++)
                 {
                     if (i == 0)
                     {
@@ -938,7 +938,7 @@ namespace Etable
                         //遍历所有树，找到对应行
                         for (int j = 0; j < Nodes.Count; j++)
                         {
-                            if (Nodes[j].Text == ary1[i])
+                            if (Nodes[j].Text == oldParts[i])
                             {
                                 Nodes[j].ImageIndex = 0;
                                 aint[i] = j;
@@ -951,7 +951,7 @@ namespace Etable
                         aint[i] = -1;
                         for (int j = 0; j < Nodes[aint[0]].Nodes.Count; j++)     //能包含下级节点的树个数
                         {
-                            if (Nodes[aint[0]].Nodes[j].Text == ary1[i])
+                            if (Nodes[aint[0]].Nodes[j].Text == oldParts[i])
                             {
                                 Nodes[aint[0]].Nodes[j].ImageIndex = 2;
                                 aint[i] = j;
@@ -966,14 +966,14 @@ namespace Etable
             }
 
             // bint starts as all zeros, so if no top-level node matches, root 0 is used at i == 1.
-            for (int i = 0; i < ary2.Length; i++)
+            for (int i = 0; i < newParts.Length; i++)
             {
                 if (i == 0)
                 {
                     //遍历所有树，找到对应行
                     for (int j = 0; j < Nodes.Count; j++)
                     {
-                        if (Nodes[j].Text == ary2[i])
+                        if (Nodes[j].Text == newParts[i])
                         {
                             Nodes[j].ImageIndex = 1;
                             bint[i] = j;
@@ -985,7 +985,7 @@ namespace Etable
                 {
                     for (int j = 0; j < Nodes[bint[0]].Nodes.Count; j++)
                     {
-                        if (Nodes[bint[0]].Nodes[j].Text == ary2[i])
+                        if (Nodes[bint[0]].Nodes[j].Text == newParts[i])
                         {
                             Nodes[bint[0]].Nodes[j].ImageIndex = 3;
                             bint[i] = j;
@@ -1128,11 +1128,11 @@ namespace Etable
                             }
                             boTableOut.Add(ET1.dt);
                             boPathOut.Add(sRoot.Replace("\\", "》"));
-                            string str1 = @"构件名称: " + ET1.UniqueID;
-                            str1 = str1 + @"　　图集号: " + ET1.TableOrderID;
-                            str1 = str1 + @"　　同类构件数量: " + ET1.SameCount;
-                            str1 = str1 + @"　　钢筋规范: " + Table.setup.GJFHExplain;
-                            positionsOut.Add(str1);
+                            string description = @"构件名称: " + ET1.UniqueID;
+                            description = description + @"　　图集号: " + ET1.TableOrderID;
+                            description = description + @"　　同类构件数量: " + ET1.SameCount;
+                            description = description + @"　　钢筋规范: " + Table.setup.GJFHExplain;
+                            positionsOut.Add(description);
                         }
                     }
                     else CollectUnitTables(Node0.Nodes[i]);
@@ -1170,13 +1170,13 @@ namespace Etable
                 for (int x = 0; x < Node0.Nodes.Count; x++) NodeToTable(Node0.Nodes[x]);
                 if (sequenceTable.Rows.Count > 1)
                 {
-                    string n1 = sequenceTable.Rows[0][1].ToString();
+                    string lastUnit = sequenceTable.Rows[0][1].ToString();
                     for (int i = 1; i < sequenceTable.Rows.Count; i++)
                     {
                         // Repeated unit names are blanked so that each one shows only once,
                         // starting with the second row.
-                        if (sequenceTable.Rows[i][1].ToString() == n1) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
-                        else n1 = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量n1
+                        if (sequenceTable.Rows[i][1].ToString() == lastUnit) sequenceTable.Rows[i][1] = "";  //与上一行相同则不重复显示
+                        else lastUnit = sequenceTable.Rows[i][1].ToString();                          //把当前行数据转化成string返回给变量lastUnit
                     }
                     string sFilePath = Application.StartupPath + @"\cache\";       //生成文件默认路径
                     if (!Directory.Exists(sFilePath)) Directory.CreateDirectory(sFilePath);    //默认路径不存在，新建路径
@@ -1208,15 +1208,15 @@ namespace Etable
                     string[] lit = sRoot.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
                     // Relative paths begin with the project: lit[1] is the sequence and lit[2] the
                     // group or file; a fourth part merges sequence and group as "seq.group".
-                    string s2 = lit[1];
-                    string s3 = lit[2];
+                    string sequenceName = lit[1];
+                    string groupName = lit[2];
                     if (lit.Length > 3)
                     {
-                        s2 = lit[1] + "." + lit[2];
-                        s3 = lit[3];
+                        sequenceName = lit[1] + "." + lit[2];
+                        groupName = lit[3];
                     }
-                    nrow[1] = s2;
-                    nrow[2] = s3;
+                    nrow[1] = sequenceName;
+                    nrow[2] = groupName;
                     nrow[3] = info[0] ?? "";
                     if (info[1] != "" && info[1] != "0")
                     {
@@ -1439,11 +1439,11 @@ namespace Etable
         /// 统计数据
         /// </summary>
         /// <param name="dt0"></param>
-        /// <param name="s0"></param>
+        /// <param name="mode"></param>
         /// <param name="xt"></param>
         /// <param name="gjfl"></param>
         /// <returns></returns>
-        public DataTable TableToTJSJ(DataTable dt0, string s0, string xt, string gjfl)
+        public DataTable TableToTJSJ(DataTable dt0, string mode, string xt, string gjfl)
         {
             DataTable dt1 = new DataTable();
             try
@@ -1460,7 +1460,7 @@ namespace Etable
                     if (dt0.Rows[i][Form_zh.zh["名称"]].ToString().Length > 1)          //脱节行没有顺序信息
                         dt1.Rows.Add(new object[] { dt0.Rows[i][Form_zh.zh["配点"]], Dgv.TextToInt(dt0.Rows[i][Form_zh.zh["根数"]]?.ToString() ?? "") * rowNO, Dgv.TextToNum(dt0.Rows[i]["Weight"]?.ToString() ?? "", 0) * rowNO, dt0.Rows[i]["Length"] });
                 }
-                if (s0 == "按顺序统计")       //添加空行
+                if (mode == "按顺序统计")       //添加空行
                 {
                     // In "按顺序统计" mode, a marker row holding the multiplier and the class is added
                     // after the unit's rows.
@@ -1768,10 +1768,10 @@ namespace Etable
                 // weight.
                 for (int j0 = 2; j0 < 12; j0++)
                 {
-                    DataRow dr2 = dt1.NewRow();
-                    dr2[0] = dt1.Rows.Count + 1;
-                    dr2[1] = sName;
-                    dr2[2] = Table.setup.TotalItems[j0];   //统计项目
+                    DataRow newRow = dt1.NewRow();
+                    newRow[0] = dt1.Rows.Count + 1;
+                    newRow[1] = sName;
+                    newRow[2] = Table.setup.TotalItems[j0];   //统计项目
                     double total = 0;
                     for (int j1 = 0; j1 < dtn.Rows.Count; j1++)   //每个钢筋号
                     {
@@ -1781,8 +1781,8 @@ namespace Etable
                             // the first match counts.
                             if (sName.Equals(dtM.Rows[j2][0].ToString()) && dtn.Rows[j1][0].ToString().Equals(dtM.Rows[j2][1].ToString()))
                             {
-                                dr2[3] = dtM.Rows[j2]["WGSX"].ToString();
-                                if (sType == "" && Table.setup.IsComponentClassify) dr2["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
+                                newRow[3] = dtM.Rows[j2]["WGSX"].ToString();
+                                if (sType == "" && Table.setup.IsComponentClassify) newRow["GJFL"] = dtM.Rows[j2]["CJFL"].ToString();
                                 double value;
                                 if (j0 == 2)        //重量
                                 {
@@ -1795,7 +1795,7 @@ namespace Etable
                                     else value = Dgv.Round(value, 1);
                                 }
                                 else value = Dgv.TextToInt(dtM.Rows[j2][j0]);
-                                dr2[4 + j1] = value;
+                                newRow[4 + j1] = value;
                                 total += value;
                                 break;
                             }
@@ -1806,8 +1806,8 @@ namespace Etable
                     // Without ton display, the weight total is turned from kg to t; for example,
                     // 2345.6 becomes 2.346.
                     if (j0 == 2 && !Table.setup.TonShow) total = Math.Round(total / 1000.0d, 3);
-                    dr2["BH"] = total;    //合计
-                    dt1.Rows.Add(dr2);
+                    newRow["BH"] = total;    //合计
+                    dt1.Rows.Add(newRow);
                 }
             }
             statisticsGrid.Columns.Clear();
@@ -1888,21 +1888,21 @@ namespace Etable
             }
             // An empty row separates the data rows from the total rows.
             dgv.Rows.Add();
-            string s1 = "";
+            string summary = "";
             for (int i = 0; i < totals.Count; i++)
             {
                 dgv.Rows.Add();
                 int n = dgv.RowCount - 2;
                 double[] sums = totals[i];
-                string s = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
-                dgv[1, n].Value = s + "约计";
+                string itemName = Table.setup.TotalItems[(int)sums[sums.Length - 1]];
+                dgv[1, n].Value = itemName + "约计";
                 for (int j = 0; j < sums.Length - 1; j++)
                 {
                     if (sums[j] != 0) dgv[j + 4, n].Value = sums[j];
                 }
                 //为统计文字写入内存
-                if (s == "钢筋总重") s1 = s + sums[sums.Length - 2].ToString() + "Kg";
-                else s1 = s1 + "，" + s + sums[sums.Length - 2].ToString();
+                if (itemName == "钢筋总重") summary = itemName + sums[sums.Length - 2].ToString() + "Kg";
+                else summary = summary + "，" + itemName + sums[sums.Length - 2].ToString();
             }
             if (Table.setup.StatisticsConnectCount && Table.setup.lisTJSM.Count > 0)
             {
@@ -1913,7 +1913,7 @@ namespace Etable
                     for (int j = 0; j < 4; j++) dgv[4 + j, dgv.RowCount - 2].Value = Table.setup.NotAlikeDiamBushing[i][j];
                 }
             }
-            Table.setup.StatisticsWeigh = s1;
+            Table.setup.StatisticsWeigh = summary;
         }
 
 
@@ -2037,8 +2037,8 @@ namespace Etable
                         {
                             if (clickedNode != null && clickedNode.Level > 0)
                             {
-                                string strPath01 = "";
-                                string strPath2 = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
+                                string targetPath = "";
+                                string fileName = paths[i].Substring(paths[i].LastIndexOf('\\'));    //传输的文件名
                                 bool isNewLou = false;
                                 // The target folder is the node's path in the tree, as the node key
                                 // differs between a scanned tree, a saved list and a new node.
@@ -2046,29 +2046,29 @@ namespace Etable
                                 if (clickedNode.Name.EndsWith(".UNIDATA"))
                                 {
                                     GetNodePath(this, clickedNode.Parent);
-                                    strPath01 = sRoot + strPath2;
+                                    targetPath = sRoot + fileName;
                                     isNewLou = true;      //在已有节点上拖动,是
                                 }
                                 else
                                 {
                                     GetNodePath(this, clickedNode);
-                                    strPath01 = sRoot + strPath2;   //传输的最终文件名，在新加的文件夹名上拖动，否
+                                    targetPath = sRoot + fileName;   //传输的最终文件名，在新加的文件夹名上拖动，否
                                 }
                                 bool overwritten = false;
                                 // overwritten records that an existing drawing was replaced, so no second tree
                                 // node is added for the same file.
-                                if (File.Exists(sBookstructure + strPath01))
+                                if (File.Exists(sBookstructure + targetPath))
                                 {
                                     overwritten = true;
                                     if (MessageBox.Show("图文件已经存在，是否要重复替换	！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No) return;
                                 }
-                                File.Copy(paths[i], sBookstructure + strPath01, true);     //重写
+                                File.Copy(paths[i], sBookstructure + targetPath, true);     //重写
 
                                 if (!overwritten)        //不覆盖图
                                 {
                                     TreeNode tvn = new TreeNode();
-                                    tvn.Text = strPath2.Substring(1, strPath2.Length - 5);
-                                    tvn.Name = strPath01;
+                                    tvn.Text = fileName.Substring(1, fileName.Length - 5);
+                                    tvn.Name = targetPath;
                                     tvn.ImageIndex = 6;
                                     tvn.SelectedImageIndex = 7;
                                     if (isNewLou) clickedNode.Parent.Nodes.Add(tvn);
@@ -2089,15 +2089,15 @@ namespace Etable
                             Dgv.FindFiles(paths[i], "*.UNIDATA", sLt);       //查找含有.UNIDATA文件的文件夹
                             if (sLt.Count > 0)    //含有 .UNIDATA
                             {
-                                string s11 = sLt[0].Replace(paths[i], "");
-                                // c11 is the number of '\'-separated parts in the path of the
+                                string relativePath = sLt[0].Replace(paths[i], "");
+                                // partCount is the number of '\'-separated parts in the path of the
                                 // first data file found, measured from the dropped folder; because
                                 // the relative path starts with '\', it counts one more than the
                                 // depth. For example, "\seq\grp\a.UNIDATA" gives 4.
-                                int c11 = s11.Split(new char[] { '\\' }).Length;
+                                int partCount = relativePath.Split(new char[] { '\\' }).Length;
                                 // A dropped folder named "set(testfiles)" is taken as a full list:
                                 // each project folder inside it is copied separately.
-                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && c11 < 6)        //全清单文件夹，逐个拖入其中的工程
+                                if (paths[i].Substring(paths[i].LastIndexOf('\\') + 1) == "set(testfiles)" && partCount < 6)        //全清单文件夹，逐个拖入其中的工程
                                 {
                                     DirectoryInfo drt = new DirectoryInfo(paths[i]);
                                     DirectoryInfo[] dirt = drt.GetDirectories();
@@ -2108,22 +2108,22 @@ namespace Etable
                                 }
                                 else
                                 {
-                                    if (c11 > 4)
+                                    if (partCount > 4)
                                     {
                                         MessageBox.Show("全清单中的文件夹子目录不可超过工程-顺序-部位-构件", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                         return;
                                     }
 
-                                    // A complete project (c11 == 4), or a sequence dropped on
-                                    // empty space (c11 == 3), is copied straight under the
+                                    // A complete project (partCount == 4), or a sequence dropped on
+                                    // empty space (partCount == 3), is copied straight under the
                                     // structure root.
-                                    if (c11 == 4 || clickedNode == null && c11 == 3)
+                                    if (partCount == 4 || clickedNode == null && partCount == 3)
                                         DirectoryAdds(paths[i], sBookstructure + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
-                                    else if (clickedNode != null && c11 < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
+                                    else if (clickedNode != null && partCount < 4 && clickedNode.Level < 2)     //拖到具体的工程或顺序节点
                                     {
-                                        if (clickedNode.Level == 0 && (c11 == 3 || c11 == 2))
+                                        if (clickedNode.Level == 0 && (partCount == 3 || partCount == 2))
                                             DirectoryAdds(paths[i], sBookstructure + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
-                                        else if (clickedNode.Level == 1 && c11 == 2)
+                                        else if (clickedNode.Level == 1 && partCount == 2)
                                             DirectoryAdds(paths[i], sBookstructure + clickedNode.Parent.Text + @"\" + clickedNode.Text + @"\" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1), ref copied);
                                         else MessageBox.Show("“" + paths[i].Substring(paths[i].LastIndexOf('\\') + 1) + "”中文件夹等级不符合“" + clickedNode.Name + "”", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
@@ -2166,19 +2166,19 @@ namespace Etable
         /// <summary>
         /// 拖动文件夹
         /// </summary>
-        /// <param name="path0"></param>
-        /// <param name="path1"></param>
+        /// <param name="sourceDir"></param>
+        /// <param name="destDir"></param>
         /// <param name="copied"></param>
-        private void DirectoryAdds(string path0, string path1, ref bool copied)
+        private void DirectoryAdds(string sourceDir, string destDir, ref bool copied)
         {
             // An existing folder is never merged into or overwritten; the user is told the name is
             // taken.
-            if (!Directory.Exists(path1))   //已有文件夹无此命名
+            if (!Directory.Exists(destDir))   //已有文件夹无此命名
             {
-                Dgv.CopyDirectory(path0, path1, "");
+                Dgv.CopyDirectory(sourceDir, destDir, "");
                 copied = true;
             }
-            else MessageBox.Show("树结构文件夹\"" + path0.Substring(path0.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            else MessageBox.Show("树结构文件夹\"" + sourceDir.Substring(sourceDir.LastIndexOf('\\') + 1) + "\"命名重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         #endregion
@@ -2371,29 +2371,29 @@ namespace Etable
                 {
                     for (int j = 0; j < dtDirs.Rows.Count; j++)  //dtDirs为文件夹扫描出的表格
                     {
-                        DataRow dr1 = dtDirs.Rows[j];
-                        string s1 = (string)dr1[0];                       //工程名称
-                        if (!(dr1[1] is System.DBNull)) s1 = s1 + "&" + (string)dr1[1];      //顺序名称
-                        if (!(dr1[2] is System.DBNull)) s1 = s1 + "&" + (string)dr1[2];      //部位名称
-                        if (!(dr1[3] is System.DBNull)) s1 = s1 + "&" + (string)dr1[3];      //构建名称
+                        DataRow dirRow = dtDirs.Rows[j];
+                        string dirPath = (string)dirRow[0];                       //工程名称
+                        if (!(dirRow[1] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[1];      //顺序名称
+                        if (!(dirRow[2] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[2];      //部位名称
+                        if (!(dirRow[3] is System.DBNull)) dirPath = dirPath + "&" + (string)dirRow[3];      //构建名称
                         for (int j1 = 0; j1 < dtT1.Rows.Count; j1++)  //读取文件获得的表格
                         {
-                            DataRow dr2 = dtT1.Rows[j1];
-                            string s2 = (string)dr2[0];
-                            if (!(dr2[1] is System.DBNull)) s2 = s2 + "&" + (string)dr2[1];
-                            if (!(dr2[2] is System.DBNull)) s2 = s2 + "&" + (string)dr2[2];
-                            if (!(dr2[3] is System.DBNull)) s2 = s2 + "&" + (string)dr2[3];
-                            if (s1 == s2)      //实际工程文件树与扫描文件夹相同
+                            DataRow savedRow = dtT1.Rows[j1];
+                            string savedPath = (string)savedRow[0];
+                            if (!(savedRow[1] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[1];
+                            if (!(savedRow[2] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[2];
+                            if (!(savedRow[3] is System.DBNull)) savedPath = savedPath + "&" + (string)savedRow[3];
+                            if (dirPath == savedPath)      //实际工程文件树与扫描文件夹相同
                             {
                                 // Only the first saved line with the same '&'-joined path counts,
                                 // so a repeated line in the saved list never moves a folder twice.
-                                dr1[4] = j1;
+                                dirRow[4] = j1;
                                 break;
                             }
                         }
                     }
                     // Rows that matched a saved line get that line's index in column "44"
-                    // (dr1[4]), so sorting on it restores the saved order; rows that matched
+                    // (dirRow[4]), so sorting on it restores the saved order; rows that matched
                     // nothing keep an empty "44" and sort ahead of the matched rows.
                     dtDirs.DefaultView.Sort = "44 asc";
                 }
