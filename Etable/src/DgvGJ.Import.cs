@@ -123,7 +123,7 @@ namespace Etable
 					DataRow[] jtuTable = null;
 					int passes = 1;
 
-					string[] array = null;
+					string[] sizes = null;
 					string[] FHCD = null;
 					string[] FHYD = null;
 					string[] FHJT = null;
@@ -131,18 +131,18 @@ namespace Etable
 
 					string BJ_UsedTo_EZJ = rowData.BH;
 
-					string text = rowData.JBZJ;
-					if (text.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40400)))
+					string size = rowData.JBZJ;
+					if (size.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40400)))
 					{
 						passes = 2;
-						array = text.Split('/');
+						sizes = size.Split('/');
 						FHCD = SplitNumber(rowData.SL);
 						// A second size that starts below 'A' (a digit, for example) carries no
 						// grade letter, so it borrows the first size's leading letter:
 						// ["B12","14"] becomes ["B12","B14"].
-						if (array[1][0] < 'A')
+						if (sizes[1][0] < 'A')
 						{
-							array[1] = array[0][0] + array[1];
+							sizes[1] = sizes[0][0] + sizes[1];
 						}
 						if (rowData.ZD != null)
 						{
@@ -161,8 +161,8 @@ namespace Etable
 							FHYD = (string[])rowData.CD.Clone();
 						}
 
-						rowData.JBZJ = array[0];
-						rowData.ZJ = TextToNum(array[0], 0);
+						rowData.JBZJ = sizes[0];
+						rowData.ZJ = TextToNum(sizes[0], 0);
 						// The count is split the same way as the size. The first pass uses FHCD[0]
 						// and the second pass uses FHCD[1], so SL must hold at least two parts
 						// whenever the size holds two.
@@ -185,8 +185,8 @@ namespace Etable
 							rowData.ZD = FHCD2;
 							rowData.YD = FHJT;
 							rowData.CD = FHYD;
-							rowData.JBZJ = array[1];
-							rowData.ZJ = TextToNum(array[1], 0);
+							rowData.JBZJ = sizes[1];
+							rowData.ZJ = TextToNum(sizes[1], 0);
 							rowData.SL = FHCD[1];
 							if (rowData.SL == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40406))
 							{
@@ -312,52 +312,52 @@ namespace Etable
 								value = value.Substring(2, value.Length - 3);
 								if (value.Length > 3 && value.Substring(0, 3) == VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40622))
 								{
-									string[] array2 = value.Substring(3).Split(',');
-									rowData.JD = new float[array2.Length];
-									for (int i = 0; i < array2.Length; i++)
+									string[] angles = value.Substring(3).Split(',');
+									rowData.JD = new float[angles.Length];
+									for (int i = 0; i < angles.Length; i++)
 									{
-										rowData.JD[i] = TextToInt(array2[i]);
+										rowData.JD[i] = TextToInt(angles[i]);
 									}
 								}
 								else
 								{
-									string[] array2 = value.Split(',');
+									string[] parts = value.Split(',');
 									// There are four fixed slots, filled by keyword. Each matching
 									// part has a three-character prefix that Substring(3) removes,
 									// so a matching part shorter than three characters throws.
-									string[] array3 = new string[4] { "", "", "", "" };
-									for (int i = 0; i < array2.Length; i++)
+									string[] slots = new string[4] { "", "", "", "" };
+									for (int i = 0; i < parts.Length; i++)
 									{
-										if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40632)))
+										if (parts[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40632)))
 										{
-											array2[i] = array2[i].Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40640), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40648));
+											parts[i] = parts[i].Replace(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40640), VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40648));
 										}
-										if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40654)))
+										if (parts[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40654)))
 										{
-											array3[0] = array2[i].Substring(3);
+											slots[0] = parts[i].Substring(3);
 										}
-										else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40664)))
+										else if (parts[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40664)))
 										{
-											array3[1] = array2[i].Substring(3) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40674);
+											slots[1] = parts[i].Substring(3) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40674);
 										}
-										else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40680)))
+										else if (parts[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40680)))
 										{
-											array3[2] = array2[i].Substring(3);
+											slots[2] = parts[i].Substring(3);
 										}
-										else if (array2[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40690)))
+										else if (parts[i].Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40690)))
 										{
-											array3[3] = array2[i].Substring(3) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40700);
+											slots[3] = parts[i].Substring(3) + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40700);
 										}
 									}
 									if (rowData.JT != null && rowData.JT.Length != 0 && rowData.JT[0].Length > 0)
 									{
-										if (array3[1] != "" && array3[3] != "" && array3[1] != array3[3])
+										if (slots[1] != "" && slots[3] != "" && slots[1] != slots[3])
 										{
-											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40706) + array3[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40712) + array3[3] + rowData.BZ;
+											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40706) + slots[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40712) + slots[3] + rowData.BZ;
 										}
 										else
 										{
-											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40718) + Round(TextToInt(array3[0]), 5).ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40726) + array3[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40732) + rowData.BZ;
+											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40718) + Round(TextToInt(slots[0]), 5).ToString() + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40726) + slots[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40732) + rowData.BZ;
 										}
 									}
 									else
@@ -370,18 +370,18 @@ namespace Etable
 											VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40738),
 											""
 										};
-										if (array3[0] != "")
+										if (slots[0] != "")
 										{
-											rowData.WZ[0] = array3[0];
+											rowData.WZ[0] = slots[0];
 										}
-										else if (array3[2] != "")
+										else if (slots[2] != "")
 										{
-											rowData.WZ[0] = array3[2];
+											rowData.WZ[0] = slots[2];
 										}
-										rowData.WZ[1] = ((array3[1] == "") ? array3[3] : array3[1]);
-										if (array3[1] != "" && array3[3] != "" && array3[1] != array3[3])
+										rowData.WZ[1] = ((slots[1] == "") ? slots[3] : slots[1]);
+										if (slots[1] != "" && slots[3] != "" && slots[1] != slots[3])
 										{
-											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40744) + array3[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40750) + array3[3] + rowData.BZ;
+											rowData.BZ = VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40744) + slots[1] + VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(40750) + slots[3] + rowData.BZ;
 										}
 									}
 								}
@@ -409,15 +409,15 @@ namespace Etable
 											}
 											rowData.YD[0] = rowData.JT[rowData.JT.Length - 1];
 										}
-										string[] array4 = new string[rowData.CD.Length - 1];
-										for (int i = 0; i < array4.Length; i++)
+										string[] innerBends = new string[rowData.CD.Length - 1];
+										for (int i = 0; i < innerBends.Length; i++)
 										{
-											array4[i] = rowData.JT[i + 1];
+											innerBends[i] = rowData.JT[i + 1];
 										}
-										rowData.JT = new string[array4.Length];
-										for (int i = 0; i < array4.Length; i++)
+										rowData.JT = new string[innerBends.Length];
+										for (int i = 0; i < innerBends.Length; i++)
 										{
-											rowData.JT[i] = array4[i];
+											rowData.JT[i] = innerBends[i];
 										}
 									}
 									for (int i = 0; i < rowData.JT.Length; i++)
@@ -518,8 +518,8 @@ namespace Etable
 									// Extra end-hook lengths (ZD/YD elements after index 0) are
 									// joined around CD into one segment list. A single hook value
 									// is kept only as text for the end bends.
-									List<string> list = new List<string>();
-									string[] array5 = new string[2]
+									List<string> segments = new List<string>();
+									string[] endHooks = new string[2]
 									{
 										"",
 										""
@@ -530,43 +530,43 @@ namespace Etable
 										{
 											for (int i = 1; i < rowData.ZD.Length; i++)
 											{
-												list.Add(rowData.ZD[i]);
+												segments.Add(rowData.ZD[i]);
 											}
 										}
 										else
 										{
-											array5[0] = rowData.ZD[0];
+											endHooks[0] = rowData.ZD[0];
 										}
 									}
-									list.AddRange(rowData.CD);
+									segments.AddRange(rowData.CD);
 									if (rowData.YD != null)
 									{
 										if (rowData.YD.Length > 1)
 										{
 											for (int i = 1; i < rowData.YD.Length; i++)
 											{
-												list.Add(rowData.YD[i]);
+												segments.Add(rowData.YD[i]);
 											}
 										}
 										else
 										{
-											array5[1] = rowData.YD[0];
+											endHooks[1] = rowData.YD[0];
 										}
 									}
-									if (list.Count > 1)
+									if (segments.Count > 1)
 									{
-										rowData.CD = list.ToArray();
+										rowData.CD = segments.ToArray();
 									}
 									if (rowData.JT == null || rowData.JT.Length == 0)
 									{
-										if (array5[0].Length > 0 || array5[1].Length > 0)
+										if (endHooks[0].Length > 0 || endHooks[1].Length > 0)
 										{
 											// JT gets CD.Length + 1 slots, so index 0 is the start
 											// hook and the last index is the end hook. The inner
 											// slots stay null.
 											rowData.JT = new string[rowData.CD.Length + 1];
-											rowData.JT[0] = array5[0];
-											rowData.JT[rowData.CD.Length] = array5[1];
+											rowData.JT[0] = endHooks[0];
+											rowData.JT[rowData.CD.Length] = endHooks[1];
 										}
 									}
 								}
@@ -602,57 +602,57 @@ namespace Etable
 								{
 									// Segments shorter than 20 at either end are treated as hook
 									// pieces rather than straight lengths. JT must be non-null
-									// here, since its Length is read. array6 holds the window
+									// here, since its Length is read. bendWindow holds the window
 									// [start, end) of JT entries that stay as inner bends. The
 									// first and last entries become ZD or YD when their segment
 									// was removed.
 									if (rowData.CD.Length > 1 && (TextToInt(rowData.CD[0]) < 20 || TextToInt(rowData.CD[rowData.CD.Length - 1]) < 20))
 									{
-										List<string> list2 = new List<string>();
-										int[] array6 = new int[2] { 0, rowData.JT.Length };
+										List<string> longSegments = new List<string>();
+										int[] bendWindow = new int[2] { 0, rowData.JT.Length };
 										for (int i = 0; i < rowData.CD.Length; i++)
 										{
 											if (TextToInt(rowData.CD[i]) > 19)
 											{
-												list2.Add(rowData.CD[i]);
+												longSegments.Add(rowData.CD[i]);
 											}
 											else if (i == 0 || i != rowData.CD.Length - 1)
 											{
 												// A short segment anywhere but the last position
 												// widens the start offset.
-												array6[0]++;
+												bendWindow[0]++;
 											}
 											else
 											{
-												array6[1]--;
+												bendWindow[1]--;
 											}
 										}
-										rowData.CD = list2.ToArray();
-										if (array6[0] > 0)
+										rowData.CD = longSegments.ToArray();
+										if (bendWindow[0] > 0)
 										{
 											rowData.ZD = new string[1] { rowData.JT[0] };
 										}
-										if (array6[1] < rowData.JT.Length)
+										if (bendWindow[1] < rowData.JT.Length)
 										{
 											rowData.YD = new string[1] { rowData.JT[rowData.JT.Length - 1] };
 										}
-										List<string> list3 = new List<string>();
-										for (int i = array6[0]; i < array6[1]; i++)
+										List<string> innerBends = new List<string>();
+										for (int i = bendWindow[0]; i < bendWindow[1]; i++)
 										{
-											list3.Add(rowData.JT[i]);
+											innerBends.Add(rowData.JT[i]);
 										}
-										rowData.JT = ((list3.Count <= 0) ? null : list3.ToArray());
+										rowData.JT = ((innerBends.Count <= 0) ? null : innerBends.ToArray());
 									}
 									// Only shapes with more than three segments are passed to
 									// ModifySteelreinforcement. Its result replaces CD and JT only when it
 									// returns exactly two arrays.
 									if (rowData.CD.Length > 3)
 									{
-										List<string[]> list4 = ModifySteelreinforcement(rowData.CD, rowData.JT);
-										if (list4.Count == 2)
+										List<string[]> modified = ModifySteelreinforcement(rowData.CD, rowData.JT);
+										if (modified.Count == 2)
 										{
-											rowData.CD = list4[0];
-											rowData.JT = list4[1];
+											rowData.CD = modified[0];
+											rowData.JT = modified[1];
 										}
 									}
 									if (rowData.JT != null && rowData.JT.Contains(VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41114)) && (rowData.ZD != null || (rowData.YD != null && rowData.YD[0] != VnrcoWU5AiP0Ok7JYK.yenOQmmt25JpWW1w8Q.C2euxADYtV(41122))) && rowData.WZ == null)
