@@ -44,16 +44,16 @@ namespace Etable
 			Table.setup.NotAlikeDiamBushing = new List<string[]>();
 			for (int i = 0; i < list.Count; i += 4)
 			{
-				string[] array = new string[] { "", "", "", "" };
+				string[] entries = new string[] { "", "", "", "" };
 				for (int j = 0; j < 4; j++)
 				{
 					if (i + j > list.Count - 1)
 					{
 						break;
 					}
-					array[j] = list[i + j].Jietou + Pub.t(38378) + list[i + j].Count.ToString() + Pub.t(38384);
+					entries[j] = list[i + j].Jietou + Pub.t(38378) + list[i + j].Count.ToString() + Pub.t(38384);
 				}
-				Table.setup.NotAlikeDiamBushing.Add(array);
+				Table.setup.NotAlikeDiamBushing.Add(entries);
 			}
 		}
 
@@ -126,17 +126,17 @@ namespace Etable
 					E_Table e_Table = E_Table.Read(list[i], Pub.t(38592), null);
 					if (e_Table.TableOrderID.Length > 1)
 					{
-						string[] array = this.GetTableOrderIDInformation(e_Table.TableOrderID);
-						if (array[1] != "")
+						string[] idParts = this.GetTableOrderIDInformation(e_Table.TableOrderID);
+						if (idParts[1] != "")
 						{
 							DataRow dataRow = dataTable.NewRow();
 							dataRow[Pub.t(38604)] = e_Table.TableOrderID;   //TableOrderID
-							dataRow[Pub.t(38614)] = array[0];
-							dataRow[Pub.t(38622)] = array[1];
-							dataRow[Pub.t(38630)] = array[2];
-							dataRow[Pub.t(38638)] = array[3];   //TableOrderID数字格式串
-							int num2 = list[i].IndexOf(Pub.t(38646));
-							dataRow[Pub.t(38656)] = list[i].Substring(num2 + 4);   //文件名称
+							dataRow[Pub.t(38614)] = idParts[0];
+							dataRow[Pub.t(38622)] = idParts[1];
+							dataRow[Pub.t(38630)] = idParts[2];
+							dataRow[Pub.t(38638)] = idParts[3];   //TableOrderID数字格式串
+							int markerIndex = list[i].IndexOf(Pub.t(38646));
+							dataRow[Pub.t(38656)] = list[i].Substring(markerIndex + 4);   //文件名称
 							dataTable.Rows.Add(dataRow);
 						}
 					}
@@ -174,7 +174,7 @@ namespace Etable
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string[] GetTableOrderIDInformation(string tableOrderID)
 		{
-			string[] array = new string[]
+			string[] info = new string[]
 			{
 				"",
 				"",
@@ -183,19 +183,19 @@ namespace Etable
 			};
 			if (Regex.IsMatch(tableOrderID, Pub.t(38848)))
 			{
-				string[] array2 = tableOrderID.Split(new string[]
+				string[] parts = tableOrderID.Split(new string[]
 				{
 					Pub.t(38878)
 				}, StringSplitOptions.RemoveEmptyEntries);
 				string format = "";
-				for (int i = 0; i < array2[1].Length; i++)
+				for (int i = 0; i < parts[1].Length; i++)
 				{
 					format += Pub.t(38884);
 				}
-				array[0] = array2[0] + Pub.t(38890);
-				array[1] = Dgv.TextToInt(array2[1]).ToString();
-				array[2] = "";
-				array[3] = format;
+				info[0] = parts[0] + Pub.t(38890);
+				info[1] = Dgv.TextToInt(parts[1]).ToString();
+				info[2] = "";
+				info[3] = format;
 			}
 			else
 			{
@@ -212,12 +212,12 @@ namespace Etable
 				{
 					format += Pub.t(39080);
 				}
-				array[0] = prefix;
-				array[1] = number;
-				array[2] = match.Groups[Pub.t(39086)].Value + match.Groups[Pub.t(39092)].Value;
-				array[3] = format;
+				info[0] = prefix;
+				info[1] = number;
+				info[2] = match.Groups[Pub.t(39086)].Value + match.Groups[Pub.t(39092)].Value;
+				info[3] = format;
 			}
-			return array;
+			return info;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -422,8 +422,8 @@ namespace Etable
 						string command = (string)DgvGJ.inout_arrL[0];
 						if (command == Pub.t(39696) || command == Pub.t(39714))
 						{
-							string[] array = this.e_Table.FileTree.Split('》');
-							string setupPath = Pub.t(39732) + array[0] + Pub.t(39746) + array[1] + Pub.t(39752);
+							string[] treeParts = this.e_Table.FileTree.Split('》');
+							string setupPath = Pub.t(39732) + treeParts[0] + Pub.t(39746) + treeParts[1] + Pub.t(39752);
 							if (Table.setup.SetupPath.Length > 10 && Table.setup.SetupPath != setupPath)
 							{
 								this.SetCommand(Pub.t(39764));
