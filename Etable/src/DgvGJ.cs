@@ -188,7 +188,7 @@ namespace Etable
         /// <param name="row2">结束行</param>
         public void SetRowHeight(int row1, int row2)
         {
-            bool b = false;
+            bool anyHidden = false;
             for (int r = row1; r <= row2; r++)
             {
                 // row2 may run past the last row; the loop stops at Rows.Count instead of
@@ -207,7 +207,7 @@ namespace Etable
                     if (rowProp.Hide)
                     {
                         Rows[r].Visible = false;
-                        b = true;
+                        anyHidden = true;
                     }
 
                 }
@@ -222,7 +222,7 @@ namespace Etable
             }
             // The checkbox is shown only when at least one row in the range was hidden, so that
             // hidden rows can be toggled.
-            if (b)
+            if (anyHidden)
             {
                 checkBox1.Location = new System.Drawing.Point(25, 15);
                 checkBox1.Checked = true;
@@ -336,13 +336,13 @@ namespace Etable
             for (int r = 0; r < this.RowCount - 1; r++)
             {
                 // Only rows whose Buzzhu text is longer than one character get a sequence number;
-                // n advances only after a row that has a count.
+                // n advances only after a row that has a length.
                 if ((this[DefaultColumns[1], r].Value?.ToString() ?? "").Length > 1) //Buzzhu列编號情況
                 {
                     string rowindex = n.ToString();
                     this.Rows[r].HeaderCell.Value = rowindex;
-                    string count_z = this[DefaultColumns[2], r].Value?.ToString() ?? "";
-                    if (count_z.Length > 0)
+                    string lengthText = this[DefaultColumns[2], r].Value?.ToString() ?? "";
+                    if (lengthText.Length > 0)
                     {
                         if ((this[DefaultColumns[4], r].Value?.ToString() ?? "").Length > 0)//规格不为空
                         {
@@ -351,7 +351,7 @@ namespace Etable
                             {
                                 if ((this[DefaultColumns[4], r].Value?.ToString() ?? "") != "why")
                                 {
-                                    int maxLength = MaxLength(count_z);
+                                    int maxLength = MaxLength(lengthText);
                                     // Substring(1) throws on an empty string, but the enclosing
                                     // check guarantees that the size text is not empty.
                                     int[] LengthRange = GetLengthRange((this[DefaultColumns[4], r].Value?.ToString() ?? "").Substring(1));
@@ -362,12 +362,12 @@ namespace Etable
                                     {
 
                                         this.Rows[r].DefaultCellStyle.BackColor = Color.LightPink;
-                                        int classifylength = Jiancha(r, "序号行 " + rowindex + ":长度为0");
+                                        int answer = Jiancha(r, "序号行 " + rowindex + ":长度为0");
                                         // The Jiancha results are 0 for No (abort and return
                                         // false), 1 for Yes (continue) and 2 for Cancel (leave the
                                         // loop).
-                                        if (classifylength == 0) return false;
-                                        else if (classifylength == 2) break;
+                                        if (answer == 0) return false;
+                                        else if (answer == 2) break;
                                     }
                                 }
                             }
@@ -375,17 +375,17 @@ namespace Etable
                         }
                         else
                         {
-                            int classify = Jiancha(r, "序号行 " + rowindex + ":符号为空");
-                            if (classify == 0) return false;
-                            else if (classify == 2) break;
+                            int answer = Jiancha(r, "序号行 " + rowindex + ":符号为空");
+                            if (answer == 0) return false;
+                            else if (answer == 2) break;
                         }
                         n++;
                     }
                     else //没有杆数，一般是钢板
                     {
-                        int classify = Jiancha(r, "序号行 " + rowindex + ":数量–");
-                        if (classify == 0) return false;
-                        else if (classify == 2) break;
+                        int answer = Jiancha(r, "序号行 " + rowindex + ":数量–");
+                        if (answer == 0) return false;
+                        else if (answer == 2) break;
                     }
                 }
             }
@@ -408,7 +408,7 @@ namespace Etable
         /// <returns></returns>
         public bool PrintCheckData()
         {
-            bool boolTrueFlase = true;
+            bool result = true;
 
             for (int r = 0; r < RowCount - 1; r++)
             {
@@ -417,17 +417,17 @@ namespace Etable
                 try
                 {
                     int diam = TextToInt(this[DefaultColumns[4], r].Value);
-                    int cntnumbr = TextToInt(this[DefaultColumns[5], r].Value);
-                    double lengthclasify = TextToNum(this[DefaultColumns[2], r].Value, 0);
+                    int count = TextToInt(this[DefaultColumns[5], r].Value);
+                    double length = TextToNum(this[DefaultColumns[2], r].Value, 0);
                     // A row is checked only when its diameter and length are positive and its
                     // count is non-zero; other rows pass silently.
-                    if (diam > 0 && cntnumbr != 0 && lengthclasify > 0)
+                    if (diam > 0 && count != 0 && length > 0)
                     {
                         int smallMaxCount = Table.setup.SmallRebarMaxCount;
                         // Bars at or above BigRebarMinDiam use the big-bar count limit instead of
                         // the small-bar limit.
                         if (diam >= Table.setup.BigRebarMinDiam) smallMaxCount = Table.setup.BigRebarMaxCount;
-                        if (cntnumbr > smallMaxCount)
+                        if (count > smallMaxCount)
                         {
                             FirstDisplayedScrollingRowIndex = r;
 
@@ -439,7 +439,7 @@ namespace Etable
                             if (dr == DialogResult.Yes) continue;
                             else
                             {
-                                if (dr == DialogResult.No) boolTrueFlase = false;
+                                if (dr == DialogResult.No) result = false;
                                 break;
                             }
                         }
@@ -448,8 +448,8 @@ namespace Etable
                             // Lengths are converted to millimetres with Coefficient before the
                             // comparison with BigRebarMinLength, because that limit is compared in
                             // mm.
-                            if (Table.setup.LengthUnit != "mm") lengthclasify *= Table.setup.Coefficient;
-                            if (lengthclasify > 0 && lengthclasify < Table.setup.BigRebarMinLength)
+                            if (Table.setup.LengthUnit != "mm") length *= Table.setup.Coefficient;
+                            if (length > 0 && length < Table.setup.BigRebarMinLength)
                             {
                                 FirstDisplayedScrollingRowIndex = r;
 
@@ -459,7 +459,7 @@ namespace Etable
                                 if (dr == DialogResult.Yes) continue;
                                 else
                                 {
-                                    if (dr == DialogResult.No) boolTrueFlase = false;
+                                    if (dr == DialogResult.No) result = false;
                                     break;
                                 }
                             }
@@ -473,12 +473,12 @@ namespace Etable
                     MessageBox.Show(Table.textGJ.Lineserror + Rows[r].HeaderCell.Value?.ToString() +
                          ":" + e.Message + "\r\n" + MethodBase.GetCurrentMethod().DeclaringType.FullName
                          + "--" + MethodBase.GetCurrentMethod().Name);
-                    boolTrueFlase = false;
+                    result = false;
                     break;
                 }
             }
 
-            return boolTrueFlase;
+            return result;
         }
 
         /// <summary>
