@@ -100,9 +100,9 @@ namespace Etable {
             // entry is left out here and appended unchanged afterwards. dwlb needs at least two
             // entries and dwps at least as many as dwlb minus one.
             for (int i = 2; i < dwlb.Length - 1; i++) {
-                string t1 = dwlb[i] + dwps[i - 1] + dwps[i];
-                string t2 = dwlb[i - 1] + dwps[i - 2] + dwps[i - 1];
-                if (t1 == t2) {
+                string current = dwlb[i] + dwps[i - 1] + dwps[i];
+                string previous = dwlb[i - 1] + dwps[i - 2] + dwps[i - 1];
+                if (current == previous) {
                     dwlb_int[dwlb_int.Count - 1]++;
                     continue;
                 }
@@ -180,16 +180,16 @@ namespace Etable {
         public static string[] SplitNumber(string str) {
             string[] RS = { "", "" };
             if (str.Contains("*")) {
-                string[] tts = str.Split(new char[] { '*' });
-                double t1 = TextToInt(tts[0]);
+                string[] parts = str.Split(new char[] { '*' });
+                double count = TextToInt(parts[0]);
                 // Adding or subtracting 0.1 before rounding to one decimal splits the count into
                 // two halves. Example: 5*200 gives "2.6*200" and "2.4*200".
-                RS[0] = (Round((t1 / 2) + 0.1, 1) + "*" + tts[1]); //根数少的
-                RS[1] = (Round((t1 / 2) - 0.1, 1) + "*" + tts[1]); //根数多的
+                RS[0] = (Round((count / 2) + 0.1, 1) + "*" + parts[1]); //根数少的
+                RS[1] = (Round((count / 2) - 0.1, 1) + "*" + parts[1]); //根数多的
             } else {
-                double t1 = TextToInt(str);
-                RS[0] = ((Round((t1 / 2) + 0.1, 1) + "")); //根数少的
-                RS[1] = ((Round((t1 / 2) - 0.1, 1) + "")); //根数多的
+                double count = TextToInt(str);
+                RS[0] = ((Round((count / 2) + 0.1, 1) + "")); //根数少的
+                RS[1] = ((Round((count / 2) - 0.1, 1) + "")); //根数多的
             }
             return RS;
         }
