@@ -105,12 +105,12 @@ namespace Etable
 			string result = "";
 
             //获取当前所有文件信息，读取表头编号信息
-            List<string> list = new List<string>();
+            List<string> files = new List<string>();
 			Dgv.FindFiles(Application.StartupPath + Pub.t(38510) + fileTree.Split(new char[]
 			{
 				'\\'
-			})[0], Pub.t(38524), list);
-			if (list.Count > 0)
+			})[0], Pub.t(38524), files);
+			if (files.Count > 0)
 			{
 				DataTable dataTable = new DataTable();
 				dataTable.Columns.Add(Pub.t(38536), typeof(string));
@@ -120,10 +120,10 @@ namespace Etable
 				dataTable.Columns.Add(Pub.t(38570), typeof(string));
 				dataTable.Columns.Add(Pub.t(38578), typeof(string));
 				int filesRead = 0;
-				for (int i = 0; i < list.Count; i++)
+				for (int i = 0; i < files.Count; i++)
 				{
 					//读文件内容
-					E_Table e_Table = E_Table.Read(list[i], Pub.t(38592), null);
+					E_Table e_Table = E_Table.Read(files[i], Pub.t(38592), null);
 					if (e_Table.TableOrderID.Length > 1)
 					{
 						string[] idParts = this.GetTableOrderIDInformation(e_Table.TableOrderID);
@@ -135,8 +135,8 @@ namespace Etable
 							dataRow[Pub.t(38622)] = idParts[1];
 							dataRow[Pub.t(38630)] = idParts[2];
 							dataRow[Pub.t(38638)] = idParts[3];   //TableOrderID数字格式串
-							int markerIndex = list[i].IndexOf(Pub.t(38646));
-							dataRow[Pub.t(38656)] = list[i].Substring(markerIndex + 4);   //文件名称
+							int markerIndex = files[i].IndexOf(Pub.t(38646));
+							dataRow[Pub.t(38656)] = files[i].Substring(markerIndex + 4);   //文件名称
 							dataTable.Rows.Add(dataRow);
 						}
 					}
